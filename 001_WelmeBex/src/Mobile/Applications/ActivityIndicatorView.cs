@@ -1,0 +1,48 @@
+using Foundation;
+using UIKit;
+using CoreGraphics;
+using WelmeBex.Mobile.Applications;
+using WelmeBex.Mobile.Applications.Components;
+
+namespace WelmeBex.Mobile.Applications
+{
+	public static class ActivityIndicatorViewHelper
+	{
+		public static void SetActivityViewMessage(string message)
+		{
+			var window = UIApplication.SharedApplication.KeyWindow;
+
+			if (window != null)
+			{
+				var rootViewController = window.RootViewController;
+
+				if (rootViewController != null)
+				{
+					// Walks down to the top-most presented controller; the HUD is only shown when
+					// a key window with a root controller exists.
+					while (rootViewController.PresentedViewController != null)
+					{
+						rootViewController = rootViewController.PresentedViewController;
+					}
+
+					if (rootViewController != null)
+					{
+						BigTed.BTProgressHUD.Show (message);
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// The view argument is not used; this dismisses whatever HUD is currently shown.
+		/// </summary>
+		public static void HideActivityView(ProgressHandle view)
+		{
+			BigTed.BTProgressHUD.Dismiss ();
+		}
+	}
+
+	public class ProgressHandle
+	{
+	}
+}

@@ -1,0 +1,83 @@
+using System;
+using MonoTouch.Dialog;
+using UIKit;
+
+namespace WelmeBex.Mobile.Applications
+{
+	public class BaseDialogViewController : DialogViewController
+	{
+		/// <summary>
+		/// Starts with no root; subclasses set Root in their setup.
+		/// </summary>
+		public BaseDialogViewController ()
+			: base ((RootElement)null)
+		{
+		}
+
+		public override void ViewDidLoad ()
+		{
+			base.ViewDidLoad ();
+
+			UITableView tableView = TableView;
+
+			// Footer height 0 removes the gap below each section.
+			if (tableView != null)
+				tableView.SectionFooterHeight = 0.0f;
+		}
+
+		public override void ViewWillDisappear(bool animated)
+		{
+			base.ViewWillDisappear(animated);
+		}
+
+		public override void ViewDidDisappear(bool animated)
+		{
+			base.ViewDidDisappear(animated);
+		}
+
+        /// <summary>
+        /// Each call sends new args with DisposeRootElement false, so ViewClosed handlers dispose
+        /// the root themselves.
+        /// </summary>
+        public void NotifyViewClosing () {
+            ViewClosingEventArgs e = new ViewClosingEventArgs ();
+            OnViewClosing (e);
+        }
+
+        public void NotifyViewClosed ()
+        {
+            ViewClosingEventArgs e = new ViewClosingEventArgs();
+            OnViewClosed(e);
+        }
+
+        public event EventHandler<ViewClosingEventArgs> ViewClosing;
+
+        /// <summary>
+        /// Copies the handler to a local so it is not cleared between the null check and the call.
+        /// </summary>
+        protected void OnViewClosing(ViewClosingEventArgs e) {
+            EventHandler<ViewClosingEventArgs> handler = ViewClosing;
+
+            if (handler != null) {
+                handler (this, e);
+            }
+        }
+
+        public event EventHandler<ViewClosingEventArgs> ViewClosed;
+
+        protected void OnViewClosed(ViewClosingEventArgs e)
+        {
+            EventHandler<ViewClosingEventArgs> handler = ViewClosed;
+
+            if (handler != null)
+            {
+                handler(this, e);
+            }
+        }
+
+		public void SetRootToNull ()
+		{
+			Root = null;
+		}
+	}
+}

@@ -1,0 +1,107 @@
+namespace WelmeBex.Mobile.Applications.Components
+{
+	/// <summary>
+	/// Reads and writes CommunicationSettings.csv under the app data Settings folder, with a
+	/// version line followed by the CSV body.
+	/// </summary>
+	class Settings
+	{
+		#region Private constants
+
+		/// <summary>
+		/// Never assigned, so the version line written is always 0.
+		/// </summary>
+		private static readonly int CommunicationSettingsFileVersion;
+
+		#endregion
+
+		#region Private properties
+
+		private string settingsDirectory;
+		/// <summary>
+		/// Separate locks mean a load can run at the same time as a save and read a partly written
+		/// file.
+		/// </summary>
+		private object saveLock;
+		private object loadLock;
+		private WelmeBex.OBD2.CommunicationSettings communicationSettings;
+
+		#endregion
+
+		#region Internal properties
+
+		internal WelmeBex.OBD2.CommunicationSettings CommunicationSettings
+		{
+			set
+			{
+				communicationSettings = value;
+			}
+		}
+
+		internal string CommunicationSettingsFilePath
+		{
+			get
+			{
+				return CrossPlatformEventManager.PathManager.GetFilePath(WelmeBex.Utilities.ApplicationPaths.ApplicationDataPath, settingsDirectory, "CommunicationSettings.csv");
+			}
+		}
+
+		#endregion
+
+		#region Initialization
+
+		internal Settings(string applicationDataDirectory)
+		{
+			settingsDirectory = System.IO.Path.Combine(applicationDataDirectory, "Settings");
+			saveLock = new object();
+			loadLock = new object();
+		}
+
+		#endregion
+
+		#region Internal methods
+
+		internal void SaveCommunicationSettings()
+		{
+			// The CommunicationSettings file name is fixed.
+			// If settings need to be saved to multiple files in the future, a prefix can be added.
+			string filePath = CommunicationSettingsFilePath;
+
+			lock (saveLock)
+			{
+				// StreamWriter replaces any existing file, and the call fails if the Settings
+				// folder does not exist.
+				using (System.IO.StreamWriter writer = new System.IO.StreamWriter(filePath))
+				{
+					// Non-nullable properties and all others treated as required
+					// Write the file version
+					writer.WriteLine(CommunicationSettingsFileVersion);
+
+					// Write CommunicationSetting in CSV format v1
+					communicationSettings.WriteToStream(writer, true);
+				}
+			}
+		}
+
+		internal void LoadCommunicationSettings()
+		{
+			// The CommunicationSettings file name is fixed.
+			// If settings need to be saved to multiple files in the future, a prefix can be added.
+			string filePath = CommunicationSettingsFilePath;
+
+			lock (loadLock)
+			{
+				using (System.IO.StreamReader reader = new System.IO.StreamReader(filePath, System.Text.Encoding.UTF8, true))
+				{
+					// There is no reason to check for the file version here, since there is only one version currently in existence
+					// Normally, you would check the version here and call the appropriate "ReadFrom" method.
+					int version = System.Convert.ToInt32(reader.ReadLine(), System.Globalization.CultureInfo.InvariantCulture);
+
+					communicationSettings = WelmeBex.OBD2.CommunicationSettings.ReadFromCsvV1(reader, true);
+				}
+			}
+		}
+
+		#endregion
+	}
+}

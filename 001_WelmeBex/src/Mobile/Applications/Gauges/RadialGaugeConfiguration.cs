@@ -1,0 +1,118 @@
+using System;
+using System.Xml;
+using System.Globalization;
+using WelmeBex.Mobile.Applications.Components;
+
+namespace WelmeBex.Mobile.Applications.Gauges
+{
+    /// <summary>
+    /// Dial gauge settings; each setter raises ConfigurationChanged, and Clone and FromXml do not.
+    /// </summary>
+    class RadialGaugeConfiguration : GaugeConfiguration
+    {
+        ValueMultiplier valueMultiplier;
+        double minValue;
+        double maxValue;
+        SGaugeRadialStyle style;
+
+        internal RadialGaugeConfiguration(SGaugeRadialStyle style)
+        {
+            this.style = style;
+        }
+
+        internal RadialGaugeConfiguration()
+        {
+        }
+
+        internal ValueMultiplier ValueMultiplier
+        {
+            set
+            {
+                valueMultiplier = value;
+                ChangesMade();
+            }
+        }
+
+        internal double MinValue
+        {
+            set
+            {
+                minValue = value;
+                ChangesMade();
+            }
+        }
+        internal double MaxValue
+        {
+            set
+            {
+                maxValue = value;
+                ChangesMade();
+            }
+        }
+
+        public SGaugeRadialStyle Style
+        {
+            set
+            {
+                style = value;
+                ChangesMade();
+            }
+        }
+
+        /// <summary>
+        /// Copies the fields directly so the copy raises no change events.
+        /// </summary>
+        public override GaugeConfiguration Clone()
+        {
+            RadialGaugeConfiguration other = new RadialGaugeConfiguration(style);
+            other.valueMultiplier = valueMultiplier;
+            other.minValue = minValue;
+            other.maxValue = maxValue;
+            CopyTo(other);
+            return other;
+        }
+
+        // for reading and writing configurations
+        public override void ToXml(XmlWriter writer, CultureInfo cultureInfo)
+        {
+            writer.WriteStartElement("DialConfiguration");
+
+            writer.WriteStartElement("Style");
+            writer.WriteValue((int)style);
+            writer.WriteEndElement();
+
+            writer.WriteStartElement("ValueMultiplier");
+            writer.WriteValue((int)valueMultiplier);
+            writer.WriteEndElement();
+
+            writer.WriteStartElement("MinValue");
+            // Written with WriteValue, which uses XML number formatting and not the culture passed
+            // in; it is read back with Double.Parse using that culture.
+            writer.WriteValue(minValue);
+            writer.WriteEndElement();
+
+            writer.WriteStartElement("MaxValue");
+            writer.WriteValue(maxValue);
+            writer.WriteEndElement();
+
+            base.ToXml(writer, cultureInfo);
+
+            writer.WriteEndElement();
+        }
+
+        /// <summary>
+        /// Reads the children of the DialConfiguration node; a missing element throws.
+        /// </summary>
+        public override void FromXml(XmlNode xmlNode, CultureInfo cultureInfo)
+        {
+            style = (SGaugeRadialStyle)Int32.Parse(xmlNode.SelectSingleNode("Style").InnerText, cultureInfo);
+
+            valueMultiplier = (ValueMultiplier)Int32.Parse(xmlNode.SelectSingleNode("ValueMultiplier").InnerText, cultureInfo);
+
+            minValue = Double.Parse(xmlNode.SelectSingleNode("MinValue").InnerText, cultureInfo);
+            maxValue = Double.Parse(xmlNode.SelectSingleNode("MaxValue").InnerText, cultureInfo);
+
+            base.FromXml(xmlNode, cultureInfo);
+        }
+    }
+}

@@ -1,0 +1,83 @@
+using System.Globalization;
+using System.Xml;
+
+using WelmeBex.Mobile.Applications;
+using WelmeBex.Mobile.Applications.Components;
+
+using System.Runtime.CompilerServices;
+
+namespace WelmeBex.Mobile.Applications.Gauges
+{
+	/// <summary>
+	/// Writes its four child styles in a fixed order. All four must be set before ToXml, or it
+	/// fails with a null reference.
+	/// </summary>
+	internal class SGaugeAxisStyle
+	{
+		#region Fields
+
+		private SGaugeAxisTickSyle minorTicks;
+		private SGaugeAxisTickSyle majorTicks;
+		private SGaugeAxisTickLabelStyle tickLabels;
+		private SGaugeAxisBaselineStyle baseline;
+
+		#endregion
+
+		#region Properties
+
+		internal SGaugeAxisTickSyle MinorTicks
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { this.minorTicks = value; }
+		}
+
+		internal SGaugeAxisTickSyle MajorTicks
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { this.majorTicks = value; }
+		}
+
+		internal SGaugeAxisTickLabelStyle TickLabels
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { this.tickLabels = value; }
+		}
+
+		internal SGaugeAxisBaselineStyle Baseline
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { this.baseline = value; }
+		}
+
+		#endregion
+
+		#region Public Methods
+
+		/// <summary>
+		/// The child elements come in order: minor ticks, major ticks, labels, baseline. Both tick
+		/// styles write an element named Ticks, so only their position tells them apart.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal void ToXml(XmlWriter writer, CultureInfo cultureInfo)
+		{
+			writer.WriteStartElement("Axis");
+
+			this.minorTicks.ToXml(writer, cultureInfo);
+			this.majorTicks.ToXml(writer, cultureInfo);
+			this.tickLabels.ToXml(writer, cultureInfo);
+			this.baseline.ToXml(writer, cultureInfo);
+
+			writer.WriteEndElement(); // Axis
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal void FromXml(XmlNode xmlNode, CultureInfo cultureInfo)
+		{
+			foreach (XmlNode childNode in xmlNode.ChildNodes)
+			{
+			}
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,89 @@
+using System;
+using System.Globalization;
+using System.Xml;
+
+using UIKit;
+
+using WelmeBex.Mobile.Applications;
+using WelmeBex.Mobile.Applications.Components;
+
+using System.Runtime.CompilerServices;
+
+namespace WelmeBex.Mobile.Applications.Gauges
+{
+	/// <summary>
+	/// Label appearance on the axis. Booleans are written as lowercase true or false.
+	/// </summary>
+	internal class SGaugeAxisTickLabelStyle
+	{
+		#region Fields
+
+		private bool visible;
+		private UIColor color;
+		private bool rotate;
+		private float fontScale;
+		private float offsetFromTickline;
+
+		#endregion
+
+		#region Properties
+
+		internal bool Visible
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { this.visible = value; }
+		}
+
+		internal UIColor Color
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { this.color = value; }
+		}
+
+		internal bool Rotate
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { this.rotate = value; }
+		}
+
+		internal float FontScale
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { this.fontScale = value; }
+		}
+
+		internal float OffsetFromTickline
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { this.offsetFromTickline = value; }
+		}
+
+		#endregion
+
+		#region Public Methods
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal void ToXml(XmlWriter writer, CultureInfo cultureInfo)
+		{
+			writer.WriteStartElement("Labels");
+			// bool.ToString gives True or False, and lowering it matches the XML boolean form.
+			writer.WriteAttributeString("Visible", this.visible.ToString().ToLower());
+			writer.WriteAttributeString("Rotate", this.rotate.ToString().ToLower());
+			// FontScale and Offset use the invariant en-US culture passed in, so decimals are
+			// written with a point.
+			writer.WriteAttributeString("FontScale", this.fontScale.ToString(cultureInfo));
+			writer.WriteAttributeString("Offset", this.offsetFromTickline.ToString(cultureInfo));
+			writer.WriteEndElement();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal void FromXml(XmlNode xmlNode, CultureInfo cultureInfo)
+		{
+			foreach (XmlNode childNode in xmlNode.ChildNodes)
+			{
+			}
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,105 @@
+using System;
+using System.Globalization;
+using System.Xml;
+
+using UIKit;
+
+using WelmeBex.Mobile.Applications;
+using WelmeBex.Mobile.Applications.Components;
+
+using System.Runtime.CompilerServices;
+
+namespace WelmeBex.Mobile.Applications.Gauges
+{
+	/// <summary>
+	/// Base needle style. The radial subclass overrides ToXml and FromXml.
+	/// </summary>
+	internal class SGaugeNeedleStyle
+	{
+		#region Fields
+
+		private bool visible;
+		private float startingLength;
+		private float length;
+		private float width;
+		private UIColor color;
+		private float borderWidth;
+		private UIColor borderColor;
+
+		#endregion
+
+		#region Properties
+
+		internal bool Visible
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { this.visible = value; }
+		}
+
+		internal float StartingLength
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { this.startingLength = value; }
+		}
+
+		internal float Length
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { this.length = value; }
+		}
+
+		internal float Width
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { this.width = value; }
+		}
+
+		internal UIColor Color
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { this.color = value; }
+		}
+
+		internal float BorderWidth
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { this.borderWidth = value; }
+		}
+
+		internal UIColor BorderColor
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { this.borderColor = value; }
+		}
+
+		#endregion
+
+		#region Public Methods
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal virtual void ToXml(XmlWriter writer, CultureInfo cultureInfo)
+		{
+			writer.WriteStartElement("Needle");
+			// The booleans are lowercased to match the label style's format.
+			writer.WriteAttributeString("Visible", this.visible.ToString().ToLower());
+			writer.WriteAttributeString("StartingLength", this.startingLength.ToString(cultureInfo));
+			writer.WriteAttributeString("Length", this.length.ToString(cultureInfo));
+			writer.WriteAttributeString("Width", this.width.ToString(cultureInfo));
+
+			// Color and BorderColor are not written. Only the sizes and visibility reach the file.
+			writer.WriteAttributeString("BorderWidth", this.borderWidth.ToString(cultureInfo));
+
+			writer.WriteEndElement();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal virtual void FromXml(XmlNode xmlNode, CultureInfo cultureInfo)
+		{
+			foreach (XmlNode childNode in xmlNode.ChildNodes)
+			{
+			}
+		}
+
+		#endregion
+	}
+}

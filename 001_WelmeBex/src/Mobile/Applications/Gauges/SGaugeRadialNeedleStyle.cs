@@ -1,0 +1,80 @@
+using System.Globalization;
+using System.Xml;
+
+using UIKit;
+
+using WelmeBex.Mobile.Applications;
+using WelmeBex.Mobile.Applications.Components;
+
+using System.Runtime.CompilerServices;
+
+namespace WelmeBex.Mobile.Applications.Gauges
+{
+	/// <summary>
+	/// Adds knob settings to the needle style.
+	/// </summary>
+	internal class SGaugeRadialNeedleStyle : SGaugeNeedleStyle
+	{
+		#region Fields
+
+		private float knobRadius;
+		private float knobBorderWidth;
+		private UIColor knobColor;
+		private UIColor knobBorderColor;
+
+		#endregion
+
+
+		#region Properties
+
+		internal float KnobRadius
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { this.knobRadius = value; }
+		}
+
+		internal float KnobBorderWidth
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { this.knobBorderWidth = value; }
+		}
+
+		internal UIColor KnobColor
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { this.knobColor = value; }
+		}
+
+		internal UIColor KnobBorderColor
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { this.knobBorderColor = value; }
+		}
+
+		#endregion
+
+		#region Public Methods
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal override void ToXml(XmlWriter writer, CultureInfo cultureInfo)
+		{
+			// Writes its own Needle element in place of the base one, so the base attributes such
+			// as Length and Width do not appear.
+			writer.WriteStartElement("Needle");
+			writer.WriteAttributeString("KnobRadius", knobRadius.ToString(cultureInfo));
+			writer.WriteAttributeString("KnobBorderWidth", knobBorderWidth.ToString(cultureInfo));
+
+			writer.WriteEndElement();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal override void FromXml(XmlNode xmlNode, CultureInfo cultureInfo)
+		{
+			foreach (XmlNode childNode in xmlNode.ChildNodes)
+			{
+			}
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,94 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Xml;
+
+using WelmeBex.Mobile.Applications;
+using WelmeBex.Mobile.Applications.Components;
+
+using System.Runtime.CompilerServices;
+
+namespace WelmeBex.Mobile.Applications.Gauges
+{
+	/// <summary>
+	/// Base for styles saved as an SGaugeTemplate XML document. The subclass supplies the body and
+	/// the version.
+	/// </summary>
+	internal abstract class SGaugeStyle
+	{
+		#region Constructor
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal SGaugeStyle()
+		{
+		}
+
+		#endregion
+
+		#region Methods
+
+		protected abstract string FileVersion
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal void Save(string fileName)
+		{
+			// File.Create overwrites an existing file of the same name.
+			using (var destination = File.Create(fileName))
+			{
+				this.Save(destination);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void Save(Stream stream)
+		{
+			// en-US formatting keeps decimal points the same in every file, whatever the device
+			// locale.
+			CultureInfo cultureInfo = new CultureInfo("en-US");
+
+			XmlWriterSettings settings = new XmlWriterSettings();
+			// The caller's stream stays open. The file overload disposes it itself.
+			settings.CloseOutput = false;
+			settings.Indent = true;
+			settings.ConformanceLevel = ConformanceLevel.Document;
+
+			using (XmlWriter writer = XmlWriter.Create(stream, settings))
+			{
+				writer.WriteStartDocument();
+
+				writer.WriteStartElement("SGaugeTemplate");
+				writer.WriteAttributeString("Version", this.FileVersion);
+
+				this.ToXml(writer, cultureInfo);
+
+				writer.WriteEndElement(); // SGaugeTemplate
+				writer.WriteEndDocument();
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal abstract void ToXml(XmlWriter writer, CultureInfo cultureInfo);
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void Load(Stream stream)
+		{
+			CultureInfo cultureInfo = new CultureInfo("en-US");
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal abstract void FromXml(XmlNode xmlNode, CultureInfo cultureInfo);
+
+		#endregion
+
+		#region Methods - Protected
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected abstract SGaugeStyle CreateNew();
+
+		#endregion
+	}
+}

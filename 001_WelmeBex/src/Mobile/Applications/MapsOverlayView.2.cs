@@ -1,0 +1,35 @@
+using WelmeBex.Utilities;
+
+using WelmeBex.Mobile.Applications;
+using WelmeBex.Mobile.Applications.Components;
+
+using WelmeBex.Utilities.Logging;
+
+using UIKit;
+using MonoTouch.Dialog;
+using CoreLocation;
+using MapKit;
+
+namespace WelmeBex.Mobile.Applications
+{
+    /// <summary>
+    /// Map screen that can show a contents button in the tablet layout.
+    /// </summary>
+    public class MapsOverlayView : UIViewController, IShowContentsButton
+    {
+        /// <summary>
+        /// A log row that can be picked in the map's log list and can be deleted.
+        /// </summary>
+        private class CSVLogFileRadioElement : StyledRadioElement, IDeletable
+        {
+            /// <summary>
+            /// Only this class can set the file, so each row stays tied to one log.
+            /// </summary>
+            public CSVLogFile CSVLogFile
+            {
+                get;
+                private set;
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace WelmeBex.Mobile.Applications {
+    #region Using Directives
+
+
+    using Foundation;
+
+    #endregion Using Directives
+}

@@ -1,0 +1,63 @@
+using System.Xml;
+using Foundation;
+
+namespace WelmeBex.Mobile.Applications
+{
+	public class PanelLayoutLocation
+	{
+		/// <summary>
+		/// Fields hold fractions, with 100 as the default; ToXml multiplies by 100, so 0.5 is
+		/// written as "50".
+		/// </summary>
+		private float widthPercentage = 100;
+
+		private float heightPercentage = 100;
+
+		private float leftPercentage = 0;
+
+		private float topPercentage = 0;
+
+		private bool isSquare;
+
+		public PanelLayoutLocation() : this(100, 100, 0, 0, false) {}
+
+		public PanelLayoutLocation(float widthPercentage, 
+			float heightPercentage, 
+			float leftPercentage, 
+			float topPercentage) : this (widthPercentage, heightPercentage, leftPercentage, topPercentage, false) { }
+
+		public PanelLayoutLocation(float widthPercentage, 
+			float heightPercentage, 
+			float leftPercentage, 
+			float topPercentage,
+			bool isSquare)
+		{
+			this.WidthPercentage = widthPercentage;
+			this.HeightPercentage = heightPercentage;
+			this.LeftPercentage = leftPercentage;
+			this.TopPercentage = topPercentage;
+			this.IsSquare = isSquare;
+		}
+
+		internal float WidthPercentage { set => widthPercentage = value; }
+		internal float HeightPercentage { set => heightPercentage = value; }
+		internal float LeftPercentage { set => leftPercentage = value; }
+		internal float TopPercentage { set => topPercentage = value; }
+		internal bool IsSquare { set => isSquare = value; }
+
+		/// <summary>
+		/// Values are written in the given culture, so the reader must parse them with the same
+		/// culture, e.g. "0,5" under a comma-decimal locale.
+		/// </summary>
+		internal void ToXml(XmlWriter writer, System.Globalization.CultureInfo cultureInfo)
+		{
+			writer.WriteStartElement("layoutArea");
+			writer.WriteAttributeString ("isSquare", this.isSquare.ToString(cultureInfo));
+			writer.WriteAttributeString("widthPercentage", (this.widthPercentage * 100).ToString(cultureInfo));
+			writer.WriteAttributeString("heightPercentage", (this.heightPercentage * 100).ToString(cultureInfo));
+			writer.WriteAttributeString("leftPercentage", (this.leftPercentage * 100).ToString(cultureInfo));
+			writer.WriteAttributeString("topPercentage", (this.topPercentage * 100).ToString(cultureInfo));
+			writer.WriteEndElement();
+		}
+	}
+}

@@ -1,0 +1,82 @@
+using System;
+using System.Drawing;
+using System.Timers;
+using BTProgressHUD;
+using MonoTouch.Dialog;
+using WelmeBex.OBD2;
+using WelmeBex.Utilities;
+using DeviceHelpers;
+using OxyPlot;
+using OxyPlot.Xamarin.iOS;
+using UIKit;
+using Foundation;
+using CoreGraphics;
+using RectangleF = System.Drawing.RectangleF;
+
+namespace WelmeBex.Mobile.Applications
+{
+    /// <summary>
+    /// Base for screens that read from the scan tool: adds pull-to-refresh and passes adapter
+    /// connect and drop events to subclasses.
+    /// </summary>
+    public abstract class ScanToolConnectionDialogViewController : BaseDialogViewController
+    {
+        protected void SubscribePullToRefresh ()
+        {
+            // An existing refresh control is kept, so appearing again only reattaches the handler.
+            if (this.RefreshControl == null)
+                this.RefreshControl = new UIRefreshControl ();
+
+            this.RefreshControl.TintColor = UIColor.White;
+            // Paired with the unsubscribe in ViewWillDisappear; without it each appearance would
+            // add another handler.
+            this.RefreshControl.ValueChanged += RefreshControl_ValueChanged;
+        }
+
+        public override void ViewWillAppear (bool animated)
+        {
+            base.ViewWillAppear (animated);
+
+            SubscribePullToRefresh ();
+
+            mBroadcastReceiver.ConnectionChanged += HandleConnectionChanged;
+        }
+
+        public override void ViewWillDisappear (bool animated)
+        {
+            base.ViewWillDisappear (animated);
+
+            if (this.RefreshControl != null)
+                this.RefreshControl.ValueChanged -= RefreshControl_ValueChanged;
+
+            mBroadcastReceiver.ConnectionChanged -= HandleConnectionChanged;
+        }
+
+        /// <summary>
+        /// ReadData may start its work in the background and return at once, so the spinner can
+        /// stop before the data arrives.
+        /// </summary>
+        protected void RefreshData ()
+        {
+            ReadData ();
+
+            RefreshControl.EndRefreshing ();
+        }
+
+        void HandleConnectionChanged (object sender, ConnectionStateEventArgs e)
+        {
+            // Any state other than Connected, including transitional ones, counts as a lost
+            // connection.
+            if (e.CurrentConnectionState != ConnectionState.Connected) {
+                OnConnectionLost ();
+            } else {
+                OnConnectionEstablished ();
+            }
+        }
+
+        private void RefreshControl_ValueChanged (object sender, EventArgs e)
+        {
+            RefreshData ();
+        }
+    }
+}

@@ -1,0 +1,138 @@
+using System;
+using System.Linq;
+using CoreGraphics;
+using MonoTouch.Dialog;
+using UIKit;
+
+using WelmeBex.Mobile.Applications.Screens.iPad;
+
+namespace WelmeBex.Mobile.Applications
+{
+    /// <summary>
+    /// Shared table layout and styling helpers.
+    /// </summary>
+    public static class TableViewUtilities
+    {
+        /// <summary>
+        /// Sets the frame property of the UITableView's footer view to fill the edge.
+        /// </summary>
+        /// <param name="root">The root whose table view holds the footer.</param>
+        /// <param name="tableViewFrame">Table view frame.</param>
+        public static void SetUIFooterViewFrame(RootElement root, CGRect tableViewFrame) {
+            // The label is inset 8 points on each side; for example a 320-wide table gives a
+            // 304-wide label.
+            var padding = 8f; //side padding
+
+            // Does nothing when there is no table view or the footer is not a UIFooterView.
+            var footerView = root.TableView?.TableFooterView as UIFooterView;
+            footerView?.SetLabelFrame(new CGRect (
+                padding,
+                0,
+                tableViewFrame.Width - 2 * padding,
+                footerView.Frame.Height
+            ));
+        }
+
+        /// <summary>
+        /// Only RootElements one level deep are changed; passing null clears the handler.
+        /// </summary>
+        public static void SetSubRootsCreateOnRootSelected(RootElement root, Func<RootElement, UIViewController> createOnSelected = null) {
+            foreach (var subRoot in root.SelectMany(s => s.Elements).OfType<RootElement>())
+                subRoot.createOnSelected = createOnSelected;
+        }
+
+        public static class Appearance
+        {
+            #region Colors and Fonts
+            public static UIColor SeparatorColor =
+                new UIColor(red: 1f, green: 0.996f, blue: 0f, alpha: 0.35f);
+            public static UIColor CellDetailColor =
+                new UIColor(red: 0.0f, green: 0.224f, blue: 0.584f, alpha: 0.65f);
+            /// <summary>
+            /// A blue component of 2.0 is above the usual 0 to 1 range; it is used as given.
+            /// </summary>
+            public static UIColor CellTextColor =
+                new UIColor(red: 0.0f, green: 0.224f, blue: 2.0f, alpha: 0.75f);
+            public static UIColor HeaderFooterTextColor =
+                new UIColor(red: 1, green: 1, blue: 1, alpha: 1f);
+            public static UIColor CellSelectedBackgroundColor =
+                new UIColor(red: 1, green: 1, blue: 1, alpha: 0.375f);
+
+            public static readonly UIFont StyledElementFont = UIFont.SystemFontOfSize(17);
+            public static readonly UIFont StyledElementBoldFont = UIFont.BoldSystemFontOfSize(17);
+
+            public static readonly nfloat ButtonHeight = 44;
+            #endregion
+
+            /// <summary>
+            /// Colours both the cell background and any detail text; labels that are missing are
+            /// skipped.
+            /// </summary>
+            public static void Apply(UITableViewCell cell) {
+                cell.TintColor = CellDetailColor;
+                cell.BackgroundColor = CellSelectedBackgroundColor;
+                if (cell.TextLabel != null)
+                {
+                    cell.TextLabel.TextColor = CellTextColor;
+                }
+                if (cell.DetailTextLabel != null)
+                {
+                    cell.DetailTextLabel.TextColor = CellDetailColor;
+                }
+
+                cell.MultipleTouchEnabled = true;
+            }
+            /// <summary>
+            /// With setHeight false the table's existing row height is kept.
+            /// </summary>
+            public static void Apply(UITableView tableView, bool setHeight = true) {
+                tableView.SeparatorColor = SeparatorColor;
+                tableView.ScrollEnabled = true;
+
+                if (setHeight)
+                    tableView.RowHeight = ButtonHeight;
+            }
+
+
+            /// <summary>
+            /// Assumes TextLabel is present; it is not checked for null here.
+            /// </summary>
+            public static void Apply(UITableViewHeaderFooterView headerFooterView) {
+                headerFooterView.TextLabel.TextColor = HeaderFooterTextColor;
+                headerFooterView.ContentView.BackgroundColor = CellSelectedBackgroundColor;
+            }
+
+            /// <summary>
+            /// Applies several extra appearance settings to the given table view, chiefly with respect to interoperating
+            /// with UIControl subviews.
+            /// </summary>
+            /// <param name="tableView">The table view to manipulate.</param>
+            public static void StyleiPadMasterView(UITableView tableView) {
+                // Touches go straight to controls inside cells and cannot be taken over by
+                // scrolling, so buttons and switches respond at once.
+                tableView.DelaysContentTouches = false;
+                tableView.CanCancelContentTouches = false;
+            }
+
+            /// <summary>
+            /// Applies styling appropriate to an iPad view controller.
+            /// </summary>
+            /// <param name="navigationController">The view controller to style.</param>
+            public static void StyleiPadViewController(UINavigationController navigationController) {
+                navigationController.SetNavigationBarHidden(false, false);
+            }
+
+            public static void StyleiPhoneMainView(MainViewControlleriPhone viewController) {
+                viewController.NavigationController.SetNavigationBarHidden(false, false);
+            }
+
+            public static void SetCellBackgroundColor(StyledStringElement element) {
+                element.BackgroundColor = CellSelectedBackgroundColor;
+                element.TextColor = CellTextColor;
+            }
+        }
+
+
+    }
+
+}

@@ -1,0 +1,32 @@
+using System;
+using UIKit;
+
+namespace WelmeBex.Mobile.Applications
+{
+    /// <summary>
+    /// Detaches its own TouchUpInside handler on the first tap, so the button reacts through this
+    /// wrapper at most once.
+    /// </summary>
+    public class UIButtonEventWrapper
+    {
+        readonly UIButton button;
+
+        UIButtonEventWrapper(UIButton button, EventHandler touchUpInsideEventHandler)
+        {
+            this.button = button;
+            // The button keeps this wrapper alive through the handler until the handler is
+            // removed.
+            button.TouchUpInside += Button_TouchUpInside;
+        }
+
+        void Button_TouchUpInside(object sender, EventArgs e)
+        {
+            UnsubscribeEvent();
+        }
+
+        public void UnsubscribeEvent()
+        {
+            button.TouchUpInside -= Button_TouchUpInside;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace WelmeBex.Mobile.Applications
+{
+    public class ViewClosingEventArgs : EventArgs
+    {
+        public ViewClosingEventArgs()
+        {
+        }
+
+        /// <summary>
+        /// When true, the receiver of the event takes on disposing the root; when false, handlers
+        /// dispose it themselves.
+        /// </summary>
+        public bool DisposeRootElement {
+            get;
+            set;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace WelmeBex.Mobile.Applications.iOS.WatchKit {
+    #region Using Directives
+
+
+    using Foundation;
+
+    #endregion
+}

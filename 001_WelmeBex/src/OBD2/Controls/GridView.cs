@@ -1,0 +1,6 @@
+using DeviceHelpers;
+using WelmeBex.Utilities;
+
+namespace WelmeBex.OBD2.Controls
+{
+}

@@ -1,0 +1,19 @@
+namespace WelmeBex.WebServices.OBDLink
+{
+	/// <summary>
+	/// Adds iOS build details to the base adapter registration.
+	/// </summary>
+	public class OBDLinkiOSRegistration : OBDLinkRegistration
+	{
+		public iOSBuildInformation Build
+		{
+			set
+			{
+				build = value;
+			}
+		}
+
+		// Fields
+		private iOSBuildInformation build;
+	}
+}

@@ -1,0 +1,10 @@
+namespace WelmeBex.Mobile.Applications.iOS.WatchKit
+{
+	/// <summary>
+	/// Reply carrying a single yes or no result.
+	/// </summary>
+	public class BoolWatchKitResponse : WatchKitResponse
+	{
+		bool responseValue;
+	}
+}
