@@ -1,5 +1,4 @@
 using Foundation;
-using SystemConfiguration;
 
 /// <summary>
 /// Network status

@@ -14,6 +14,7 @@ namespace WelmeBex.WebServices
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void SerializeToXml(Object data, Stream stream)
 		{
+			new XmlSerializer(data.GetType()).Serialize(stream, data);
 		}
 	}
 }

@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using UIKit;
 using WelmeBex.Shared.InAppPurchasing;
-using WelmeBex.Utilities;
 
 namespace DorsaRio
 {

@@ -39,10 +39,6 @@ namespace WelmeBex.WebServices.EnhancedDiagnostics
 		internal static readonly Dictionary<Keys, string> Names;
 	}
 
-	/// <summary>
-	/// XmlSerializer writes only public read/write properties, so set-only properties like these
-	/// are left out of the output.
-	/// </summary>
 	[Serializable]
 	[@Preserve(AllMembers = true)]
 	public class FeatureVersions
@@ -53,6 +49,10 @@ namespace WelmeBex.WebServices.EnhancedDiagnostics
 		/// </summary>
 		public List<FeatureVersion> Versions
 		{
+			get
+			{
+				return versions;
+			}
 			set
 			{
 				versions = value;
@@ -71,6 +71,10 @@ namespace WelmeBex.WebServices.EnhancedDiagnostics
 		#region Properties
 		public string FeatureIdentifier
 		{
+			get
+			{
+				return featureIdentifier;
+			}
 			set
 			{
 				featureIdentifier = value;
@@ -78,6 +82,10 @@ namespace WelmeBex.WebServices.EnhancedDiagnostics
 		}
 		public string Version
 		{
+			get
+			{
+				return version;
+			}
 			set
 			{
 				version = value;

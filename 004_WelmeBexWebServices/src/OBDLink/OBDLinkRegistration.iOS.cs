@@ -18,11 +18,14 @@ namespace WelmeBex.WebServices.OBDLink
 		{
 		}
 
-		/// <summary>
-		/// The arguments are not stored, so every property stays null after this constructor.
-		/// </summary>
 		public OBDLinkRegistration(string deviceName, string vendor, string firmwareId, string hardwareId, string serialNumber, string deviceSummary)
 		{
+			this.deviceName = deviceName;
+			this.vendor = vendor;
+			this.firmwareId = firmwareId;
+			this.hardwareId = hardwareId;
+			this.serialNumber = serialNumber;
+			this.deviceSummary = deviceSummary;
 		}
 
 		/// <summary>
@@ -30,6 +33,10 @@ namespace WelmeBex.WebServices.OBDLink
 		/// </summary>
 		public string Authentication
 		{
+			get
+			{
+				return authentication;
+			}
 			set
 			{
 				authentication = value;
@@ -37,6 +44,10 @@ namespace WelmeBex.WebServices.OBDLink
 		}
 		public string DeviceName
 		{
+			get
+			{
+				return deviceName;
+			}
 			set
 			{
 				deviceName = value;
@@ -44,6 +55,10 @@ namespace WelmeBex.WebServices.OBDLink
 		}
 		public string Vendor
 		{
+			get
+			{
+				return vendor;
+			}
 			set
 			{
 				vendor = value;
@@ -51,6 +66,10 @@ namespace WelmeBex.WebServices.OBDLink
 		}
 		public string FirmwareId
 		{
+			get
+			{
+				return firmwareId;
+			}
 			set
 			{
 				firmwareId = value;
@@ -58,6 +77,10 @@ namespace WelmeBex.WebServices.OBDLink
 		}
 		public string HardwareId
 		{
+			get
+			{
+				return hardwareId;
+			}
 			set
 			{
 				hardwareId = value;
@@ -65,6 +88,10 @@ namespace WelmeBex.WebServices.OBDLink
 		}
 		public string SerialNumber
 		{
+			get
+			{
+				return serialNumber;
+			}
 			set
 			{
 				serialNumber = value;
@@ -72,6 +99,10 @@ namespace WelmeBex.WebServices.OBDLink
 		}
 		public string DeviceSummary
 		{
+			get
+			{
+				return deviceSummary;
+			}
 			set
 			{
 				deviceSummary = value;

@@ -7,6 +7,10 @@ namespace WelmeBex.WebServices.OBDLink
 	{
 		public iOSBuildInformation Build
 		{
+			get
+			{
+				return build;
+			}
 			set
 			{
 				build = value;

@@ -9,6 +9,10 @@ namespace WelmeBex.WebServices.OBDLink
 	{
 		public string DeviceId
 		{
+			get
+			{
+				return deviceId;
+			}
 			set
 			{
 				deviceId = value;
@@ -17,6 +21,10 @@ namespace WelmeBex.WebServices.OBDLink
 
 		public string Model
 		{
+			get
+			{
+				return model;
+			}
 			set
 			{
 				model = value;
@@ -25,6 +33,10 @@ namespace WelmeBex.WebServices.OBDLink
 
 		public string SystemVersion
 		{
+			get
+			{
+				return systemVersion;
+			}
 			set
 			{
 				systemVersion = value;
@@ -33,6 +45,10 @@ namespace WelmeBex.WebServices.OBDLink
 
 		public string SystemName
 		{
+			get
+			{
+				return systemName;
+			}
 			set
 			{
 				systemName = value;

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace WelmeBex.WebServices.VehicleReportingv2
 {
@@ -43,6 +45,12 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 			OBDProtocol,
 			OBDStandard
 		}
+
+		/// <summary>
+		/// The serialized name of each attribute, by key; declared first, since the fields below
+		/// read it as they initialize.
+		/// </summary>
+		private static readonly Dictionary<Key, string> SerializedObjectAttributeNames = Enum.GetValues<Key>().ToDictionary(key => key, key => key.ToString());
 
 		/// <summary>
 		/// Static readonly initializers run in textual order when the type initializes; a missing

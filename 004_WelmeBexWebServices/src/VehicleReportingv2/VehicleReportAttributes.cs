@@ -92,16 +92,16 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		internal static readonly Dictionary<Keys, string> Names;
 	}
 
-	/// <summary>
-	/// Set-only properties are skipped by XmlSerializer, which needs a public getter as well to
-	/// write a member.
-	/// </summary>
 	[Serializable]
 	[@Preserve(AllMembers = true)]
 	public class VehicleReport
 	{
 		public ReportInformation ReportInformation
 		{
+			get
+			{
+				return reportInformation;
+			}
 			set
 			{
 				reportInformation = value;
@@ -109,6 +109,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		}
 		public Vehicle Vehicle
 		{
+			get
+			{
+				return vehicle;
+			}
 			set
 			{
 				vehicle = value;
@@ -120,6 +124,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		/// </summary>
 		public List<SupportedItemBitmap> SupportedItems
 		{
+			get
+			{
+				return supportedItems;
+			}
 			set
 			{
 				supportedItems = value;
@@ -143,6 +151,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		[PrimaryKey]
 		public string Fingerprint
 		{
+			get
+			{
+				return fingerprint;
+			}
 			set
 			{
 				fingerprint = value;
@@ -150,6 +162,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		}
 		public int Version
 		{
+			get
+			{
+				return version;
+			}
 			set
 			{
 				version = value;
@@ -157,6 +173,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		}
 		public string ApplicationVersion
 		{
+			get
+			{
+				return applicationVersion;
+			}
 			set
 			{
 				applicationVersion = value;
@@ -164,6 +184,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		}
 		public string ReportingApplication
 		{
+			get
+			{
+				return reportingApplication;
+			}
 			set
 			{
 				reportingApplication = value;
@@ -171,6 +195,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		}
 		public string ReportingPlatform
 		{
+			get
+			{
+				return reportingPlatform;
+			}
 			set
 			{
 				reportingPlatform = value;
@@ -178,6 +206,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		}
 		public string ReportingAdapter
 		{
+			get
+			{
+				return reportingAdapter;
+			}
 			set
 			{
 				reportingAdapter = value;
@@ -202,6 +234,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		[XmlIgnore]
 		public SynchronizationState SynchronizationState
 		{
+			get
+			{
+				return synchronizationState;
+			}
 			set
 			{
 				synchronizationState = value;
@@ -213,6 +249,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		[PrimaryKey]
 		public string Fingerprint
 		{
+			get
+			{
+				return fingerprint;
+			}
 			set
 			{
 				fingerprint = value;
@@ -220,6 +260,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		}
 		public string Vin
 		{
+			get
+			{
+				return vin;
+			}
 			set
 			{
 				vin = value;
@@ -227,6 +271,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		}
 		public int VinSource
 		{
+			get
+			{
+				return vinSource;
+			}
 			set
 			{
 				vinSource = value;
@@ -234,6 +282,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		}
 		public int Year
 		{
+			get
+			{
+				return year;
+			}
 			set
 			{
 				year = value;
@@ -241,6 +293,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		}
 		public string Make
 		{
+			get
+			{
+				return make;
+			}
 			set
 			{
 				make = value;
@@ -248,6 +304,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		}
 		public string Model
 		{
+			get
+			{
+				return model;
+			}
 			set
 			{
 				model = value;
@@ -255,6 +315,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		}
 		public string Option
 		{
+			get
+			{
+				return option;
+			}
 			set
 			{
 				option = value;
@@ -262,6 +326,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		}
 		public int OBDProtocol
 		{
+			get
+			{
+				return obdProtocol;
+			}
 			set
 			{
 				obdProtocol = value;
@@ -269,6 +337,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		}
 		public int OBDStandard
 		{
+			get
+			{
+				return obdStandard;
+			}
 			set
 			{
 				obdStandard = value;
@@ -299,6 +371,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		[PrimaryKey, AutoIncrement]
 		public int Id
 		{
+			get
+			{
+				return id;
+			}
 			set
 			{
 				id = value;
@@ -306,6 +382,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		}
 		public string Key
 		{
+			get
+			{
+				return key;
+			}
 			set
 			{
 				key = value;
@@ -313,6 +393,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		}
 		public string Fingerprint
 		{
+			get
+			{
+				return fingerprint;
+			}
 			set
 			{
 				fingerprint = value;
@@ -320,6 +404,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		}
 		public string Ecu
 		{
+			get
+			{
+				return ecu;
+			}
 			set
 			{
 				ecu = value;
@@ -331,6 +419,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		/// </summary>
 		public int SupportedItemsRequest
 		{
+			get
+			{
+				return supportedItemsRequest;
+			}
 			set
 			{
 				supportedItemsRequest = value;
@@ -342,6 +434,10 @@ namespace WelmeBex.WebServices.VehicleReportingv2
 		/// </summary>
 		public uint SupportedItems
 		{
+			get
+			{
+				return supportedItems;
+			}
 			set
 			{
 				supportedItems = value;
