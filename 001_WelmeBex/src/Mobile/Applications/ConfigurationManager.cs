@@ -1,0 +1,26 @@
+using System;
+
+namespace WelmeBex.Mobile.Applications
+{
+	/// <summary>
+	/// Where the app's own installed files are.
+	/// </summary>
+	internal static class ConfigurationManager
+	{
+		#region Internal properties
+
+		/// <summary>
+		/// The folder the app was installed to and runs from (the app bundle), which holds
+		/// the files shipped with it, such as the licence agreement.
+		/// </summary>
+		internal static string ApplicationDirectory
+		{
+			get
+			{
+				return AppContext.BaseDirectory;
+			}
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,43 @@
+namespace WelmeBex.Shared.Localization
+{
+	/// <summary>
+	/// Keys of texts that are translated with <see cref="LocalizationExtensions.Translate"/>. Each
+	/// key is the text's English wording, so an untranslated key still reads well.
+	/// </summary>
+	public static class LanguageKeys
+	{
+		#region Public constants
+
+		/// <summary>
+		/// Title of a button that closes a message.
+		/// </summary>
+		public const string OK = "OK";
+
+		/// <summary>
+		/// Title of the message of an error.
+		/// </summary>
+		public const string Error = "Error";
+
+		/// <summary>
+		/// Title of the button that stops the sending of anonymous statistics.
+		/// </summary>
+		public const string Opt_Out = "Opt Out";
+
+		/// <summary>
+		/// Title of the button that shows the debug log.
+		/// </summary>
+		public const string Show_Debug_Log = "Show Debug Log";
+
+		/// <summary>
+		/// Title of the button that shows further information.
+		/// </summary>
+		public const string Other_Information = "Other Information";
+
+		/// <summary>
+		/// Title of the button that sends a bug report or a request for an enhancement.
+		/// </summary>
+		public const string ReportBugOrRequestEnhancement = "Report a Bug or Request an Enhancement";
+
+		#endregion
+	}
+}
