@@ -1,0 +1,116 @@
+using System;
+using System.Diagnostics;
+
+namespace WelmeBex.OBD2.Connection
+{
+	/// <summary>
+	/// The scan tool operations the home and diagnostics screens start: connect to the saved adapter,
+	/// disconnect, pick the answering ECU, read the monitor status; and the connection status they show.
+	/// </summary>
+	public sealed class ScanToolOperations
+	{
+		#region Private fields
+
+		private static readonly ScanToolOperations instance = new ScanToolOperations();
+
+		#endregion
+
+		#region Initialization
+
+		private ScanToolOperations()
+		{
+		}
+
+		#endregion
+
+		#region Public members
+
+		/// <summary>
+		/// The app's scan tool operations.
+		/// </summary>
+		public static ScanToolOperations Instance
+		{
+			get
+			{
+				return instance;
+			}
+		}
+
+		/// <summary>
+		/// Raised each time the scan tool connection's status changes (mostly on a background thread).
+		/// </summary>
+		public event EventHandler<ConnectionStatusDetailsEventArgs> ConnectionStatusDetailsChanged
+		{
+			add
+			{
+				ScanTool.Instance.ConnectionDetailsChanged += value;
+			}
+			remove
+			{
+				ScanTool.Instance.ConnectionDetailsChanged -= value;
+			}
+		}
+
+		/// <summary>
+		/// The scan tool connection's status, protocol, VIN and last failure reason.
+		/// </summary>
+		public ConnectionStatusDetails ConnectionStatusDetails
+		{
+			get
+			{
+				return ScanTool.Instance.ConnectionDetails;
+			}
+		}
+
+		/// <summary>
+		/// Starts connecting (in the background) to the adapter of the saved communication settings, with the
+		/// saved protocol (AUTO: the adapter searches), unless the scan tool is connected or connecting
+		/// already. The outcome comes through <see cref="ConnectionStatusDetailsChanged"/>.
+		/// </summary>
+		public void ConnectToSavedScanTool()
+		{
+			ScanTool scanTool = ScanTool.Instance;
+			if (scanTool.ConnectionDetails.ConnectionStatus != ConnectionStatus.Disconnected)
+				return;
+			CommunicationProtocol protocol = scanTool.CommunicationSettings.Protocol;
+			scanTool.BeginConnect(!protocol.IsSpecific(), null, null);
+		}
+
+		/// <summary>
+		/// Ends the scan tool connection (or the attempt in progress).
+		/// </summary>
+		public void Disconnect()
+		{
+			ScanTool.Instance.Disconnect();
+		}
+
+		/// <summary>
+		/// Makes the ECU at <paramref name="index"/> among those that answered (see
+		/// <see cref="SelectedECUEventArgs.Index"/>) the one whose replies are used; -1 goes back to the automatic
+		/// choice. Applies while connected on <paramref name="protocol"/>.
+		/// </summary>
+		public void SelectECU(int index, CommunicationProtocol protocol)
+		{
+			ScanTool.Instance.SelectEcu(index, protocol);
+		}
+
+		/// <summary>
+		/// Reads the monitor status (service 01 PID 01); null when the scan tool is not connected or the
+		/// vehicle does not give it.
+		/// </summary>
+		public MonitorStatusInfo getMonitorStatus()
+		{
+			try
+			{
+				return ScanTool.Instance.ReadMonitorStatus();
+			}
+			catch (ScanToolException ex)
+			{
+				Trace.WriteLine("Reading the monitor status failed: " + ex.Message);
+				return null;
+			}
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,18 @@
+namespace WelmeBex.OBD2
+{
+	/// <summary>
+	/// The adapter the scan tool is connected to, as it identifies itself.
+	/// </summary>
+	public interface IElmDevice
+	{
+		/// <summary>
+		/// The adapter's identification line (its answer to ATI, e.g. "ELM327 v1.5").
+		/// </summary>
+		string Identification { get; }
+
+		/// <summary>
+		/// The command set version in the identification (e.g. "1.5"); empty when it names none.
+		/// </summary>
+		string Version { get; }
+	}
+}
