@@ -9,6 +9,42 @@ namespace Foundation
 	public class NSObject : IDisposable
 	{
 		/// <summary>
+		/// Creates the object.
+		/// </summary>
+		public NSObject()
+		{
+		}
+
+		/// <summary>
+		/// Creates the object for an existing native handle.
+		/// </summary>
+		public NSObject(IntPtr handle)
+		{
+			Handle = handle;
+		}
+
+		/// <summary>
+		/// The native handle the object was made for (zero when made here).
+		/// </summary>
+		public IntPtr Handle { get; private set; }
+
+		/// <summary>
+		/// Runs the action on the main thread and waits for it: inline when already there.
+		/// </summary>
+		public void InvokeOnMainThread(Action action)
+		{
+			MainThreadQueue.Invoke(action);
+		}
+
+		/// <summary>
+		/// Queues the action for the main thread and returns at once.
+		/// </summary>
+		public void BeginInvokeOnMainThread(Action action)
+		{
+			MainThreadQueue.Post(action);
+		}
+
+		/// <summary>
 		/// Releases the object.
 		/// </summary>
 		public void Dispose()

@@ -1,0 +1,25 @@
+// Stand-in of the BTProgressHUD library: BTProgressHUD, which shows and hides the progress view.
+namespace BigTed
+{
+	/// <summary>
+	/// Shows a status over the whole screen while work goes on.
+	/// </summary>
+	public static class BTProgressHUD
+	{
+		/// <summary>
+		/// Shows the status (or replaces the one shown).
+		/// </summary>
+		public static void Show(string status, ProgressHUD.MaskType maskType = ProgressHUD.MaskType.None)
+		{
+			ProgressHUD.Shared.Show(status, maskType);
+		}
+
+		/// <summary>
+		/// Hides the status.
+		/// </summary>
+		public static void Dismiss()
+		{
+			ProgressHUD.Shared.Dismiss();
+		}
+	}
+}

@@ -1,0 +1,39 @@
+// Stand-in of the MonoTouch.Dialog library: StyledStringElement, a text row with its own colours.
+using UIKit;
+
+namespace MonoTouch.Dialog
+{
+	/// <summary>
+	/// A row of text with its own text and background colours.
+	/// </summary>
+	public class StyledStringElement : Element
+	{
+		/// <summary>
+		/// Creates the row with its caption.
+		/// </summary>
+		public StyledStringElement(string caption) : base(caption)
+		{
+		}
+
+		/// <summary>
+		/// The row's background colour.
+		/// </summary>
+		public UIColor BackgroundColor { get; set; }
+
+		/// <summary>
+		/// The text colour.
+		/// </summary>
+		public UIColor TextColor { get; set; }
+
+		/// <summary>
+		/// The cell: the caption in the element's colours.
+		/// </summary>
+		public override UITableViewCell GetCell(UITableView tv)
+		{
+			UITableViewCell cell = base.GetCell(tv);
+			cell.BackgroundColor = BackgroundColor;
+			cell.TextLabel.TextColor = TextColor;
+			return cell;
+		}
+	}
+}

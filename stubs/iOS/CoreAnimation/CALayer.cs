@@ -1,0 +1,28 @@
+// Stand-in of iOS's CoreAnimation.CALayer (host): a view's layer, holding its border settings.
+using System;
+using CoreGraphics;
+using Foundation;
+
+namespace CoreAnimation
+{
+	/// <summary>
+	/// The layer behind a view.
+	/// </summary>
+	public class CALayer : NSObject
+	{
+		/// <summary>
+		/// Colour of the border.
+		/// </summary>
+		public CGColor BorderColor { get; set; }
+
+		/// <summary>
+		/// Width of the border.
+		/// </summary>
+		public nfloat BorderWidth { get; set; }
+
+		/// <summary>
+		/// Radius of the rounded corners.
+		/// </summary>
+		public nfloat CornerRadius { get; set; }
+	}
+}

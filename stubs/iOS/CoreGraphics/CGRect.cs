@@ -1,0 +1,88 @@
+// Stand-in of iOS's CoreGraphics.CGRect (host): a rectangle.
+using System;
+using System.Globalization;
+
+namespace CoreGraphics
+{
+	/// <summary>
+	/// A rectangle: origin and size.
+	/// </summary>
+	public struct CGRect
+	{
+		/// <summary>
+		/// Creates the rectangle.
+		/// </summary>
+		public CGRect(nfloat x, nfloat y, nfloat width, nfloat height)
+		{
+			X = x;
+			Y = y;
+			Width = width;
+			Height = height;
+		}
+
+		/// <summary>
+		/// The empty rectangle at the origin.
+		/// </summary>
+		public static readonly CGRect Empty = new CGRect(0, 0, 0, 0);
+
+		/// <summary>
+		/// Left edge.
+		/// </summary>
+		public nfloat X { get; set; }
+
+		/// <summary>
+		/// Top edge.
+		/// </summary>
+		public nfloat Y { get; set; }
+
+		/// <summary>
+		/// The width.
+		/// </summary>
+		public nfloat Width { get; set; }
+
+		/// <summary>
+		/// The height.
+		/// </summary>
+		public nfloat Height { get; set; }
+
+		/// <summary>
+		/// Bottom edge: Y plus Height.
+		/// </summary>
+		public nfloat Bottom
+		{
+			get { return Y + Height; }
+		}
+
+		/// <summary>
+		/// The left edge.
+		/// </summary>
+		public nfloat GetMinX()
+		{
+			return X;
+		}
+
+		/// <summary>
+		/// The horizontal middle.
+		/// </summary>
+		public nfloat GetMidX()
+		{
+			return X + Width / 2;
+		}
+
+		/// <summary>
+		/// The vertical middle.
+		/// </summary>
+		public nfloat GetMidY()
+		{
+			return Y + Height / 2;
+		}
+
+		/// <summary>
+		/// The rectangle as text.
+		/// </summary>
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "{{X={0}, Y={1}, Width={2}, Height={3}}}", X.Value, Y.Value, Width.Value, Height.Value);
+		}
+	}
+}

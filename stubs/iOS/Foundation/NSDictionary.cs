@@ -1,0 +1,69 @@
+// Stand-in of iOS's Foundation.NSDictionary (host): an immutable map of objects, enumerable as pairs.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Foundation
+{
+	/// <summary>
+	/// A map from key objects to value objects.
+	/// </summary>
+	public class NSDictionary : NSObject, IEnumerable<KeyValuePair<NSObject, NSObject>>
+	{
+		readonly Dictionary<NSObject, NSObject> entries = new Dictionary<NSObject, NSObject>();
+
+		/// <summary>
+		/// Creates an empty dictionary.
+		/// </summary>
+		public NSDictionary()
+		{
+		}
+
+		/// <summary>
+		/// The value stored under the key, or null.
+		/// </summary>
+		public NSObject this[NSObject key]
+		{
+			get
+			{
+				NSObject value;
+				return key != null && entries.TryGetValue(key, out value) ? value : null;
+			}
+		}
+
+		/// <summary>
+		/// The key and value pairs.
+		/// </summary>
+		public IEnumerator<KeyValuePair<NSObject, NSObject>> GetEnumerator()
+		{
+			return entries.GetEnumerator();
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return GetEnumerator();
+		}
+	}
+
+	/// <summary>
+	/// A map whose keys and values have the given types.
+	/// </summary>
+	public class NSDictionary<TKey, TValue> : NSDictionary
+		where TKey : NSObject
+		where TValue : NSObject
+	{
+		/// <summary>
+		/// Creates an empty dictionary.
+		/// </summary>
+		public NSDictionary()
+		{
+		}
+
+		/// <summary>
+		/// The value stored under the key, or null.
+		/// </summary>
+		public TValue this[TKey key]
+		{
+			get { return base[key] as TValue; }
+		}
+	}
+}

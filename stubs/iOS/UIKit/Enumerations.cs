@@ -1,0 +1,220 @@
+// Stand-in of iOS's UIKit enumerations (host): the values the app and the stand-in use.
+namespace UIKit
+{
+	/// <summary>
+	/// The state a control's title, image or colour is set for.
+	/// </summary>
+	public enum UIControlState
+	{
+		Normal = 0,
+		Highlighted = 1,
+		Disabled = 2,
+		Selected = 4
+	}
+
+	/// <summary>
+	/// The look of a button.
+	/// </summary>
+	public enum UIButtonType
+	{
+		Custom = 0
+	}
+
+	/// <summary>
+	/// The look of a bar button.
+	/// </summary>
+	public enum UIBarButtonItemStyle
+	{
+		Plain = 0,
+		Done = 2
+	}
+
+	/// <summary>
+	/// The built-in bar buttons.
+	/// </summary>
+	public enum UIBarButtonSystemItem
+	{
+		Done = 0,
+		FlexibleSpace = 5
+	}
+
+	/// <summary>
+	/// The kind of an alert action.
+	/// </summary>
+	public enum UIAlertActionStyle
+	{
+		Default = 0,
+		Cancel = 1,
+		Destructive = 2
+	}
+
+	/// <summary>
+	/// Whether an alert controller is an action sheet or an alert.
+	/// </summary>
+	public enum UIAlertControllerStyle
+	{
+		ActionSheet = 0,
+		Alert = 1
+	}
+
+	/// <summary>
+	/// How a presented controller covers the screen.
+	/// </summary>
+	public enum UIModalPresentationStyle
+	{
+		Automatic = -2,
+		FullScreen = 0,
+		FormSheet = 2
+	}
+
+	/// <summary>
+	/// The orientation of the interface.
+	/// </summary>
+	public enum UIInterfaceOrientation
+	{
+		Portrait = 1,
+		PortraitUpsideDown = 2
+	}
+
+	/// <summary>
+	/// Alignment of text.
+	/// </summary>
+	public enum UITextAlignment
+	{
+		Left = 0,
+		Center = 1,
+		Right = 2
+	}
+
+	/// <summary>
+	/// How text that does not fit is broken.
+	/// </summary>
+	public enum UILineBreakMode
+	{
+		WordWrap = 0,
+		TailTruncation = 4
+	}
+
+	/// <summary>
+	/// How a view's content fills its bounds.
+	/// </summary>
+	public enum UIViewContentMode
+	{
+		ScaleToFill = 0,
+		ScaleAspectFit = 1,
+		TopRight = 9
+	}
+
+	/// <summary>
+	/// Priorities of layout constraints.
+	/// </summary>
+	public enum UILayoutPriority
+	{
+		DefaultHigh = 750
+	}
+
+	/// <summary>
+	/// The axis a layout setting is for.
+	/// </summary>
+	public enum UILayoutConstraintAxis
+	{
+		Horizontal = 0,
+		Vertical = 1
+	}
+
+	/// <summary>
+	/// Directions a popover's arrow may point.
+	/// </summary>
+	public enum UIPopoverArrowDirection : ulong
+	{
+		Up = 1
+	}
+
+	/// <summary>
+	/// The look of a table.
+	/// </summary>
+	public enum UITableViewStyle
+	{
+		Plain = 0,
+		Grouped = 1
+	}
+
+	/// <summary>
+	/// The layout of a table cell's labels.
+	/// </summary>
+	public enum UITableViewCellStyle
+	{
+		Default = 0,
+		Value1 = 1
+	}
+
+	/// <summary>
+	/// How a selected cell looks.
+	/// </summary>
+	public enum UITableViewCellSelectionStyle
+	{
+		None = 0
+	}
+
+	/// <summary>
+	/// The editing action of a cell.
+	/// </summary>
+	public enum UITableViewCellEditingStyle
+	{
+		None = 0,
+		Delete = 1
+	}
+
+	/// <summary>
+	/// The mark at the right of a cell.
+	/// </summary>
+	public enum UITableViewCellAccessory
+	{
+		None = 0,
+		DisclosureIndicator = 1,
+		Checkmark = 3
+	}
+
+	/// <summary>
+	/// How a split view shows its panes.
+	/// </summary>
+	public enum UISplitViewControllerDisplayMode
+	{
+		Automatic = 0,
+		PrimaryHidden = 1
+	}
+
+	/// <summary>
+	/// The look of the status bar.
+	/// </summary>
+	public enum UIStatusBarStyle
+	{
+		Default = 0,
+		LightContent = 1
+	}
+
+	/// <summary>
+	/// The look of a bar.
+	/// </summary>
+	public enum UIBarStyle
+	{
+		Default = 0
+	}
+
+	/// <summary>
+	/// Whether the app is in front.
+	/// </summary>
+	public enum UIApplicationState
+	{
+		Active = 0
+	}
+
+	/// <summary>
+	/// The kind of device.
+	/// </summary>
+	public enum UIUserInterfaceIdiom
+	{
+		Phone = 0,
+		Pad = 1
+	}
+}

@@ -1,0 +1,110 @@
+// Stand-in of iOS's UIKit.NSLayoutConstraint and its anchors (host): constraints are kept, never solved.
+using System;
+using Foundation;
+
+namespace UIKit
+{
+	/// <summary>
+	/// A relation between two layout anchors. The stand-in has no layout engine: it only holds
+	/// whether the constraint is active.
+	/// </summary>
+	public class NSLayoutConstraint : NSObject
+	{
+		internal NSLayoutConstraint(object firstAnchor, object secondAnchor, nfloat constant)
+		{
+			FirstAnchor = firstAnchor;
+			SecondAnchor = secondAnchor;
+			Constant = constant;
+		}
+
+		/// <summary>
+		/// Whether the constraint takes part in layout.
+		/// </summary>
+		public bool Active { get; set; }
+
+		/// <summary>
+		/// The anchor constrained.
+		/// </summary>
+		internal object FirstAnchor { get; private set; }
+
+		/// <summary>
+		/// The anchor it is tied to, or null for a fixed size.
+		/// </summary>
+		internal object SecondAnchor { get; private set; }
+
+		/// <summary>
+		/// The distance or size.
+		/// </summary>
+		internal nfloat Constant { get; private set; }
+	}
+
+	/// <summary>
+	/// A horizontal edge of a view or guide.
+	/// </summary>
+	public class NSLayoutXAxisAnchor : NSObject
+	{
+		internal NSLayoutXAxisAnchor()
+		{
+		}
+
+		/// <summary>
+		/// Keeps this edge on the other one.
+		/// </summary>
+		public NSLayoutConstraint ConstraintEqualTo(NSLayoutXAxisAnchor anchor)
+		{
+			return new NSLayoutConstraint(this, anchor, 0);
+		}
+
+		/// <summary>
+		/// Keeps this edge at a distance from the other one.
+		/// </summary>
+		public NSLayoutConstraint ConstraintEqualTo(NSLayoutXAxisAnchor anchor, nfloat constant)
+		{
+			return new NSLayoutConstraint(this, anchor, constant);
+		}
+	}
+
+	/// <summary>
+	/// A vertical edge of a view or guide.
+	/// </summary>
+	public class NSLayoutYAxisAnchor : NSObject
+	{
+		internal NSLayoutYAxisAnchor()
+		{
+		}
+
+		/// <summary>
+		/// Keeps this edge on the other one.
+		/// </summary>
+		public NSLayoutConstraint ConstraintEqualTo(NSLayoutYAxisAnchor anchor)
+		{
+			return new NSLayoutConstraint(this, anchor, 0);
+		}
+
+		/// <summary>
+		/// Keeps this edge at a distance from the other one.
+		/// </summary>
+		public NSLayoutConstraint ConstraintEqualTo(NSLayoutYAxisAnchor anchor, nfloat constant)
+		{
+			return new NSLayoutConstraint(this, anchor, constant);
+		}
+	}
+
+	/// <summary>
+	/// A width or height of a view.
+	/// </summary>
+	public class NSLayoutDimension : NSObject
+	{
+		internal NSLayoutDimension()
+		{
+		}
+
+		/// <summary>
+		/// Fixes the size.
+		/// </summary>
+		public NSLayoutConstraint ConstraintEqualTo(nfloat constant)
+		{
+			return new NSLayoutConstraint(this, null, constant);
+		}
+	}
+}

@@ -1,0 +1,60 @@
+// Stand-in of iOS's UIKit.UIFont (host): a font, known by its size and weight.
+using System;
+using Foundation;
+
+namespace UIKit
+{
+	/// <summary>
+	/// A font.
+	/// </summary>
+	public class UIFont : NSObject
+	{
+		UIFont(nfloat pointSize, bool bold)
+		{
+			PointSize = pointSize;
+			IsBold = bold;
+		}
+
+		/// <summary>
+		/// The standard size of label text.
+		/// </summary>
+		public static nfloat LabelFontSize
+		{
+			get { return 17; }
+		}
+
+		/// <summary>
+		/// The size in points.
+		/// </summary>
+		public nfloat PointSize { get; private set; }
+
+		/// <summary>
+		/// The height of a line of text: 1.2 times the size.
+		/// </summary>
+		public nfloat LineHeight
+		{
+			get { return PointSize * 1.2f; }
+		}
+
+		/// <summary>
+		/// Whether the font is bold.
+		/// </summary>
+		internal bool IsBold { get; private set; }
+
+		/// <summary>
+		/// The system font in the given size.
+		/// </summary>
+		public static UIFont SystemFontOfSize(nfloat size)
+		{
+			return new UIFont(size, false);
+		}
+
+		/// <summary>
+		/// The bold system font in the given size.
+		/// </summary>
+		public static UIFont BoldSystemFontOfSize(nfloat size)
+		{
+			return new UIFont(size, true);
+		}
+	}
+}

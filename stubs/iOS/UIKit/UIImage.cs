@@ -1,0 +1,45 @@
+// Stand-in of iOS's UIKit.UIImage (host): a blank placeholder image for any name.
+using Foundation;
+
+namespace UIKit
+{
+	/// <summary>
+	/// An image. The stand-in has no pixels: every name gives a blank image that remembers it.
+	/// </summary>
+	public class UIImage : NSObject
+	{
+		UIImage(string name)
+		{
+			Name = name;
+		}
+
+		/// <summary>
+		/// The name or file the image was asked for.
+		/// </summary>
+		internal string Name { get; private set; }
+
+		/// <summary>
+		/// The image with the given name in the app bundle (a blank placeholder).
+		/// </summary>
+		public static UIImage FromBundle(string name)
+		{
+			return new UIImage(name);
+		}
+
+		/// <summary>
+		/// The image in the given file, not cached (a blank placeholder).
+		/// </summary>
+		public static UIImage FromFileUncached(string filename)
+		{
+			return new UIImage(filename);
+		}
+
+		/// <summary>
+		/// The name the image was asked for.
+		/// </summary>
+		public override string ToString()
+		{
+			return Name;
+		}
+	}
+}

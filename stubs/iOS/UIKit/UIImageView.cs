@@ -1,0 +1,23 @@
+// Stand-in of iOS's UIKit.UIImageView (host): a view holding an image.
+using CoreGraphics;
+
+namespace UIKit
+{
+	/// <summary>
+	/// A view that shows an image.
+	/// </summary>
+	public class UIImageView : UIView
+	{
+		/// <summary>
+		/// Creates the view with its frame.
+		/// </summary>
+		public UIImageView(CGRect frame) : base(frame)
+		{
+		}
+
+		/// <summary>
+		/// The image shown.
+		/// </summary>
+		public UIImage Image { get; set; }
+	}
+}

@@ -1,0 +1,324 @@
+// Stand-in of iOS's UIKit.UIView (host): a view holding its frame, colours, visibility and subviews.
+using System;
+using System.Collections.Generic;
+using CoreAnimation;
+using CoreGraphics;
+using Foundation;
+
+namespace UIKit
+{
+	/// <summary>
+	/// A rectangle on the screen with subviews. The stand-in keeps the view's state; it lays out
+	/// and draws nothing by itself.
+	/// </summary>
+	public class UIView : NSObject
+	{
+		readonly List<UIView> subviews = new List<UIView>();
+		CGRect frame;
+		CALayer layer;
+		NSLayoutXAxisAnchor leadingAnchor;
+		NSLayoutXAxisAnchor trailingAnchor;
+		NSLayoutYAxisAnchor topAnchor;
+		NSLayoutYAxisAnchor bottomAnchor;
+		NSLayoutDimension heightAnchor;
+		UILayoutGuide safeAreaLayoutGuide;
+
+		/// <summary>
+		/// Creates an empty view.
+		/// </summary>
+		public UIView()
+		{
+			TranslatesAutoresizingMaskIntoConstraints = true;
+		}
+
+		/// <summary>
+		/// Creates the view with its frame.
+		/// </summary>
+		public UIView(CGRect frame) : this()
+		{
+			this.frame = frame;
+		}
+
+		/// <summary>
+		/// Creates the view for an existing native handle.
+		/// </summary>
+		public UIView(IntPtr handle) : base(handle)
+		{
+			TranslatesAutoresizingMaskIntoConstraints = true;
+		}
+
+		/// <summary>
+		/// The defaults set for all views.
+		/// </summary>
+		public static UIViewAppearance Appearance { get; } = new UIViewAppearance();
+
+		#region Geometry
+
+		/// <summary>
+		/// Position and size in the superview.
+		/// </summary>
+		public CGRect Frame
+		{
+			get { return frame; }
+			set { frame = value; }
+		}
+
+		/// <summary>
+		/// The view's own coordinates: its size at the origin. Setting it keeps the centre.
+		/// </summary>
+		public CGRect Bounds
+		{
+			get { return new CGRect(0, 0, frame.Width, frame.Height); }
+			set
+			{
+				CGPoint center = Center;
+				frame = new CGRect(center.X - value.Width / 2, center.Y - value.Height / 2, value.Width, value.Height);
+			}
+		}
+
+		/// <summary>
+		/// The middle of the frame. Setting it moves the view.
+		/// </summary>
+		public CGPoint Center
+		{
+			get { return new CGPoint(frame.GetMidX(), frame.GetMidY()); }
+			set { frame = new CGRect(value.X - frame.Width / 2, value.Y - frame.Height / 2, frame.Width, frame.Height); }
+		}
+
+		/// <summary>
+		/// Space kept inside the view's edges.
+		/// </summary>
+		public UIEdgeInsets LayoutMargins { get; set; }
+
+		/// <summary>
+		/// Whether the frame is turned into constraints.
+		/// </summary>
+		public bool TranslatesAutoresizingMaskIntoConstraints { get; set; }
+
+		/// <summary>
+		/// The leading edge, for constraints.
+		/// </summary>
+		public NSLayoutXAxisAnchor LeadingAnchor
+		{
+			get { return leadingAnchor ?? (leadingAnchor = new NSLayoutXAxisAnchor()); }
+		}
+
+		/// <summary>
+		/// The trailing edge, for constraints.
+		/// </summary>
+		public NSLayoutXAxisAnchor TrailingAnchor
+		{
+			get { return trailingAnchor ?? (trailingAnchor = new NSLayoutXAxisAnchor()); }
+		}
+
+		/// <summary>
+		/// The top edge, for constraints.
+		/// </summary>
+		public NSLayoutYAxisAnchor TopAnchor
+		{
+			get { return topAnchor ?? (topAnchor = new NSLayoutYAxisAnchor()); }
+		}
+
+		/// <summary>
+		/// The bottom edge, for constraints.
+		/// </summary>
+		public NSLayoutYAxisAnchor BottomAnchor
+		{
+			get { return bottomAnchor ?? (bottomAnchor = new NSLayoutYAxisAnchor()); }
+		}
+
+		/// <summary>
+		/// The height, for constraints.
+		/// </summary>
+		public NSLayoutDimension HeightAnchor
+		{
+			get { return heightAnchor ?? (heightAnchor = new NSLayoutDimension()); }
+		}
+
+		/// <summary>
+		/// The area not covered by bars and the home indicator.
+		/// </summary>
+		public UILayoutGuide SafeAreaLayoutGuide
+		{
+			get { return safeAreaLayoutGuide ?? (safeAreaLayoutGuide = new UILayoutGuide()); }
+		}
+
+		/// <summary>
+		/// How much the view wants to stay no bigger than its content (kept, not used).
+		/// </summary>
+		public void SetContentHuggingPriority(float priority, UILayoutConstraintAxis axis)
+		{
+		}
+
+		/// <summary>
+		/// Lays out the subviews; called on each layout pass the host runs.
+		/// </summary>
+		public virtual void LayoutSubviews()
+		{
+		}
+
+		/// <summary>
+		/// Resizes the view to its content (the stand-in has no text metrics, so keeps the size).
+		/// </summary>
+		public void SizeToFit()
+		{
+		}
+
+		#endregion
+
+		#region Looks
+
+		/// <summary>
+		/// The background colour.
+		/// </summary>
+		public UIColor BackgroundColor { get; set; }
+
+		/// <summary>
+		/// The tint colour.
+		/// </summary>
+		public UIColor TintColor { get; set; }
+
+		/// <summary>
+		/// Whether the view, and so its subviews, is hidden.
+		/// </summary>
+		public bool Hidden { get; set; }
+
+		/// <summary>
+		/// How the content fills the view.
+		/// </summary>
+		public UIViewContentMode ContentMode { get; set; }
+
+		/// <summary>
+		/// Whether the view takes several touches at once.
+		/// </summary>
+		public bool MultipleTouchEnabled { get; set; }
+
+		/// <summary>
+		/// The layer behind the view.
+		/// </summary>
+		public CALayer Layer
+		{
+			get { return layer ?? (layer = new CALayer()); }
+		}
+
+		/// <summary>
+		/// Marks the view for drawing (nothing is drawn in the stand-in).
+		/// </summary>
+		public void SetNeedsDisplay()
+		{
+		}
+
+		/// <summary>
+		/// Draws the view into the current context; never called by the stand-in.
+		/// </summary>
+		public virtual void Draw(CGRect rect)
+		{
+		}
+
+		#endregion
+
+		#region Hierarchy
+
+		/// <summary>
+		/// The subviews, back to front.
+		/// </summary>
+		public UIView[] Subviews
+		{
+			get { return subviews.ToArray(); }
+		}
+
+		/// <summary>
+		/// The view this one is in.
+		/// </summary>
+		public UIView Superview { get; private set; }
+
+		/// <summary>
+		/// Adds a view in front of the others (moving it from its old superview).
+		/// </summary>
+		public void AddSubview(UIView view)
+		{
+			if (view == null || view == this)
+			{
+				return;
+			}
+			view.RemoveFromSuperview();
+			subviews.Add(view);
+			view.Superview = this;
+		}
+
+		/// <summary>
+		/// Adds views in order.
+		/// </summary>
+		public void AddSubviews(params UIView[] views)
+		{
+			if (views == null)
+			{
+				return;
+			}
+			foreach (UIView view in views)
+			{
+				AddSubview(view);
+			}
+		}
+
+		/// <summary>
+		/// Takes the view out of its superview.
+		/// </summary>
+		public void RemoveFromSuperview()
+		{
+			if (Superview != null)
+			{
+				Superview.subviews.Remove(this);
+				Superview = null;
+			}
+		}
+
+		/// <summary>
+		/// Moves a subview behind the others.
+		/// </summary>
+		public void SendSubviewToBack(UIView view)
+		{
+			if (subviews.Remove(view))
+			{
+				subviews.Insert(0, view);
+			}
+		}
+
+		/// <summary>
+		/// Runs LayoutSubviews on this view and then on its subviews.
+		/// </summary>
+		internal void LayoutTree()
+		{
+			LayoutSubviews();
+			foreach (UIView view in Subviews)
+			{
+				view.LayoutTree();
+			}
+		}
+
+		#endregion
+
+		/// <summary>
+		/// Defaults for views of a kind.
+		/// </summary>
+		public class UIViewAppearance
+		{
+			/// <summary>
+			/// Creates an empty set of defaults.
+			/// </summary>
+			internal UIViewAppearance()
+			{
+			}
+
+			/// <summary>
+			/// Default background colour.
+			/// </summary>
+			public UIColor BackgroundColor { get; set; }
+
+			/// <summary>
+			/// Default tint colour.
+			/// </summary>
+			public UIColor TintColor { get; set; }
+		}
+	}
+}
