@@ -29,7 +29,7 @@ namespace WelmeBex.Tests.WebServices
 			OBDLinkiOSRegistration registration = new OBDLinkiOSRegistration
 			{
 				Authentication = "token",
-				DeviceName = "OBDLink MX",
+				DeviceName = "Wi-Fi adapter",
 				SerialNumber = "SN-42",
 				Build = new iOSBuildInformation { Model = "iPhone", SystemVersion = "17.1" }
 			};
@@ -37,7 +37,7 @@ namespace WelmeBex.Tests.WebServices
 			OBDLinkiOSRegistration read = RoundTrip(registration, out string xml);
 
 			Assert.Equal("token", read.Authentication);
-			Assert.Equal("OBDLink MX", read.DeviceName);
+			Assert.Equal("Wi-Fi adapter", read.DeviceName);
 			Assert.Equal("SN-42", read.SerialNumber);
 			Assert.Equal("iPhone", read.Build.Model);
 			Assert.Equal("17.1", read.Build.SystemVersion);
