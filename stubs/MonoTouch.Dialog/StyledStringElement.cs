@@ -1,4 +1,6 @@
 // Stand-in of the MonoTouch.Dialog library: StyledStringElement, a text row with its own colours.
+using System;
+using Foundation;
 using UIKit;
 
 namespace MonoTouch.Dialog
@@ -18,6 +20,28 @@ namespace MonoTouch.Dialog
 		/// <summary>
 		/// The row's background colour.
 		/// </summary>
+		/// <summary>
+		/// A row that runs tapped when it is selected.
+		/// </summary>
+		public StyledStringElement(string caption, Action tapped) : base(caption)
+		{
+			Tapped += tapped;
+		}
+
+		/// <summary>
+		/// Raised when the row is selected.
+		/// </summary>
+		public event Action Tapped;
+
+		public override void Selected(DialogViewController dvc, UITableView tableView, NSIndexPath path)
+		{
+			Action tapped = Tapped;
+			if (tapped != null)
+			{
+				tapped();
+			}
+		}
+
 		public UIColor BackgroundColor { get; set; }
 
 		/// <summary>

@@ -13,7 +13,7 @@ namespace DorsaRio
 			// A null principal class means UIKit creates the plain UIApplication. The delegate is
 			// found by its registered name, so this string must match the name the app delegate is
 			// registered under.
-			UIApplication.Main(args, null, "DorsaRioAppDelegate");
+			UIApplication.Main(args, null, "AppDelegate");
 		}
 	}
 }

@@ -195,6 +195,40 @@ namespace WelmeBex.OBD2
 			}
 		}
 
+		/// <summary>
+		/// Whether the adapter sends PID values by cycling through them on its own; the ELM327 adapters answer
+		/// request by request, so it never does.
+		/// </summary>
+		public bool SupportsCyclingToXferData
+		{
+			get
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Set to ask a cycling adapter to stop, until the request is taken in.
+		/// </summary>
+		public bool ShouldStopScan { get; set; }
+
+		/// <summary>
+		/// The ECU whose replies are used: the selected one, else (automatic choice) the first that answered;
+		/// null while not connected.
+		/// </summary>
+		internal EcuId SelectedEcu
+		{
+			get
+			{
+				lock (this.sync)
+				{
+					if (this.session == null)
+						return null;
+					return this.session.SelectedEcu.IsUnknown ? this.session.Ecus.FirstOrDefault() : this.session.SelectedEcu;
+				}
+			}
+		}
+
 		#endregion
 
 		#region Public methods

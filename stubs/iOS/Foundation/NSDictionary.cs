@@ -33,6 +33,11 @@ namespace Foundation
 		/// <summary>
 		/// The key and value pairs.
 		/// </summary>
+		internal void Add(NSObject key, NSObject value)
+		{
+			entries[key] = value;
+		}
+
 		public IEnumerator<KeyValuePair<NSObject, NSObject>> GetEnumerator()
 		{
 			return entries.GetEnumerator();
@@ -64,6 +69,19 @@ namespace Foundation
 		public TValue this[TKey key]
 		{
 			get { return base[key] as TValue; }
+		}
+
+		/// <summary>
+		/// A dictionary of the first count keys, each with the object at its index.
+		/// </summary>
+		public static NSDictionary<TKey, TValue> FromObjectsAndKeys(TValue[] objects, TKey[] keys, nint count)
+		{
+			NSDictionary<TKey, TValue> dictionary = new NSDictionary<TKey, TValue>();
+			for (int i = 0; i < count; i++)
+			{
+				dictionary.Add(keys[i], objects[i]);
+			}
+			return dictionary;
 		}
 	}
 }

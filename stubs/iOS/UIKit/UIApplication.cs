@@ -9,7 +9,7 @@ namespace UIKit
 	/// <summary>
 	/// The running app.
 	/// </summary>
-	public class UIApplication : NSObject
+	public partial class UIApplication : NSObject
 	{
 		static UIApplication sharedApplication;
 

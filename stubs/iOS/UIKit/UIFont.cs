@@ -56,5 +56,13 @@ namespace UIKit
 		{
 			return new UIFont(size, true);
 		}
+
+		/// <summary>
+		/// The named font in the given size (every name gives the system font here).
+		/// </summary>
+		public static UIFont FromName(string name, nfloat size)
+		{
+			return new UIFont(size, false);
+		}
 	}
 }

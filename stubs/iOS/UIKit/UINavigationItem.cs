@@ -19,6 +19,14 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Creates an item with the given title.
+		/// </summary>
+		public UINavigationItem(string title)
+		{
+			Title = title;
+		}
+
+		/// <summary>
 		/// The title shown (when unset, the controller's title is shown).
 		/// </summary>
 		public string Title { get; set; }

@@ -78,6 +78,11 @@ namespace UIKit
 		public UIView TableFooterView { get; set; }
 
 		/// <summary>
+		/// Space around the table's content.
+		/// </summary>
+		public UIEdgeInsets ContentInset { get; set; }
+
+		/// <summary>
 		/// The view behind the table.
 		/// </summary>
 		public UIView BackgroundView { get; set; }

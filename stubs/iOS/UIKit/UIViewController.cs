@@ -99,6 +99,14 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// The height covered by the bars at the bottom (zero, as above).
+		/// </summary>
+		public IUILayoutSupport BottomLayoutGuide
+		{
+			get { return new LayoutSupport(); }
+		}
+
+		/// <summary>
 		/// Whether the view goes under the status bar.
 		/// </summary>
 		public bool WantsFullScreenLayout { get; set; }

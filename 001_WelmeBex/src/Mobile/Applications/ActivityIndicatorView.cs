@@ -1,3 +1,4 @@
+using System;
 using Foundation;
 using UIKit;
 using CoreGraphics;
@@ -42,7 +43,23 @@ namespace WelmeBex.Mobile.Applications
 		}
 	}
 
-	public class ProgressHandle
+	public class ProgressHandle : IDisposable
 	{
+		/// <summary>
+		/// Shows message in the progress display over the screen of controller until the handle is
+		/// disposed.
+		/// </summary>
+		public ProgressHandle(UIViewController controller, string message)
+		{
+			ActivityIndicatorViewHelper.SetActivityViewMessage(message);
+		}
+
+		/// <summary>
+		/// Hides the progress display.
+		/// </summary>
+		public void Dispose()
+		{
+			ActivityIndicatorViewHelper.HideActivityView(this);
+		}
 	}
 }

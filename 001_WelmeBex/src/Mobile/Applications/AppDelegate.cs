@@ -5,10 +5,10 @@ using Foundation;
 using UIKit;
 using WelmeBex.Mobile.Applications.Components;
 using WelmeBex.OBD2;
+using WelmeBex.OBD2.Connection;
 using WelmeBex.Shared.InAppPurchasing;
 using WelmeBex.WebServices;
 using WelmeBex.Utilities;
-using UserNotifications;
 using System.Linq;
 using System.Collections.Generic;
 using WatchConnectivity;
@@ -16,8 +16,6 @@ using WelmeBex.Mobile.Applications.iOS.WatchKit;
 using static WatchConnectivity.WCSession;
 
 using CoreLocation;
-using WelmeBex.Mobile.Applications.Utilities;
-using WelmeBex.Mobile.Applications.LornerenIntegration.iOS.Sources.VinIntegration;
 
 namespace WelmeBex.Mobile.Applications
 {
@@ -55,6 +53,31 @@ namespace WelmeBex.Mobile.Applications
         private bool firstActivation = true; // Used to work around Firebase 8.1.0 becoming unstable when activation handler is called immediately at startup
 
 		UIApplicationShortcutItem _launchedShortcutItem;
+
+		static readonly CLLocationManager CLManager = new CLLocationManager();
+
+		public override bool FinishedLaunching (UIApplication application, NSDictionary launchOptions)
+		{
+			SetLanguage(new Preferences());
+
+			window = new UIWindow(UIScreen.MainScreen.Bounds);
+			viewController = new MainViewControlleriPhone();
+			rootNavigationController = new UINavigationController(viewController);
+			NavigationHelper.Instance.Initialize(rootNavigationController, viewController);
+			window.RootViewController = rootNavigationController;
+			window.MakeKeyAndVisible();
+
+			UIApplication.Notifications.ObserveWillTerminate(HandleApplicationWillTerminate);
+			UIApplication.Notifications.ObserveDidEnterBackground(HandleApplicationEnteredBackground);
+			UIApplication.Notifications.ObserveWillEnterForeground(HandleApplicationWillEnterForeground);
+			Global.Connection.FirmwareUpdateProgress += Connection_FirmwareUpdateProgress;
+			Global.Connection.AfterConnecting += HandleAfterConnecting;
+			ScanTool.Instance.ConnectionChanged += HandleConnectionChanged;
+			suscribeToInAppPurchaseEvents();
+			addForceTouchQuickActionShortcuts(application);
+
+			return true;
+		}
 
 		public override void OnActivated (UIApplication application)
 		{
@@ -215,6 +238,11 @@ namespace WelmeBex.Mobile.Applications
 		#endregion
 
 		#region Background and Foreground handling
+		void Connection_FirmwareUpdateProgress (object sender, EventArgs e)
+		{
+			Global.LogHandler.Log(LogLevels.INFORMATION, "Adapter firmware update in progress");
+		}
+
 		void HandleApplicationWillTerminate (object sender, NSNotificationEventArgs e)
 		{
 			if (Global.Connection != null)
@@ -361,15 +389,13 @@ namespace WelmeBex.Mobile.Applications
         /// </summary>
         /// <param name="sender">Sender.</param>
         /// <param name="e">E.</param>
-		void HandleAfterConnecting (object sender, IsConnectedEventArgs e)
+		void HandleAfterConnecting (object sender, ConnectionStateEventArgs e)
 		{
 			var connection = sender as OBDIIECUConnection;
 
 			if (connection != null && connection.ConnectionProfile != null && connection.ConnectionProfile.CanAddress != null)
 			{
-                ECUFactory factory = new ECUFactory();
-
-                ECU currentECU = factory.FromCanAddress(connection.ConnectionProfile.CanAddress);
+                EcuId currentECU = EcuId.FromHeader(connection.ConnectionProfile.CanAddress);
 
                 VehicleManagement.Instance.ActiveVehicle.SupportedOemsChangedUpdate(Constants.PREFERENCE_VEHICLE_CAN_ADDRESS, currentECU);
 			}
@@ -428,6 +454,9 @@ namespace WelmeBex.Mobile.Applications
 		#region Final Loading
 		public static void PerformFinalLoadingActions()
 		{
+			Preferences.SharedInstance.Set(Constants.PREFERENCE_SYNC_WAS_CONNECTING, false, false);
+
+			ScanToolOperations.Instance.ConnectToSavedScanTool();
 		}
 		#endregion
 

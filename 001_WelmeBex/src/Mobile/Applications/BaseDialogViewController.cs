@@ -1,6 +1,8 @@
 using System;
 using MonoTouch.Dialog;
 using UIKit;
+using WelmeBex.Resources;
+using WelmeBex.Utilities;
 
 namespace WelmeBex.Mobile.Applications
 {
@@ -78,6 +80,35 @@ namespace WelmeBex.Mobile.Applications
 		public void SetRootToNull ()
 		{
 			Root = null;
+		}
+
+		/// <summary>
+		/// The Done button, below the dialog; created on first use.
+		/// </summary>
+		public UIButton DoneButton
+		{
+			get { return doneButton ?? (doneButton = addFooterButton(DynamicText.Done)); }
+		}
+
+		/// <summary>
+		/// The second button (Home: back to the first screen), below the dialog; created on first use.
+		/// </summary>
+		public UIButton SecondButton
+		{
+			get { return secondButton ?? (secondButton = addFooterButton(Localizer.S("Home"))); }
+		}
+
+		private UIButton doneButton;
+		private UIButton secondButton;
+
+		private UIButton addFooterButton(string title)
+		{
+			if (TableView.TableFooterView == null)
+				TableView.TableFooterView = new UIView();
+			UIButton button = new UIButton();
+			button.SetTitle(title, UIControlState.Normal);
+			TableView.TableFooterView.AddSubview(button);
+			return button;
 		}
 	}
 }

@@ -58,7 +58,8 @@ namespace WelmeBex.Mobile.Applications {
 
 
     /// <summary>
-    /// The order runs from settings through performance, and Settings is 0.
+    /// The order runs from settings through performance, and Settings is 0; then come the screens
+    /// that the home screen's tiles and menu open.
     /// </summary>
     enum DorsaRioPage {
         SettingsPage = 0,
@@ -67,7 +68,18 @@ namespace WelmeBex.Mobile.Applications {
         DashboardPage,
         MapsPage,
         LogsPage,
-        PerformancePage
+        PerformancePage,
+        Main,
+        Help,
+        FaultCodes,
+        ClearCodes,
+        LiveData,
+        FreezeFrame,
+        MonitorStatus,
+        PlotControl,
+        DemonDevice,
+        DriveRecord,
+        DemonSim
     }
 
     #endregion Enumerations

@@ -1,8 +1,6 @@
 using Foundation;
 using UIKit;
 using WelmeBex.Utilities;
-using Social;
-using MessageUI;
 using CoreGraphics;
 using WebKit;
 

@@ -11,6 +11,11 @@ namespace WelmeBex.Mobile.Applications {
     public static class ImageLoader {
 
         /// <summary>
+        /// The packaged image with the given name (no extension needed)
+        /// </summary>
+        public static UIImage LoadUiImage(string name) { return ResourcefulImageExtension.UIImageTransparent(name); }
+
+        /// <summary>
         /// General
         /// </summary>
         public static class General {

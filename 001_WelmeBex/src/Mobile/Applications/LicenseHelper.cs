@@ -3,7 +3,6 @@ using UIKit;
 using WelmeBex.Utilities;
 using System.IO;
 using Foundation;
-using WelmeBex.Shared.Utilities;
 
 namespace WelmeBex.Mobile.Applications
 {
@@ -19,6 +18,14 @@ namespace WelmeBex.Mobile.Applications
             get {
                 return Preferences.AcceptedLicenseAgreementVersion.Value >= LicenseAgreementVersion;
             }
+        }
+
+        /// <summary>
+        /// Records that the user accepted this version of the licence agreement.
+        /// </summary>
+        internal static void AcceptLicense()
+        {
+            Preferences.AcceptedLicenseAgreementVersion.Value = LicenseAgreementVersion;
         }
 
         internal static string LicenseAgreementPath

@@ -193,7 +193,7 @@ namespace WelmeBex.Mobile.Applications
 			// Subscribed on appear and removed on disappear, so status updates only reach the
 			// toolbar while this screen is visible.
 			ScanToolOperations.Instance.ConnectionStatusDetailsChanged += HandleConnectionStatusDetailsChanged;
-			ScanToolDescriptionController.Instance.SelectECU += HandleSelectECU;
+			ScanTool.Instance.SelectECU += HandleSelectECU;
 
 			// Tries the last used scan tool each time the screen appears; the resulting status
 			// arrives through the handler just subscribed.
@@ -205,7 +205,7 @@ namespace WelmeBex.Mobile.Applications
 			base.ViewWillDisappear(animated);
 
 			ScanToolOperations.Instance.ConnectionStatusDetailsChanged -= HandleConnectionStatusDetailsChanged;
-			ScanToolDescriptionController.Instance.SelectECU -= HandleSelectECU;
+			ScanTool.Instance.SelectECU -= HandleSelectECU;
 		}
 
 		public override void ViewWillLayoutSubviews()

@@ -1,5 +1,4 @@
 using System;
-using BTProgressHUD;
 
 using CoreAnimation;
 using CoreGraphics;
@@ -15,7 +14,6 @@ using System.Collections.Generic;
 
 using WelmeBex.Utilities.Diagnostics;
 using MonoTouch.Dialog;
-using CoreText;
 
 namespace WelmeBex.Mobile.Applications
 {

@@ -116,6 +116,8 @@ namespace WelmeBex.Mobile.Applications
 			bool animated = false;
 			pushViewController(viewController, animated);
 
+			if (!LicenseHelper.DidAcceptLicenseAgreement)
+				navigationController.PresentViewController(new LicenseAgreementView(true), true, null);
 		}
 
 		private void pushViewController(UIViewController viewController, bool animated)

@@ -5,9 +5,8 @@ using UIKit;
 using CoreGraphics;
 
 using WelmeBex.OBD2;
-using WelmeBex.OBD2.ScanTool;
 using WelmeBex.Utilities;
-using WelmeBex.Domain.Settings;
+using WelmeBex.Mobile.Applications.Components;
 
 namespace WelmeBex.Mobile.Applications
 {
@@ -20,6 +19,10 @@ namespace WelmeBex.Mobile.Applications
 
         public ScanToolConnectionUIViewController(string nibName, NSBundle bundle):base(nibName, bundle) { }
         public ScanToolConnectionUIViewController() { }
+        /// <summary>
+        /// A screen with the given title.
+        /// </summary>
+        public ScanToolConnectionUIViewController(string title) { Title = title; }
 
         /// <summary>
         /// Assumes TableView.RefreshControl has already been created, because it is used here

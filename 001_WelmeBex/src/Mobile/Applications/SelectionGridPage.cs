@@ -1,7 +1,6 @@
 using System;
 using CoreAnimation;
 using CoreGraphics;
-using CoreText;
 using Foundation;
 using WelmeBex.Mobile.Applications;
 using WelmeBex.Utilities.Resources;

@@ -4,8 +4,6 @@ using CoreGraphics;
 using MonoTouch.Dialog;
 using UIKit;
 
-using WelmeBex.Mobile.Applications.Screens.iPad;
-
 namespace WelmeBex.Mobile.Applications
 {
     /// <summary>

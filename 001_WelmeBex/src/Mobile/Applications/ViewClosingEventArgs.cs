@@ -16,5 +16,13 @@ namespace WelmeBex.Mobile.Applications
             get;
             set;
         }
+
+        /// <summary>
+        /// The answer the closing view gives (true: yes, go on).
+        /// </summary>
+        public bool Result {
+            get;
+            set;
+        }
     }
 }

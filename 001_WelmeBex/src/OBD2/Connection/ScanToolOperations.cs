@@ -1,5 +1,8 @@
 using System;
 using System.Diagnostics;
+using UIKit;
+using WelmeBex.Resources;
+using WelmeBex.Utilities.VehicleManagement;
 
 namespace WelmeBex.OBD2.Connection
 {
@@ -92,6 +95,30 @@ namespace WelmeBex.OBD2.Connection
 		public void SelectECU(int index, CommunicationProtocol protocol)
 		{
 			ScanTool.Instance.SelectEcu(index, protocol);
+		}
+
+		/// <summary>
+		/// After <paramref name="operation"/>, asks for the vehicle to be picked among the saved configurations.
+		/// </summary>
+		public void SelectVehicleFromExistingConfigurations(string operation)
+		{
+			VehicleManager.Instance.RequestVehicleSelection();
+		}
+
+		/// <summary>
+		/// Tells the user how <paramref name="operation"/> went (its <paramref name="description"/>) and which
+		/// vehicle it was for (<paramref name="vehicleIdentification"/>, when known); <paramref name="dismissed"/>
+		/// (may be null) runs when the message is closed.
+		/// </summary>
+		public void DoPostOperationPopup(string operation, string description, Action dismissed, string vehicleIdentification)
+		{
+			string message = Localizer.S(description);
+			if (!string.IsNullOrEmpty(vehicleIdentification))
+				message += "\n" + Localizer.S("VIN: {0}", vehicleIdentification);
+			UIAlertView alert = new UIAlertView(Localizer.S(operation), message, null, Localizer.S("OK"));
+			if (dismissed != null)
+				alert.Dismissed += (sender, e) => dismissed();
+			alert.Show();
 		}
 
 		/// <summary>

@@ -34,6 +34,10 @@ namespace WelmeBex.Mobile.Applications.Components {
         void Show(DialogId dialogId, Exception ex);
         void SetMessage(DialogId dialogId, string message);
         void Dismiss(DialogId dialogId);
+        /// <summary>
+        /// Plays the introduction video again.
+        /// </summary>
+        void PlayVideo();
     }
 
     #endregion Interfaces

@@ -8,7 +8,7 @@ using WelmeBex.Utilities.VehicleManagement;
 
 namespace WelmeBex.Mobile.Applications.Components
 {
-	internal class VehicleManagement : VehicleManagementBase
+	internal partial class VehicleManagement : VehicleManagementBase
 	{
 		#region Public Methods
 

@@ -9,6 +9,16 @@ namespace WelmeBex.Mobile.Applications.iOS.WatchKit
     {
         WatchRequestCode requestCode;
 
+        /// <summary>
+        /// Key of the request's code (a <see cref="WatchRequestCode"/> name) in a message from the watch.
+        /// </summary>
+        public static readonly Foundation.NSString RequestCommandKey = new Foundation.NSString("RequestCommand");
+
+        /// <summary>
+        /// Key of the day's battery results in the reply to an Update request, as the phone builds it.
+        /// </summary>
+        public const string UpdateKey = "Update";
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public WatchKitRequest(WatchRequestCode requestCode)
         {

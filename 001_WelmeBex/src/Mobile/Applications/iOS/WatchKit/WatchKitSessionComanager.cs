@@ -54,6 +54,26 @@ namespace WelmeBex.Mobile.Applications.iOS.WatchKit {
         /// Clears notifications
         /// </summary>
         ClearNotifications,
+
+        /// <summary>
+        /// Starts the battery monitoring, or makes sure it is still going
+        /// </summary>
+        BeginMonitoring,
+
+        /// <summary>
+        /// Returns the day's battery results
+        /// </summary>
+        Update,
+
+        /// <summary>
+        /// Asks for permission to show notifications
+        /// </summary>
+        SubscribeNotifications,
+
+        /// <summary>
+        /// Clears the notifications already shown
+        /// </summary>
+        UnsubscribeNotifications,
     }
 #endregion Enumerations
 }
@@ -72,6 +92,21 @@ namespace WelmeBex.Mobile.Applications.iOS.WatchKit {
             /// Holds the bool that is sent back to the watch.
             /// </summary>
             private bool responseValue;
+
+            /// <summary>
+            /// The answer to the request with the given code.
+            /// </summary>
+            public BoolWatchKitResponse(WatchRequestCode requestCode, bool responseValue) : base(requestCode) {
+                this.responseValue = responseValue;
+            }
+
+            /// <summary>
+            /// The answer under the key "Value".
+            /// </summary>
+            public override Foundation.NSDictionary<Foundation.NSString, Foundation.NSObject> GetResponse() {
+                return Foundation.NSDictionary<Foundation.NSString, Foundation.NSObject>.FromObjectsAndKeys(
+                    new Foundation.NSObject[] { Foundation.NSNumber.FromBoolean(responseValue) }, new[] { new Foundation.NSString("Value") }, 1);
+            }
         }
 
     #endregion Response Data Types

@@ -1,0 +1,42 @@
+using WelmeBex.Utilities.VehicleManagement;
+
+namespace WelmeBex.Mobile.Applications.Components
+{
+	/// <summary>
+	/// The vehicle the app works with.
+	/// </summary>
+	internal partial class VehicleManagement
+	{
+		#region Private fields
+
+		private static readonly VehicleManagement instance = new VehicleManagement();
+
+		#endregion
+
+		#region Internal properties
+
+		/// <summary>
+		/// The app's vehicles.
+		/// </summary>
+		internal static VehicleManagement Instance
+		{
+			get
+			{
+				return instance;
+			}
+		}
+
+		/// <summary>
+		/// The vehicle the scan tool is connected to.
+		/// </summary>
+		internal Vehicle ActiveVehicle
+		{
+			get
+			{
+				return VehicleManager.DefaultVehicle;
+			}
+		}
+
+		#endregion
+	}
+}

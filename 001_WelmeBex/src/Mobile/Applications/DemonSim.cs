@@ -1,0 +1,19 @@
+namespace WelmeBex.Mobile.Applications
+{
+	/// <summary>
+	/// The Demon SIM screen, opened from a tile of the home screen's second page.
+	/// Nothing in the app tells what it holds beyond its name, so it is the titled page alone.
+	/// </summary>
+	internal sealed class DemonSim : BaseDialogViewController
+	{
+		#region UIViewController overrides
+
+		public override void ViewDidLoad()
+		{
+			base.ViewDidLoad();
+			Title = "Demon SIM";
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,43 @@
+using WelmeBex.OBD2;
+
+namespace WelmeBex.Utilities.VehicleManagement
+{
+	/// <summary>
+	/// A vehicle the scan tool connects to, known by its VIN.
+	/// </summary>
+	public class Vehicle
+	{
+		#region Initialization
+
+		/// <summary>
+		/// The vehicle with the given VIN (null: a vehicle that gives none).
+		/// </summary>
+		public Vehicle(string vin)
+		{
+			this.VIN = vin;
+		}
+
+		#endregion
+
+		#region Public properties
+
+		/// <summary>
+		/// The vehicle identification number; null when the vehicle does not give it.
+		/// </summary>
+		public string VIN { get; }
+
+		#endregion
+
+		#region Public methods
+
+		/// <summary>
+		/// Keeps the CAN address of the vehicle's module, ecu, in the preferences under key.
+		/// </summary>
+		public void SupportedOemsChangedUpdate(string key, EcuId ecu)
+		{
+			PreferenceStore.Shared.Set(key, string.Empty, ecu.ToString());
+		}
+
+		#endregion
+	}
+}

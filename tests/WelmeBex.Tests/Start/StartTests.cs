@@ -1,0 +1,183 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using ObdAdapter;
+using UIKit;
+using WelmeBex.OBD2;
+using WelmeBex.Utilities;
+using Xunit;
+
+namespace WelmeBex.Tests.Start
+{
+	/// <summary>
+	/// The tests that run the app in the host stand-in share its state (and the app's scan tool), so they run
+	/// one after the other, apart from every other test.
+	/// </summary>
+	[CollectionDefinition("Host", DisableParallelization = true)]
+	public class HostCollection
+	{
+		/// <summary>
+		/// The app's files (preferences, log, user defaults) go to a temporary home folder.
+		/// </summary>
+		[ModuleInitializer]
+		internal static void UseTemporaryHome()
+		{
+			string home = Path.Combine(Path.GetTempPath(), "welmebex-tests-home-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(home);
+			Environment.SetEnvironmentVariable("HOME", home);
+		}
+	}
+
+	/// <summary>
+	/// Launching the app through the host with the registered delegate name: the home screen, its menu (behind
+	/// the licence agreement) and its connect button.
+	/// </summary>
+	[Collection("Host")]
+	public class StartTests : IDisposable
+	{
+		private AdapterServer adapter;
+
+		/// <summary>
+		/// The home screen connects to the saved adapter as it appears: unless a test starts an adapter, the
+		/// address is a port on 127.0.0.1 where nothing listens, so no vehicle connects.
+		/// </summary>
+		public StartTests()
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			PointAt(((IPEndPoint)probe.LocalEndpoint).Port);
+			probe.Stop();
+		}
+
+		public void Dispose()
+		{
+			ScanTool.Instance.Disconnect();
+			Host.Reset();
+			if (this.adapter != null)
+				this.adapter.Dispose();
+		}
+
+		private static void PointAt(int port)
+		{
+			ScanTool.Instance.CommunicationSettings.Port.IPAddress = "127.0.0.1";
+			ScanTool.Instance.CommunicationSettings.Port.TcpPort = (uint)port;
+		}
+
+		/// <summary>
+		/// Runs the host's queued work until the scan tool's connection is up and running and what that brings
+		/// has been shown; false after 15 seconds.
+		/// </summary>
+		internal static bool WaitForUpAndRunning()
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (ScanTool.Instance.ConnectionDetails.ConnectionStatus != ConnectionStatus.UpAndRunning)
+			{
+				if (watch.Elapsed > TimeSpan.FromSeconds(15))
+					return false;
+				Host.Execute("wait 0.1");
+			}
+			Host.Execute("wait 0.2");
+			return true;
+		}
+
+		/// <summary>
+		/// Closes the vehicle sheets that a connection brings (home screens of earlier launches in this test
+		/// process are still subscribed to the vehicle events and show them too).
+		/// </summary>
+		internal static void CloseVehicleSheets()
+		{
+			while (Host.Screen()[0].Contains("[sheet]"))
+				Host.Execute("tap OK");
+		}
+
+		[Fact]
+		public void MainLaunchesTheRegisteredDelegateAndShowsTheHomeScreenOnTheKeyWindow()
+		{
+			TextReader input = Console.In;
+			TextWriter output = Console.Out;
+			StringWriter printed = new StringWriter();
+			try
+			{
+				Console.SetIn(new StringReader("quit\n"));
+				Console.SetOut(printed);
+				typeof(DorsaRio.Application).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
+			}
+			finally
+			{
+				Console.SetIn(input);
+				Console.SetOut(output);
+			}
+
+			Assert.StartsWith("1. [bar] <image MenuButton>", printed.ToString());
+			string[] screen = Host.Screen().ToArray();
+			Assert.Equal("3. [label] Read Fault Codes", screen[2]);
+			Assert.Contains("19. [label] Demon SIM", screen);
+			Assert.IsType<UINavigationController>(UIApplication.SharedApplication.KeyWindow.RootViewController);
+		}
+
+		[Fact]
+		public void MenuOpensHelpOnceTheLicenceIsAcceptedAndBackReturnsHome()
+		{
+			WelmeBex.Mobile.Applications.Preferences.AcceptedLicenseAgreementVersion.Value = 0;
+			Host.Launch("AppDelegate");
+
+			Host.Execute("tap MenuButton");
+			Assert.Equal(new[] { "1. [button] Accept", "2. [button] Do Not Accept" }, Host.Screen());
+			Host.Execute("tap Do Not Accept");
+			Assert.Equal("1. [alert] Unable to Continue", Host.Screen()[0]);
+			Host.Execute("tap OK");
+			Host.Execute("tap Accept");
+			Assert.Equal("1. [title] Help", Host.Screen()[0]);
+
+			Host.Execute("back");
+			Assert.Contains(Host.Screen(), l => l.EndsWith("[label] Read Fault Codes"));
+			Host.Execute("tap MenuButton");
+			Assert.Equal("1. [title] Help", Host.Screen()[0]);
+		}
+
+		[Fact]
+		public void ConnectButtonConnectsOverWiFiAndShowsTheStatus()
+		{
+			this.adapter = AdapterServer.Start(0);
+			PointAt(this.adapter.Port);
+			Host.Launch("AppDelegate");
+			// The home screen connects to the saved adapter as it appears; a vehicle seen for the first time asks
+			// for a configuration to be picked.
+			Assert.True(WaitForUpAndRunning());
+			CloseVehicleSheets();
+
+			Host.Execute("tap Disconnect");
+			Assert.Contains(Host.Screen(), l => l.EndsWith("[bar] Connect"));
+
+			Host.Execute("tap Connect");
+			Assert.Equal(new[] { "1. [sheet] Connect Via:", "2. [action] Cancel", "3. [action] WiFi" }, Host.Screen());
+			Host.Execute("tap WiFi");
+			Assert.True(WaitForUpAndRunning());
+			Assert.Contains(Host.Screen(), l => l.EndsWith("[bar] Disconnect"));
+		}
+
+		[Fact]
+		public void ConnectQuickActionConnectsAgainAndClearsTheWasConnectingFlag()
+		{
+			this.adapter = AdapterServer.Start(0);
+			PointAt(this.adapter.Port);
+			Host.Launch("AppDelegate");
+			Assert.True(WaitForUpAndRunning());
+			CloseVehicleSheets();
+			Host.Execute("tap Disconnect");
+			WelmeBex.Mobile.Applications.Preferences.SharedInstance.Set(Constants.PREFERENCE_SYNC_WAS_CONNECTING, false, true);
+
+			UIApplication application = UIApplication.SharedApplication;
+			((UIApplicationDelegate)Activator.CreateInstance(typeof(WelmeBex.Mobile.Applications.AppDelegate)))
+				.PerformActionForShortcutItem(application, new UIApplicationShortcutItem("com.miroro.LanromexBattery.Connect", "Connect"), null);
+
+			Assert.True(WaitForUpAndRunning());
+			Assert.False(WelmeBex.Mobile.Applications.Preferences.SharedInstance.GetValueOrDefault(Constants.PREFERENCE_SYNC_WAS_CONNECTING, true));
+		}
+	}
+}
