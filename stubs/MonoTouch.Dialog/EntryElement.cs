@@ -20,6 +20,20 @@ namespace MonoTouch.Dialog
 		}
 
 		/// <summary>
+		/// A row with a caption and a text field holding the value, with the placeholder shown while it is empty.
+		/// </summary>
+		public EntryElement(string caption, string placeholder, string value) : base(caption)
+		{
+			Placeholder = placeholder;
+			this.value = value;
+		}
+
+		/// <summary>
+		/// The text the field shows while it is empty.
+		/// </summary>
+		public string Placeholder { get; set; }
+
+		/// <summary>
 		/// The text entered.
 		/// </summary>
 		public string Value
@@ -63,6 +77,7 @@ namespace MonoTouch.Dialog
 			detachField();
 			textField = new UITextField();
 			textField.Text = value;
+			textField.Placeholder = Placeholder;
 			textField.Started += handleStarted;
 			textField.EditingChanged += handleEditingChanged;
 			textField.Ended += handleEnded;

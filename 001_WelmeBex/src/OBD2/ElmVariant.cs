@@ -18,6 +18,11 @@ namespace WelmeBex.OBD2
 		/// <summary>
 		/// An ELM327-style adapter on Bluetooth Low Energy.
 		/// </summary>
-		BluetoothLE
+		BluetoothLE,
+
+		/// <summary>
+		/// The dual-link adapter (Wi-Fi or Bluetooth) that identifies itself as <see cref="ScanTool.NameOfOBDLinkMX"/>.
+		/// </summary>
+		OBDLinkMX
 	}
 }

@@ -33,6 +33,12 @@ namespace WelmeBex.OBD2
 		/// </summary>
 		internal const uint DefaultSearchTimeoutMilliseconds = 20000;
 
+		/// <summary>
+		/// The name the dual-link adapter (<see cref="ElmVariant.OBDLinkMX"/>) gives as an accessory and in its
+		/// device description (AT@1).
+		/// </summary>
+		public const string NameOfOBDLinkMX = "Dual-Link Adapter";
+
 		#endregion
 
 		#region Private fields
@@ -50,6 +56,7 @@ namespace WelmeBex.OBD2
 		private IElmDevice device;
 		private Session session;
 		private int activeRequests;
+		private volatile bool shouldStopScan;
 
 		#endregion
 
@@ -109,6 +116,48 @@ namespace WelmeBex.OBD2
 			get
 			{
 				return this.communicationSettings;
+			}
+		}
+
+		/// <summary>
+		/// The vehicle's manufacturer ("enhanced") diagnostics.
+		/// </summary>
+		public WelmeBex.OBD2.Enhanced.EnhancedDiagnostics EnhancedDiagnostics { get; } = new WelmeBex.OBD2.Enhanced.EnhancedDiagnostics();
+
+		/// <summary>
+		/// The readings of the vehicle's signals.
+		/// </summary>
+		public WelmeBex.OBD2.Vehicle.VehicleMonitor VehicleMonitor { get; } = new WelmeBex.OBD2.Vehicle.VehicleMonitor();
+
+		/// <summary>
+		/// Whether the dual-link adapter's Wi-Fi link is secured with WPA2.
+		/// </summary>
+		public bool UseWPA2 { get; set; }
+
+		/// <summary>
+		/// Whether the adapter sends the monitored PIDs by itself, one after the other (the dual-link adapter does;
+		/// an ELM327 is asked for each PID).
+		/// </summary>
+		public bool SupportsCyclingToXferData
+		{
+			get
+			{
+				return this.ElmVariant == ElmVariant.OBDLinkMX;
+			}
+		}
+
+		/// <summary>
+		/// Whether the adapter's cycling of the PIDs is to stop.
+		/// </summary>
+		public bool ShouldStopScan
+		{
+			get
+			{
+				return this.shouldStopScan;
+			}
+			set
+			{
+				this.shouldStopScan = value;
 			}
 		}
 
@@ -243,6 +292,31 @@ namespace WelmeBex.OBD2
 
 			this.SetStatus(thisAttempt, ConnectionStatus.Connecting, ConnectionFailureReason.None, null);
 			Task.Run(() => this.Connect(thisAttempt, doAutomaticSearch, connectionSettings, cancellation, connectionCompleted));
+		}
+
+		/// <summary>
+		/// Asks the adapter at the communication settings' Wi-Fi address, over a link of its own, whether it is the
+		/// dual-link adapter: its device description (AT@1) names <see cref="NameOfOBDLinkMX"/>. An adapter that
+		/// cannot be reached is not. <paramref name="logData"/>: the exchange is written to the trace log.
+		/// </summary>
+		public OBDLinkWiFiIdentifyResult IdentifyOBDLinkMXWiFi(bool logData)
+		{
+			try
+			{
+				WiFiPortDescriptor port = this.TargetPort(null);
+				TimeSpan timeout = TimeSpan.FromMilliseconds(DefaultCommandTimeoutMilliseconds);
+				using (ElmLink identifyLink = ElmLink.Open(port.IPAddress, (int)port.TcpPort, timeout, CancellationToken.None, (l, e) => { }))
+				{
+					this.Exchange(identifyLink, "ATZ", timeout, CancellationToken.None, logData);
+					string description = this.Exchange(identifyLink, "AT@1", timeout, CancellationToken.None, logData);
+					return new OBDLinkWiFiIdentifyResult(description.IndexOf(NameOfOBDLinkMX, StringComparison.OrdinalIgnoreCase) >= 0);
+				}
+			}
+			catch (ScanToolException ex)
+			{
+				Trace.WriteLine("Identifying the Wi-Fi adapter failed: " + ex.Message);
+				return new OBDLinkWiFiIdentifyResult(false);
+			}
 		}
 
 		/// <summary>

@@ -81,6 +81,14 @@ namespace WelmeBex.Utilities
 		}
 
 		/// <summary>
+		/// Shown while the dual-link adapter is checked before a Wi-Fi connection.
+		/// </summary>
+		public string OBDLinkMXWifiConnecting
+		{
+			get { return this.lookup(nameof(OBDLinkMXWifiConnecting)); }
+		}
+
+		/// <summary>
 		/// Message of the list of connection speeds offered before connecting.
 		/// </summary>
 		public string ScanToolActionListMessage

@@ -122,6 +122,14 @@ namespace WelmeBex.Utilities
 			}
 		}
 
+		/// <summary>
+		/// Stores value under key and writes the file; a null value removes the key.
+		/// </summary>
+		public void Set<T>(string key, T value)
+		{
+			this.Set(key, null, value);
+		}
+
 		#endregion
 
 		#region Private methods

@@ -46,6 +46,24 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Identifies the device to the app's vendor; it stays the same while the app's files are kept (it is
+		/// made on first use and kept in the app's folder).
+		/// </summary>
+		public NSUuid IdentifierForVendor
+		{
+			get
+			{
+				string path = System.IO.Path.Combine(HomeFolder.Root, "IdentifierForVendor");
+				if (!System.IO.File.Exists(path))
+				{
+					System.IO.Directory.CreateDirectory(HomeFolder.Root);
+					System.IO.File.WriteAllText(path, Guid.NewGuid().ToString("D"));
+				}
+				return new NSUuid(System.IO.File.ReadAllText(path).Trim());
+			}
+		}
+
+		/// <summary>
 		/// Forgets the device, so the next use reads IOS_IDIOM again.
 		/// </summary>
 		internal static void Reset()

@@ -31,7 +31,7 @@ namespace UIKit
 		/// <summary>
 		/// The hint shown while the field is empty.
 		/// </summary>
-		internal string Placeholder { get; set; }
+		public string Placeholder { get; set; }
 
 		/// <summary>
 		/// Raised when editing starts.

@@ -139,13 +139,19 @@ namespace WelmeBex.Tests.OBD2
 					if (!e.IsConnected)
 						lost.Set();
 				};
-				EventHandler<UserMessageEventArgs> told = (sender, e) => message = e;
+				ManualResetEventSlim toldUser = new ManualResetEventSlim();
+				EventHandler<UserMessageEventArgs> told = (sender, e) =>
+				{
+					message = e;
+					toldUser.Set();
+				};
 				Tool.ConnectionChanged += changed;
 				Tool.DisplayUserMessage += told;
 				try
 				{
 					server.Dispose();
 					Assert.True(lost.Wait(Patience));
+					Assert.True(toldUser.Wait(Patience));
 				}
 				finally
 				{

@@ -112,6 +112,10 @@ namespace WelmeBex.Mobile.Applications {
 		/// </summary>
 		public static readonly string LastBluetoothLeDeviceIdentifierKey;
 
+		private InterfaceCommunicationType interfaceCommunicationType;
+		private WifiSettings wifiSettings;
+		private BluetoothLeSettings bluetoothLeSettings;
+
 		internal event EventHandler<InterfaceCommunicationTypeEventArgs> InterfaceCommunicationTypeChanged;
 
 		/// <summary>
@@ -155,13 +159,16 @@ namespace WelmeBex.Mobile.Applications {
 		/// member makes previously stored or exported values fail to parse.
 		/// </summary>
 		internal InterfaceCommunicationType InterfaceCommunicationType {
-			set { StoreValue(CommunicationTypeKey, value.ToString(), i => InterfaceCommunicationType = (InterfaceCommunicationType)Enum.Parse(typeof(InterfaceCommunicationType), i)); }
+			get { return interfaceCommunicationType; }
+			set { interfaceCommunicationType = value; StoreValue(CommunicationTypeKey, value.ToString(), i => InterfaceCommunicationType = (InterfaceCommunicationType)Enum.Parse(typeof(InterfaceCommunicationType), i)); }
 		}
 
 		internal WifiSettings WifiSettings {
 			// The address and the port are stored under separate keys. The port is written as
 			// decimal text and parsed back with int.Parse.
+			get { return wifiSettings; }
 			set {
+				wifiSettings = value;
 				StoreValue(WifiIpAddressKey, value.IpAddress, i => WifiSettings.IpAddress = i);
 				StoreValue(WifiPortKey, value.Port.ToString(), i => WifiSettings.Port = int.Parse(i));
 			}
@@ -234,7 +241,8 @@ namespace WelmeBex.Mobile.Applications {
 
 		public BluetoothLeSettings BluetoothLeSettings {
 			// Only the device identifier is persisted for Bluetooth LE.
-			set { StoreValue(LastBluetoothLeDeviceIdentifierKey, value.DeviceIdentifier, i => BluetoothLeSettings.DeviceIdentifier = i); }
+			get { return bluetoothLeSettings; }
+			set { bluetoothLeSettings = value; StoreValue(LastBluetoothLeDeviceIdentifierKey, value.DeviceIdentifier, i => BluetoothLeSettings.DeviceIdentifier = i); }
 		}
 	}
 }

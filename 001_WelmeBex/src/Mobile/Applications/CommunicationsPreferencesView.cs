@@ -5,11 +5,7 @@ using Foundation;
 using UIKit;
 using MonoTouch.Dialog;
 using WelmeBex.OBD2;
-using BTProgressHUD;
-using WelmeBex.Mobile.Utilities;
 using WelmeBex.Utilities.VehicleManagement;
-using WelmeBex.Utilities.OBD2.iOS;
-using WelmeBex.Mobile.Applications.Diagnostics;
 using WelmeBex.Resources;
 
 #if PLUSID
@@ -17,7 +13,6 @@ using PlusID.iOS;
 #endif
 
 using WelmeBex.Utilities;
-using WelmeBex.Utilities.OBD2;
 
 namespace WelmeBex.Mobile.Applications
 {
@@ -55,11 +50,25 @@ namespace WelmeBex.Mobile.Applications
         public CommunicationsPreferencesView()
             : base()
         {
+            Title = Strings.CommunicationsPreferencesViewControllerTitle;
         }
 
         public override void ViewDidLoad()
         {
             base.ViewDidLoad();
+
+            // The Wi-Fi adapter's address and port are those of the scan tool's communication settings; a port
+            // that is not a number is no port (0).
+            WiFiPortDescriptor port = Components.Settings.Instance.CommunicationSettings.Port;
+            EntryElement addressElement = new EntryElement(Strings.WifiIpAddress, "127.0.0.1", port.IPAddress);
+            addressElement.Changed += (sender, e) => port.IPAddress = addressElement.Value;
+            EntryElement portElement = new EntryElement(Strings.WifiPort, "35000", port.TcpPort.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            portElement.Changed += (sender, e) =>
+            {
+                uint tcpPort;
+                port.TcpPort = uint.TryParse(portElement.Value, System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out tcpPort) ? tcpPort : 0u;
+            };
+            Root.Add(new Section { addressElement, portElement });
         }
 
         public override void ViewDidAppear(bool animated)

@@ -1,7 +1,6 @@
 using System;
 using MonoTouch.Dialog;
 using WelmeBex.Mobile.Shared;
-using WelmeBex.Mobile.Applications.Settings;
 using WelmeBex.OBD2;
 
 namespace WelmeBex.Mobile.Applications
@@ -26,6 +25,14 @@ namespace WelmeBex.Mobile.Applications
 		{
 			get;
 			private set;
+		}
+
+		#endregion
+		#region Initialization
+
+		public CommunicatonTypeSelector()
+		{
+			CreateRoot();
 		}
 
 		#endregion

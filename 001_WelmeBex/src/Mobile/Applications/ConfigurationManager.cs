@@ -1,4 +1,5 @@
 using System;
+using WelmeBex.Utilities;
 
 namespace WelmeBex.Mobile.Applications
 {
@@ -18,6 +19,18 @@ namespace WelmeBex.Mobile.Applications
 			get
 			{
 				return AppContext.BaseDirectory;
+			}
+		}
+
+		/// <summary>
+		/// The store the preference classes write their values to: the app's preferences
+		/// (see <see cref="PreferenceStore.Shared"/>).
+		/// </summary>
+		internal static PreferenceStore Storage
+		{
+			get
+			{
+				return PreferenceStore.Shared;
 			}
 		}
 

@@ -2,6 +2,7 @@ using System;
 using UIKit;
 using MonoTouch.Dialog;
 using WelmeBex.OBD2.Enhanced;
+using WelmeBex.Mobile.Shared;
 
 namespace WelmeBex.Mobile.Applications
 {
@@ -26,6 +27,16 @@ namespace WelmeBex.Mobile.Applications
         {
             get;
             private set;
+        }
+
+        public EnhancedNetworkSelector()
+        {
+            CreateRoot();
+            CancelButton.TouchUpInside += CancelButton_TouchUpInside;
+            SecondButton.SetTitle("Network Scan", UIControlState.Normal);
+            SecondButton.TouchUpInside += NetworkScanButton_TouchUpInside;
+            ConnectButton.Hidden = false;
+            ConnectButton.TouchUpInside += ConnectButton_TouchUpInside;
         }
 
         void CreateRoot()

@@ -1,13 +1,9 @@
 using System;
 using System.Drawing;
 using System.Timers;
-using BTProgressHUD;
 using MonoTouch.Dialog;
 using WelmeBex.OBD2;
 using WelmeBex.Utilities;
-using DeviceHelpers;
-using OxyPlot;
-using OxyPlot.Xamarin.iOS;
 using UIKit;
 using Foundation;
 using CoreGraphics;
@@ -21,6 +17,32 @@ namespace WelmeBex.Mobile.Applications
     /// </summary>
     public abstract class ScanToolConnectionDialogViewController : BaseDialogViewController
     {
+        /// <summary>
+        /// The source of the scan tool's connection events.
+        /// </summary>
+        private readonly ScanTool mBroadcastReceiver = ScanTool.Instance;
+
+        /// <summary>
+        /// Reads the screen's data from the scan tool.
+        /// </summary>
+        protected abstract void ReadData ();
+
+        /// <summary>
+        /// The scan tool is connected to the vehicle: the data is read again, on the main thread.
+        /// </summary>
+        protected virtual void OnConnectionEstablished ()
+        {
+            BeginInvokeOnMainThread (ReadData);
+        }
+
+        /// <summary>
+        /// The scan tool is no longer connected: a pull-to-refresh in progress ends, as nothing can be read.
+        /// </summary>
+        protected virtual void OnConnectionLost ()
+        {
+            BeginInvokeOnMainThread (() => { if (this.RefreshControl != null) this.RefreshControl.EndRefreshing (); });
+        }
+
         protected void SubscribePullToRefresh ()
         {
             // An existing refresh control is kept, so appearing again only reattaches the handler.

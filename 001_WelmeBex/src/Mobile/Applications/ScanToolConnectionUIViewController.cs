@@ -5,9 +5,8 @@ using UIKit;
 using CoreGraphics;
 
 using WelmeBex.OBD2;
-using WelmeBex.OBD2.ScanTool;
 using WelmeBex.Utilities;
-using WelmeBex.Domain.Settings;
+using WelmeBex.Mobile.Applications.Components;
 
 namespace WelmeBex.Mobile.Applications
 {

@@ -19,6 +19,30 @@ namespace WelmeBex.Mobile.Applications
 		}
 
 		/// <summary>
+		/// Title of the communications preferences screen.
+		/// </summary>
+		internal static string CommunicationsPreferencesViewControllerTitle
+		{
+			get { return Localizer.Get(nameof(CommunicationsPreferencesViewControllerTitle)); }
+		}
+
+		/// <summary>
+		/// Caption of the Wi-Fi adapter's IP address.
+		/// </summary>
+		internal static string WifiIpAddress
+		{
+			get { return Localizer.Get(nameof(WifiIpAddress)); }
+		}
+
+		/// <summary>
+		/// Caption of the Wi-Fi adapter's TCP port.
+		/// </summary>
+		internal static string WifiPort
+		{
+			get { return Localizer.Get(nameof(WifiPort)); }
+		}
+
+		/// <summary>
 		/// Name of the image of an empty circle (the connection indicator when not connected).
 		/// </summary>
 		internal static string LocalImageNameEmptyCircle

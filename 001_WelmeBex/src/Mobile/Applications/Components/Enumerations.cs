@@ -21,7 +21,7 @@ namespace WelmeBex.Mobile.Applications.Components {
     /// The Description text is the adapter name shown to the user. Elm327Generic is 0 and is the
     /// default.
     /// </summary>
-    enum WifiDevice {
+    enum WifiDeviceType {
 
         [Description ("ELM327 Generic")]
         [ObfuscationAttribute (Exclude=true)]

@@ -1,5 +1,3 @@
-using WelmeBex.Mobile.Applications.Data;
-
 namespace WelmeBex.Mobile.Applications.Components
 {
     /// <summary>

@@ -1,22 +1,9 @@
-using WelmeBex.Mobile.Applications.Components.BLE;
-using WelmeBex.Mobile.Applications.Components.Wifi;
-using WelmeBex.Mobile.Applications.ObdInterfaces;
-using WelmeBex.Mobile.Applications.ViewControllers.InAppPurchase;
-using WelmeBex.Mobile.Applications.ViewControllers.VehicleProfiles;
-using WelmeBex.Mobile.Applications.ViewControllers.VIN;
-using WelmeBex.Mobile.iOS.Utilities;
 using WelmeBex.OBD2;
 using WelmeBex.Resources.General;
-using WelmeBex.Utilities.Graphing;
 using WelmeBex.Utilities.Logging;
-using WelmeBex.Utilities.TripManagement;
-using WelmeBex.Utilities.Utilities;
-using WelmeBex.WebServices.iOS;
-using WelmeBex.WebServices.iOS.TripStatisticsService;
 using System;
 using System.Runtime.CompilerServices;
 using UIKit;
-using BTProgressHUD = WelmeBex.Mobile.Applications.Components.BTProgress.BTProgressHUD;
 
 namespace WelmeBex.Mobile.Applications.Components
 {
@@ -26,6 +13,12 @@ namespace WelmeBex.Mobile.Applications.Components
     /// </summary>
     internal static class PlatformAlertHelper
     {
+        /// <summary>
+        /// The app's general texts (button titles such as Yes, No and OK), by their StringsKeys key, in the
+        /// language of the user interface.
+        /// </summary>
+        private static readonly ResourceTexts GeneralResourceValues = new ResourceTexts();
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ShowYesNoDialog(string title, string message, Action onYesClicked, Action onNoClicked)
         {
@@ -66,6 +59,17 @@ namespace WelmeBex.Mobile.Applications.Components
                 };
                 alert.Show();
             });
+        }
+
+        /// <summary>
+        /// Texts of the app's string table by key.
+        /// </summary>
+        private sealed class ResourceTexts
+        {
+            internal string this[string key]
+            {
+                get { return WelmeBex.Resources.Localizer.Get(key); }
+            }
         }
     }
 }

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using BigTed;
 using ExternalAccessory;
 using Foundation;
-using MessageUI;
 using WelmeBex.OBD2;
 using WelmeBex.OBD2.DataCapture;
 using WelmeBex.OBD2.Enhanced;
@@ -35,8 +35,10 @@ namespace WelmeBex.Mobile.Applications.Components
 
 		#region Initialization
 
-		internal ScanToolHelper()
+		internal ScanToolHelper(IDialogDisplay dialogDisplay)
 		{
+			this.dialogDisplay = dialogDisplay;
+
             //  Wire up to needed events on creation.
             CrossPlatformEventManager.ScanTool.ConnectionChanged += ScanTool_ConnectionChanged;
             CrossPlatformEventManager.ScanTool.DisplayUserMessage += ScanTool_DisplayUserMessage;
@@ -387,7 +389,7 @@ namespace WelmeBex.Mobile.Applications.Components
 
 			System.Diagnostics.Debug.WriteLine("doWiFiConnect");
 
-			this.doConnectCore(connectOptions, enhancedNetwork, connectSilently, CoreSettings.Instance.SettingsManager.MandatorySettings.GetConnectionSettings());
+			this.doConnectCore(connectOptions, enhancedNetwork, connectSilently, BDCore.SettingsManager.MandatorySettings.GetConnectionSettings());
 			UIApplication.SharedApplication.EndIgnoringInteractionEvents();
 		}
 
@@ -639,6 +641,8 @@ ScanTool.Instance.CommunicationSettings.Protocol = obd2Protocol;
 
 		private void ScanTool_ConnectionChanged(object sender, ConnectionStateEventArgs e)
 		{
+			if (e.Status == ConnectionStatus.Connecting)
+				ClearConnectionMessages();
 			HandleConnectionChanged (sender, e);
 		}
 
@@ -914,12 +918,12 @@ ScanTool.Instance.CommunicationSettings.Protocol = obd2Protocol;
 				}
 				case ElmVariant.Bluetooth:
 				{
-					doConnectCore(connectOptions, enhancedNetwork, connectSilently, CoreSettings.Instance.SettingsManager.MandatorySettings.GetConnectionSettings());
+					doConnectCore(connectOptions, enhancedNetwork, connectSilently, BDCore.SettingsManager.MandatorySettings.GetConnectionSettings());
 					break;
 				}
 				case ElmVariant.BluetoothLE:
 				{
-					doConnectCore(connectOptions, enhancedNetwork, connectSilently, CoreSettings.Instance.SettingsManager.MandatorySettings.GetConnectionSettings());
+					doConnectCore(connectOptions, enhancedNetwork, connectSilently, BDCore.SettingsManager.MandatorySettings.GetConnectionSettings());
 					break;
 				}
 				default:
@@ -1024,6 +1028,12 @@ ScanTool.Instance.CommunicationSettings.Protocol = obd2Protocol;
 
 		private void DisplayUserMessage(UserMessageEventArgs e)
 		{
+			// A message with answers is a dialog of its own; the others are added to the connection's messages,
+			// which the connection's message dialog shows.
+			if (e.Options.Count > 0)
+				CommonUITasks.DisplayModalMultipleOptions(this.dialogDisplay, e.Title, e.Message, e.Options.Keys.ToArray());
+			else
+				this.dialogDisplay.Show(DialogId.ConnectionProgress, AddConnectionMessage(e.Message));
 		}
 
 		#endregion

@@ -26,15 +26,59 @@ namespace WelmeBex.Mobile.Applications.Components
 		private object loadLock;
 		private WelmeBex.OBD2.CommunicationSettings communicationSettings;
 
+		private static readonly Settings instance = new Settings(WelmeBex.Utilities.ApplicationPaths.ApplicationDataPath) { CommunicationSettings = WelmeBex.OBD2.ScanTool.Instance.CommunicationSettings };
+		private static readonly AdapterPreferences blueDriver = new AdapterPreferences(WelmeBex.Utilities.PreferenceStore.Shared);
+
+		#endregion
+
+		#region Static properties
+
+		/// <summary>
+		/// The app's settings: they save and load the scan tool's communication settings.
+		/// </summary>
+		internal static Settings Instance
+		{
+			get
+			{
+				return instance;
+			}
+		}
+
+		/// <summary>
+		/// The adapter and connection choices kept in the app's preferences.
+		/// </summary>
+		internal static AdapterPreferences BlueDriver
+		{
+			get
+			{
+				return blueDriver;
+			}
+		}
+
 		#endregion
 
 		#region Internal properties
 
 		internal WelmeBex.OBD2.CommunicationSettings CommunicationSettings
 		{
+			get
+			{
+				return communicationSettings;
+			}
 			set
 			{
 				communicationSettings = value;
+			}
+		}
+
+		/// <summary>
+		/// The app's scan tool, for its connection events.
+		/// </summary>
+		internal WelmeBex.OBD2.ScanTool ScanTool
+		{
+			get
+			{
+				return WelmeBex.OBD2.ScanTool.Instance;
 			}
 		}
 
@@ -69,8 +113,8 @@ namespace WelmeBex.Mobile.Applications.Components
 
 			lock (saveLock)
 			{
-				// StreamWriter replaces any existing file, and the call fails if the Settings
-				// folder does not exist.
+				// StreamWriter replaces any existing file; the Settings folder is made first.
+				System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(filePath));
 				using (System.IO.StreamWriter writer = new System.IO.StreamWriter(filePath))
 				{
 					// Non-nullable properties and all others treated as required

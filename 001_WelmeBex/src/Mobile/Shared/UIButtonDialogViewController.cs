@@ -1,0 +1,79 @@
+using System;
+using MonoTouch.Dialog;
+using UIKit;
+using WelmeBex.Resources;
+
+namespace WelmeBex.Mobile.Shared
+{
+	/// <summary>
+	/// A dialog screen with buttons under its rows: Cancel, a second button (Help), and Connect (hidden until a
+	/// screen shows it). A screen closes itself with <see cref="OnDismissWithButtonIndex"/>, saying which button
+	/// closed it.
+	/// </summary>
+	public class UIButtonDialogViewController : DialogViewController
+	{
+		/// <summary>
+		/// Creates the screen, with no rows yet and its buttons.
+		/// </summary>
+		public UIButtonDialogViewController()
+			: base((RootElement)null)
+		{
+			this.CancelButton = CreateButton(Localizer.Get("Cancel"));
+			this.SecondButton = CreateButton(Localizer.Get("Help"));
+			this.ConnectButton = CreateButton(Localizer.Get("Connect"));
+			this.ConnectButton.Hidden = true;
+		}
+
+		/// <summary>
+		/// Raised when the screen closes itself, with the index of the button that closed it.
+		/// </summary>
+		public event EventHandler<UIButtonEventArgs> DismissedWithButtonIndex;
+
+		/// <summary>
+		/// The button that closes the screen without acting.
+		/// </summary>
+		protected UIButton CancelButton { get; }
+
+		/// <summary>
+		/// The screen's second button (Help).
+		/// </summary>
+		protected UIButton SecondButton { get; }
+
+		/// <summary>
+		/// The button that connects; hidden until the screen shows it.
+		/// </summary>
+		protected UIButton ConnectButton { get; }
+
+		/// <summary>
+		/// Puts the buttons under the rows.
+		/// </summary>
+		public override void ViewDidLoad()
+		{
+			base.ViewDidLoad();
+
+			UIView buttons = new UIView();
+			buttons.AddSubview(this.CancelButton);
+			buttons.AddSubview(this.SecondButton);
+			buttons.AddSubview(this.ConnectButton);
+			this.TableView.TableFooterView = buttons;
+		}
+
+		/// <summary>
+		/// Tells <see cref="DismissedWithButtonIndex"/> which button closed the screen, and closes it.
+		/// </summary>
+		protected void OnDismissWithButtonIndex(UIButtonEventArgs e)
+		{
+			EventHandler<UIButtonEventArgs> handler = this.DismissedWithButtonIndex;
+			if (handler != null)
+				handler(this, e);
+			this.DismissViewController(true, null);
+		}
+
+		private static UIButton CreateButton(string title)
+		{
+			UIButton button = new UIButton(UIButtonType.Custom);
+			button.SetTitle(title, UIControlState.Normal);
+			return button;
+		}
+	}
+}

@@ -1,0 +1,16 @@
+// Stand-in of the MonoTouch.Dialog library: CellStyledStringElement, a styled row whose cell the app styles.
+namespace MonoTouch.Dialog
+{
+	/// <summary>
+	/// A styled row, as StyledStringElement.
+	/// </summary>
+	public class CellStyledStringElement : StyledStringElement
+	{
+		/// <summary>
+		/// A row with no caption yet.
+		/// </summary>
+		public CellStyledStringElement() : base(null)
+		{
+		}
+	}
+}
