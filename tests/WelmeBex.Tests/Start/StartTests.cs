@@ -15,25 +15,6 @@ using Xunit;
 namespace WelmeBex.Tests.Start
 {
 	/// <summary>
-	/// The tests that run the app in the host stand-in share its state (and the app's scan tool), so they run
-	/// one after the other, apart from every other test.
-	/// </summary>
-	[CollectionDefinition("Host", DisableParallelization = true)]
-	public class HostCollection
-	{
-		/// <summary>
-		/// The app's files (preferences, log, user defaults) go to a temporary home folder.
-		/// </summary>
-		[ModuleInitializer]
-		internal static void UseTemporaryHome()
-		{
-			string home = Path.Combine(Path.GetTempPath(), "welmebex-tests-home-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(home);
-			Environment.SetEnvironmentVariable("HOME", home);
-		}
-	}
-
-	/// <summary>
 	/// Launching the app through the host with the registered delegate name: the home screen, its menu (behind
 	/// the licence agreement) and its connect button.
 	/// </summary>

@@ -1,4 +1,5 @@
 using WelmeBex.OBD2;
+using WelmeBex.OBD2.Enhanced;
 
 namespace WelmeBex.Utilities.VehicleManagement
 {
@@ -25,6 +26,11 @@ namespace WelmeBex.Utilities.VehicleManagement
 		/// The vehicle identification number; null when the vehicle does not give it.
 		/// </summary>
 		public string VIN { get; }
+
+		/// <summary>
+		/// The manufacturer network recorded for the vehicle; null until one is recorded.
+		/// </summary>
+		public EnhancedNetwork EnhancedNetwork { get; set; }
 
 		#endregion
 
