@@ -46,7 +46,7 @@ namespace WelmeBex.OBD2
 		private static readonly ScanTool instance = new ScanTool();
 
 		private readonly object sync = new object();
-		private readonly CommunicationSettings communicationSettings = new CommunicationSettings();
+		private CommunicationSettings communicationSettings = new CommunicationSettings();
 		private ConnectionSettings currentConnectionSettings;
 		private ConnectionStatusDetails connectionDetails = new ConnectionStatusDetails(ConnectionStatus.Disconnected, CommunicationProtocol.Unknown, null, ConnectionFailureReason.None);
 		private int attempt;
@@ -116,6 +116,10 @@ namespace WelmeBex.OBD2
 			get
 			{
 				return this.communicationSettings;
+			}
+			set
+			{
+				this.communicationSettings = value;
 			}
 		}
 

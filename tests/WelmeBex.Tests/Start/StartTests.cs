@@ -43,10 +43,16 @@ namespace WelmeBex.Tests.Start
 				this.adapter.Dispose();
 		}
 
+		/// <summary>
+		/// Saves the adapter's address and port as the communications preferences screen does; the app loads
+		/// them as it launches.
+		/// </summary>
 		private static void PointAt(int port)
 		{
 			ScanTool.Instance.CommunicationSettings.Port.IPAddress = "127.0.0.1";
 			ScanTool.Instance.CommunicationSettings.Port.TcpPort = (uint)port;
+			WelmeBex.Mobile.Applications.Components.Settings.Instance.CommunicationSettings = ScanTool.Instance.CommunicationSettings;
+			WelmeBex.Mobile.Applications.Components.Settings.Instance.SaveCommunicationSettings();
 		}
 
 		/// <summary>

@@ -60,6 +60,13 @@ namespace WelmeBex.Mobile.Applications
 		{
 			SetLanguage(new Preferences());
 
+			// The adapter's address and port saved on the communications preferences screen.
+			if (System.IO.File.Exists(Components.Settings.Instance.CommunicationSettingsFilePath))
+			{
+				Components.Settings.Instance.LoadCommunicationSettings();
+				ScanTool.Instance.CommunicationSettings = Components.Settings.Instance.CommunicationSettings;
+			}
+
 			window = new UIWindow(UIScreen.MainScreen.Bounds);
 			viewController = new MainViewControlleriPhone();
 			rootNavigationController = new UINavigationController(viewController);
