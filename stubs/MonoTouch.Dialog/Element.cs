@@ -26,7 +26,15 @@ namespace MonoTouch.Dialog
 		/// <summary>
 		/// The section or root the element is in.
 		/// </summary>
-		internal Element Parent { get; set; }
+		public Element Parent { get; set; }
+
+		/// <summary>
+		/// The name the element's cells are reused under: the element's type name.
+		/// </summary>
+		protected virtual NSString CellKey
+		{
+			get { return new NSString(GetType().Name); }
+		}
 
 		/// <summary>
 		/// The cell that shows the element: its caption.

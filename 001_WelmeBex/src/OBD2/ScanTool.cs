@@ -15,7 +15,8 @@ namespace WelmeBex.OBD2
 	/// up (ATZ, ATE0, ATL0, ATS0, ATH0, ATSP), lets it find the vehicle's protocol (0100, ATDPN), finds the ECUs
 	/// that answer (ATH1), and reads the VIN; each step is reported through <see cref="ConnectionChanged"/> and
 	/// <see cref="ConnectionDetailsChanged"/>. Once connected, the reads
-	/// (trouble codes, monitor status, vehicle information) send OBD-II requests and parse the replies; a broken
+	/// (trouble codes, monitor status, vehicle information, supported parameters and their current values) send
+	/// OBD-II requests and parse the replies; a broken
 	/// link fails the waiting request and is reported as <see cref="ConnectionFailureReason.ConnectionLost"/>.
 	/// </summary>
 	public sealed class ScanTool
@@ -395,6 +396,42 @@ namespace WelmeBex.OBD2
 			if (status == null)
 				throw new NoDataException("No ECU gave its monitor status.");
 			return status;
+		}
+
+		/// <summary>
+		/// The standard parameters (<see cref="PID"/>) the vehicle supports in service 01, in number order, from
+		/// the support bitmaps of the answering ECUs (0100, then 0120, 0140, ... while a bitmap says the next one
+		/// is supported). Throws as <see cref="Request"/> does when 0100 fails.
+		/// </summary>
+		internal IList<PID> ReadSupportedPids()
+		{
+			SortedSet<int> supported = new SortedSet<int>();
+			for (int bitmapPid = 0; bitmapPid < 0x100 && (bitmapPid == 0 || supported.Contains(bitmapPid)); bitmapPid += 0x20)
+			{
+				string request = "01" + bitmapPid.ToString("X2", CultureInfo.InvariantCulture);
+				foreach (EcuMessage message in bitmapPid == 0 ? this.Request(request) : this.RequestOrNone(request))
+				{
+					if (!message.IsNegative && message.Data.Length >= 6 && message.Data[1] == bitmapPid)
+						supported.UnionWith(PID.DecodeSupported(bitmapPid, message.Data.Skip(2).ToArray()));
+				}
+			}
+			return supported.Select(PID.Find).Where(pid => pid != null).ToList();
+		}
+
+		/// <summary>
+		/// Reads a standard parameter's current data bytes (service 01; A first) from the first answering ECU
+		/// that gives them. Throws as <see cref="Request"/> does, and <see cref="NoDataException"/> when no
+		/// answer carries the parameter.
+		/// </summary>
+		internal byte[] ReadPid(PID pid)
+		{
+			string request = "01" + pid.Number.ToString("X2", CultureInfo.InvariantCulture);
+			foreach (EcuMessage message in this.Request(request))
+			{
+				if (!message.IsNegative && message.Data.Length >= 2 + pid.ByteCount && message.Data[1] == pid.Number)
+					return message.Data.Skip(2).Take(pid.ByteCount).ToArray();
+			}
+			throw new NoDataException("No ECU gave the data of " + request + ".");
 		}
 
 		/// <summary>

@@ -1,6 +1,7 @@
 // Stand-in of iOS's UIKit.UITableView (host): a table whose rows come from its source when shown.
 using System;
 using CoreGraphics;
+using Foundation;
 
 namespace UIKit
 {
@@ -98,6 +99,14 @@ namespace UIKit
 		public void SetEditing(bool editing, bool animated)
 		{
 			Editing = editing;
+		}
+
+		/// <summary>
+		/// A cell kept for reuse under the name; the host keeps none (each row gets a new cell), so always null.
+		/// </summary>
+		public UITableViewCell DequeueReusableCell(NSString identifier)
+		{
+			return null;
 		}
 
 		/// <summary>

@@ -28,6 +28,13 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Creates a cell of the given style, reused under the name.
+		/// </summary>
+		public UITableViewCell(UITableViewCellStyle style, Foundation.NSString reuseIdentifier) : this(style, reuseIdentifier.ToString())
+		{
+		}
+
+		/// <summary>
 		/// The defaults set for all cells.
 		/// </summary>
 		public static new UITableViewCellAppearance Appearance { get; } = new UITableViewCellAppearance();

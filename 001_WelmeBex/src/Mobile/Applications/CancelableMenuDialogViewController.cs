@@ -1,6 +1,5 @@
 using System;
 
-using BTProgressHUD;
 using MonoTouch.Dialog;
 using UIKit;
 using Foundation;
@@ -63,7 +62,7 @@ namespace WelmeBex.Mobile.Applications
 
             DismissViewController(true, null);
 
-            OnViewClosing();
+            NotifyViewClosing();
         }
 
         #endregion

@@ -75,6 +75,11 @@ namespace WelmeBex.Mobile.Applications
 						viewControllerDictionary.Add(DorsaRioPage.Help, vc);
 						break;
 
+					case DorsaRioPage.LiveData:
+						vc = new PIDGridView();
+						viewControllerDictionary.Add(DorsaRioPage.LiveData, vc);
+						break;
+
 					case DorsaRioPage.MonitorStatus:
 						vc = new MonitorTests();
 						viewControllerDictionary.Add(DorsaRioPage.MonitorStatus, vc);

@@ -5,7 +5,7 @@ using WelmeBex.OBD2;
 using WelmeBex.Utilities;
 using WelmeBex.Utilities.Sensors;
 using WelmeBex.Mobile.Applications;
-using DeviceHelpers;
+using WelmeBex.Mobile.Applications.Components;
 using System.Collections.Generic;
 using System.Linq;
 using UIKit;
@@ -174,7 +174,7 @@ namespace WelmeBex.Mobile.Applications
 
         void UIHelper_IsInForegroundValueChanged(object sender, BoolChangedEventArgs e)
         {
-            if (e.Value)
+            if (e.NewValue)
                 startPidUpdates();
             else
                 stopPidUpdates();
@@ -265,6 +265,24 @@ namespace WelmeBex.Mobile.Applications
             }
 
             public bool Deletable { get; set; }
+
+            public bool CanDelete
+            {
+                get { return Deletable; }
+            }
+
+            /// <summary>
+            /// Takes the row out of its section, when it may be deleted.
+            /// </summary>
+            public bool Delete()
+            {
+                var section = Parent as Section;
+                if (!CanDelete || section == null)
+                    return false;
+
+                section.Remove(section.Elements.IndexOf(this));
+                return true;
+            }
 
             protected override NSString CellKey
             {

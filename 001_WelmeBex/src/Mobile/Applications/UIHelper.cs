@@ -2,12 +2,10 @@ using System;
 using UIKit;
 using WelmeBex.Shared;
 using CoreGraphics;
-using WelmeBex.Analytics;
 using Foundation;
 using CoreFoundation;
 using WelmeBex.Shared.Localization;
 using System.Linq;
-using WelmeBex.Shared.Utilities;
 using WelmeBex.Utilities;
 using WelmeBex.Mobile.Applications.Components;
 

@@ -2,7 +2,6 @@ namespace WelmeBex.Mobile.Applications
 {
 	using System;
 	using MonoTouch.Dialog;
-	using WelmeBex.Mobile.Shared;
 	using WelmeBex.OBD2;
 
 	/// <summary>

@@ -1,4 +1,3 @@
-using DeviceHelpers;
 using WelmeBex.Utilities;
 
 namespace WelmeBex.OBD2.Controls

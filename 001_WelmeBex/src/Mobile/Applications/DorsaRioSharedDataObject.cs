@@ -1,0 +1,240 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading;
+using WelmeBex.OBD2;
+using WelmeBex.Resources;
+
+namespace WelmeBex.Mobile.Applications
+{
+	/// <summary>
+	/// The live data the screens share. While a handler is subscribed to <see cref="PIDFrameCompleted"/> or
+	/// <see cref="NewPIDResponseArrived"/>, a background thread reads frame after frame: first the scan tool's
+	/// connection status, then (once the connection is up and running) each standard parameter the vehicle
+	/// supports, through the scan tool; each value comes through <see cref="NewPIDResponseArrived"/> (on that
+	/// thread) with its statistics since the polling began, and each frame ends with
+	/// <see cref="PIDFrameCompleted"/>. Polling stops when the last handler is removed.
+	/// </summary>
+	internal sealed class DorsaRioSharedDataObject
+	{
+		#region Constants
+
+		/// <summary>
+		/// The pause between two frames.
+		/// </summary>
+		private const int FramePauseMilliseconds = 250;
+
+		#endregion
+
+		#region Private fields
+
+		private static readonly DorsaRioSharedDataObject instance = new DorsaRioSharedDataObject();
+
+		private readonly object sync = new object();
+		private EventHandler<PIDFrameCompletedEventArgs> pidFrameCompleted;
+		private EventHandler<PIDResponseEventArgs> newPIDResponseArrived;
+		private bool polling;
+		private int run;
+
+		#endregion
+
+		#region Initialization
+
+		private DorsaRioSharedDataObject()
+		{
+		}
+
+		#endregion
+
+		#region Public members
+
+		/// <summary>
+		/// The app's shared data.
+		/// </summary>
+		public static DorsaRioSharedDataObject Instance
+		{
+			get
+			{
+				return instance;
+			}
+		}
+
+		/// <summary>
+		/// Raised (on the polling thread) after each frame of live values.
+		/// </summary>
+		public event EventHandler<PIDFrameCompletedEventArgs> PIDFrameCompleted
+		{
+			add
+			{
+				lock (this.sync)
+				{
+					this.pidFrameCompleted += value;
+					this.UpdatePolling();
+				}
+			}
+			remove
+			{
+				lock (this.sync)
+				{
+					this.pidFrameCompleted -= value;
+					this.UpdatePolling();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Raised (on the polling thread) for each live value: the connection status, then each parameter.
+		/// </summary>
+		public event EventHandler<PIDResponseEventArgs> NewPIDResponseArrived
+		{
+			add
+			{
+				lock (this.sync)
+				{
+					this.newPIDResponseArrived += value;
+					this.UpdatePolling();
+				}
+			}
+			remove
+			{
+				lock (this.sync)
+				{
+					this.newPIDResponseArrived -= value;
+					this.UpdatePolling();
+				}
+			}
+		}
+
+		#endregion
+
+		#region Polling
+
+		/// <summary>
+		/// Starts a polling thread when the first handler comes, and ends it when the last one goes (called with
+		/// the lock held).
+		/// </summary>
+		private void UpdatePolling()
+		{
+			bool wanted = this.pidFrameCompleted != null || this.newPIDResponseArrived != null;
+			if (wanted == this.polling)
+				return;
+
+			this.polling = wanted;
+			this.run++;
+			Monitor.PulseAll(this.sync);
+			if (wanted)
+				new Thread(this.Poll) { IsBackground = true, Name = "Live PID values" }.Start(this.run);
+		}
+
+		private bool IsCurrent(int thisRun)
+		{
+			lock (this.sync)
+			{
+				return thisRun == this.run;
+			}
+		}
+
+		/// <summary>
+		/// Waits the pause before a frame (so that a screen subscribing to both events has both handlers in
+		/// before the first frame); false when the polling run has ended.
+		/// </summary>
+		private bool PauseBeforeFrame(int thisRun)
+		{
+			lock (this.sync)
+			{
+				if (thisRun == this.run)
+					Monitor.Wait(this.sync, FramePauseMilliseconds);
+				return thisRun == this.run;
+			}
+		}
+
+		private void Poll(object state)
+		{
+			int thisRun = (int)state;
+			ScanTool scanTool = ScanTool.Instance;
+			Dictionary<PID, PIDStatistics> statistics = new Dictionary<PID, PIDStatistics>();
+			IList<PID> pids = new List<PID>();
+			ConnectionStatusDetails pidsReadFor = null;
+			while (this.PauseBeforeFrame(thisRun))
+			{
+				ConnectionStatusDetails details = scanTool.ConnectionDetails;
+				this.Raise(this.newPIDResponseArrived, new PIDResponseEventArgs(Localizer.S("Connection"), Describe(details.ConnectionStatus), null));
+				try
+				{
+					// The supported parameters are read once per connection.
+					if (details.ConnectionStatus == ConnectionStatus.UpAndRunning && details != pidsReadFor)
+					{
+						pids = scanTool.ReadSupportedPids();
+						pidsReadFor = details;
+						statistics.Clear();
+					}
+					for (int i = 0; i < pids.Count && details == pidsReadFor && this.IsCurrent(thisRun); i++)
+						this.Read(scanTool, pids[i], statistics);
+				}
+				catch (ScanToolException ex)
+				{
+					Trace.WriteLine("Reading the live values failed: " + ex.Message);
+				}
+
+				this.Raise(this.pidFrameCompleted, new PIDFrameCompletedEventArgs());
+			}
+		}
+
+		/// <summary>
+		/// Reads one parameter and tells its value; a parameter the vehicle does not give this time is skipped.
+		/// </summary>
+		private void Read(ScanTool scanTool, PID pid, Dictionary<PID, PIDStatistics> statistics)
+		{
+			byte[] data;
+			try
+			{
+				data = scanTool.ReadPid(pid);
+			}
+			catch (NoDataException)
+			{
+				return;
+			}
+
+			PIDStatistics pidStatistics = null;
+			if (pid.IsNumeric)
+			{
+				double value = pid.Decode(data);
+				pidStatistics = statistics.TryGetValue(pid, out pidStatistics) ? pidStatistics.With(value) : new PIDStatistics(pid, value);
+				statistics[pid] = pidStatistics;
+			}
+			this.Raise(this.newPIDResponseArrived, new PIDResponseEventArgs(pid.Name, pid.Describe(data), pidStatistics));
+		}
+
+		private static string Describe(ConnectionStatus status)
+		{
+			switch (status)
+			{
+				case ConnectionStatus.Disconnected:
+					return Localizer.S("Not connected");
+				case ConnectionStatus.UpAndRunning:
+					return Localizer.S("Connected");
+				default:
+					return Localizer.S("Connecting");
+			}
+		}
+
+		/// <summary>
+		/// Raises an event; a handler that throws is written to the trace log and does not stop the polling.
+		/// </summary>
+		private void Raise<T>(EventHandler<T> handlers, T e)
+		{
+			if (handlers == null)
+				return;
+			try
+			{
+				handlers(this, e);
+			}
+			catch (Exception ex)
+			{
+				Trace.WriteLine("A live data handler failed: " + ex);
+			}
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,111 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using MonoTouch.Dialog;
+using ObdAdapter;
+using UIKit;
+using WelmeBex.OBD2;
+using WelmeBex.Tests.Start;
+using Xunit;
+
+namespace WelmeBex.Tests.LiveData
+{
+	/// <summary>
+	/// The home screen's Live Data tile: the grid of the vehicle's live values, polled while the screen shows.
+	/// </summary>
+	[Collection("Host")]
+	public class LiveDataTests : IDisposable
+	{
+		private AdapterServer adapter;
+
+		public void Dispose()
+		{
+			ScanTool.Instance.Disconnect();
+			Host.Reset();
+			if (this.adapter != null)
+				this.adapter.Dispose();
+		}
+
+		private static void PointAt(int port)
+		{
+			ScanTool.Instance.CommunicationSettings.Port.IPAddress = "127.0.0.1";
+			ScanTool.Instance.CommunicationSettings.Port.TcpPort = (uint)port;
+		}
+
+		/// <summary>
+		/// Taps the tile (accepting the licence agreement when it is asked for) and runs the queued work until
+		/// a row matches; the matching line, or null after 10 seconds.
+		/// </summary>
+		private static string OpenLiveDataUntil(string rowPattern)
+		{
+			Host.Execute("tap LiveData");
+			if (Host.Screen()[0].EndsWith("[button] Accept"))
+				Host.Execute("tap Accept");
+			Stopwatch watch = Stopwatch.StartNew();
+			while (watch.Elapsed < TimeSpan.FromSeconds(10))
+			{
+				string row = Row(rowPattern);
+				if (row != null)
+					return row;
+				Host.Execute("wait 0.2");
+			}
+			return null;
+		}
+
+		private static string Row(string pattern)
+		{
+			return Host.Screen().FirstOrDefault(l => Regex.IsMatch(l, @"^\d+\. \[row\] " + pattern + "$"));
+		}
+
+		private static string GridText(DialogViewController grid)
+		{
+			return string.Join("\n", grid.Root[0].Elements.Select(e => e.GetCell(grid.TableView)).Select(c => c.TextLabel.Text + " " + c.DetailTextLabel.Text));
+		}
+
+		[Fact]
+		public void LiveDataShowsTheSupportedPidsWithMovingValuesUntilBack()
+		{
+			this.adapter = AdapterServer.Start(0);
+			// 35 seconds into the drive the car is speeding up.
+			this.adapter.Car.Advance(TimeSpan.FromSeconds(35));
+			PointAt(this.adapter.Port);
+			Host.Launch("AppDelegate");
+			Assert.True(StartTests.WaitForUpAndRunning());
+			StartTests.CloseVehicleSheets();
+
+			string rpm = OpenLiveDataUntil(@"Engine speed - \d+ rpm \(min \d+, avg \d+, max \d+\)");
+			Assert.NotNull(rpm);
+			string speed = Row(@"Vehicle speed - \d+ km/h .*");
+			Assert.NotNull(Row("Connection - Connected"));
+			// PID 51 is announced by the third support bitmap (0140).
+			Assert.NotNull(Row("Fuel type - Gasoline"));
+
+			Host.Execute("wait 2");
+			Assert.NotEqual(rpm, Row(@"Engine speed - .*"));
+			Assert.NotEqual(speed, Row(@"Vehicle speed - .*"));
+
+			DialogViewController grid = (DialogViewController)((UINavigationController)UIApplication.SharedApplication.KeyWindow.RootViewController).ViewControllers.Last();
+			Host.Execute("back");
+			Assert.Contains(Host.Screen(), l => l.EndsWith("[label] Live Data"));
+			string shown = GridText(grid);
+			Host.Execute("wait 1");
+			Assert.Equal(shown, GridText(grid));
+		}
+
+		[Fact]
+		public void LiveDataWithoutAConnectionSaysSo()
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			PointAt(((IPEndPoint)probe.LocalEndpoint).Port);
+			probe.Stop();
+			Host.Launch("AppDelegate");
+
+			Assert.NotNull(OpenLiveDataUntil("Connection - Not connected"));
+			Host.Execute("back");
+		}
+	}
+}
