@@ -47,7 +47,7 @@ namespace WelmeBex.Tests.Start
 		/// Saves the adapter's address and port as the communications preferences screen does; the app loads
 		/// them as it launches.
 		/// </summary>
-		private static void PointAt(int port)
+		internal static void PointAt(int port)
 		{
 			ScanTool.Instance.CommunicationSettings.Port.IPAddress = "127.0.0.1";
 			ScanTool.Instance.CommunicationSettings.Port.TcpPort = (uint)port;
