@@ -97,6 +97,7 @@ namespace WelmeBex.Tests.LiveData
 			StartTests.PointAt(((IPEndPoint)probe.LocalEndpoint).Port);
 			probe.Stop();
 			Host.Launch("AppDelegate");
+			StartTests.CloseConnectionFailure();
 
 			Assert.NotNull(OpenLiveDataUntil("Connection - Not connected"));
 			Host.Execute("back");

@@ -56,6 +56,19 @@ namespace WelmeBex.Tests.Start
 		}
 
 		/// <summary>
+		/// Waits for the message that the connection the home screen starts as it appears has failed (nothing
+		/// listens at the saved address), checks that it says why, and closes it.
+		/// </summary>
+		internal static void CloseConnectionFailure()
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (!Host.Screen()[0].EndsWith("[alert] Connection Error") && watch.Elapsed < TimeSpan.FromSeconds(15))
+				Host.Execute("wait 0.1");
+			Assert.Contains(Host.Screen(), l => l.Contains("no adapter answers at the address and port set"));
+			Host.Execute("tap OK");
+		}
+
+		/// <summary>
 		/// Runs the host's queued work until the scan tool's connection is up and running and what that brings
 		/// has been shown; false after 15 seconds.
 		/// </summary>
@@ -101,6 +114,7 @@ namespace WelmeBex.Tests.Start
 			}
 
 			Assert.StartsWith("1. [bar] <image MenuButton>", printed.ToString());
+			CloseConnectionFailure();
 			string[] screen = Host.Screen().ToArray();
 			Assert.Equal("3. [label] Read Fault Codes", screen[2]);
 			Assert.Contains("19. [label] Demon SIM", screen);
@@ -112,6 +126,7 @@ namespace WelmeBex.Tests.Start
 		{
 			WelmeBex.Mobile.Applications.Preferences.AcceptedLicenseAgreementVersion.Value = 0;
 			Host.Launch("AppDelegate");
+			CloseConnectionFailure();
 
 			Host.Execute("tap MenuButton");
 			Assert.Equal(new[] { "1. [button] Accept", "2. [button] Do Not Accept" }, Host.Screen());
@@ -122,6 +137,8 @@ namespace WelmeBex.Tests.Start
 			Assert.Equal("1. [title] Help", Host.Screen()[0]);
 
 			Host.Execute("back");
+			// The home screen connects again as it reappears, and tells again that nothing answers.
+			CloseConnectionFailure();
 			Assert.Contains(Host.Screen(), l => l.EndsWith("[label] Read Fault Codes"));
 			Host.Execute("tap MenuButton");
 			Assert.Equal("1. [title] Help", Host.Screen()[0]);

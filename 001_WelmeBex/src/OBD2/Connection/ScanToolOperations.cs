@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
 using UIKit;
+using WelmeBex.Mobile.Applications.Components;
 using WelmeBex.Resources;
+using WelmeBex.Utilities;
 using WelmeBex.Utilities.VehicleManagement;
 
 namespace WelmeBex.OBD2.Connection
@@ -76,7 +78,14 @@ namespace WelmeBex.OBD2.Connection
 			if (scanTool.ConnectionDetails.ConnectionStatus != ConnectionStatus.Disconnected)
 				return;
 			CommunicationProtocol protocol = scanTool.CommunicationSettings.Protocol;
-			scanTool.BeginConnect(!protocol.IsSpecific(), null, null);
+			scanTool.BeginConnect(!protocol.IsSpecific(), (connected, error) =>
+			{
+				// A failed attempt (not one the user stopped) tells the user why, as the connect dialogs do.
+				ConnectionFailureReason reason = ConnectionFailureReasonExtensions.FromException(error);
+				if (!connected && reason != ConnectionFailureReason.Canceled)
+					UIApplication.SharedApplication.BeginInvokeOnMainThread(() =>
+						new UIAlertView(Localizations.Current.ScanToolDialogTitleBluetoothError, CommonUITasks.ConnectionFailureMessage(reason), null, Localizer.S("OK")).Show());
+			}, null);
 		}
 
 		/// <summary>
