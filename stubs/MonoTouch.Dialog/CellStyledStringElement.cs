@@ -1,4 +1,6 @@
 // Stand-in of the MonoTouch.Dialog library: CellStyledStringElement, a styled row whose cell the app styles.
+using UIKit;
+
 namespace MonoTouch.Dialog
 {
 	/// <summary>
@@ -12,5 +14,10 @@ namespace MonoTouch.Dialog
 		public CellStyledStringElement() : base(null)
 		{
 		}
+
+		/// <summary>
+		/// The font of a description in a list.
+		/// </summary>
+		public static UIFont ListDescriptionTextFont { get; } = UIFont.SystemFontOfSize(14);
 	}
 }

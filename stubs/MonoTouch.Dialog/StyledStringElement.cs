@@ -50,6 +50,16 @@ namespace MonoTouch.Dialog
 		public UIColor TextColor { get; set; }
 
 		/// <summary>
+		/// The caption's font.
+		/// </summary>
+		public UIFont Font { get; set; }
+
+		/// <summary>
+		/// The most lines the caption wraps over; 0 for as many as it needs.
+		/// </summary>
+		public int Lines { get; set; }
+
+		/// <summary>
 		/// The cell: the caption in the element's colours.
 		/// </summary>
 		public override UITableViewCell GetCell(UITableView tv)

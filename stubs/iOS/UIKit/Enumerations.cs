@@ -35,7 +35,8 @@ namespace UIKit
 	public enum UIBarButtonSystemItem
 	{
 		Done = 0,
-		FlexibleSpace = 5
+		FlexibleSpace = 5,
+		Action = 9
 	}
 
 	/// <summary>
@@ -216,5 +217,13 @@ namespace UIKit
 	{
 		Phone = 0,
 		Pad = 1
+	}
+
+	/// <summary>
+	/// The look of an action sheet.
+	/// </summary>
+	public enum UIActionSheetStyle
+	{
+		Automatic = -1
 	}
 }

@@ -38,5 +38,10 @@ namespace UIKit
 		/// Right inset.
 		/// </summary>
 		public nfloat Right { get; set; }
+
+		/// <summary>
+		/// No insets.
+		/// </summary>
+		public static readonly UIEdgeInsets Zero = new UIEdgeInsets(0, 0, 0, 0);
 	}
 }

@@ -12,6 +12,11 @@ namespace UIKit
 	public class UITableView : UIScrollView
 	{
 		/// <summary>
+		/// The inset of the separators between rows.
+		/// </summary>
+		public UIEdgeInsets SeparatorInset { get; set; }
+
+		/// <summary>
 		/// Creates a plain table.
 		/// </summary>
 		public UITableView() : this(CGRect.Empty, UITableViewStyle.Plain)

@@ -3,7 +3,6 @@ using System;
 namespace WelmeBex.Mobile.Applications
 {
 	using System;
-	using WelmeBex.Utilities.Preferences;
 
 	/// <summary>
 	/// Stores an enumeration as its integer value; reading converts the integer back with
@@ -11,8 +10,8 @@ namespace WelmeBex.Mobile.Applications
 	/// </summary>
 	internal class EnumPreferenceConverter<T> : Int32PreferenceConverter where T : struct, IConvertible
 	{
-		public EnumPreferenceConverter(Func<T> getter, Action<T> enumSetter)
-			: base(() => Convert.ToInt32(getter()), i => enumSetter((T)Enum.ToObject(typeof(T), i)))
+		public EnumPreferenceConverter(string key, Func<T> getter, Action<T> enumSetter)
+			: base(key, () => Convert.ToInt32(getter()), i => enumSetter((T)Enum.ToObject(typeof(T), i)))
 		{
 		}
 	}

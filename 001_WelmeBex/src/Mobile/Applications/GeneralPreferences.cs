@@ -240,6 +240,7 @@ namespace WelmeBex.Mobile.Applications {
 		}
 
 		internal Language Language {
+			get { return EnumUtilities.ParseEnum(ConfigurationManager.Storage.GetValueOrDefault<string>(LanguageKey, null), Language.English); }
 			set {
 				// The current language is captured before storing. This lets the callback detect a
 				// real change and raise UiPropertyChanged only when the language differs, not on
@@ -345,5 +346,15 @@ namespace WelmeBex.Mobile.Applications {
 		}
 
 		public event EventHandler HideMasterViewInLandscapeModeChanged;
+
+		/// <summary>
+		///   Raised with the key of a preference that changes what the screens show (the language)
+		/// </summary>
+		internal event Action<string> UiPreferenceChanged;
+
+		private void UiPropertyChanged(string key) {
+			if (UiPreferenceChanged != null)
+				UiPreferenceChanged(key);
+		}
 	}
 }

@@ -12,6 +12,10 @@ namespace WelmeBex.Mobile.Applications
         internal string Key;
         internal Func<string> GetValue
         {
+            get
+            {
+                return OriginalGetValue;
+            }
             set
             {
                 // The last assignment wins; setting it again replaces the earlier delegate.
@@ -21,6 +25,10 @@ namespace WelmeBex.Mobile.Applications
 
         internal Action<string> SetValue
         {
+            get
+            {
+                return _setValue;
+            }
             set
             {
                 _setValue = value;

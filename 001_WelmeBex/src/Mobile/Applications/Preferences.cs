@@ -6,7 +6,7 @@ namespace WelmeBex.Mobile.Applications {
 	/// <summary>
 	///   Exposes application preferences.
 	/// </summary>
-	internal class Preferences {
+	internal partial class Preferences {
 		private CommunicationsPreferences communications;
 		private GeneralPreferences general;
 		private MapPreferences map;
@@ -123,7 +123,7 @@ namespace WelmeBex.Mobile.Applications {
 		/// </summary>
 		private static void ExportCategory(XmlWriter writer, IList<PreferenceConverter> converters) {
 			foreach (var converter in converters)
-				writer.WriteElementString(converter.name, converter.stringValue);
+				writer.WriteElementString(converter.Key, converter.GetValue());
 		}
 
 		/// <summary>
@@ -161,10 +161,10 @@ namespace WelmeBex.Mobile.Applications {
 		/// Elements with no matching converter name are ignored. If a name appears more than once,
 		/// the last element wins because each one is applied in document order.
 		/// </summary>
-		private static void ImportCategory(XmlNode categoryNode, IList<PreferenceConverter> converters) {
+		internal static void ImportCategory(XmlNode categoryNode, IList<PreferenceConverter> converters) {
 			foreach (XmlNode child in categoryNode.ChildNodes)
 				foreach (var converter in converters)
-					if (converter.name == child.Name) converter.SetValue(child.InnerText);
+					if (converter.Key == child.Name) converter.SetValue(child.InnerText);
 		}
 	}
 }

@@ -8,20 +8,12 @@ using CoreBluetooth;
 // UIKit
 using UIKit;
 using MonoTouch.Dialog;
-using WelmeBex.Mobile.Applications.Diagnostics;
 using WelmeBex.OBD2;
-using WelmeBex.Utilities.OBD2.CANbus;
-using WelmeBex.Utilities.OBD2.iOS;
-using WelmeBex.Mobile.Utilities;
 using WelmeBex.WebServices;
-using WelmeBex.WebServices.iOS;
 using WelmeBex.Utilities;
 using WelmeBex.Resources;
 
-using ZipArchive;
 using WelmeBex.Utilities.VehicleManagement;
-using WelmeBex.Utilities.OBD2;
-using WelmeBex.WebServices.FTF;
 
 namespace WelmeBex.Mobile.Applications
 {

@@ -50,6 +50,86 @@ namespace WelmeBex.Mobile.Applications
 			get { return Localizer.Get(nameof(LocalImageNameEmptyCircle)); }
 		}
 
+		/// <summary>
+		/// Title of the preferences screen.
+		/// </summary>
+		internal static string PreferencesViewControllerTitle
+		{
+			get { return Localizer.Get(nameof(PreferencesViewControllerTitle)); }
+		}
+
+		/// <summary>
+		/// Title of the general preferences screen.
+		/// </summary>
+		internal static string GeneralPreferencesViewControllerTitle
+		{
+			get { return Localizer.Get(nameof(GeneralPreferencesViewControllerTitle)); }
+		}
+
+		/// <summary>
+		/// What the general preferences hold.
+		/// </summary>
+		internal static string GeneralPreferencesViewControllerDescription
+		{
+			get { return Localizer.Get(nameof(GeneralPreferencesViewControllerDescription)); }
+		}
+
+		/// <summary>
+		/// What the units preferences hold.
+		/// </summary>
+		internal static string UnitsViewControllerDescription
+		{
+			get { return Localizer.Get(nameof(UnitsViewControllerDescription)); }
+		}
+
+		/// <summary>
+		/// What the communications preferences hold.
+		/// </summary>
+		internal static string CommunicationsViewControllerDescription
+		{
+			get { return Localizer.Get(nameof(CommunicationsViewControllerDescription)); }
+		}
+
+		/// <summary>
+		/// Title of the advanced preferences screen.
+		/// </summary>
+		internal static string AdvancedPreferencesViewControllerTitle
+		{
+			get { return Localizer.Get(nameof(AdvancedPreferencesViewControllerTitle)); }
+		}
+
+		/// <summary>
+		/// What the advanced preferences hold.
+		/// </summary>
+		internal static string AdvancedPreferencesViewControllerDescription
+		{
+			get { return Localizer.Get(nameof(AdvancedPreferencesViewControllerDescription)); }
+		}
+
+		/// <summary>
+		/// Title of a button that closes without a choice.
+		/// </summary>
+		internal static string GeneralCancelButtonTitle
+		{
+			get { return Localizer.Get(nameof(GeneralCancelButtonTitle)); }
+		}
+
+		/// <summary>
+		/// Title of the trouble code definition screen.
+		/// </summary>
+		internal static string TroubleCodeDefinitionViewTitle
+		{
+			get { return Localizer.Get(nameof(TroubleCodeDefinitionViewTitle)); }
+		}
+
+		/// <summary>
+		/// Description of a trouble code whose type is not known.
+		/// </summary>
+		internal static string TroubleCodeTypeDescriptionUnknown
+		{
+			get { return Localizer.Get(nameof(TroubleCodeTypeDescriptionUnknown)); }
+		}
+
 		#endregion
 	}
 }

@@ -40,7 +40,7 @@ namespace WelmeBex.Mobile.Applications {
 			var prefs = new XmlDocument();
 			prefs.XmlResolver = null;
 			prefs.Load(filePath);
-			ImportCategory(prefs, this);
+			Preferences.ImportCategory(prefs.DocumentElement, PreferenceConverters);
 		}
 
 	}
