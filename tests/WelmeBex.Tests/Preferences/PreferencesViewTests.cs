@@ -39,6 +39,7 @@ namespace WelmeBex.Tests.Preferences
 		private void Open()
 		{
 			Host.Launch("AppDelegate");
+			StartTests.CloseConnectionFailure();
 			UINavigationController navigation = (UINavigationController)UIApplication.SharedApplication.KeyWindow.RootViewController;
 			navigation.PushViewController(new PreferencesView(), false);
 			Host.RunPending();
