@@ -36,6 +36,15 @@ namespace MonoTouch.Dialog
 		}
 
 		/// <summary>
+		/// The text above the section (its caption).
+		/// </summary>
+		public string Header
+		{
+			get { return Caption; }
+			set { Caption = value; }
+		}
+
+		/// <summary>
 		/// The text under the section.
 		/// </summary>
 		public string Footer { get; set; }
@@ -86,6 +95,17 @@ namespace MonoTouch.Dialog
 		/// Adds rows in order.
 		/// </summary>
 		public void Add(Element[] newElements)
+		{
+			foreach (Element element in newElements)
+			{
+				Add(element);
+			}
+		}
+
+		/// <summary>
+		/// Adds rows in order.
+		/// </summary>
+		public void AddAll(IEnumerable<Element> newElements)
 		{
 			foreach (Element element in newElements)
 			{

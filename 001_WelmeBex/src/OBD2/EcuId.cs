@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using WelmeBex.Resources;
 
 namespace WelmeBex.OBD2
 {
@@ -8,7 +9,7 @@ namespace WelmeBex.OBD2
 	/// on 29 bit CAN, "10" on the older buses). <see cref="Unknown"/> stands for "no particular ECU", and for the
 	/// replies of an adapter whose headers are off.
 	/// </summary>
-	public sealed class EcuId : IEquatable<EcuId>, IComparable<EcuId>
+	public sealed class EcuId : IEquatable<EcuId>, IComparable<EcuId>, IModule
 	{
 		#region Initialization
 
@@ -47,6 +48,17 @@ namespace WelmeBex.OBD2
 			get
 			{
 				return this.Address == null;
+			}
+		}
+
+		/// <summary>
+		/// The ECU as the user sees it, e.g. "ECU 7E8".
+		/// </summary>
+		public string DisplayTitle
+		{
+			get
+			{
+				return Localizer.S("ECU {0}", this);
 			}
 		}
 

@@ -64,6 +64,48 @@ namespace WelmeBex.OBD2
 		/// </summary>
 		public bool BackgroundModeEnabled { get; set; }
 
+		/// <summary>
+		/// Whether requests may be sent while the engine runs: the ELM327 adapters pass the OBD-II requests
+		/// on whatever the engine does, and the vehicle refuses those it cannot answer.
+		/// </summary>
+		public static bool CanPerformScanToolCommandsWhileEngineRunning
+		{
+			get
+			{
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// Whether the codes are read with UDS (ISO 14229) requests; the scan tool reads them with the OBD-II
+		/// services (SAE J1979) only.
+		/// </summary>
+		public bool SupportsUDS
+		{
+			get
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Whether the user must start the connection (tap Connect) before a screen can read: the scan tool
+		/// is disconnected.
+		/// </summary>
+		public bool RequiresUserInvokedConnection
+		{
+			get
+			{
+				return ScanTool.Instance.ConnectionDetails.ConnectionStatus == ConnectionStatus.Disconnected;
+			}
+		}
+
+		/// <summary>
+		/// Whether a screen still uses the connection: Closed once the screen that used it has closed
+		/// (<see cref="OBD2Main.ApplicationClosed"/>), Active again when a screen takes the scan tool.
+		/// </summary>
+		public ClosingStatus ClosingStatus { get; internal set; }
+
 		#endregion
 
 		#region Public methods
@@ -74,6 +116,24 @@ namespace WelmeBex.OBD2
 		public void Disconnect()
 		{
 			ScanTool.Instance.Disconnect();
+		}
+
+		/// <summary>
+		/// Whether the codes of all modules and their historical codes are cleared with one request to a
+		/// gateway address; the OBD-II clear (service 04) goes to every module and clears their current codes.
+		/// </summary>
+		public bool SupportsClearingHistoricalJ8150Codes()
+		{
+			return false;
+		}
+
+		/// <summary>
+		/// The clear options the connection offers: the user is asked what to clear when a scan tool extension
+		/// can clear the historical codes too.
+		/// </summary>
+		public ClearCodeOptions CreateClearCodeOptions()
+		{
+			return new ClearCodeOptions { PromptForOptions = OBD2Main.GetExtendedScanToolFunctionDelegate != null && OBD2Main.GetExtendedScanToolFunctionDelegate(ExtendedScanToolFunction.ClearHistoricalCodes) != null };
 		}
 
 		#endregion

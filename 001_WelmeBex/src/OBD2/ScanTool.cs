@@ -229,6 +229,26 @@ namespace WelmeBex.OBD2
 			}
 		}
 
+		/// <summary>
+		/// The ECUs that answered on connecting, in address order; empty while not connected or when the
+		/// adapter gives no headers.
+		/// </summary>
+		internal List<EcuId> AnsweringEcus
+		{
+			get
+			{
+				lock (this.sync)
+				{
+					return this.session == null ? new List<EcuId>() : this.session.Ecus.Where(e => !e.IsUnknown).ToList();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Whether the vehicle answered NO DATA when the last trouble-code read asked for the permanent codes.
+		/// </summary>
+		internal bool PermanentCodesUnanswered { get; private set; }
+
 		#endregion
 
 		#region Public methods
@@ -334,6 +354,50 @@ namespace WelmeBex.OBD2
 			return group;
 		}
 
+		/// <summary>
+		/// Reads the freeze frame (service 02, frame 0): the code that stored it (PID 02) and the value of each
+		/// PID the vehicle says the frame holds. A vehicle that answers NO DATA has no frame stored: the frame
+		/// is then empty. Returns null when the scan tool is not connected or the read fails; errorCode is 0,
+		/// or the <see cref="ConnectionFailureReason"/> of the failure.
+		/// </summary>
+		public FreezeFrame ReadFreezeFrame(out int errorCode)
+		{
+			errorCode = 0;
+			try
+			{
+				SortedSet<int> pids;
+				try
+				{
+					pids = this.ReadSupportedPids("02");
+				}
+				catch (NoDataException)
+				{
+					return new FreezeFrame(null, new List<KeyValuePair<int, byte[]>>());
+				}
+
+				string troubleCode = null;
+				List<KeyValuePair<int, byte[]>> values = new List<KeyValuePair<int, byte[]>>();
+				foreach (int pid in pids.Where(p => p % 0x20 != 0))
+				{
+					EcuMessage answer = this.RequestOrNone(string.Format(CultureInfo.InvariantCulture, "02{0:X2}00", pid)).FirstOrDefault(m => !m.IsNegative && m.Data.Length > 3);
+					if (answer == null)
+						continue;
+					byte[] data = answer.Data.Skip(3).ToArray();
+					if (pid == 0x02)
+						troubleCode = data.Length >= 2 && (data[0] != 0 || data[1] != 0) ? TroubleCode.Decode(data[0], data[1]) : null;
+					else
+						values.Add(new KeyValuePair<int, byte[]>(pid, data));
+				}
+				return new FreezeFrame(troubleCode, values);
+			}
+			catch (ScanToolException ex)
+			{
+				Trace.WriteLine("Reading the freeze frame failed: " + ex.Message);
+				errorCode = (int)ex.Reason;
+				return null;
+			}
+		}
+
 		#endregion
 
 		#region Internal methods
@@ -395,6 +459,26 @@ namespace WelmeBex.OBD2
 			if (status == null)
 				throw new NoDataException("No ECU gave its monitor status.");
 			return status;
+		}
+
+		/// <summary>
+		/// Whether the vehicle gives PID <paramref name="pid"/> of service 01 (from its supported-PID bitmaps);
+		/// throws as <see cref="Request"/> does.
+		/// </summary>
+		internal bool SupportsCurrentDataPid(int pid)
+		{
+			return this.ReadSupportedPids("01").Contains(pid);
+		}
+
+		/// <summary>
+		/// The engine speed in rpm (service 01 PID 0C); throws as <see cref="Request"/> does.
+		/// </summary>
+		internal double ReadEngineRpm()
+		{
+			EcuMessage answer = this.Request("010C").FirstOrDefault(m => !m.IsNegative && m.Data.Length >= 4);
+			if (answer == null)
+				throw new NoDataException("No ECU gave the engine speed.");
+			return GenericPIDResponse.Decode(0x0C, answer.Data.Skip(2).ToArray()).Value;
 		}
 
 		/// <summary>
@@ -691,7 +775,18 @@ namespace WelmeBex.OBD2
 
 				List<TroubleCode> confirmed = options.ReadsCurrentCodes ? TroubleCode.FromMessages(this.RequestOrNone("03"), TroubleCodeType.Confirmed, can, ecusWithLampOn) : new List<TroubleCode>();
 				List<TroubleCode> pending = options.ReadsCurrentCodes ? TroubleCode.FromMessages(this.RequestOrNone("07"), TroubleCodeType.Pending, can, ecusWithLampOn) : new List<TroubleCode>();
-				List<TroubleCode> permanent = options.ReadsHistoricalCodes ? TroubleCode.FromMessages(this.RequestOrNone("0A"), TroubleCodeType.Permanent, can, ecusWithLampOn) : new List<TroubleCode>();
+				List<TroubleCode> permanent = new List<TroubleCode>();
+				if (options.ReadsHistoricalCodes)
+				{
+					IList<EcuMessage> permanentAnswers = this.RequestOrNone("0A");
+					this.PermanentCodesUnanswered = permanentAnswers.Count == 0;
+					permanent = TroubleCode.FromMessages(permanentAnswers, TroubleCodeType.Permanent, can, ecusWithLampOn);
+				}
+				if (options.ModulesToRequest != null)
+				{
+					foreach (List<TroubleCode> codes in new[] { confirmed, pending, permanent })
+						codes.RemoveAll(c => !options.ModulesToRequest.Contains(c.Ecu));
+				}
 
 				int warmUps = 0;
 				EcuMessage warmUpAnswer = this.RequestOrNone("0130").FirstOrDefault(m => !m.IsNegative && m.Data.Length >= 3);
@@ -710,8 +805,10 @@ namespace WelmeBex.OBD2
 		}
 
 		/// <summary>
-		/// Clears the trouble codes (service 04): "CLEARED" when an ECU confirms, "NO DATA" when none answers,
-		/// else the refusal (e.g. "CONDITIONS NOT CORRECT", when the engine runs).
+		/// Clears the trouble codes (service 04): "CLEARED" when the ECUs confirm, "NO DATA" when none answers,
+		/// else the refusal (e.g. "CONDITIONS NOT CORRECT", when the engine runs). When some ECUs confirm and
+		/// others refuse, <see cref="HEXReply.CLEARED_WITH_NONFATAL_NSES"/> followed by each refusal after
+		/// <see cref="ScanToolOutputConstants.CLEARED_WITH_NONFATAL_NSES"/>.
 		/// </summary>
 		private string ClearCodes()
 		{
@@ -728,9 +825,41 @@ namespace WelmeBex.OBD2
 			if (answers.Any(m => !m.IsNegative))
 			{
 				MessageLog.Instance.AddConnectionMessage("Trouble codes cleared.");
-				return "CLEARED";
+				List<string> refusals = answers.Where(m => m.IsNegative).Select(m => ScanToolOutputConstants.CLEARED_WITH_NONFATAL_NSES + " " + m.NegativeResponseText).ToList();
+				return refusals.Count == 0 ? HEXReply.CLEARED : HEXReply.CLEARED_WITH_NONFATAL_NSES + " " + string.Join(" ", refusals);
 			}
 			return answers[0].NegativeResponseText;
+		}
+
+		/// <summary>
+		/// The PIDs the vehicle gives in service 01, or in frame 0 of service 02, from the supported-PID
+		/// bitmaps (PIDs 00, 20, 40, ...; each bitmap's last bit says whether the next one exists); the bitmap
+		/// PIDs themselves are included. Throws <see cref="NoDataException"/> when none answers.
+		/// </summary>
+		private SortedSet<int> ReadSupportedPids(string service)
+		{
+			bool freezeFrame = service == "02";
+			int dataStart = freezeFrame ? 3 : 2;
+			SortedSet<int> pids = new SortedSet<int>();
+			for (int first = 0; first <= 0xE0; first += 0x20)
+			{
+				string request = service + first.ToString("X2", CultureInfo.InvariantCulture) + (freezeFrame ? "00" : string.Empty);
+				IList<EcuMessage> answers = first == 0 ? this.Request(request) : this.RequestOrNone(request);
+				bool more = false;
+				foreach (EcuMessage answer in answers.Where(m => !m.IsNegative && m.Data.Length >= dataStart + 4))
+				{
+					pids.Add(first);
+					for (int bit = 0; bit < 32; bit++)
+					{
+						if ((answer.Data[dataStart + bit / 8] & (0x80 >> (bit % 8))) != 0)
+							pids.Add(first + bit + 1);
+					}
+					more |= (answer.Data[dataStart + 3] & 0x01) != 0;
+				}
+				if (!more)
+					break;
+			}
+			return pids;
 		}
 
 		private IList<EcuMessage> RequestOrNone(string request)

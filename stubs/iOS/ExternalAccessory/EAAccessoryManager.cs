@@ -52,5 +52,13 @@ namespace ExternalAccessory
 		{
 			IsRegistered = false;
 		}
+
+		/// <summary>
+		/// The accessories connected now (none connect to the stand-in).
+		/// </summary>
+		public EAAccessory[] ConnectedAccessories
+		{
+			get { return new EAAccessory[0]; }
+		}
 	}
 }

@@ -29,6 +29,11 @@ namespace Foundation
 		public IntPtr Handle { get; private set; }
 
 		/// <summary>
+		/// What using the object does, as VoiceOver tells it.
+		/// </summary>
+		public virtual string AccessibilityHint { get; set; }
+
+		/// <summary>
 		/// Runs the action on the main thread and waits for it: inline when already there.
 		/// </summary>
 		public void InvokeOnMainThread(Action action)
@@ -42,6 +47,14 @@ namespace Foundation
 		public void BeginInvokeOnMainThread(Action action)
 		{
 			MainThreadQueue.Post(action);
+		}
+
+		/// <summary>
+		/// Runs the action on a background thread and returns at once.
+		/// </summary>
+		public void InvokeInBackground(Action action)
+		{
+			System.Threading.Tasks.Task.Run(action);
 		}
 
 		/// <summary>

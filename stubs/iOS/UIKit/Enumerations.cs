@@ -17,7 +17,8 @@ namespace UIKit
 	/// </summary>
 	public enum UIButtonType
 	{
-		Custom = 0
+		Custom = 0,
+		RoundedRect = 1
 	}
 
 	/// <summary>
@@ -35,7 +36,8 @@ namespace UIKit
 	public enum UIBarButtonSystemItem
 	{
 		Done = 0,
-		FlexibleSpace = 5
+		FlexibleSpace = 5,
+		Refresh = 13
 	}
 
 	/// <summary>
@@ -216,5 +218,21 @@ namespace UIKit
 	{
 		Phone = 0,
 		Pad = 1
+	}
+
+	/// <summary>
+	/// The edges of a screen.
+	/// </summary>
+	public enum UIRectEdge : ulong
+	{
+		None = 0
+	}
+
+	/// <summary>
+	/// How rows or sections come in when reloaded.
+	/// </summary>
+	public enum UITableViewRowAnimation
+	{
+		Fade = 0
 	}
 }

@@ -50,12 +50,13 @@ namespace UIKit
 		}
 
 		/// <summary>
-		/// Forgets the running app: its windows, alerts and queued work, the loaded user defaults
+		/// Forgets the running app: its windows, alerts, timers and queued work, the loaded user defaults
 		/// and the device (IOS_IDIOM is read again). The main thread is given up.
 		/// </summary>
 		public static void Reset()
 		{
 			MainThreadQueue.Release();
+			NSTimer.InvalidateAll();
 			UIApplication.Reset();
 			UIDevice.Reset();
 			NSUserDefaults.ResetStandard();
@@ -577,7 +578,7 @@ namespace UIKit
 				addText(lines, "title", titleOf(top));
 				UINavigationItem item = top.NavigationItem;
 				UIViewController[] stack = navigation.ViewControllers;
-				if (item.LeftBarButtonItems.Length == 0 && stack.Length > 1)
+				if (item.LeftBarButtonItems.Length == 0 && !item.HidesBackButton && stack.Length > 1)
 				{
 					string previous = titleOf(stack[stack.Length - 2]);
 					lines.Add(new Line("back", string.IsNullOrEmpty(previous) ? "Back" : previous) { Tap = () => navigation.PopViewController(true) });

@@ -42,6 +42,14 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// A built-in button that raises Clicked with the handler.
+		/// </summary>
+		public UIBarButtonItem(UIBarButtonSystemItem systemItem, EventHandler handler) : this(systemItem)
+		{
+			Clicked += handler;
+		}
+
+		/// <summary>
 		/// A button made of a custom view.
 		/// </summary>
 		public UIBarButtonItem(UIView customView)

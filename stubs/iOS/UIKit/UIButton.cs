@@ -39,6 +39,14 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Creates a button of the given type.
+		/// </summary>
+		public static UIButton FromType(UIButtonType type)
+		{
+			return new UIButton(type);
+		}
+
+		/// <summary>
 		/// Creates the button for an existing native handle.
 		/// </summary>
 		public UIButton(IntPtr handle) : base(handle)

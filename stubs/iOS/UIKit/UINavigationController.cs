@@ -79,7 +79,7 @@ namespace UIKit
 		/// <summary>
 		/// The controller on top of the stack.
 		/// </summary>
-		internal UIViewController TopViewController
+		public UIViewController TopViewController
 		{
 			get { return stack.Count == 0 ? null : stack[stack.Count - 1]; }
 		}

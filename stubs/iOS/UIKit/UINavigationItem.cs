@@ -32,6 +32,11 @@ namespace UIKit
 		public string Title { get; set; }
 
 		/// <summary>
+		/// Whether the back button is hidden.
+		/// </summary>
+		public bool HidesBackButton { get; set; }
+
+		/// <summary>
 		/// The left button (the first of the left buttons).
 		/// </summary>
 		public UIBarButtonItem LeftBarButtonItem

@@ -21,6 +21,11 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// The bar of tabs.
+		/// </summary>
+		public UITabBar TabBar { get; } = new UITabBar();
+
+		/// <summary>
 		/// The controllers, one per tab; setting them selects the first.
 		/// </summary>
 		public UIViewController[] ViewControllers

@@ -108,6 +108,13 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Reloads the sections' rows (the host asks the source afresh each time it shows the table).
+		/// </summary>
+		public void ReloadSections(Foundation.NSIndexSet sections, UITableViewRowAnimation withRowAnimation)
+		{
+		}
+
+		/// <summary>
 		/// Starts a group of row changes.
 		/// </summary>
 		public void BeginUpdates()

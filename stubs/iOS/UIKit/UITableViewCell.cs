@@ -72,6 +72,11 @@ namespace UIKit
 		internal UIView AccessoryView { get; set; }
 
 		/// <summary>
+		/// How the cell looks while selected.
+		/// </summary>
+		public UITableViewCellSelectionStyle SelectionStyle { get; set; }
+
+		/// <summary>
 		/// The standard mark at the right of the cell.
 		/// </summary>
 		public UITableViewCellAccessory Accessory { get; set; }

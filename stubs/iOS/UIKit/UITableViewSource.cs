@@ -41,6 +41,13 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Called when the user picks an edit-menu action (copy, ...) for a row.
+		/// </summary>
+		public virtual void PerformAction(UITableView tableView, ObjCRuntime.Selector action, NSIndexPath indexpath, NSObject sender)
+		{
+		}
+
+		/// <summary>
 		/// The title above a section, or null.
 		/// </summary>
 		public virtual string TitleForHeader(UITableView tableView, nint section)

@@ -112,6 +112,11 @@ namespace UIKit
 		public bool WantsFullScreenLayout { get; set; }
 
 		/// <summary>
+		/// The edges the view extends under the bars.
+		/// </summary>
+		public UIRectEdge EdgesForExtendedLayout { get; set; }
+
+		/// <summary>
 		/// The size the controller would like when presented in a sheet.
 		/// </summary>
 		public CGSize PreferredContentSize { get; set; }
@@ -267,9 +272,33 @@ namespace UIKit
 		public UIBarButtonItem[] ToolbarItems { get; set; }
 
 		/// <summary>
+		/// The controller's item in a tab bar.
+		/// </summary>
+		public UITabBarItem TabBarItem { get; } = new UITabBarItem();
+
+		/// <summary>
 		/// The container this controller is a child of.
 		/// </summary>
 		internal UIViewController ParentViewController { get; set; }
+
+		/// <summary>
+		/// The nearest tab bar controller this controller is in.
+		/// </summary>
+		public UITabBarController TabBarController
+		{
+			get
+			{
+				for (UIViewController parent = ParentViewController; parent != null; parent = parent.ParentViewController)
+				{
+					UITabBarController tabs = parent as UITabBarController;
+					if (tabs != null)
+					{
+						return tabs;
+					}
+				}
+				return null;
+			}
+		}
 
 		/// <summary>
 		/// The nearest navigation controller this controller is in.

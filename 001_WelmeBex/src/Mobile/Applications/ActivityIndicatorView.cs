@@ -45,6 +45,8 @@ namespace WelmeBex.Mobile.Applications
 
 	public class ProgressHandle : IDisposable
 	{
+		private NSTimer expiry;
+
 		/// <summary>
 		/// Shows message in the progress display over the screen of controller until the handle is
 		/// disposed.
@@ -55,11 +57,37 @@ namespace WelmeBex.Mobile.Applications
 		}
 
 		/// <summary>
+		/// Shows message in the progress display until the handle is disposed, or duration is over.
+		/// </summary>
+		internal ProgressHandle(string message, TimeSpan duration) : this(null, message)
+		{
+			this.expiry = NSTimer.CreateScheduledTimer(duration.TotalSeconds, timer => Dispose());
+		}
+
+		/// <summary>
 		/// Hides the progress display.
 		/// </summary>
 		public void Dispose()
 		{
+			if (this.expiry != null)
+				this.expiry.Invalidate();
 			ActivityIndicatorViewHelper.HideActivityView(this);
+		}
+
+		/// <summary>
+		/// Ends the display of the operation's progress (the operation is over or given up).
+		/// </summary>
+		public void CancelOperation()
+		{
+			Dispose();
+		}
+
+		/// <summary>
+		/// Hides the progress display.
+		/// </summary>
+		public void HideProgressBar()
+		{
+			Dispose();
 		}
 	}
 }

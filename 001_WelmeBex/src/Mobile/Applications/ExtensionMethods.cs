@@ -18,7 +18,7 @@ using ApplicationInformation = WelmeBex.OBD2.Information;
 
 namespace WelmeBex.Mobile.Applications
 {
-    internal static class ExtensionMethods
+    internal static partial class ExtensionMethods
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void PresentViewControllerDelayed(this UIViewController presentingController,

@@ -11,7 +11,7 @@ namespace WelmeBex.Mobile.Applications
 	/// Shows one freeze-frame snapshot, either one passed in from a report or one read live from
 	/// the connected scan tool.
 	/// </summary>
-	public class FreezeFrameView : ScanToolConnectionUIViewController
+	public partial class FreezeFrameView : ScanToolConnectionUIViewController
 	{
 		private UIBarButtonItem refreshButton;
 
@@ -31,7 +31,7 @@ namespace WelmeBex.Mobile.Applications
 
 			// This button shares the refresh handler, so tapping it also re-reads the freeze
 			// frame.
-			var conversionImage = new UIBarButtonItem(FileIOHelper.GetUIImage("unitConversionImage.png"), UIBarButtonItemStyle.Plain, new EventHandler(HandleRefreshButtonClicked));
+			var conversionImage = new UIBarButtonItem(ImageLoader.LoadUiImage("unitConversionImage.png"), UIBarButtonItemStyle.Plain, new EventHandler(HandleRefreshButtonClicked));
 			refreshButton = this.SetButton (UIBarButtonSystemItem.Refresh, HandleRefreshButtonClicked);
 
 			NavigationItem.RightBarButtonItems = new[]{ conversionImage, refreshButton }; ;
@@ -87,7 +87,7 @@ namespace WelmeBex.Mobile.Applications
 			redrawTimer = NSTimer.CreateRepeatingScheduledTimer (redrawFrequency, delegate {
 				RedisplayData ();
 			});
-            TableView.ContentInset = new UIEdgeInsets(0, 0, tabBarController.TabBar.Frame.Height, 0);
+            TableView.ContentInset = new UIEdgeInsets(0, 0, tabBarController == null ? 0 : tabBarController.TabBar.Frame.Height, 0);
         }
 
 		/// <summary>
@@ -150,7 +150,7 @@ namespace WelmeBex.Mobile.Applications
             });
         }
 
-		private class FreezeFrameTableSource : UITableViewSourceStyled
+		private partial class FreezeFrameTableSource : UITableViewSourceStyled
 		{
 			private readonly FreezeFrame freezeFrame;
 			private readonly List<GenericPIDResponse> responses;

@@ -5,7 +5,7 @@ namespace WelmeBex.Mobile.Applications
 	/// <summary>
 	/// Lets the user choose several options of type T.
 	/// </summary>
-	public class MultipleOptionChooser<T>
+	public partial class MultipleOptionChooser<T>
 	{
 		/// <summary>
 		/// A switch element carrying one option of its own type.

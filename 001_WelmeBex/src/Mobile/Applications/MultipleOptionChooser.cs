@@ -12,7 +12,7 @@ namespace WelmeBex.Mobile.Applications
     /// Builds a multi-select list of options and maps the selected row indices back to option
     /// values.
     /// </summary>
-    public class MultipleOptionChooser<T> 
+    public partial class MultipleOptionChooser<T> 
     {
         private VersionAwareSection section;
         private List<T> options;
@@ -80,7 +80,7 @@ namespace WelmeBex.Mobile.Applications
             continueButton.SetTitleColor(UIColor.LightGray, UIControlState.Highlighted);
             cancelButton.SetTitleColor(UIColor.LightGray, UIControlState.Highlighted);
 
-            var controller = new DialogController(sectionTitle, section)
+            controller = new DialogController(sectionTitle, section)
             {
                 HidesBackButton = true,
                 NavigationItem =
@@ -92,12 +92,13 @@ namespace WelmeBex.Mobile.Applications
         }
 
         /// <summary>
-        /// Done only dismisses; callers read SelectedOptions afterwards. Cancel also raises
-        /// DismissViewController.
+        /// Done and Cancel both dismiss and raise DismissViewController; Done's handlers read
+        /// SelectedOptions.
         /// </summary>
         private void ContinueButton_TouchUpInside(object sender, EventArgs e)
         {
             DialogController.Popover.Dismiss(true);
+            OnDismissViewController(new CanceledEventArgs(false));
         }
 
         private void CancelButton_TouchUpInside(object sender, EventArgs e)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UIKit;
+using WelmeBex.Resources;
 
 namespace WelmeBex.Mobile.Applications
 {
@@ -73,6 +74,22 @@ namespace WelmeBex.Mobile.Applications
 					case DorsaRioPage.Help:
 						vc = new HelpView();
 						viewControllerDictionary.Add(DorsaRioPage.Help, vc);
+						break;
+
+					case DorsaRioPage.FaultCodes:
+						vc = new TroubleCodesView();
+						viewControllerDictionary.Add(DorsaRioPage.FaultCodes, vc);
+						break;
+
+					case DorsaRioPage.ClearCodes:
+						// The trouble codes screen reads the codes and clears them with its Clear Codes button.
+						vc = new TroubleCodesView { Title = Localizer.S("Clear Fault Codes") };
+						viewControllerDictionary.Add(DorsaRioPage.ClearCodes, vc);
+						break;
+
+					case DorsaRioPage.FreezeFrame:
+						vc = new FreezeFrameView { Title = Localizer.S("Freeze Frame") };
+						viewControllerDictionary.Add(DorsaRioPage.FreezeFrame, vc);
 						break;
 
 					case DorsaRioPage.MonitorStatus:

@@ -1,9 +1,6 @@
 using WelmeBex.Utilities.Logging;
 using WelmeBex.OBD2;
-using WelmeBex.OBD2.StandardProtocol;
 using WelmeBex.Utilities;
-using WelmeBex.Utilities.NetUtilities;
-using WelmeBex.Mobile.Lib;
 
 using WelmeBex.Utilities.VehicleManagement;
 
@@ -18,13 +15,13 @@ namespace WelmeBex.Mobile.Applications
     /// <summary>
     /// Trouble code screen that uses the scan tool connection.
     /// </summary>
-    public class TroubleCodesView : ScanToolConnectionUIViewController
+    public partial class TroubleCodesView : ScanToolConnectionUIViewController
     {
         #region CodeModulesOptionsHelper class
         /// <summary>
         /// Builds the module options for reading codes.
         /// </summary>
-        private class CodeModulesOptionsHelper
+        private partial class CodeModulesOptionsHelper
         {
             /// <summary>
             /// A switch element tied to one vehicle module.

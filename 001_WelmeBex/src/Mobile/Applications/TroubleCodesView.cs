@@ -9,8 +9,8 @@ using Foundation;
 using ObjCRuntime;
 using WelmeBex.OBD2;
 using WelmeBex.OBD2.Enhanced;
+using OBD2Connection = WelmeBex.OBD2.OBDIIECUConnection;
 using WelmeBex.WebServices;
-using WelmeBex.WebServices.iOS;
 using UIKit;
 
 using MonoTouch.Dialog;
@@ -19,7 +19,6 @@ using WelmeBex.Resources;
 
 
 using WelmeBex.Utilities;
-using WelmeBex.Utilities.iOS;
 
 namespace WelmeBex.Mobile.Applications
 {
@@ -28,14 +27,14 @@ namespace WelmeBex.Mobile.Applications
 	/// report, and walks the user through clearing codes in steps 0, 0b, 1, 2 and 3, each handing
 	/// off to the next from a callback.
 	/// </summary>
-	public class TroubleCodesView : ScanToolConnectionUIViewController
+	public partial class TroubleCodesView : ScanToolConnectionUIViewController
 	{
 		/// <summary>
 		/// Table source for the results. Section numbers are fixed, so sections with no codes keep
 		/// their index; the table order is confirmed, pending, permanent, historical, current, then
 		/// additional info and the clear button.
 		/// </summary>
-		class TroubleCodesTableSource : UITableViewSourceStyled
+		partial class TroubleCodesTableSource : UITableViewSourceStyled
 		{
 			const int ConfirmedCodesSectionNumber = 0;
 			const int PendingCodesSectionNumber = 1;
@@ -195,7 +194,7 @@ namespace WelmeBex.Mobile.Applications
 		/// Builds a checkbox section with "Generic OBD2" followed by one row per module. It raises
 		/// DismissViewController with Canceled set when nothing ends up checked.
 		/// </summary>
-		class CodeModulesOptionsHelper
+		partial class CodeModulesOptionsHelper
 		{
 			VersionAwareSection section;
 			bool showGenericOBD2Option;

@@ -11,7 +11,7 @@ namespace WelmeBex.Mobile.Applications
 	/// Yes/no warning shown through a flying-up view, with an optional "don't show again" choice
 	/// saved in user defaults.
 	/// </summary>
-	public class WarningDialog
+	public partial class WarningDialog
 	{
 		private readonly string message;
 
@@ -41,6 +41,7 @@ namespace WelmeBex.Mobile.Applications
 				manager.AppearingChildViewController.View.Bounds = new CoreGraphics.CGRect (0, 0, parentController.View.Bounds.Width * 0.9f, 140);
 
 				FlyingUpCustomViewController cvc = new FlyingUpCustomViewController (message, hideDoNotShowAgainOption ? null : RS.WarningDialog_DontShowAgain, DoNotDisplayAgainPositiveAction);
+				manager.AppearingChildViewController.View.AddSubview (cvc.View);
 
 				manager.Completion = (animated) => {
 					// Preferences are written on the positive path only when the don't-show-again

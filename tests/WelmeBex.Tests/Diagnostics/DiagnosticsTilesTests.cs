@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using ObdAdapter;
+using UIKit;
+using WelmeBex.Mobile.Applications;
+using WelmeBex.OBD2;
+using WelmeBex.Tests.Start;
+using Xunit;
+
+namespace WelmeBex.Tests.Diagnostics
+{
+	/// <summary>
+	/// The home screen's Read Fault Codes, Clear Fault Codes and Freeze Frame tiles, run through the host with
+	/// the adapter stand-in (or with no adapter listening).
+	/// </summary>
+	[Collection("Host")]
+	public class DiagnosticsTilesTests : IDisposable
+	{
+		private AdapterServer adapter;
+
+		/// <summary>
+		/// Unless a test starts an adapter, the adapter's address is a port on 127.0.0.1 where nothing listens.
+		/// The licence agreement counts as accepted.
+		/// </summary>
+		public DiagnosticsTilesTests()
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			PointAt(((IPEndPoint)probe.LocalEndpoint).Port);
+			probe.Stop();
+			Preferences.AcceptedLicenseAgreementVersion.Value = LicenseHelper.LicenseAgreementVersion;
+		}
+
+		public void Dispose()
+		{
+			ScanTool.Instance.Disconnect();
+			Host.Reset();
+			if (this.adapter != null)
+				this.adapter.Dispose();
+		}
+
+		[Fact]
+		public void ReadFaultCodesListsTheConfirmedAndPendingCodes()
+		{
+			LaunchConnected();
+
+			Host.Execute("tap ReadFaults");
+
+			Assert.True(WaitFor(screen => screen.Contains("[row] P0171")));
+			Assert.Equal(new[] { "[title] Trouble Codes", "[back] Back", "[bar] Menu", "[header] Confirmed Trouble Codes", "[row] P0301", "[row] P0420", "[header] Pending Trouble Codes", "[row] P0171" }, Lines().Take(8));
+		}
+
+		[Fact]
+		public void ClearFaultCodesClearsThemAndAReadFindsNone()
+		{
+			LaunchConnected();
+			Host.Execute("tap ClearFaults");
+			Assert.True(WaitFor(screen => screen.Contains("[row] P0171")));
+			Assert.Equal("[title] Clear Fault Codes", Lines()[0]);
+
+			Host.Execute("tap Clear Codes");
+
+			Assert.True(WaitFor(screen => !screen.Contains("[row] P0171")));
+			Assert.Empty(this.adapter.Car.StoredCodes);
+			Host.Execute("back");
+			Host.Execute("tap ReadFaults");
+			Assert.True(WaitFor(screen => screen.Contains("[header] Pending Trouble Codes")));
+			Assert.Equal(new[] { "[header] Confirmed Trouble Codes", "[row] No codes detected", "[header] Pending Trouble Codes", "[row] No codes detected" }, Lines().Skip(3).Take(4));
+		}
+
+		[Fact]
+		public void FreezeFrameShowsTheCodeAndTheValuesStoredWithIt()
+		{
+			LaunchConnected();
+
+			Host.Execute("tap FreezeFrame");
+
+			Assert.True(WaitFor(screen => screen.Contains("[row] P0301")));
+			List<string> lines = Lines();
+			Assert.Equal("[title] Freeze Frame", lines[0]);
+			Assert.Contains("[row] Engine coolant temperature - 88 °C", lines);
+			Assert.Contains("[row] Intake air temperature - 26 °C", lines);
+		}
+
+		[Fact]
+		public void WithoutAConnectionTheTroubleCodesScreenSaysSo()
+		{
+			LaunchDisconnected();
+
+			Host.Execute("tap ReadFaults");
+
+			Assert.Equal("[alert] Trouble Codes", Lines()[0]);
+			Assert.Contains("not connected", Lines()[1]);
+			Host.Execute("tap OK");
+			Assert.Equal(new[] { "[title] Trouble Codes", "[back] Back", "[bar] Menu", "[bar] Connect" }, Lines());
+		}
+
+		[Fact]
+		public void WithoutAConnectionTheFreezeFrameScreenSaysSo()
+		{
+			LaunchDisconnected();
+
+			Host.Execute("tap FreezeFrame");
+
+			Assert.Equal("[alert] Freeze Frame", Lines()[0]);
+			Assert.Contains("not connected", Lines()[1]);
+		}
+
+		private static void PointAt(int port)
+		{
+			ScanTool.Instance.CommunicationSettings.Port.IPAddress = "127.0.0.1";
+			ScanTool.Instance.CommunicationSettings.Port.TcpPort = (uint)port;
+		}
+
+		/// <summary>
+		/// Launches the app with the adapter stand-in and waits until the home screen's connection is up.
+		/// </summary>
+		private void LaunchConnected()
+		{
+			this.adapter = AdapterServer.Start(0);
+			PointAt(this.adapter.Port);
+			Host.Launch("AppDelegate");
+			Assert.True(StartTests.WaitForUpAndRunning());
+			StartTests.CloseVehicleSheets();
+		}
+
+		/// <summary>
+		/// Launches the app with no adapter and waits until the home screen's connection attempt has failed.
+		/// </summary>
+		private static void LaunchDisconnected()
+		{
+			Host.Launch("AppDelegate");
+			Assert.True(WaitFor(screen => ScanTool.Instance.ConnectionDetails.ConnectionStatus == ConnectionStatus.Disconnected && screen.Contains("[bar] Connect")));
+		}
+
+		/// <summary>
+		/// The screen's lines without their numbers.
+		/// </summary>
+		private static List<string> Lines()
+		{
+			return Host.Screen().Select(line => line.Substring(line.IndexOf(' ') + 1)).ToList();
+		}
+
+		/// <summary>
+		/// Runs the host's queued work until the screen meets the condition; false after 15 seconds.
+		/// </summary>
+		private static bool WaitFor(Func<List<string>, bool> condition)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (!condition(Lines()))
+			{
+				if (watch.Elapsed > TimeSpan.FromSeconds(15))
+					return false;
+				Host.Execute("wait 0.1");
+			}
+			return true;
+		}
+	}
+}
