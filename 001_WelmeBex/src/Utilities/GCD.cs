@@ -1,10 +1,11 @@
 using System;
 using CoreFoundation;
+using Foundation;
 
 namespace WelmeBex.Utilities
 {
 	/// <summary>
-	/// Work handed to the platform's dispatch queues.
+	/// Work handed to the platform's dispatch queues and timers.
 	/// </summary>
 	public static class GCD
 	{
@@ -14,6 +15,15 @@ namespace WelmeBex.Utilities
 		public static void RunOnMainThread(Action work)
 		{
 			DispatchQueue.MainQueue.DispatchAsync(work);
+		}
+
+		/// <summary>
+		/// Runs the action on the main thread after the delay in milliseconds; it is given the timer that
+		/// ran it.
+		/// </summary>
+		public static void PreformActionAfterDelay(int milliseconds, Action<NSTimer> action)
+		{
+			NSTimer.CreateScheduledTimer(milliseconds / 1000.0, action);
 		}
 	}
 }

@@ -17,7 +17,8 @@ namespace UIKit
 	/// </summary>
 	public enum UIButtonType
 	{
-		Custom = 0
+		Custom = 0,
+		RoundedRect = 1
 	}
 
 	/// <summary>
@@ -36,7 +37,8 @@ namespace UIKit
 	{
 		Done = 0,
 		FlexibleSpace = 5,
-		Action = 9
+		Action = 9,
+		Refresh = 13
 	}
 
 	/// <summary>
@@ -225,5 +227,21 @@ namespace UIKit
 	public enum UIActionSheetStyle
 	{
 		Automatic = -1
+	}
+
+	/// <summary>
+	/// The edges of a screen.
+	/// </summary>
+	public enum UIRectEdge : ulong
+	{
+		None = 0
+	}
+
+	/// <summary>
+	/// How rows or sections come in when reloaded.
+	/// </summary>
+	public enum UITableViewRowAnimation
+	{
+		Fade = 0
 	}
 }

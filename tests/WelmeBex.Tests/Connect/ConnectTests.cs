@@ -23,21 +23,36 @@ namespace WelmeBex.Tests.Connect
 	{
 		static readonly TimeSpan Patience = TimeSpan.FromSeconds(15);
 
-		// The app has one scan tool helper, with one dialog display; so do these tests.
-		static readonly IDialogDisplay display = new DialogDisplay();
-		static readonly ScanToolHelper helper = new ScanToolHelper(display);
+		// The app has one scan tool helper, with one dialog display; so does each of these tests.
+		readonly IDialogDisplay display = new DialogDisplay();
+		readonly ScanToolHelper helper;
 
 		public ConnectTests()
 		{
+			this.helper = new ScanToolHelper(this.display);
 			Host.Launch("ConnectTestApp");
 		}
 
 		public void Dispose()
 		{
 			ScanTool.Instance.Disconnect();
-			display.Dismiss();
+			this.display.Dismiss();
 			Host.RunPending();
 			Host.Reset();
+			// The helper listens to the scan tool for as long as the app runs; the later tests' app has none.
+			Unsubscribe(ScanTool.Instance, "ConnectionChanged");
+			Unsubscribe(ScanTool.Instance, "DisplayUserMessage");
+			Unsubscribe(WelmeBex.OBD2.Logging.MessageLog.Instance, "ConnectionMessageAvailable");
+		}
+
+		void Unsubscribe(object source, string eventName)
+		{
+			System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+			Delegate handlers = (Delegate)source.GetType().GetField(eventName, flags).GetValue(source);
+			if (handlers == null)
+				return;
+			foreach (Delegate handler in handlers.GetInvocationList().Where(h => h.Target == this.helper))
+				source.GetType().GetEvent(eventName, flags).GetRemoveMethod(true).Invoke(source, new object[] { handler });
 		}
 
 		[Fact]
@@ -160,9 +175,9 @@ namespace WelmeBex.Tests.Connect
 		/// <summary>
 		/// Starts the app's connect path and picks Connect (the adapter's usual settings) in the list it offers.
 		/// </summary>
-		static void ConnectWithUsualSettings()
+		void ConnectWithUsualSettings()
 		{
-			helper.Connect(new ConnectOptions(display));
+			this.helper.Connect(new ConnectOptions(this.display));
 			Host.RunPending();
 			Assert.Equal("Connection Speed", Line("alert"));
 			Host.Execute("tap Connect");
