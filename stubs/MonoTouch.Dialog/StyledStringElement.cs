@@ -18,8 +18,21 @@ namespace MonoTouch.Dialog
 		}
 
 		/// <summary>
-		/// The row's background colour.
+		/// A row with a caption and a value, in the given cell style.
 		/// </summary>
+		public StyledStringElement(string caption, string value, UITableViewCellStyle style) : base(caption)
+		{
+			Value = value;
+			this.style = style;
+		}
+
+		readonly UITableViewCellStyle style = UITableViewCellStyle.Value1;
+
+		/// <summary>
+		/// The value shown in the detail label (when the style has one).
+		/// </summary>
+		public string Value { get; set; }
+
 		/// <summary>
 		/// A row that runs tapped when it is selected.
 		/// </summary>
@@ -42,7 +55,15 @@ namespace MonoTouch.Dialog
 			}
 		}
 
+		/// <summary>
+		/// The row's background colour.
+		/// </summary>
 		public UIColor BackgroundColor { get; set; }
+
+		/// <summary>
+		/// The caption's alignment.
+		/// </summary>
+		public UITextAlignment Alignment { get; set; }
 
 		/// <summary>
 		/// The text colour.
@@ -54,9 +75,15 @@ namespace MonoTouch.Dialog
 		/// </summary>
 		public override UITableViewCell GetCell(UITableView tv)
 		{
-			UITableViewCell cell = base.GetCell(tv);
+			UITableViewCell cell = Value == null ? base.GetCell(tv) : new UITableViewCell(style, GetType().Name);
+			cell.TextLabel.Text = Caption;
+			if (Value != null && cell.DetailTextLabel != null)
+			{
+				cell.DetailTextLabel.Text = Value;
+			}
 			cell.BackgroundColor = BackgroundColor;
 			cell.TextLabel.TextColor = TextColor;
+			cell.TextLabel.TextAlignment = Alignment;
 			return cell;
 		}
 	}

@@ -23,12 +23,13 @@ namespace WelmeBex.OBD2
 		/// Starts the statistics of a parameter with its first value.
 		/// </summary>
 		internal PIDStatistics(PID pid, double value)
-			: this(pid, value, value, value, 1)
+			: this(pid, value, value, value, 1, value)
 		{
 		}
 
-		private PIDStatistics(PID pid, double minimum, double maximum, double total, int count)
+		private PIDStatistics(PID pid, double minimum, double maximum, double total, int count, double last)
 		{
+			this.Last = last;
 			this.pid = pid;
 			this.Minimum = minimum;
 			this.Maximum = maximum;
@@ -49,6 +50,11 @@ namespace WelmeBex.OBD2
 		/// The highest value.
 		/// </summary>
 		public double Maximum { get; }
+
+		/// <summary>
+		/// The latest value.
+		/// </summary>
+		public double Last { get; }
 
 		/// <summary>
 		/// The mean of the values.
@@ -78,7 +84,7 @@ namespace WelmeBex.OBD2
 		/// </summary>
 		internal PIDStatistics With(double value)
 		{
-			return new PIDStatistics(this.pid, Math.Min(this.Minimum, value), Math.Max(this.Maximum, value), this.total + value, this.count + 1);
+			return new PIDStatistics(this.pid, Math.Min(this.Minimum, value), Math.Max(this.Maximum, value), this.total + value, this.count + 1, value);
 		}
 
 		#endregion

@@ -15,6 +15,14 @@ namespace BigTed
 		}
 
 		/// <summary>
+		/// Shows the status with a spinner that turns until it is dismissed.
+		/// </summary>
+		public static void ShowContinuousProgress(string status, ProgressHUD.MaskType maskType = ProgressHUD.MaskType.None)
+		{
+			ProgressHUD.Shared.Show(status, maskType);
+		}
+
+		/// <summary>
 		/// Hides the status.
 		/// </summary>
 		public static void Dismiss()

@@ -23,7 +23,8 @@ namespace BigTed
 		public enum MaskType
 		{
 			None = 1,
-			Clear = 2
+			Clear = 2,
+			Black = 3
 		}
 
 		/// <summary>

@@ -3,6 +3,7 @@ using MonoTouch.Dialog;
 using UIKit;
 using WelmeBex.Resources;
 using WelmeBex.Utilities;
+using WelmeBex.Utilities.VehicleManagement;
 
 namespace WelmeBex.Mobile.Applications
 {
@@ -98,8 +99,47 @@ namespace WelmeBex.Mobile.Applications
 			get { return secondButton ?? (secondButton = addFooterButton(Localizer.S("Home"))); }
 		}
 
+		/// <summary>
+		/// The vehicle the screen shows; unless one is set, the vehicle the scan tool is connected to when the
+		/// screen first asks (the screen keeps it, so it unsubscribes from the vehicle it subscribed to).
+		/// </summary>
+		public Vehicle Vehicle
+		{
+			get { return vehicle ?? (vehicle = VehicleManager.DefaultVehicle); }
+			set { vehicle = value; }
+		}
+
+		/// <summary>
+		/// Raised when the menu button that <see cref="AddMenuButton"/> puts in the navigation bar is tapped.
+		/// </summary>
+		public event EventHandler MenuButtonClicked;
+
+		/// <summary>
+		/// Puts the menu button at the left of the navigation bar.
+		/// </summary>
+		protected void AddMenuButton()
+		{
+			NavigationItem.LeftBarButtonItem = new UIBarButtonItem(ImageLoader.LoadUiImage("Menu"), UIBarButtonItemStyle.Plain, (sender, e) =>
+			{
+				EventHandler handler = MenuButtonClicked;
+				if (handler != null)
+					handler(this, EventArgs.Empty);
+			});
+		}
+
+		/// <summary>
+		/// The text of the string key in the language of the user interface; the translation of the English
+		/// text when no table has the key.
+		/// </summary>
+		protected static string GetTranslation(string key, string text)
+		{
+			string translation = Localizer.Get(key);
+			return translation == key ? Localizer.S(text) : translation;
+		}
+
 		private UIButton doneButton;
 		private UIButton secondButton;
+		private Vehicle vehicle;
 
 		private UIButton addFooterButton(string title)
 		{

@@ -23,6 +23,47 @@ namespace WelmeBex.Mobile.Applications
         private readonly ScanTool mBroadcastReceiver = ScanTool.Instance;
 
         /// <summary>
+        /// The scan tool the screen reads through.
+        /// </summary>
+        protected ScanTool ObdConnection
+        {
+            get { return mBroadcastReceiver; }
+        }
+
+        /// <summary>
+        /// The vehicle's protocol, as the communication settings choose it (AUTO: the one the scan tool
+        /// is connected on).
+        /// </summary>
+        protected CommunicationProtocol protocol
+        {
+            get { return mBroadcastReceiver.CommunicationSettings.Protocol; }
+        }
+
+        /// <summary>
+        /// The background of the odd rows of a table of values.
+        /// </summary>
+        protected UIColor OddColor
+        {
+            get { return new UIColor(red: 1f, green: 1f, blue: 1f, alpha: 0.15f); }
+        }
+
+        /// <summary>
+        /// The background of the even rows of a table of values.
+        /// </summary>
+        protected UIColor EvenColor
+        {
+            get { return new UIColor(red: 1f, green: 1f, blue: 1f, alpha: 0.05f); }
+        }
+
+        /// <summary>
+        /// Tells the user that the screen's data could not be read.
+        /// </summary>
+        protected void OnShowFatalError (string message)
+        {
+            new UIAlertView ("Error", message, null, "OK").Show ();
+        }
+
+        /// <summary>
         /// Reads the screen's data from the scan tool.
         /// </summary>
         protected abstract void ReadData ();

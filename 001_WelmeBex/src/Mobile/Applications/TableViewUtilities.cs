@@ -12,6 +12,11 @@ namespace WelmeBex.Mobile.Applications
     public static class TableViewUtilities
     {
         /// <summary>
+        /// The background of the rows that stand for an empty list (and of the action rows below a list).
+        /// </summary>
+        public static readonly UIColor EmptyListColor = new UIColor(red: 1f, green: 1f, blue: 1f, alpha: 0.1f);
+
+        /// <summary>
         /// Sets the frame property of the UITableView's footer view to fill the edge.
         /// </summary>
         /// <param name="root">The root whose table view holds the footer.</param>

@@ -53,6 +53,17 @@ namespace WelmeBex.Mobile.Applications
         }
 
         /// <summary>
+        /// Whether screens hide the vehicle's VIN (the app-wide preference "HideVIN", off by default).
+        /// </summary>
+        public static bool HideVIN
+        {
+            get
+            {
+                return PreferenceStore.Shared.GetValueOrDefault("HideVIN", false);
+            }
+        }
+
+        /// <summary>
         /// Volatile because foreground state can be set and read on different threads.
         /// </summary>
         static volatile bool isInForeground;

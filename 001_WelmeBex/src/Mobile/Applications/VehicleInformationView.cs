@@ -1,7 +1,7 @@
 using System;
 using System.Timers;
 using System.Threading.Tasks;
-using BTProgressHUD;
+using BigTed;
 using MonoTouch.Dialog;
 using WelmeBex.OBD2;
 using WelmeBex.Utilities;
@@ -21,11 +21,13 @@ namespace WelmeBex.Mobile.Applications
         public override void ViewDidLoad()
         {
             base.ViewDidLoad();
+            Root = new RootElement("Vehicle Information");
         }
 
         public override void ViewDidAppear(bool animated)
         {
             base.ViewDidAppear(animated);
+            ReadData();
         }
 
         public override void ViewWillDisappear(bool animated)
@@ -48,18 +50,18 @@ namespace WelmeBex.Mobile.Applications
 			Root.Clear();
 			
 			var sectionVehicleInformation = new Section("Vehicle Information");
-            var vinElement = new ToggleableStyledStringElement("VIN", service09Results.VIN, UITableViewCellStyle.Default);
+            var vinElement = new ToggleableStyledStringElement("VIN", service09Results.VIN, UITableViewCellStyle.Value1);
             // Whether the VIN value is hidden follows the app-wide UIHelper.HideVIN setting.
             vinElement.HideValue = UIHelper.HideVIN;
             
             vinElement.BackgroundColor = this.OddColor;
             sectionVehicleInformation.Add(vinElement);
 
-            var calibrationIdElement = new ToggleableStyledStringElement("Calibration ID", service09Results.CalibrationIDs, UITableViewCellStyle.Default);
+            var calibrationIdElement = new ToggleableStyledStringElement("Calibration ID", service09Results.CalibrationIDs, UITableViewCellStyle.Value1);
             calibrationIdElement.BackgroundColor = this.EvenColor;
             sectionVehicleInformation.Add(calibrationIdElement);
             
-            var calibrationVerificationElement = new StyledStringElement("Calibration Verification #", service09Results.CalibrationVerificationNumbers, UITableViewCellStyle.Default);
+            var calibrationVerificationElement = new StyledStringElement("Calibration Verification #", service09Results.CalibrationVerificationNumbers, UITableViewCellStyle.Value1);
             calibrationVerificationElement.BackgroundColor = this.OddColor;
             sectionVehicleInformation.Add(calibrationVerificationElement);
 			

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using WelmeBex.Mobile.Applications;
 using WelmeBex.OBD2;
 using WelmeBex.OBD2.Enhanced;
 
@@ -16,6 +19,16 @@ namespace WelmeBex.Utilities.VehicleManagement
 		public Vehicle(string vin)
 		{
 			this.VIN = vin;
+			// Distance from the vehicle speed (km/h); fuel from the air flow (g/s) at the stoichiometric
+			// air-fuel ratio of petrol (14.7) and its density (745 g/l); time while the engine turns.
+			this.TripMeter = new TripMeter("Trip Meter", null, "km", 0x0D, speed => speed);
+			this.BarrelMeter = new TripMeter("Barrel Meter", null, "l", 0x10, airFlow => airFlow * 3600 / (14.7 * 745));
+			this.AvailableLoggableItems = new List<LoggableItem>
+			{
+				this.TripMeter,
+				this.BarrelMeter,
+				new TripMeter("Trip Time", "Trip", "min", 0x0C, rpm => rpm > 0 ? 60 : 0)
+			};
 		}
 
 		#endregion
@@ -32,6 +45,51 @@ namespace WelmeBex.Utilities.VehicleManagement
 		/// </summary>
 		public EnhancedNetwork EnhancedNetwork { get; set; }
 
+		/// <summary>
+		/// The distance driven since the last reset.
+		/// </summary>
+		public TripMeter TripMeter { get; }
+
+		/// <summary>
+		/// The fuel used since the last reset.
+		/// </summary>
+		public TripMeter BarrelMeter { get; }
+
+		/// <summary>
+		/// The vehicle's items that can be shown and logged: its trip meters.
+		/// </summary>
+		public IList<LoggableItem> AvailableLoggableItems { get; }
+
+		#endregion
+
+		#region Events
+
+		/// <summary>
+		/// Raised (on the polling thread) after each frame of live values; while a handler is subscribed the
+		/// live values are polled and counted by the trip meters.
+		/// </summary>
+		public event EventHandler<PIDFrameCompletedEventArgs> PIDFrameCompleted
+		{
+			add
+			{
+				lock (this.sync)
+				{
+					if (this.frameHandlers++ == 0)
+						DorsaRioSharedDataObject.Instance.NewPIDResponseArrived += this.handleNewPIDResponse;
+					DorsaRioSharedDataObject.Instance.PIDFrameCompleted += value;
+				}
+			}
+			remove
+			{
+				lock (this.sync)
+				{
+					DorsaRioSharedDataObject.Instance.PIDFrameCompleted -= value;
+					if (--this.frameHandlers == 0)
+						DorsaRioSharedDataObject.Instance.NewPIDResponseArrived -= this.handleNewPIDResponse;
+				}
+			}
+		}
+
 		#endregion
 
 		#region Public methods
@@ -42,6 +100,56 @@ namespace WelmeBex.Utilities.VehicleManagement
 		public void SupportedOemsChangedUpdate(string key, EcuId ecu)
 		{
 			PreferenceStore.Shared.Set(key, string.Empty, ecu.ToString());
+		}
+
+		/// <summary>
+		/// Counts the trip meters up to now.
+		/// </summary>
+		public void UpdateTripMeters()
+		{
+			DateTime now = DateTime.Now;
+			foreach (LoggableItem item in this.AvailableLoggableItems)
+			{
+				TripMeter meter = item as TripMeter;
+				if (meter != null)
+					meter.Update(now);
+			}
+		}
+
+		/// <summary>
+		/// Starts the distance again from zero.
+		/// </summary>
+		public void ResetTripMeter()
+		{
+			this.TripMeter.Reset();
+		}
+
+		/// <summary>
+		/// Starts the fuel used again from zero.
+		/// </summary>
+		public void ResetBarrelMeter()
+		{
+			this.BarrelMeter.Reset();
+		}
+
+		#endregion
+
+		#region Private members
+
+		private readonly object sync = new object();
+		private int frameHandlers;
+
+		private void handleNewPIDResponse(object sender, PIDResponseEventArgs e)
+		{
+			if (e.Statistics == null)
+				return;
+			DateTime now = DateTime.Now;
+			foreach (LoggableItem item in this.AvailableLoggableItems)
+			{
+				TripMeter meter = item as TripMeter;
+				if (meter != null)
+					meter.Sample(e.Key, e.Statistics.Last, now);
+			}
 		}
 
 		#endregion

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 
 using WelmeBex.Utilities.Logging;
 using WelmeBex.OBD2;
-using WelmeBex.OBD2.StandardProtocol;
 
 using WelmeBex.Utilities;
 using WelmeBex.Utilities.VehicleManagement;
-using WelmeBex.Graphing.Generic;
 
 using MonoTouch;
 using Foundation;
@@ -167,9 +165,20 @@ namespace WelmeBex.Mobile.Applications.Logs
 
             // The reset row is always added last, even when there is no vehicle.
             Section resetSection = new Section();
-            resetSection.Add(new TripMeterResetStringElement(Vehicle, refreshTripMeters) { BackgroundColor = Utilities.TableViewUtilities.EmptyListColor });
+            resetSection.Add(new TripMeterResetStringElement(Vehicle, refreshTripMeters) { BackgroundColor = TableViewUtilities.EmptyListColor });
 
             Root.Add(resetSection);
+        }
+
+        /// <summary>
+        /// Counts the vehicle's trip meters up to now.
+        /// </summary>
+        private void UpdateTripMeters()
+        {
+            if (Vehicle != null)
+            {
+                Vehicle.UpdateTripMeters();
+            }
         }
 
         internal abstract class TripMeterStringElementBase : StyledAppearanceStringElement
