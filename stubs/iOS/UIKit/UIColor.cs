@@ -70,6 +70,14 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Purple.
+		/// </summary>
+		public static UIColor Purple
+		{
+			get { return new UIColor(0.5f, 0, 0.5f, 1); }
+		}
+
+		/// <summary>
 		/// Fully transparent.
 		/// </summary>
 		public static UIColor Clear
@@ -133,6 +141,18 @@ namespace UIKit
 		public static UIColor FromWhiteAlpha(nfloat white, nfloat alpha)
 		{
 			return new UIColor(white, white, white, alpha);
+		}
+
+		/// <summary>
+		/// Gives the red, green, blue and alpha components, each between 0 and 1.
+		/// </summary>
+		public bool GetRGBA(out nfloat red, out nfloat green, out nfloat blue, out nfloat alpha)
+		{
+			red = this.red;
+			green = this.green;
+			blue = this.blue;
+			alpha = this.alpha;
+			return true;
 		}
 
 		/// <summary>

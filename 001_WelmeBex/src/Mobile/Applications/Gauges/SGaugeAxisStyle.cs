@@ -73,9 +73,18 @@ namespace WelmeBex.Mobile.Applications.Gauges
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void FromXml(XmlNode xmlNode, CultureInfo cultureInfo)
 		{
-			foreach (XmlNode childNode in xmlNode.ChildNodes)
-			{
-			}
+			// Both tick styles are written as "Ticks": the first is the minor one, the second the major one.
+			XmlNodeList ticks = xmlNode.SelectNodes("descendant-or-self::Ticks");
+			this.minorTicks = new SGaugeAxisTickSyle();
+			this.majorTicks = new SGaugeAxisTickSyle();
+			if (ticks.Count > 0)
+				this.minorTicks.FromXml(ticks[0], cultureInfo);
+			if (ticks.Count > 1)
+				this.majorTicks.FromXml(ticks[1], cultureInfo);
+			this.tickLabels = new SGaugeAxisTickLabelStyle();
+			this.tickLabels.FromXml(xmlNode, cultureInfo);
+			this.baseline = new SGaugeAxisBaselineStyle();
+			this.baseline.FromXml(xmlNode, cultureInfo);
 		}
 
 		#endregion

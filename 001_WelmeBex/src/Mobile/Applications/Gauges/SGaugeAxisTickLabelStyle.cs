@@ -79,9 +79,11 @@ namespace WelmeBex.Mobile.Applications.Gauges
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void FromXml(XmlNode xmlNode, CultureInfo cultureInfo)
 		{
-			foreach (XmlNode childNode in xmlNode.ChildNodes)
-			{
-			}
+			XmlNode node = xmlNode.SelectSingleNode("descendant-or-self::Labels");
+			this.visible = GeneralUtilities.GetXmlAttributeDoubleValue(node, "Visible", cultureInfo) != 0;
+			this.rotate = GeneralUtilities.GetXmlAttributeDoubleValue(node, "Rotate", cultureInfo) != 0;
+			this.fontScale = (float)GeneralUtilities.GetXmlAttributeDoubleValue(node, "FontScale", cultureInfo);
+			this.offsetFromTickline = (float)GeneralUtilities.GetXmlAttributeDoubleValue(node, "Offset", cultureInfo);
 		}
 
 		#endregion

@@ -60,9 +60,9 @@ namespace WelmeBex.Mobile.Applications.Gauges
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void FromXml(XmlNode xmlNode, CultureInfo cultureInfo)
 		{
-			foreach (XmlNode childNode in xmlNode.ChildNodes)
-			{
-			}
+			XmlNode node = xmlNode.SelectSingleNode("descendant-or-self::Ticks");
+			this.width = (float)GeneralUtilities.GetXmlAttributeDoubleValue(node, "Width", cultureInfo);
+			this.length = (float)GeneralUtilities.GetXmlAttributeDoubleValue(node, "Length", cultureInfo);
 		}
 
 		#endregion

@@ -11,6 +11,16 @@ namespace  WelmeBex.Mobile.Applications.Gauges
     {
         static internal readonly string FileExtension;
 
+        /// <summary>
+        /// The folder of these templates under the application data folder, with its separator.
+        /// </summary>
+        internal const string TEMPLATE_PATH = "GaugeTemplates/Digital/";
+
+        /// <summary>
+        /// The ending of these template files.
+        /// </summary>
+        internal const string TEMPLATE_SUFFIX = ".xml";
+
         SGaugeDigitalFrameStyle frame;
 
         internal SGaugeDigitalStyle()
@@ -22,6 +32,11 @@ namespace  WelmeBex.Mobile.Applications.Gauges
             SetStyle(style);
         }
 
+        protected override SGaugeStyle CreateNew()
+        {
+            return new SGaugeDigitalStyle();
+        }
+
         protected override string FileVersion
         {
             get { return "1.0"; }
@@ -29,25 +44,22 @@ namespace  WelmeBex.Mobile.Applications.Gauges
 
         internal SGaugeDigitalFrameStyle Frame
         {
+            get { return frame; }
             set { frame = value; }
         }
 
         /// <summary>
-        /// Starts and ends the whole document around the frame, so the writer must be fresh and
+        /// Writes the "root" element around the frame, inside the document that Save starts;
         /// frame must be set.
         /// </summary>
         internal override void ToXml(XmlWriter writer, CultureInfo cultureInfo)
         {
-            writer.WriteStartDocument();
-
             writer.WriteStartElement("root");
             writer.WriteAttributeString("version", FileVersion);
 
             frame.ToXml(writer, cultureInfo);
 
             writer.WriteEndElement();
-
-            writer.WriteEndDocument();
         }
 
         internal override void FromXml(XmlNode xmlNode, CultureInfo cultureInfo)

@@ -95,9 +95,12 @@ namespace WelmeBex.Mobile.Applications.Gauges
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal virtual void FromXml(XmlNode xmlNode, CultureInfo cultureInfo)
 		{
-			foreach (XmlNode childNode in xmlNode.ChildNodes)
-			{
-			}
+			XmlNode node = xmlNode.SelectSingleNode("descendant-or-self::Needle");
+			this.visible = GeneralUtilities.GetXmlAttributeDoubleValue(node, "Visible", cultureInfo) != 0;
+			this.startingLength = (float)GeneralUtilities.GetXmlAttributeDoubleValue(node, "StartingLength", cultureInfo);
+			this.length = (float)GeneralUtilities.GetXmlAttributeDoubleValue(node, "Length", cultureInfo);
+			this.width = (float)GeneralUtilities.GetXmlAttributeDoubleValue(node, "Width", cultureInfo);
+			this.borderWidth = (float)GeneralUtilities.GetXmlAttributeDoubleValue(node, "BorderWidth", cultureInfo);
 		}
 
 		#endregion

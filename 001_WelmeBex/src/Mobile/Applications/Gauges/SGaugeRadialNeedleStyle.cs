@@ -70,9 +70,9 @@ namespace WelmeBex.Mobile.Applications.Gauges
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal override void FromXml(XmlNode xmlNode, CultureInfo cultureInfo)
 		{
-			foreach (XmlNode childNode in xmlNode.ChildNodes)
-			{
-			}
+			XmlNode node = xmlNode.SelectSingleNode("descendant-or-self::Needle");
+			this.knobRadius = (float)GeneralUtilities.GetXmlAttributeDoubleValue(node, "KnobRadius", cultureInfo);
+			this.knobBorderWidth = (float)GeneralUtilities.GetXmlAttributeDoubleValue(node, "KnobBorderWidth", cultureInfo);
 		}
 
 		#endregion

@@ -13,6 +13,16 @@ namespace WelmeBex.Mobile.Applications.Gauges
     {
         static internal readonly string FileExtension;
 
+        /// <summary>
+        /// The folder of these templates under the application data folder, with its separator.
+        /// </summary>
+        internal const string TEMPLATE_PATH = "GaugeTemplates/Radial/";
+
+        /// <summary>
+        /// The ending of these template files.
+        /// </summary>
+        internal const string TEMPLATE_SUFFIX = ".xml";
+
         SGaugeAxisStyle axis;
         SGaugeRadialNeedleStyle needle;
         SGaugeRadialFrameStyle frame;
@@ -27,6 +37,11 @@ namespace WelmeBex.Mobile.Applications.Gauges
         internal SGaugeRadialStyle(SGaugeRadialBuiltInStyle style)
         {
             SetStyle(style);
+        }
+
+        protected override SGaugeStyle CreateNew()
+        {
+            return new SGaugeRadialStyle();
         }
 
         protected override string FileVersion
@@ -60,13 +75,11 @@ namespace WelmeBex.Mobile.Applications.Gauges
         }
 
         /// <summary>
-        /// Starts and ends the whole document, so the writer must be fresh; the parts are written
+        /// Writes the "root" element inside the document that Save starts; the parts are written
         /// in order axis, needle, frame, ranges, custom. All four parts must be set first.
         /// </summary>
         internal override void ToXml(XmlWriter writer, CultureInfo cultureInfo)
         {
-            writer.WriteStartDocument();
-
             writer.WriteStartElement("root");
             writer.WriteAttributeString("version", FileVersion);
 
@@ -80,8 +93,6 @@ namespace WelmeBex.Mobile.Applications.Gauges
             writer.WriteEndElement();
 
             writer.WriteEndElement();
-
-            writer.WriteEndDocument();
         }
 
         /// <summary>

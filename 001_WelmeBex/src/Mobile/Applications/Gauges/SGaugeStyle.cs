@@ -73,10 +73,25 @@ namespace WelmeBex.Mobile.Applications.Gauges
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal abstract void ToXml(XmlWriter writer, CultureInfo cultureInfo);
 
+		/// <summary>
+		/// Reads the style from a file that Save wrote.
+		/// </summary>
+		internal void Load(string fileName)
+		{
+			using (var source = File.OpenRead(fileName))
+			{
+				this.Load(source);
+			}
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void Load(Stream stream)
 		{
 			CultureInfo cultureInfo = new CultureInfo("en-US");
+
+			XmlDocument document = new XmlDocument();
+			document.Load(stream);
+			this.FromXml(document.DocumentElement, cultureInfo);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -85,6 +100,16 @@ namespace WelmeBex.Mobile.Applications.Gauges
 		#endregion
 
 		#region Methods - Protected
+
+		/// <summary>
+		/// Starts a built-in style. The tree holds only the built-in styles' names, not their
+		/// values, so every part is read from an empty document and takes the plain defaults
+		/// (black colours, zero sizes, options off).
+		/// </summary>
+		protected void SetStyle(Enum style)
+		{
+			this.FromXml(new XmlDocument().CreateElement("root"), new CultureInfo("en-US"));
+		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected abstract SGaugeStyle CreateNew();

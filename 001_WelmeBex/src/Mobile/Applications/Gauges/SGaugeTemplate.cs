@@ -25,12 +25,14 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
 		internal string Name
 		{
+			get { return this.templateName; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.templateName = value; }
 		}
 
 		internal SGaugeStyle Style
 		{
+			get { return this.style; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.style = value; }
 		}

@@ -60,6 +60,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
         bool glassEffect;
         internal bool GlassEffect
         {
+            get { return glassEffect; }
             set { glassEffect = value; }
         }
 
@@ -72,24 +73,28 @@ namespace WelmeBex.Mobile.Applications.Gauges
         float bevelWidth;
         internal float BevelWidth
         {
+            get { return bevelWidth; }
             set { bevelWidth = value; }
         }
 
         float bevelFlatness;
         internal float BevelFlatness
         {
+            get { return bevelFlatness; }
             set { bevelFlatness = value; }
         }
 
         UIColor bevelColor1;
         internal UIColor BevelColor1
         {
+            get { return bevelColor1; }
             set { bevelColor1 = value; }
         }
 
         UIColor bevelColor2;
         internal UIColor BevelColor2
         {
+            get { return bevelColor2; }
             set { bevelColor2 = value; }
         }
 
@@ -549,6 +554,16 @@ namespace WelmeBex.Mobile.Applications.Gauges
             writer.WriteElementString("range_color", colorString);
 
             writer.WriteEndElement();
+        }
+
+        /// <summary>
+        /// Reads one "range" element as ToXml writes it.
+        /// </summary>
+        internal void FromXml(XmlNode xmlNode, CultureInfo cultureInfo)
+        {
+            minValue = (float)GeneralUtilities.GetXmlNodeDoubleValue(xmlNode, "range_min", cultureInfo);
+            maxValue = (float)GeneralUtilities.GetXmlNodeDoubleValue(xmlNode, "range_max", cultureInfo);
+            color = GeneralUtilities.GetXmlNodeColor(xmlNode, "range_color");
         }
     }
 }
