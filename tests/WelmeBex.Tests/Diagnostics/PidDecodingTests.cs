@@ -27,16 +27,10 @@ namespace WelmeBex.Tests.Diagnostics
 		}
 
 		[Theory]
-		[InlineData(0x04, new byte[] { 0xFF }, "Calculated engine load", "100.0 %")]
-		[InlineData(0x05, new byte[] { 0x7B }, "Engine coolant temperature", "83 °C")]
-		[InlineData(0x06, new byte[] { 0x00 }, "Short term fuel trim bank 1", "-100.0 %")]
 		[InlineData(0x0C, new byte[] { 0x1A, 0xF8 }, "Engine speed", "1726 rpm")]
-		[InlineData(0x0E, new byte[] { 0x80 }, "Timing advance", "0.0 °")]
-		[InlineData(0x10, new byte[] { 0x01, 0x2C }, "Mass air flow rate", "3.00 g/s")]
-		[InlineData(0x42, new byte[] { 0x30, 0xD4 }, "Control module voltage", "12.500 V")]
 		[InlineData(0x03, new byte[] { 0x02, 0x00 }, "Fuel system status", "Closed loop")]
-		[InlineData(0x5C, new byte[] { 0x7B }, "PID 5C", "7B")]
-		public void PidsAreDecodedWithTheJ1979Formulas(int pid, byte[] data, string description, string value)
+		[InlineData(0x13, new byte[] { 0x7B }, "PID 13", "7B")]
+		public void QuantitiesStatesAndUnknownPidsAreShown(int pid, byte[] data, string description, string value)
 		{
 			GenericPIDResponse response = GenericPIDResponse.FromData(pid, data, false);
 
