@@ -11,7 +11,7 @@ namespace WelmeBex.OBD2
 	/// in service 02 after the frame number) into a value. The parameters that carry a state rather than a quantity
 	/// (monitor status, fuel system status, OBD standard, fuel type, secondary air) are described in words.
 	/// </summary>
-	public sealed class PID
+	public sealed partial class PID
 	{
 		#region Private fields
 

@@ -5,7 +5,7 @@ namespace WelmeBex.OBD2
 	/// <summary>
 	/// A live value that has just arrived: what it is, how it is shown, and the statistics of the values so far.
 	/// </summary>
-	public sealed class PIDResponseEventArgs : EventArgs
+	public sealed partial class PIDResponseEventArgs : EventArgs
 	{
 		/// <summary>
 		/// Creates the arguments; <paramref name="statistics"/> is null for a value that is not a quantity.

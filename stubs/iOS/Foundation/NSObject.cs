@@ -45,6 +45,14 @@ namespace Foundation
 		}
 
 		/// <summary>
+		/// Runs the action on a background thread and returns at once.
+		/// </summary>
+		public void InvokeInBackground(Action action)
+		{
+			System.Threading.ThreadPool.QueueUserWorkItem(state => action());
+		}
+
+		/// <summary>
 		/// Releases the object.
 		/// </summary>
 		public void Dispose()

@@ -722,6 +722,11 @@ namespace UIKit
 				addView(lines, table.TableFooterView);
 				return;
 			}
+			if (view.HostText != null)
+			{
+				addText(lines, "view", view.HostText);
+				return;
+			}
 			foreach (UIView subview in view.Subviews)
 			{
 				addView(lines, subview);

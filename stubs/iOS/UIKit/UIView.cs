@@ -14,6 +14,7 @@ namespace UIKit
 	public class UIView : NSObject
 	{
 		readonly List<UIView> subviews = new List<UIView>();
+		readonly List<UIGestureRecognizer> gestureRecognizers = new List<UIGestureRecognizer>();
 		CGRect frame;
 		CALayer layer;
 		NSLayoutXAxisAnchor leadingAnchor;
@@ -204,14 +205,87 @@ namespace UIKit
 		/// <summary>
 		/// Marks the view for drawing (nothing is drawn in the stand-in).
 		/// </summary>
-		public void SetNeedsDisplay()
+		public virtual void SetNeedsDisplay()
 		{
+		}
+
+		/// <summary>
+		/// Marks the view for layout (the stand-in lays out nothing by itself).
+		/// </summary>
+		public void SetNeedsLayout()
+		{
+		}
+
+		/// <summary>
+		/// A line of text that the host prints for a view that shows no labels or buttons (e.g. a
+		/// chart); null prints the subviews instead.
+		/// </summary>
+		protected internal virtual string HostText
+		{
+			get { return null; }
 		}
 
 		/// <summary>
 		/// Draws the view into the current context; never called by the stand-in.
 		/// </summary>
 		public virtual void Draw(CGRect rect)
+		{
+		}
+
+		#endregion
+
+		#region Touches
+
+		/// <summary>
+		/// Gesture recognizers attached to the view (the host fires none).
+		/// </summary>
+		public UIGestureRecognizer[] GestureRecognizers
+		{
+			get { return gestureRecognizers.ToArray(); }
+		}
+
+		/// <summary>
+		/// Attaches a gesture recognizer.
+		/// </summary>
+		public void AddGestureRecognizer(UIGestureRecognizer recognizer)
+		{
+			gestureRecognizers.Add(recognizer);
+			recognizer.View = this;
+		}
+
+		/// <summary>
+		/// Detaches a gesture recognizer.
+		/// </summary>
+		public void RemoveGestureRecognizer(UIGestureRecognizer recognizer)
+		{
+			gestureRecognizers.Remove(recognizer);
+		}
+
+		/// <summary>
+		/// A touch began on the view.
+		/// </summary>
+		public virtual void TouchesBegan(NSSet touches, UIEvent evt)
+		{
+		}
+
+		/// <summary>
+		/// A touch moved on the view.
+		/// </summary>
+		public virtual void TouchesMoved(NSSet touches, UIEvent evt)
+		{
+		}
+
+		/// <summary>
+		/// A touch ended on the view.
+		/// </summary>
+		public virtual void TouchesEnded(NSSet touches, UIEvent evt)
+		{
+		}
+
+		/// <summary>
+		/// A touch was cancelled.
+		/// </summary>
+		public virtual void TouchesCancelled(NSSet touches, UIEvent evt)
 		{
 		}
 

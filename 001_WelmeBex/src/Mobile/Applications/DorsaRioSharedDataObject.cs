@@ -202,7 +202,7 @@ namespace WelmeBex.Mobile.Applications
 				pidStatistics = statistics.TryGetValue(pid, out pidStatistics) ? pidStatistics.With(value) : new PIDStatistics(pid, value);
 				statistics[pid] = pidStatistics;
 			}
-			this.Raise(this.newPIDResponseArrived, new PIDResponseEventArgs(pid.Name, pid.Describe(data), pidStatistics));
+			this.Raise(this.newPIDResponseArrived, new PIDResponseEventArgs(pid.Name, pid.Describe(data), pidStatistics) { Block = new PIDBlock(pid, data) });
 		}
 
 		private static string Describe(ConnectionStatus status)

@@ -80,6 +80,11 @@ namespace WelmeBex.Mobile.Applications
 						viewControllerDictionary.Add(DorsaRioPage.LiveData, vc);
 						break;
 
+					case DorsaRioPage.PlotControl:
+						vc = new Logs.GraphingController();
+						viewControllerDictionary.Add(DorsaRioPage.PlotControl, vc);
+						break;
+
 					case DorsaRioPage.MonitorStatus:
 						vc = new MonitorTests();
 						viewControllerDictionary.Add(DorsaRioPage.MonitorStatus, vc);

@@ -6,7 +6,7 @@ namespace WelmeBex.Mobile.Applications.Logs
 	/// Plot model tagged with the number of the graph it belongs to, so handlers can tell which
 	/// graph raised an event.
 	/// </summary>
-	class GraphItemPlotModel : PlotModel
+	partial class GraphItemPlotModel : ZoomingPanningPlot
 	{
 		int graphNumber;
 

@@ -6,7 +6,7 @@ namespace WelmeBex.Mobile.Applications.Logs
     /// <summary>
     /// Grid of rows and columns for the graph panel; values are kept as given, with no range check.
     /// </summary>
-    class GraphLayout
+    partial class GraphLayout
     {
         int rows;
         int columns;

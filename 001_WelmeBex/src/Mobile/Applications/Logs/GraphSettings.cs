@@ -11,7 +11,7 @@ namespace WelmeBex.Mobile.Applications.Logs
     /// Display options for the graph panel; only the layout is written out, the other flags are set
     /// but never saved.
     /// </summary>
-    class GraphSettings
+    partial class GraphSettings
     {
         /// <summary>
         /// Written as FileVersion so a reader can recognise the file format; changing it makes

@@ -20,5 +20,22 @@ namespace WelmeBex.Mobile.Applications.Logs
 			get;
 			private set;
 		}
+
+		/// <summary>
+		/// Arguments of a touch whose place is set by the handler (X and Y start at 0).
+		/// </summary>
+		internal GraphViewEventArgs ()
+		{
+		}
+
+		/// <summary>
+		/// Where the touch was, in the graph view's coordinates.
+		/// </summary>
+		internal nfloat X { get; set; }
+
+		/// <summary>
+		/// Where the touch was, in the graph view's coordinates.
+		/// </summary>
+		internal nfloat Y { get; set; }
 	}
 }

@@ -5,14 +5,13 @@ using System.Threading;
 using MonoTouch.Dialog;
 using WelmeBex.Graphing;
 using WelmeBex.Mobile.Applications.Components;
-using WelmeBex.Mobile.Applications.Components.Controls;
-using WelmeBex.Mobile.Applications.Controllers;
 using WelmeBex.OBD2;
 using WelmeBex.Utilities;
 using WelmeBex.Utilities.Filter;
 using WelmeBex.Utilities.Sensors;
 using OxyPlot;
 using OxyPlot.Axes;
+using OxyPlot.Legends;
 using UIKit;
 
 namespace WelmeBex.Mobile.Applications.Logs
@@ -196,13 +195,13 @@ namespace WelmeBex.Mobile.Applications.Logs
 
         #region Fields
         
-        private List<GraphView> graphs;
+        private List<GraphView> graphs = new List<GraphView> ();
         /// <summary>
         /// The configuration is static and shared by every graphing controller instance.
         /// </summary>
         private static GraphConfiguration graphConfiguration;
         private static readonly Object graphConfigurationLoadingLock = new Object();
-		private GraphSettings graphSettings;
+		private GraphSettings graphSettings = GraphSettings.FromFile (GraphSettingsPath);
         /// <summary>
         /// It starts true, so the first load always reads the settings file.
         /// </summary>
@@ -233,7 +232,7 @@ namespace WelmeBex.Mobile.Applications.Logs
                 System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return AI.DataPaths.GraphSettingsPath;
+                return AI.DataPaths.GraphConfigurationPath;
             }
         }
 
@@ -467,7 +466,7 @@ namespace WelmeBex.Mobile.Applications.Logs
 					{
 						if (IsLayoutPortrait)
 						{
-							foreach(GraphItemPlotModel plotModel in _oxyPlotView.Model.Series)
+							foreach(GraphItemPlotModel plotModel in graphs.Select(graph => graph.PlotView.Model))
 							{
 								if ((sender as Axis).Position == AxisPosition.Left)
 								{
@@ -529,7 +528,7 @@ namespace WelmeBex.Mobile.Applications.Logs
                             graphSettings, 
                             intersection: true);
 
-                    graphView.GraphViewTapOccurred += 
+                    graphView.TapOccurred += 
                         HandleGraphViewTapOccurred;
 
                 	graphView.LongPressOccurred += 
@@ -624,7 +623,7 @@ namespace WelmeBex.Mobile.Applications.Logs
                             : GraphType.Line, 
                             graphSettings);
 
-                	graphView.GraphViewTapOccurred += 
+                	graphView.TapOccurred += 
                         HandleGraphViewTapOccurred;
 
                 	graphView.LongPressOccurred += 
@@ -664,7 +663,8 @@ namespace WelmeBex.Mobile.Applications.Logs
                     plotModel.Axes.Add (yAxis);
 
                     xAxis.ExtraGridlines = null;
-                    plotModel.Axes.Add (xAxis);
+                    // An axis belongs to one plot: the graphs after the first get a copy.
+                    plotModel.Axes.Add (graphs.Count == 0 ? xAxis : copyOfXAxis (xAxis));
 
                     plotModel.RefreshPlot (refreshAxesAndSeries: true);
 
@@ -964,8 +964,10 @@ namespace WelmeBex.Mobile.Applications.Logs
                         !PIDs.RefreshOnlyCartDataWhileCollecting || 
                         item.Pid.IsCartPID;
 
+                    // A graph takes only the values of the items it plots.
                     if (graph.GraphType == GraphType.Line && 
-                        shouldWriteGraphItemValue)
+                        shouldWriteGraphItemValue &&
+                        graph.PlotView.Model.Series.Any (series => series.Title == item.Label))
                     {
                         graph.AddValue (item.RawValue);
                         // For line graphs, DisplayValue holds the text "True" rather than a label.
@@ -1255,6 +1257,7 @@ namespace WelmeBex.Mobile.Applications.Logs
             base.ViewDidLoad ();
 
             Title = "Graphing";
+            addToolbarButtons ();
 
             UpdateInterfaceForMeasuringSystem ();
 
@@ -1303,7 +1306,7 @@ namespace WelmeBex.Mobile.Applications.Logs
                     AI.PIDOperation.IsPIDStreamingEnabled, 
                     !AI.PIDOperation.IsPIDStreamingEnabled);
 
-				TipManager.ShowGraphingTips ();
+				TipManager.Instance.ShowGraphingTips ();
             });
         }
 
@@ -1324,6 +1327,10 @@ namespace WelmeBex.Mobile.Applications.Logs
 
             VehicleManagement.NewEnhancedDiagnosticLoaded -= 
                 VehicleManagement_NewEnhancedDiagnosticLoaded;
+
+            // Unless logs are collected in the background, graphing stops with the screen.
+            if (!graphSettings.CollectLogsDataInBackground)
+                stopGraphing ();
         }
 		
 		[System.Runtime.CompilerServices.MethodImpl(

@@ -17,7 +17,17 @@ namespace WelmeBex.Mobile.Applications.Logs {
         Offset = 0,
 
         [ObfuscationAttribute (Exclude=true)]
-        Stacked
+        Stacked,
+
+        /// <summary>
+        /// The axis stands on the left of the graph.
+        /// </summary>
+        Left,
+
+        /// <summary>
+        /// The axis stands on the right of the graph.
+        /// </summary>
+        Right
     }
 
     #endregion Enumerations

@@ -1,0 +1,111 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using ObdAdapter;
+using UIKit;
+using WelmeBex.OBD2;
+using WelmeBex.Tests.Start;
+using Xunit;
+
+namespace WelmeBex.Tests.Logs
+{
+	/// <summary>
+	/// The home screen's Plot Control tile: the graphs of live values, fed while the screen shows.
+	/// </summary>
+	[Collection("Host")]
+	public class PlotControlTests : IDisposable
+	{
+		private AdapterServer adapter;
+
+		public void Dispose()
+		{
+			ScanTool.Instance.Disconnect();
+			Host.Reset();
+			if (this.adapter != null)
+				this.adapter.Dispose();
+		}
+
+		/// <summary>
+		/// Taps the tile, answers the first-time tip and the licence agreement when they are asked, and runs the
+		/// queued work until a line matches; the matching line, or null after 10 seconds.
+		/// </summary>
+		private static string OpenPlotControlUntil(string linePattern)
+		{
+			Host.Execute("tap PlotControl");
+			if (Host.Screen().Any(l => l.EndsWith("[action] Yes!")))
+				Host.Execute("tap Yes!");
+			if (Host.Screen()[0].EndsWith("[button] Accept"))
+				Host.Execute("tap Accept");
+			Stopwatch watch = Stopwatch.StartNew();
+			while (watch.Elapsed < TimeSpan.FromSeconds(10))
+			{
+				string line = Line(linePattern);
+				if (line != null)
+					return line;
+				Host.Execute("wait 0.2");
+			}
+			return null;
+		}
+
+		private static string Line(string pattern)
+		{
+			return Host.Screen().FirstOrDefault(l => Regex.IsMatch(l, @"^\d+\. " + pattern + "$"));
+		}
+
+		private static int Points(string line)
+		{
+			return int.Parse(Regex.Match(line, @"\((\d+) points\)").Groups[1].Value);
+		}
+
+		[Fact]
+		public void PlotControlGraphsLiveValuesUntilBack()
+		{
+			this.adapter = AdapterServer.Start(0);
+			StartTests.PointAt(this.adapter.Port);
+			Host.Launch("AppDelegate");
+			Assert.True(StartTests.WaitForUpAndRunning());
+			StartTests.CloseVehicleSheets();
+
+			string rpm = OpenPlotControlUntil(@"\[view\] Engine speed \(rpm\): \d+(\.\d+)? \(\d+ points\)");
+			Assert.NotNull(rpm);
+			Assert.NotNull(Line(@"\[view\] Vehicle speed \(km/h\): .*"));
+			Assert.NotNull(Line(@"\[bar\] Stop"));
+
+			Host.Execute("wait 1");
+			string later = Line(@"\[view\] Engine speed \(rpm\): .*");
+			Assert.True(Points(later) > Points(rpm));
+
+			UIView graph = ((UINavigationController)UIApplication.SharedApplication.KeyWindow.RootViewController).ViewControllers.Last().View.Subviews[0];
+			Host.Execute("back");
+			Assert.Contains(Host.Screen(), l => l.EndsWith("[label] Plot Control"));
+			string shown = HostText(graph);
+			Host.Execute("wait 1");
+			Assert.Equal(shown, HostText(graph));
+		}
+
+		/// <summary>
+		/// The line the host prints for a view (the graph's title, series and last values).
+		/// </summary>
+		private static string HostText(UIView view)
+		{
+			return (string)typeof(UIView).GetProperty("HostText", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view);
+		}
+
+		[Fact]
+		public void PlotControlWithoutAConnectionSaysSo()
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			StartTests.PointAt(((IPEndPoint)probe.LocalEndpoint).Port);
+			probe.Stop();
+			Host.Launch("AppDelegate");
+
+			Assert.True(OpenPlotControlUntil(@"\[label\] Not connected: .*") != null, string.Join("\n", Host.Screen()));
+			Assert.NotNull(Line(@"\[view\] Engine speed \(rpm\): no data"));
+			Host.Execute("back");
+		}
+	}
+}
