@@ -97,6 +97,11 @@ namespace WelmeBex.Mobile.Applications
 						viewControllerDictionary.Add(DorsaRioPage.FreezeFrame, vc);
 						break;
 
+					case DorsaRioPage.PlotControl:
+						vc = new Logs.GraphingController();
+						viewControllerDictionary.Add(DorsaRioPage.PlotControl, vc);
+						break;
+
 					case DorsaRioPage.MonitorStatus:
 						vc = new MonitorTests();
 						viewControllerDictionary.Add(DorsaRioPage.MonitorStatus, vc);
