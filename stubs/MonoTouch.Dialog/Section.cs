@@ -28,6 +28,19 @@ namespace MonoTouch.Dialog
 		}
 
 		/// <summary>
+		/// Creates a section with a header view.
+		/// </summary>
+		public Section(UIView header) : base(null)
+		{
+			HeaderView = header;
+		}
+
+		/// <summary>
+		/// A view shown under the section.
+		/// </summary>
+		public UIView FooterView { get; set; }
+
+		/// <summary>
 		/// Creates a section with a header and a footer.
 		/// </summary>
 		public Section(string caption, string footer) : base(caption)

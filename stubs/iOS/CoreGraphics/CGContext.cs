@@ -13,6 +13,20 @@ namespace CoreGraphics
 		}
 
 		/// <summary>
+		/// Sets the fill colour (does nothing).
+		/// </summary>
+		public void SetFillColor(CGColor color)
+		{
+		}
+
+		/// <summary>
+		/// Fills a rectangle (does nothing).
+		/// </summary>
+		public void FillRect(CGRect rect)
+		{
+		}
+
+		/// <summary>
 		/// Sets the line colour (does nothing).
 		/// </summary>
 		public void SetStrokeColor(CGColor color)

@@ -21,6 +21,21 @@ namespace CoreGraphics
 		}
 
 		/// <summary>
+		/// Creates the rectangle at origin with size.
+		/// </summary>
+		public CGRect(CGPoint origin, CGSize size) : this(origin.X, origin.Y, size.Width, size.Height)
+		{
+		}
+
+		/// <summary>
+		/// The origin.
+		/// </summary>
+		public CGPoint Location
+		{
+			get { return new CGPoint(X, Y); }
+		}
+
+		/// <summary>
 		/// The empty rectangle at the origin.
 		/// </summary>
 		public static readonly CGRect Empty = new CGRect(0, 0, 0, 0);

@@ -9,7 +9,10 @@ namespace Foundation
 	/// </summary>
 	public class NSUrl : NSObject
 	{
-		NSUrl(string absoluteString)
+		/// <summary>
+		/// A URL made from its text.
+		/// </summary>
+		public NSUrl(string absoluteString)
 		{
 			AbsoluteString = absoluteString;
 		}

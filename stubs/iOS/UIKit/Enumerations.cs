@@ -96,6 +96,17 @@ namespace UIKit
 	}
 
 	/// <summary>
+	/// Which of a view's edges and sizes follow its superview.
+	/// </summary>
+	public enum UIViewAutoresizing
+	{
+		None = 0,
+		FlexibleWidth = 2,
+		FlexibleHeight = 16,
+		FlexibleDimensions = FlexibleWidth | FlexibleHeight
+	}
+
+	/// <summary>
 	/// How a view's content fills its bounds.
 	/// </summary>
 	public enum UIViewContentMode

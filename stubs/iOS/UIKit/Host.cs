@@ -691,6 +691,11 @@ namespace UIKit
 			{
 				return;
 			}
+			if (view is MapKit.MKMapView)
+			{
+				addText(lines, "map", view.ToString());
+				return;
+			}
 			UILabel label = view as UILabel;
 			if (label != null)
 			{

@@ -19,6 +19,7 @@ namespace UIKit
 		public UIAlertView()
 		{
 			CancelButtonIndex = -1;
+			FirstOtherButtonIndex = -1;
 		}
 
 		/// <summary>
@@ -38,7 +39,8 @@ namespace UIKit
 				{
 					if (button != null)
 					{
-						AddButton(button);
+						nint index = AddButton(button);
+						FirstOtherButtonIndex = FirstOtherButtonIndex < 0 ? index : FirstOtherButtonIndex;
 					}
 				}
 			}
@@ -63,6 +65,11 @@ namespace UIKit
 		/// The index of the cancel button, or -1.
 		/// </summary>
 		internal nint CancelButtonIndex { get; private set; }
+
+		/// <summary>
+		/// The index of the first button after the cancel button, or -1.
+		/// </summary>
+		public nint FirstOtherButtonIndex { get; private set; }
 
 		/// <summary>
 		/// The button titles, by index.

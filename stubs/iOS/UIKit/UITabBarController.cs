@@ -21,6 +21,11 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// The bar of the tabs (49 points high, as on iOS).
+		/// </summary>
+		public UITabBar TabBar { get; } = new UITabBar { Frame = new CoreGraphics.CGRect(0, 0, 320, 49) };
+
+		/// <summary>
 		/// The controllers, one per tab; setting them selects the first.
 		/// </summary>
 		public UIViewController[] ViewControllers

@@ -184,6 +184,50 @@ namespace UIKit
 		public bool Hidden { get; set; }
 
 		/// <summary>
+		/// How the view follows its superview's size (the host lays nothing out).
+		/// </summary>
+		public UIViewAutoresizing AutoresizingMask { get; set; }
+
+		/// <summary>
+		/// The view's opacity.
+		/// </summary>
+		public nfloat Alpha { get; set; } = 1;
+
+		/// <summary>
+		/// A number that finds the view.
+		/// </summary>
+		public nint Tag { get; set; }
+
+		/// <summary>
+		/// The view itself or the first subview (depth first) with the tag; null if none.
+		/// </summary>
+		public UIView ViewWithTag(nint tag)
+		{
+			if (Tag == tag)
+			{
+				return this;
+			}
+			foreach (UIView subview in Subviews)
+			{
+				UIView found = subview.ViewWithTag(tag);
+				if (found != null)
+				{
+					return found;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Makes the changes, then runs completion: at once, as the host animates nothing.
+		/// </summary>
+		public static void Animate(double duration, Action animation, Action completion)
+		{
+			animation();
+			completion();
+		}
+
+		/// <summary>
 		/// How the content fills the view.
 		/// </summary>
 		public UIViewContentMode ContentMode { get; set; }

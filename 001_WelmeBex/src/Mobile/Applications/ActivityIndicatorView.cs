@@ -54,6 +54,32 @@ namespace WelmeBex.Mobile.Applications
 			ActivityIndicatorViewHelper.SetActivityViewMessage(message);
 		}
 
+		private readonly string message;
+
+		/// <summary>
+		/// A progress display of title and message over view, shown by StartOnMainUIThread.
+		/// </summary>
+		public ProgressHandle(UIView view, string title, string message)
+		{
+			this.message = title + "\n" + message;
+		}
+
+		/// <summary>
+		/// Shows the progress display from the main thread.
+		/// </summary>
+		public void StartOnMainUIThread()
+		{
+			UIApplication.SharedApplication.InvokeOnMainThread(() => ActivityIndicatorViewHelper.SetActivityViewMessage(this.message));
+		}
+
+		/// <summary>
+		/// Hides the progress display from the main thread.
+		/// </summary>
+		public void Stop()
+		{
+			UIApplication.SharedApplication.InvokeOnMainThread(this.Dispose);
+		}
+
 		/// <summary>
 		/// Hides the progress display.
 		/// </summary>

@@ -415,6 +415,7 @@ namespace WelmeBex.Mobile.Applications
 		/// <param name="e">E.</param>
 		void HandleConnectionChanged(object sender, ConnectionStateEventArgs e)
 		{
+			raiseConnectionStateChanged(sender, e);
 			if (Global.Connection != null)
 			{
 				switch (Global.Connection.State)

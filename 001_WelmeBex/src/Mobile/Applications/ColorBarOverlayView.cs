@@ -9,7 +9,7 @@ namespace WelmeBex.Mobile.Applications
     /// Colour legend under the map: a bar of the colour map with min and max values above it and a
     /// centred label.
     /// </summary>
-    public sealed class ColorBarOverlayView : UIView
+    public sealed partial class ColorBarOverlayView : UIView
     {
 		private const string MinMaxFormatString = "0.0";
 

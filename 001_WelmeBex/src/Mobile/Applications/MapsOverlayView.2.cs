@@ -15,7 +15,7 @@ namespace WelmeBex.Mobile.Applications
     /// <summary>
     /// Map screen that can show a contents button in the tablet layout.
     /// </summary>
-    public class MapsOverlayView : UIViewController, IShowContentsButton
+    public partial class MapsOverlayView : UIViewController, IShowContentsButton
     {
         /// <summary>
         /// A log row that can be picked in the map's log list and can be deleted.
@@ -30,6 +30,22 @@ namespace WelmeBex.Mobile.Applications
                 get;
                 private set;
             }
+
+            /// <summary>
+            /// Deletes the row's log file; false when it was already gone.
+            /// </summary>
+            public bool Delete()
+            {
+                if (!this.CanDelete)
+                    return false;
+                System.IO.File.Delete(this.CSVLogFile.Path);
+                return true;
+            }
+
+            /// <summary>
+            /// Whether the row's log file exists to be deleted.
+            /// </summary>
+            public bool CanDelete => this.CSVLogFile != null && System.IO.File.Exists(this.CSVLogFile.Path);
         }
     }
 }

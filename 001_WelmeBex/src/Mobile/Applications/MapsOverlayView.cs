@@ -261,8 +261,8 @@ namespace WelmeBex.Mobile.Applications
 		}
 	
 		/// <summary>
-		/// With no selected items only the GPS warning is repeated; otherwise the first selected
-		/// item is plotted.
+		/// With no selected items the GPS warning is repeated and the vehicle's logs are offered;
+		/// otherwise the first selected item is plotted.
 		/// </summary>
 		void showSelectLoggableItemDialog ()
 		{
@@ -270,6 +270,8 @@ namespace WelmeBex.Mobile.Applications
 
 			if (loggableItems == null || loggableItems.Length == 0) {
 				warnUserIfNotLoggingGPSCoordindates ();
+				// Nothing to plot live: the vehicle's logs are offered instead.
+				this.showSelectLogFileDialog (Vehicle.LoadLastActiveVehicleFromDB ());
 			} else {
 				setupLoggableItem (loggableItems [0]);
 			}
@@ -612,13 +614,13 @@ namespace WelmeBex.Mobile.Applications
 
 						//set some if its properties
 						v.ShowBottomLine = true;
-						v.Frame = new RectangleF (0f, 0f, 0f, v.Label.Font.LineHeight + (v.TopLabelPadding * 2f));
+						v.Frame = new CGRect (0f, 0f, 0f, v.Label.Font.LineHeight + (v.TopLabelPadding * 2f));
 
 						//create the element for the list (Section)
 						Section s = new Section (v);
 						s.FooterView = new UIView();
 
-						s.FooterView.Frame = new RectangleF (0f, 0f, 0f, 20);
+						s.FooterView.Frame = new CGRect (0f, 0f, 0f, 20);
 						s.FooterView.Layer.BorderColor = ThemeManager.MainPage.GridLineColor.CGColor;
 						s.FooterView.Layer.BorderWidth = 0.5f;
 
@@ -650,8 +652,7 @@ namespace WelmeBex.Mobile.Applications
                        }
 					};
 
-					SimpleFileChooser sf = new SimpleFileChooser(new[]{""});
-					sf.Show(this, false, ve);
+					ChooserDialogViewController.Show(this, new RootElement(RS.MapsOverlayView_ChooseItemToDisplay_Title, radioGroup) { section }, false, ve);
 
 					progressDialog.Stop ();
 				});

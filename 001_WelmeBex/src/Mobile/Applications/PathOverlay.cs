@@ -9,7 +9,7 @@ namespace WelmeBex.Mobile.Applications
     /// <summary>
     /// Map overlay fed by a live queue of log snapshots for one chosen item.
     /// </summary>
-    public class PathOverlay : PathOverlayBase
+    public partial class PathOverlay : PathOverlayBase
     {
         private const double MinimumDeltaMeters = 10.0;
 

@@ -47,6 +47,14 @@ namespace WelmeBex.Mobile.Applications
 
 		public int SelectedOptionIndex { get { return radioGroup.Selected; } }
 
+		/// <summary>
+		/// Shows the options over parent; closed is called when the list closes.
+		/// </summary>
+		public void Show(UIViewController parent, bool animated, ViewClosingEventHandler closed)
+		{
+			ChooserDialogViewController.Show(parent, new RootElement(dialogTitle, radioGroup) { section }, animated, closed);
+		}
+
 		void create ()
 		{
 			this.section = new Section ();

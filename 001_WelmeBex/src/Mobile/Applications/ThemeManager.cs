@@ -26,8 +26,8 @@ namespace WelmeBex.Mobile.Applications
 		{
 			public static UIColor BackgroundColor;
 			public static UIColor BackgroundColor2;
-			public static UIColor GridLineColor;
-			public static UIColor BarTextColor;
+			public static UIColor GridLineColor = UIColor.LightGray;
+			public static UIColor BarTextColor = UIColor.White;
 			public static UIColor TextColor;
 			public static UIStatusBarStyle StatusBarStyle;
 		}

@@ -32,9 +32,25 @@ namespace WelmeBex.Utilities.VehicleManagement
 		/// </summary>
 		public EnhancedNetwork EnhancedNetwork { get; set; }
 
+		/// <summary>
+		/// The name the vehicle's trips and logs are kept under: its VIN.
+		/// </summary>
+		public string Name
+		{
+			get { return this.VIN; }
+		}
+
 		#endregion
 
 		#region Public methods
+
+		/// <summary>
+		/// The vehicle last connected to: the vehicle of the scan tool's connection.
+		/// </summary>
+		public static Vehicle LoadLastActiveVehicleFromDB()
+		{
+			return VehicleManager.DefaultVehicle;
+		}
 
 		/// <summary>
 		/// Keeps the CAN address of the vehicle's module, ecu, in the preferences under key.

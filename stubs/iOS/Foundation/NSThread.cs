@@ -1,0 +1,34 @@
+// Stand-in of iOS's Foundation.NSThread and NSAction (host): work on a thread of its own.
+using System.Threading;
+
+namespace Foundation
+{
+	/// <summary>
+	/// Work without arguments or result.
+	/// </summary>
+	public delegate void NSAction();
+
+	/// <summary>
+	/// A background thread running one action.
+	/// </summary>
+	public class NSThread : NSObject
+	{
+		readonly Thread thread;
+
+		/// <summary>
+		/// Creates the thread for action (not started).
+		/// </summary>
+		public NSThread(NSAction action)
+		{
+			thread = new Thread(() => action()) { IsBackground = true };
+		}
+
+		/// <summary>
+		/// Starts the thread.
+		/// </summary>
+		public void Start()
+		{
+			thread.Start();
+		}
+	}
+}
