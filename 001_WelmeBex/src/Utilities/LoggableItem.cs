@@ -1,7 +1,8 @@
 namespace WelmeBex.Utilities
 {
 	/// <summary>
-	/// A value of the vehicle that the app can show and log, under a name and (optionally) a category.
+	/// A value of the vehicle that the app can show, log and plot: its name, (optionally) a category, units
+	/// and range.
 	/// </summary>
 	public class LoggableItem
 	{
@@ -12,6 +13,18 @@ namespace WelmeBex.Utilities
 		{
 			this.Name = name;
 			this.Category = category;
+			this.ShowInMenu = true;
+		}
+
+		/// <summary>
+		/// The item with its name, units and range.
+		/// </summary>
+		public LoggableItem(string name, string units, float min, float max)
+		{
+			this.Name = name;
+			this.Units = units;
+			this.Min = min;
+			this.Max = max;
 			this.ShowInMenu = true;
 		}
 
@@ -29,5 +42,20 @@ namespace WelmeBex.Utilities
 		/// Whether the item is listed on the screens that show the vehicle's items.
 		/// </summary>
 		public bool ShowInMenu { get; set; }
+
+		/// <summary>
+		/// The units of its values.
+		/// </summary>
+		public string Units { get; }
+
+		/// <summary>
+		/// The lowest value of its range.
+		/// </summary>
+		public float Min { get; }
+
+		/// <summary>
+		/// The highest value of its range.
+		/// </summary>
+		public float Max { get; }
 	}
 }

@@ -21,9 +21,9 @@ namespace UIKit
 		}
 
 		/// <summary>
-		/// The bar of tabs.
+		/// The bar of the tabs (49 points high, as on iOS).
 		/// </summary>
-		public UITabBar TabBar { get; } = new UITabBar();
+		public UITabBar TabBar { get; } = new UITabBar { Frame = new CoreGraphics.CGRect(0, 0, 320, 49) };
 
 		/// <summary>
 		/// The controllers, one per tab; setting them selects the first.
