@@ -37,6 +37,8 @@ namespace WelmeBex.Tests.Connect
 		{
 			ScanTool.Instance.Disconnect();
 			this.display.Dismiss();
+			// A link that broke just before the disconnect reports its loss from its own thread: let it land here.
+			Thread.Sleep(200);
 			Host.RunPending();
 			Host.Reset();
 			// The helper listens to the scan tool for as long as the app runs; the later tests' app has none.

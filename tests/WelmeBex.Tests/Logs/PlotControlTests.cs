@@ -102,6 +102,7 @@ namespace WelmeBex.Tests.Logs
 			StartTests.PointAt(((IPEndPoint)probe.LocalEndpoint).Port);
 			probe.Stop();
 			Host.Launch("AppDelegate");
+			StartTests.CloseConnectionFailure();
 
 			Assert.True(OpenPlotControlUntil(@"\[label\] Not connected: .*") != null, string.Join("\n", Host.Screen()));
 			Assert.NotNull(Line(@"\[view\] Engine speed \(rpm\): no data"));
