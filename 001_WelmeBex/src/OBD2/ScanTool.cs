@@ -94,6 +94,26 @@ namespace WelmeBex.OBD2
 		/// </summary>
 		public event EventHandler<SelectedECUEventArgs> SelectECU;
 
+		/// <summary>
+		/// Raised (on a background thread) when the vehicle connected last time connects again (the vehicle
+		/// manager's event).
+		/// </summary>
+		public event EventHandler<WelmeBex.Utilities.VehicleManagement.VehicleEventArgs> NewVehicleConnected
+		{
+			add { WelmeBex.Utilities.VehicleManagement.VehicleManager.Instance.NewVehicleConnected += value; }
+			remove { WelmeBex.Utilities.VehicleManagement.VehicleManager.Instance.NewVehicleConnected -= value; }
+		}
+
+		/// <summary>
+		/// Raised (on a background thread) when another vehicle connects, or one that gives no VIN (the vehicle
+		/// manager's event).
+		/// </summary>
+		public event EventHandler<WelmeBex.Utilities.VehicleManagement.NeedVehicleSelectionEventArgs> NeedVehicleSelection
+		{
+			add { WelmeBex.Utilities.VehicleManagement.VehicleManager.Instance.NeedVehicleSelection += value; }
+			remove { WelmeBex.Utilities.VehicleManagement.VehicleManager.Instance.NeedVehicleSelection -= value; }
+		}
+
 		#endregion
 
 		#region Public properties

@@ -35,6 +35,22 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// The image's size in points: none, since the placeholder has no pixels.
+		/// </summary>
+		public CoreGraphics.CGSize Size
+		{
+			get { return CoreGraphics.CGSize.Empty; }
+		}
+
+		/// <summary>
+		/// Draws the image at point into the image being drawn (see <see cref="UIGraphics.BeginImageContextWithOptions"/>).
+		/// </summary>
+		public void Draw(CoreGraphics.CGPoint point)
+		{
+			UIGraphics.DrawImage(this);
+		}
+
+		/// <summary>
 		/// The name the image was asked for.
 		/// </summary>
 		public override string ToString()

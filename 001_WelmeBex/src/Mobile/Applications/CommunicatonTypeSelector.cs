@@ -35,6 +35,24 @@ namespace WelmeBex.Mobile.Applications
 			CreateRoot();
 		}
 
+		/// <summary>
+		/// The selector that runs closed when it leaves the screen.
+		/// </summary>
+		public CommunicatonTypeSelector(Action closed) : this()
+		{
+			this.closed = closed;
+		}
+
+		private readonly Action closed;
+
+		public override void ViewDidDisappear(bool animated)
+		{
+			base.ViewDidDisappear(animated);
+
+			if (closed != null)
+				closed();
+		}
+
 		#endregion
 		#region Private Methods
 

@@ -12,6 +12,24 @@ namespace WelmeBex.Mobile.Applications
 	public static class DrawingExtensions
 	{
 		/// <summary>
+		/// The image with overlay's image drawn over it at overlay's place (a badge at its top left corner).
+		/// </summary>
+		public static UIImage AddImage(this UIImage image, UIImageView overlay)
+		{
+			UIGraphics.BeginImageContextWithOptions(image.Size, false, 0);
+			try
+			{
+				image.Draw(CGPoint.Empty);
+				overlay.Image.Draw(overlay.Frame.Location);
+				return UIGraphics.GetImageFromCurrentImageContext();
+			}
+			finally
+			{
+				UIGraphics.EndImageContext();
+			}
+		}
+
+		/// <summary>
 		/// The frame text takes in font, at the origin.
 		/// </summary>
 		public static CGRect StringFrameForFont(this string text, UIFont font)

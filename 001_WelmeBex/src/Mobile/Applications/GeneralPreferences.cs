@@ -311,6 +311,7 @@ namespace WelmeBex.Mobile.Applications {
 		}
 
 		public bool HideMasterViewInLandscapeMode {
+			get { return ConfigurationManager.Storage.GetValueOrDefault(HideMasterViewInLandscapeModeKey, false); }
 			set {
 				StoreValue(HideMasterViewInLandscapeModeKey, value.ToString(), i=>HideMasterViewInLandscapeMode = bool.Parse(i));
 			}

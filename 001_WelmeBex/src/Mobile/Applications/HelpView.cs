@@ -55,6 +55,20 @@ namespace WelmeBex.Mobile.Applications
 
 		#region Public Methods
 
+		public HelpView()
+		{
+		}
+
+		/// <summary>
+		/// The help screen that runs closed when it leaves the screen.
+		/// </summary>
+		public HelpView(System.Action closed)
+		{
+			this.closed = closed;
+		}
+
+		private readonly System.Action closed;
+
 		public override void ViewDidLoad ()
 		{
 			base.ViewDidLoad ();
@@ -93,6 +107,9 @@ namespace WelmeBex.Mobile.Applications
 		public override void ViewDidDisappear (bool animated)
 		{
 			base.ViewDidDisappear (animated);
+
+			if (closed != null)
+				closed();
 		}
 		#endregion
 	}

@@ -3,13 +3,12 @@ using System.Threading.Tasks;
 using MonoTouch.Dialog;
 
 using WelmeBex.OBD2;
-using WelmeBex.OBD2.StandardProtocol;
 
 
-using WelmeBex.Utilities.Calculations;
 using WelmeBex.Utilities.Logging;
 using WelmeBex.Utilities;
 using WelmeBex.Utilities.VehicleManagement;
+using WelmeBex.Mobile.Applications.Components;
 
 using WelmeBex.Mobile;
 
@@ -22,7 +21,7 @@ using System.Linq;
 
 namespace WelmeBex.Mobile.Applications
 {
-    public sealed class MainViewControlleriPad : UISplitViewController
+    public sealed partial class MainViewControlleriPad : UISplitViewController
     {
         MasterDialogViewController masterDialogViewController = new MasterDialogViewController();
 
@@ -33,6 +32,22 @@ namespace WelmeBex.Mobile.Applications
             public MasterDialogViewController()
                 : base(new RootElement("Menu"))
             {
+            }
+
+            /// <summary>
+            /// The menu, starting with root until it loads its rows.
+            /// </summary>
+            public MasterDialogViewController(RootElement root)
+                : base(root)
+            {
+            }
+
+            /// <summary>
+            /// The master pane is about to appear: the rows are shown again with their current state.
+            /// </summary>
+            public void HandleWillAppear(bool animated)
+            {
+                ReloadData();
             }
 
             #region UIViewController implementation
@@ -56,21 +71,21 @@ namespace WelmeBex.Mobile.Applications
                         new HighlightStyledImageStringElement("Home Screen", "ButtonHome", ()=>
                             {
                                 setActiveController(new UIRootedNavigationController(new 
-                                    HomeScreenView()));
+                                    MainViewControlleriPhone()));
                             })
                         { 
-                            CellBackgroundColor = Utilities.TableViewUtilities.DefaultBackgroundColor,
+                            CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
                         },
                         new EnhancedStyledImageStringElement("Communications Type","gearWheel2",
                             delegate
                             {
-                                setActiveController(new UIRootedNavigationController(new ConfigureConnectionView(new Action(()=>
+                                setActiveController(new UIRootedNavigationController(new CommunicatonTypeSelector(new Action(()=>
                                     {
                                         ReloadData(); 
                                     }))));
                             })
                         { 
-                            CellBackgroundColor = Utilities.TableViewUtilities.DefaultBackgroundColor,
+                            CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
                         },
                         new HighlightStyledImageStringElement("Vehicle Info", "images/car.png", ()=>
                             {
@@ -78,7 +93,7 @@ namespace WelmeBex.Mobile.Applications
                                     VehicleInformationView()));
                             })
                         {
-                            CellBackgroundColor = Utilities.TableViewUtilities.DefaultBackgroundColor,
+                            CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
                         },
                         new HighlightStyledImageStringElement("Trip Meter", "ButtonTripMeter", ()=>
                             {
@@ -86,7 +101,7 @@ namespace WelmeBex.Mobile.Applications
                                     Logs.TripMeterView()));
                             })
                         {
-                            CellBackgroundColor = Utilities.TableViewUtilities.DefaultBackgroundColor,
+                            CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
                         },
                         new StyledImageStringElement("Map", "ButtonMap", ()=>
                             {
@@ -95,17 +110,17 @@ namespace WelmeBex.Mobile.Applications
                                 ));
                             })
                         {
-                            CellBackgroundColor = Utilities.TableViewUtilities.DefaultBackgroundColor,
+                            CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
                         }
                     },
                     new Section(){
                         new HighlightStyledImageStringElement("Live Data", "ButtonGauges", ()=>
                             {
                                 setActiveController(new UIRootedNavigationController(new
-                                    LiveDataView()));
+                                    PIDGridView()));
                             })
                         {
-                            CellBackgroundColor = Utilities.TableViewUtilities.DefaultBackgroundColor,
+                            CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
                         },
                         new HighlightStyledImageStringElement("Trouble Codes", "ButtonTroubleCodes", ()=>
                             {
@@ -113,15 +128,15 @@ namespace WelmeBex.Mobile.Applications
                                     TroubleCodesView()));
                             })
                         {
-                            CellBackgroundColor = Utilities.TableViewUtilities.DefaultBackgroundColor,
+                            CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
                         },
                         new HighlightStyledImageStringElement("Vehicle Tests", "ButtonVehicleTests", ()=>
                             {
                                 setActiveController(new UIRootedNavigationController(new
-                                    VehicleTestsView()));
+                                    MonitorTests()));
                             })
                         {
-                            CellBackgroundColor = Utilities.TableViewUtilities.DefaultBackgroundColor,
+                            CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
                         },
                         new HighlightStyledImageStringElement("Data Logs", "ButtonDataLogs", ()=>
                             {
@@ -129,7 +144,7 @@ namespace WelmeBex.Mobile.Applications
                                     Logs.DataLogsView()));
                             })
                         {
-                            CellBackgroundColor = Utilities.TableViewUtilities.DefaultBackgroundColor,
+                            CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
                         },
                         new HighlightStyledImageStringElement("Notifications", "ButtonNotifications", ()=>
                             {
@@ -137,7 +152,7 @@ namespace WelmeBex.Mobile.Applications
                                     NotificationsView()));
                             })
                         {
-                            CellBackgroundColor = Utilities.TableViewUtilities.DefaultBackgroundColor,
+                            CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
                         },
 
                     },
@@ -150,7 +165,7 @@ namespace WelmeBex.Mobile.Applications
                                 setActiveController(new UIRootedNavigationController(new PreferencesView()));
                             })
                         {
-                            CellBackgroundColor = Utilities.TableViewUtilities.DefaultBackgroundColor,
+                            CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
                         },
                         new HighlightStyledImageStringElement("Gauge Designer", "gearWheel2", ()=>
                             {
@@ -159,7 +174,7 @@ namespace WelmeBex.Mobile.Applications
                             })
                         {
                             Active = false,
-                            CellBackgroundColor = Utilities.TableViewUtilities.DefaultBackgroundColor,
+                            CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
                         },
                     },
                     new Section(){
@@ -168,14 +183,14 @@ namespace WelmeBex.Mobile.Applications
                                 showHelp();
                             })
                         {
-                            CellBackgroundColor = Utilities.TableViewUtilities.DefaultBackgroundColor,
+                            CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
                         },
                     }
                 };
 
                 TableView.BackgroundView = null;
                 View.BackgroundColor = UIColor.White;
-                TableView.BackgroundColor = Utilities.TableViewUtilities.PLXSuperLightGrey;
+                TableView.BackgroundColor = TableViewUtilities.PLXSuperLightGrey;
 
                 TableView.RowHeight = 55;
             }
@@ -255,9 +270,9 @@ namespace WelmeBex.Mobile.Applications
 
             private void setActiveController(UIRootedNavigationController controller)
             {
-                if (controller.Root is AnimatedViewController)
+                if (controller.Root is BaseDialogViewController)
                 {
-                    (controller.Root as AnimatedViewController).MenuButtonClicked += (object sender, EventArgs e) =>
+                    (controller.Root as BaseDialogViewController).MenuButtonClicked += (object sender, EventArgs e) =>
                     {
                         ReloadData();
 
@@ -417,9 +432,9 @@ namespace WelmeBex.Mobile.Applications
 
 
                     NavigationBar.Translucent = false;
-                    NavigationBar.BarTintColor = Utilities.TableViewUtilities.PLXLightDarkGreyToolbarColor;
-                    NavigationBar.TintColor = Utilities.TableViewUtilities.PLXAlmostWhite;
-                    NavigationBar.TitleTextAttributes = new UIStringAttributes() { ForegroundColor =Utilities.TableViewUtilities.PLXAlmostWhite};
+                    NavigationBar.BarTintColor = TableViewUtilities.PLXLightDarkGreyToolbarColor;
+                    NavigationBar.TintColor = TableViewUtilities.PLXAlmostWhite;
+                    NavigationBar.TitleTextAttributes = new UIStringAttributes() { ForegroundColor =TableViewUtilities.PLXAlmostWhite};
 
                 }
 

@@ -9,8 +9,7 @@ using MonoTouch.Dialog;
 
 using WelmeBex.OBD2;
 using WelmeBex.OBD2.Enhanced;
-using WelmeBex.Domain;
-using WelmeBex.Domain.Settings;
+using WelmeBex.Mobile.Applications.Components;
 using WelmeBex.Utilities.VehicleManagement;
 
 using WelmeBex.Utilities;
@@ -42,6 +41,7 @@ namespace WelmeBex.Mobile.Applications
             Settings.Instance.Load();
 
             masterViewController = new MasterViewController();
+            masterViewController.Dialog.ActiveControllerChanged += HandleActiveControllerChanged;
 
             var detailsViewController = new DetailsViewController();
 
@@ -224,6 +224,12 @@ namespace WelmeBex.Mobile.Applications
     	private void General_HideMasterViewInLandscapeModeChanged(object sender, EventArgs e) {
 			setupContentsButtonAndSplitViewBasedOnDeviceOrientation();
 		}
+		/// <summary>
+		/// The screen chosen from the menu takes the detail pane.
+		/// </summary>
+		private void HandleActiveControllerChanged(object sender, EventArgs e) {
+			ViewControllers = new UIViewController[] { masterViewController, masterViewController.Dialog.ActiveController };
+		}
 		private void HandleIgnoredEvent(object sender, EventArgs e){
 			
 		}
@@ -248,8 +254,8 @@ namespace WelmeBex.Mobile.Applications
                         new Section(" "),
                     }
                 );
-                Appearance.StyleDialogForiPad(Dialog);
-                Appearance.StyleDialogForiPad(this);
+                TableViewUtilities.Appearance.StyleDialogForiPad(Dialog);
+                TableViewUtilities.Appearance.StyleDialogForiPad(this);
                 Dialog.EnableSearch = false;
                 Dialog.WantsFullScreenLayout = true;
                 PushViewController(Dialog, false);

@@ -3,7 +3,7 @@ using System;
 using Foundation;
 using UIKit;
 using WelmeBex.OBD2;
-using WelmeBex.Domain.Settings;
+using WelmeBex.Mobile.Applications.Components;
 
 using CoreGraphics;
 
@@ -17,10 +17,9 @@ namespace WelmeBex.Mobile.Applications {
 		private UIImageView connectedImageView;
 		
 		/// <summary>
-		/// This constructor creates no status views, so the layout and show/hide methods would fail
-		/// on null views.
+		/// The status views use the system font.
 		/// </summary>
-		public StatusUINavigationController () { }
+		public StatusUINavigationController () : this(UIFont.SystemFontOfSize(17)) { }
 		public StatusUINavigationController (UIFont labelFont) : base() {
 			createViews (labelFont);
 		}

@@ -17,6 +17,33 @@ namespace WelmeBex.Mobile.Applications
         public static readonly UIColor EmptyListColor = new UIColor(red: 1f, green: 1f, blue: 1f, alpha: 0.1f);
 
         /// <summary>
+        /// The background of the iPad menu's rows: clear, so the table's colour shows through.
+        /// </summary>
+        public static readonly UIColor DefaultBackgroundColor = UIColor.FromWhiteAlpha(0f, 0f);
+
+        /// <summary>
+        /// A very light grey: the background of the iPad menu's table.
+        /// </summary>
+        public static readonly UIColor PLXSuperLightGrey = UIColor.FromWhiteAlpha(0.95f, 1f);
+
+        /// <summary>
+        /// A dark grey: the navigation bars of the iPad's screens.
+        /// </summary>
+        public static readonly UIColor PLXLightDarkGreyToolbarColor = UIColor.FromWhiteAlpha(0.3f, 1f);
+
+        /// <summary>
+        /// Nearly white: the titles and buttons on the dark bars.
+        /// </summary>
+        public static readonly UIColor PLXAlmostWhite = UIColor.FromWhiteAlpha(0.98f, 1f);
+
+        /// <summary>
+        /// The badge that marks a menu row with something new to see: a small dot at the top left corner.
+        /// </summary>
+        public static UIImageView CreateNotificationUIImageView() {
+            return new UIImageView(new CGRect(0, 0, 10, 10)) { Image = UIImage.FromBundle("images/notification_badge") };
+        }
+
+        /// <summary>
         /// Sets the frame property of the UITableView's footer view to fill the edge.
         /// </summary>
         /// <param name="root">The root whose table view holds the footer.</param>
@@ -66,6 +93,22 @@ namespace WelmeBex.Mobile.Applications
 
             public static readonly nfloat ButtonHeight = 44;
             #endregion
+
+            /// <summary>
+            /// Gives a dialog the iPad menu's look: the separators in the separator colour.
+            /// </summary>
+            public static void StyleDialogForiPad(DialogViewController dialog) {
+                dialog.TableView.SeparatorColor = SeparatorColor;
+            }
+
+            /// <summary>
+            /// Gives a navigation controller the iPad's bar: opaque, in the toolbar grey, with light titles.
+            /// </summary>
+            public static void StyleDialogForiPad(UINavigationController navigationController) {
+                navigationController.NavigationBar.Translucent = false;
+                navigationController.NavigationBar.BarTintColor = PLXLightDarkGreyToolbarColor;
+                navigationController.NavigationBar.TintColor = PLXAlmostWhite;
+            }
 
             /// <summary>
             /// Colours both the cell background and any detail text; labels that are missing are

@@ -68,6 +68,23 @@ namespace WelmeBex.OBD2.Connection
 		}
 
 		/// <summary>
+		/// The status of the scan tool connection; setting <see cref="ConnectionStatus.Disconnected"/> ends the
+		/// connection (or the attempt in progress), so the screens show it disconnected.
+		/// </summary>
+		public ConnectionStatus ConnectionState
+		{
+			get
+			{
+				return this.ConnectionStatusDetails.ConnectionStatus;
+			}
+			set
+			{
+				if (value == ConnectionStatus.Disconnected)
+					this.Disconnect();
+			}
+		}
+
+		/// <summary>
 		/// Starts connecting (in the background) to the adapter of the saved communication settings, with the
 		/// saved protocol (AUTO: the adapter searches), unless the scan tool is connected or connecting
 		/// already. The outcome comes through <see cref="ConnectionStatusDetailsChanged"/>.

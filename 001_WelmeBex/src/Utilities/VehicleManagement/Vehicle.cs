@@ -41,6 +41,14 @@ namespace WelmeBex.Utilities.VehicleManagement
 		public string VIN { get; }
 
 		/// <summary>
+		/// The model year, from the VIN; 0 when the VIN does not tell it.
+		/// </summary>
+		public int Year
+		{
+			get { return new VehicleGeneralInfo(this.VIN).ModelYear; }
+		}
+
+		/// <summary>
 		/// The manufacturer network recorded for the vehicle; null until one is recorded.
 		/// </summary>
 		public EnhancedNetwork EnhancedNetwork { get; set; }
@@ -101,6 +109,39 @@ namespace WelmeBex.Utilities.VehicleManagement
 		#endregion
 
 		#region Public methods
+
+		/// <summary>
+		/// The vehicle the app works with: the vehicle of the scan tool's connection.
+		/// </summary>
+		public static Vehicle SelectedVehicle
+		{
+			get { return VehicleManager.DefaultVehicle; }
+		}
+
+		/// <summary>
+		/// The scan tool connection that reaches the vehicle.
+		/// </summary>
+		public WelmeBex.OBD2.Connection.ScanToolOperations CommunicationClient
+		{
+			get { return WelmeBex.OBD2.Connection.ScanToolOperations.Instance; }
+		}
+
+		/// <summary>
+		/// Starts connecting (in the background) to the vehicle through the adapter of the saved communication
+		/// settings, unless connected or connecting already.
+		/// </summary>
+		public void AttemptConnection()
+		{
+			this.CommunicationClient.ConnectToSavedScanTool();
+		}
+
+		/// <summary>
+		/// Ends the connection to the vehicle (or the attempt in progress).
+		/// </summary>
+		public void Disconnect()
+		{
+			this.CommunicationClient.Disconnect();
+		}
 
 		/// <summary>
 		/// The vehicle last connected to: the vehicle of the scan tool's connection.

@@ -23,6 +23,18 @@ namespace WelmeBex.Utilities.VehicleManagement
 		/// </summary>
 		public VehicleWithEnhancedSupportFlag VehicleWithEnhancedSupportFlag { get; }
 
+		/// <summary>
+		/// Whether the user is told which vehicle connected: so when it is the vehicle connected last time
+		/// (picked before, not now).
+		/// </summary>
+		public bool ShowPriorVehicleConfirmation
+		{
+			get
+			{
+				return this.VehicleWithEnhancedSupportFlag.Vehicle.VIN != null;
+			}
+		}
+
 		#endregion
 	}
 }

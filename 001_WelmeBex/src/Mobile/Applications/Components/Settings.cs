@@ -82,6 +82,39 @@ namespace WelmeBex.Mobile.Applications.Components
 			}
 		}
 
+		/// <summary>
+		/// Whether the app connects by itself as it starts (the adapter preference of connecting automatically).
+		/// </summary>
+		internal bool RestoreConnectionOnStart
+		{
+			get
+			{
+				return BlueDriver.AutoConnectEnabled;
+			}
+		}
+
+		/// <summary>
+		/// Whether a connection goes over Wi-Fi without asking: when Bluetooth is not available to the scan tool.
+		/// </summary>
+		internal bool AssumeWifiConnection
+		{
+			get
+			{
+				return !CommonConnectionHandler.Instance.IsConnectionMethodAvailable(ScanToolCommunicationsMethod.Bluetooth);
+			}
+		}
+
+		/// <summary>
+		/// The app's general preferences.
+		/// </summary>
+		internal GeneralPreferences General
+		{
+			get
+			{
+				return Preferences.Current.General;
+			}
+		}
+
 		internal string CommunicationSettingsFilePath
 		{
 			get
@@ -124,6 +157,18 @@ namespace WelmeBex.Mobile.Applications.Components
 					// Write CommunicationSetting in CSV format v1
 					communicationSettings.WriteToStream(writer, true);
 				}
+			}
+		}
+
+		/// <summary>
+		/// Loads the saved settings, when there are any, and hands the communication settings to the scan tool.
+		/// </summary>
+		internal void Load()
+		{
+			if (System.IO.File.Exists(CommunicationSettingsFilePath))
+			{
+				LoadCommunicationSettings();
+				ScanTool.CommunicationSettings = communicationSettings;
 			}
 		}
 

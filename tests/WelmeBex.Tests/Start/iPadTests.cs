@@ -1,0 +1,99 @@
+using System;
+using System.Linq;
+using ObdAdapter;
+using UIKit;
+using WelmeBex.Mobile.Applications;
+using WelmeBex.OBD2;
+using WelmeBex.Utilities.VehicleManagement;
+using Xunit;
+
+namespace WelmeBex.Tests.Start
+{
+	/// <summary>
+	/// The parts of the iPad's split view that build (the split view itself waits for the Data Logs screen): the
+	/// master pane's connection status, the connect and disconnect of its button, and the screens its menu opens.
+	/// </summary>
+	[Collection("Host")]
+	public class iPadTests : IDisposable
+	{
+		private AdapterServer adapter;
+
+		public void Dispose()
+		{
+			ScanTool.Instance.Disconnect();
+			Host.Reset();
+			if (this.adapter != null)
+				this.adapter.Dispose();
+		}
+
+		private static UINavigationController root
+		{
+			get { return (UINavigationController)UIApplication.SharedApplication.KeyWindow.RootViewController; }
+		}
+
+		[Fact]
+		public void TheStatusBarFollowsTheConnectionThatTheConnectButtonEndsAndStartsAgain()
+		{
+			this.adapter = AdapterServer.Start(0);
+			StartTests.PointAt(this.adapter.Port);
+			Host.Launch("AppDelegate");
+			Assert.True(StartTests.WaitForUpAndRunning());
+			StartTests.CloseVehicleSheets();
+
+			StatusUINavigationController master = new StatusUINavigationController();
+			Assert.NotNull(master.View);
+			UILabel status = master.NavigationBar.Subviews.OfType<UILabel>().Single();
+			Assert.Equal("Connected", status.Text);
+
+			// The connect button's disconnect, and the reset after a cancelled connection type prompt.
+			Vehicle.SelectedVehicle.CommunicationClient.ConnectionState = ConnectionStatus.DISCONNECTED;
+			Host.RunPending();
+			Assert.Equal(ConnectionStatus.Disconnected, ScanTool.Instance.ConnectionDetails.ConnectionStatus);
+			Assert.Equal("Disconnected", status.Text);
+
+			Vehicle.SelectedVehicle.AttemptConnection();
+			Assert.True(StartTests.WaitForUpAndRunning());
+			Assert.Equal("Connected", status.Text);
+		}
+
+		[Fact]
+		public void LoadingTheSettingsHandsTheSavedAdapterAddressToTheScanTool()
+		{
+			StartTests.PointAt(35123);
+			ScanTool.Instance.CommunicationSettings = new CommunicationSettings();
+
+			WelmeBex.Mobile.Applications.Components.Settings.Instance.Load();
+
+			Assert.Equal("127.0.0.1", ScanTool.Instance.CommunicationSettings.Port.IPAddress);
+			Assert.Equal(35123u, ScanTool.Instance.CommunicationSettings.Port.TcpPort);
+		}
+
+		[Fact]
+		public void AboutOpensHelpThatTellsTheMenuWhenItCloses()
+		{
+			Host.Launch("AppDelegate");
+			StartTests.CloseConnectionFailure();
+			bool closed = false;
+
+			root.PushViewController(new HelpView(() => closed = true), false);
+			Host.RunPending();
+			Assert.Equal("1. [title] Help", Host.Screen()[0]);
+			Assert.False(closed);
+
+			Host.Execute("back");
+			Assert.True(closed);
+		}
+
+		[Fact]
+		public void NotificationsSaysThereAreNone()
+		{
+			Host.Launch("AppDelegate");
+			StartTests.CloseConnectionFailure();
+
+			root.PushViewController(new NotificationsView(), false);
+			Host.RunPending();
+
+			Assert.Equal(new[] { "1. [title] Notifications", "2. [back] Back", "3. [row] No notifications" }, Host.Screen());
+		}
+	}
+}
