@@ -24,7 +24,6 @@ namespace WelmeBex.Tests.Diagnostics
 
 		/// <summary>
 		/// Unless a test starts an adapter, the adapter's address is a port on 127.0.0.1 where nothing listens.
-		/// The licence agreement counts as accepted.
 		/// </summary>
 		public DiagnosticsTilesTests()
 		{
@@ -32,7 +31,6 @@ namespace WelmeBex.Tests.Diagnostics
 			probe.Start();
 			StartTests.PointAt(((IPEndPoint)probe.LocalEndpoint).Port);
 			probe.Stop();
-			WelmeBex.Mobile.Applications.Preferences.AcceptedLicenseAgreementVersion.Value = LicenseHelper.LicenseAgreementVersion;
 		}
 
 		public void Dispose()
@@ -48,7 +46,7 @@ namespace WelmeBex.Tests.Diagnostics
 		{
 			LaunchConnected();
 
-			Host.Execute("tap ReadFaults");
+			Open("ReadFaults");
 
 			Assert.True(WaitFor(screen => screen.Contains("[row] P0171")));
 			Assert.Equal(new[] { "[title] Trouble Codes", "[back] Back", "[bar] Menu", "[header] Confirmed Trouble Codes", "[row] P0301", "[row] P0420", "[header] Pending Trouble Codes", "[row] P0171" }, Lines().Take(8));
@@ -58,7 +56,7 @@ namespace WelmeBex.Tests.Diagnostics
 		public void ClearFaultCodesClearsThemAndAReadFindsNone()
 		{
 			LaunchConnected();
-			Host.Execute("tap ClearFaults");
+			Open("ClearFaults");
 			Assert.True(WaitFor(screen => screen.Contains("[row] P0171")));
 			Assert.Equal("[title] Clear Fault Codes", Lines()[0]);
 
@@ -67,7 +65,7 @@ namespace WelmeBex.Tests.Diagnostics
 			Assert.True(WaitFor(screen => !screen.Contains("[row] P0171")));
 			Assert.Empty(this.adapter.Car.StoredCodes);
 			Host.Execute("back");
-			Host.Execute("tap ReadFaults");
+			Open("ReadFaults");
 			Assert.True(WaitFor(screen => screen.Contains("[header] Pending Trouble Codes")));
 			Assert.Equal(new[] { "[header] Confirmed Trouble Codes", "[row] No codes detected", "[header] Pending Trouble Codes", "[row] No codes detected" }, Lines().Skip(3).Take(4));
 		}
@@ -77,7 +75,7 @@ namespace WelmeBex.Tests.Diagnostics
 		{
 			LaunchConnected();
 
-			Host.Execute("tap FreezeFrame");
+			Open("FreezeFrame");
 
 			Assert.True(WaitFor(screen => screen.Contains("[row] P0301")));
 			List<string> lines = Lines();
@@ -91,7 +89,7 @@ namespace WelmeBex.Tests.Diagnostics
 		{
 			LaunchDisconnected();
 
-			Host.Execute("tap ReadFaults");
+			Open("ReadFaults");
 
 			Assert.Equal("[alert] Trouble Codes", Lines()[0]);
 			Assert.Contains("not connected", Lines()[1]);
@@ -104,7 +102,7 @@ namespace WelmeBex.Tests.Diagnostics
 		{
 			LaunchDisconnected();
 
-			Host.Execute("tap FreezeFrame");
+			Open("FreezeFrame");
 
 			Assert.Equal("[alert] Freeze Frame", Lines()[0]);
 			Assert.Contains("not connected", Lines()[1]);
@@ -130,6 +128,16 @@ namespace WelmeBex.Tests.Diagnostics
 			Host.Launch("AppDelegate");
 			StartTests.CloseConnectionFailure();
 			Assert.True(WaitFor(screen => ScanTool.Instance.ConnectionDetails.ConnectionStatus == ConnectionStatus.Disconnected && screen.Contains("[bar] Connect")));
+		}
+
+		/// <summary>
+		/// Taps a home tile, accepting the licence agreement when the app asks for it first.
+		/// </summary>
+		private static void Open(string tile)
+		{
+			Host.Execute("tap " + tile);
+			if (Host.Screen()[0].EndsWith("[button] Accept"))
+				Host.Execute("tap Accept");
 		}
 
 		/// <summary>
