@@ -114,30 +114,12 @@ namespace WelmeBex.Resources
 
 		private static Dictionary<string, string> readTable(Stream stream)
 		{
-			Dictionary<string, string> read = new Dictionary<string, string>(StringComparer.Ordinal);
 			XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null, IgnoreComments = true };
 
 			using (XmlReader reader = XmlReader.Create(stream, settings))
 			{
-				reader.MoveToContent();
-
-				while (!reader.EOF)
-				{
-					if (reader.NodeType != XmlNodeType.Element || reader.Name != StringElementName)
-					{
-						reader.Read();
-						continue;
-					}
-
-					string key = reader.GetAttribute(KeyAttributeName);
-					string text = reader.ReadElementContentAsString();
-
-					if (key != null)
-						read[key] = text;
-				}
+				return WelmeBex.Utilities.KeyedTextXml.Read(reader, StringElementName, KeyAttributeName);
 			}
-
-			return read;
 		}
 
 		private static Stream openEmbeddedTable(string cultureName)

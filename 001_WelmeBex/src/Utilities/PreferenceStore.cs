@@ -136,10 +136,8 @@ namespace WelmeBex.Utilities
 
 		private static Dictionary<string, string> readFile(string path)
 		{
-			Dictionary<string, string> read = new Dictionary<string, string>(StringComparer.Ordinal);
-
 			if (!File.Exists(path))
-				return read;
+				return new Dictionary<string, string>(StringComparer.Ordinal);
 
 			XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
 
@@ -147,31 +145,14 @@ namespace WelmeBex.Utilities
 			{
 				using (XmlReader reader = XmlReader.Create(path, settings))
 				{
-					reader.MoveToContent();
-
-					while (!reader.EOF)
-					{
-						if (reader.NodeType != XmlNodeType.Element || reader.Name != ValueElementName)
-						{
-							reader.Read();
-							continue;
-						}
-
-						string key = reader.GetAttribute(KeyAttributeName);
-						string text = reader.ReadElementContentAsString();
-
-						if (key != null)
-							read[key] = text;
-					}
+					return KeyedTextXml.Read(reader, ValueElementName, KeyAttributeName);
 				}
 			}
 			catch (XmlException)
 			{
 				// A damaged file counts as empty; the next change writes a whole new one.
-				read.Clear();
+				return new Dictionary<string, string>(StringComparer.Ordinal);
 			}
-
-			return read;
 		}
 
 		private void writeFile()
