@@ -29,29 +29,14 @@ namespace WelmeBex.Tests.LiveData
 				this.adapter.Dispose();
 		}
 
-		/// <summary>
-		/// Taps the tile (accepting the licence agreement when it is asked for) and runs the queued work until
-		/// a row matches; the matching line, or null after 10 seconds.
-		/// </summary>
 		private static string OpenLiveDataUntil(string rowPattern)
 		{
-			Host.Execute("tap LiveData");
-			if (Host.Screen()[0].EndsWith("[button] Accept"))
-				Host.Execute("tap Accept");
-			Stopwatch watch = Stopwatch.StartNew();
-			while (watch.Elapsed < TimeSpan.FromSeconds(10))
-			{
-				string row = Row(rowPattern);
-				if (row != null)
-					return row;
-				Host.Execute("wait 0.2");
-			}
-			return null;
+			return StartTests.OpenTileUntil("LiveData", @"\[row\] " + rowPattern);
 		}
 
 		private static string Row(string pattern)
 		{
-			return Host.Screen().FirstOrDefault(l => Regex.IsMatch(l, @"^\d+\. \[row\] " + pattern + "$"));
+			return StartTests.Line(@"\[row\] " + pattern);
 		}
 
 		private static string GridText(DialogViewController grid)

@@ -28,31 +28,14 @@ namespace WelmeBex.Tests.Logs
 				this.adapter.Dispose();
 		}
 
-		/// <summary>
-		/// Taps the tile, answers the first-time tip and the licence agreement when they are asked, and runs the
-		/// queued work until a line matches; the matching line, or null after 10 seconds.
-		/// </summary>
 		private static string OpenPlotControlUntil(string linePattern)
 		{
-			Host.Execute("tap PlotControl");
-			if (Host.Screen().Any(l => l.EndsWith("[action] Yes!")))
-				Host.Execute("tap Yes!");
-			if (Host.Screen()[0].EndsWith("[button] Accept"))
-				Host.Execute("tap Accept");
-			Stopwatch watch = Stopwatch.StartNew();
-			while (watch.Elapsed < TimeSpan.FromSeconds(10))
-			{
-				string line = Line(linePattern);
-				if (line != null)
-					return line;
-				Host.Execute("wait 0.2");
-			}
-			return null;
+			return StartTests.OpenTileUntil("PlotControl", linePattern);
 		}
 
 		private static string Line(string pattern)
 		{
-			return Host.Screen().FirstOrDefault(l => Regex.IsMatch(l, @"^\d+\. " + pattern + "$"));
+			return StartTests.Line(pattern);
 		}
 
 		private static int Points(string line)

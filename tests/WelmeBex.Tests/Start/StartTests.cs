@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using ObdAdapter;
 using UIKit;
 using WelmeBex.OBD2;
@@ -66,6 +67,36 @@ namespace WelmeBex.Tests.Start
 				Host.Execute("wait 0.1");
 			Assert.Contains(Host.Screen(), l => l.Contains("no adapter answers at the address and port set"));
 			Host.Execute("tap OK");
+		}
+
+		/// <summary>
+		/// Taps a home tile, answers a first-time tip and the licence agreement when they are asked, and runs the
+		/// queued work until a line matches; the matching line, or null after 10 seconds.
+		/// </summary>
+		internal static string OpenTileUntil(string tile, string linePattern)
+		{
+			Host.Execute("tap " + tile);
+			if (Host.Screen().Any(l => l.EndsWith("[action] Yes!")))
+				Host.Execute("tap Yes!");
+			if (Host.Screen()[0].EndsWith("[button] Accept"))
+				Host.Execute("tap Accept");
+			Stopwatch watch = Stopwatch.StartNew();
+			while (watch.Elapsed < TimeSpan.FromSeconds(10))
+			{
+				string line = Line(linePattern);
+				if (line != null)
+					return line;
+				Host.Execute("wait 0.2");
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The screen line (with its number) whose text matches the pattern; null when none does.
+		/// </summary>
+		internal static string Line(string pattern)
+		{
+			return Host.Screen().FirstOrDefault(l => Regex.IsMatch(l, @"^\d+\. " + pattern + "$"));
 		}
 
 		/// <summary>
