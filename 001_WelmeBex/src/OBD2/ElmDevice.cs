@@ -9,9 +9,10 @@ namespace WelmeBex.OBD2
 	{
 		private static readonly Regex versionPattern = new Regex(@"[vV](\d+(?:\.\d+)*)", RegexOptions.CultureInvariant);
 
-		internal ElmDevice(string identification)
+		internal ElmDevice(string identification, string description)
 		{
 			this.Identification = identification;
+			this.Description = description ?? string.Empty;
 			Match match = versionPattern.Match(identification ?? string.Empty);
 			this.Version = match.Success ? match.Groups[1].Value : string.Empty;
 		}
@@ -21,6 +22,9 @@ namespace WelmeBex.OBD2
 
 		/// <inheritdoc/>
 		public string Version { get; }
+
+		/// <inheritdoc/>
+		public string Description { get; }
 
 		/// <inheritdoc/>
 		public override string ToString()

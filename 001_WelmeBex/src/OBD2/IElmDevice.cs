@@ -14,5 +14,10 @@ namespace WelmeBex.OBD2
 		/// The command set version in the identification (e.g. "1.5"); empty when it names none.
 		/// </summary>
 		string Version { get; }
+
+		/// <summary>
+		/// The adapter's description of itself (its answer to AT@1); empty when it gives none.
+		/// </summary>
+		string Description { get; }
 	}
 }

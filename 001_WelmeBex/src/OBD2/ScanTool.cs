@@ -723,7 +723,7 @@ namespace WelmeBex.OBD2
 
 		/// <summary>
 		/// Resets the adapter and sets it up: no echo, no line feeds, no spaces, no headers, the protocol to
-		/// use; returns its identification (ATI).
+		/// use; returns its identification (ATI) and description (AT@1; an adapter that does not know it answers "?").
 		/// </summary>
 		private IElmDevice SetUpAdapter(ElmLink adapterLink, CommunicationProtocol requested, bool doAutomaticSearch, TimeSpan timeout, CancellationToken cancellation, bool logData)
 		{
@@ -740,7 +740,8 @@ namespace WelmeBex.OBD2
 				throw new ScanToolException(ConnectionFailureReason.AdapterNotResponding, "The adapter refused " + protocolCommand + ".");
 
 			string identification = FirstLine(this.Exchange(adapterLink, "ATI", timeout, cancellation, logData), "ATI");
-			return new ElmDevice(identification ?? reset);
+			string description = FirstLine(this.Exchange(adapterLink, "AT@1", timeout, cancellation, logData), "AT@1");
+			return new ElmDevice(identification ?? reset, description == "?" ? null : description);
 		}
 
 		/// <summary>

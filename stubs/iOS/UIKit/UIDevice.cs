@@ -46,6 +46,22 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// The name of the operating system: iOS.
+		/// </summary>
+		public string SystemName
+		{
+			get { return "iOS"; }
+		}
+
+		/// <summary>
+		/// The version of the operating system the stand-in plays: 17.0.
+		/// </summary>
+		public string SystemVersion
+		{
+			get { return "17.0"; }
+		}
+
+		/// <summary>
 		/// Identifies the device to the app's vendor; it stays the same while the app's files are kept (it is
 		/// made on first use and kept in the app's folder).
 		/// </summary>
