@@ -80,12 +80,21 @@ namespace MonoTouch.Dialog
 		public override void LoadView()
 		{
 			UITableView tableView = new UITableView(UIScreen.MainScreen.Bounds, Style);
-			tableView.Source = new Source(this);
+			tableView.Source = CreateSizingSource(false);
 			TableView = tableView;
 			if (root != null)
 			{
 				root.TableView = tableView;
 			}
+		}
+
+		/// <summary>
+		/// The source that feeds the dialog's table; a subclass returns its own to handle more of the
+		/// table's events.
+		/// </summary>
+		public virtual Source CreateSizingSource(bool unevenRows)
+		{
+			return new Source(this);
 		}
 
 		/// <summary>

@@ -87,6 +87,17 @@ namespace MonoTouch.Dialog
 		}
 
 		/// <summary>
+		/// Shows the element's row afresh.
+		/// </summary>
+		public void Reload(Element element, UITableViewRowAnimation animation)
+		{
+			if (TableView != null)
+			{
+				TableView.ReloadData();
+			}
+		}
+
+		/// <summary>
 		/// Removes every section.
 		/// </summary>
 		public void Clear()

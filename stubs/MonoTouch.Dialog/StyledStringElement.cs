@@ -66,6 +66,16 @@ namespace MonoTouch.Dialog
 		public UITextAlignment Alignment { get; set; }
 
 		/// <summary>
+		/// The alignment of the value beside the caption.
+		/// </summary>
+		public UITextAlignment TextAlignment { get; set; }
+
+		/// <summary>
+		/// The mark at the row's right (an arrow, a check mark, ...).
+		/// </summary>
+		public UITableViewCellAccessory Accessory { get; set; }
+
+		/// <summary>
 		/// The text colour.
 		/// </summary>
 		public UIColor TextColor { get; set; }
@@ -94,6 +104,11 @@ namespace MonoTouch.Dialog
 			cell.BackgroundColor = BackgroundColor;
 			cell.TextLabel.TextColor = TextColor;
 			cell.TextLabel.TextAlignment = Alignment;
+			if (cell.DetailTextLabel != null)
+			{
+				cell.DetailTextLabel.TextAlignment = TextAlignment;
+			}
+			cell.Accessory = Accessory;
 			return cell;
 		}
 	}

@@ -253,6 +253,7 @@ namespace UIKit
 	/// </summary>
 	public enum UITableViewRowAnimation
 	{
-		Fade = 0
+		Fade = 0,
+		None = 5
 	}
 }

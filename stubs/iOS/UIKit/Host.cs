@@ -14,7 +14,7 @@ namespace UIKit
 	/// Runs the app in place of iOS. Launch creates the app delegate and calls FinishedLaunching
 	/// and OnActivated; Screen gives what the key window shows as numbered lines (title, bar
 	/// buttons, labels, buttons, text fields, switches, table rows, alerts and their actions);
-	/// Execute runs one command: "tap N|TEXT", "type N TEXT", "back", "wait SECONDS" or "quit".
+	/// Execute runs one command: "tap N|TEXT", "delete N|TEXT", "type N TEXT", "back", "wait SECONDS" or "quit".
 	/// UIApplication.Main does Launch and then Run on standard input and output.
 	/// </summary>
 	public static class Host
@@ -190,6 +190,8 @@ namespace UIKit
 		/// cannot be carried out (no such line, nothing to tap) throws.
 		/// tap N|TEXT: does what a touch on the line would (button, bar button, row, switch,
 		/// alert action); TEXT picks the first line with that text, else the first containing it.
+		/// delete N|TEXT: deletes a table row as a swipe-to-delete does (the table source's
+		/// CommitEditingStyle with Delete for that row).
 		/// type N TEXT: sets the text field of line N and raises its editing events.
 		/// back: pops the navigation stack, or dismisses what is presented.
 		/// wait SECONDS: runs queued work for that long.
@@ -211,6 +213,9 @@ namespace UIKit
 				case "tap":
 					tap(argument);
 					break;
+				case "delete":
+					delete(argument);
+					break;
 				case "type":
 					type(argument);
 					break;
@@ -226,7 +231,7 @@ namespace UIKit
 					wait(TimeSpan.FromSeconds(seconds));
 					break;
 				default:
-					throw new CommandException("unknown command \"" + verb + "\" (commands: tap N|TEXT, type N TEXT, back, wait SECONDS, quit).");
+					throw new CommandException("unknown command \"" + verb + "\" (commands: tap N|TEXT, delete N|TEXT, type N TEXT, back, wait SECONDS, quit).");
 			}
 			RunPending();
 			return true;
@@ -245,6 +250,17 @@ namespace UIKit
 				throw new CommandException("\"" + line.Text + "\" is disabled.");
 			}
 			line.Tap();
+		}
+
+		static void delete(string argument)
+		{
+			checkTouches();
+			Line line = findLine(buildScreen(), argument);
+			if (line.Delete == null)
+			{
+				throw new CommandException("\"" + line.Text + "\" is no table row.");
+			}
+			line.Delete();
 		}
 
 		static void type(string argument)
@@ -754,7 +770,12 @@ namespace UIKit
 				for (nint row = 0; row < rows; row++)
 				{
 					NSIndexPath path = NSIndexPath.FromRowSection(row, section);
+					int first = lines.Count;
 					addCell(lines, table, source.GetCell(table, path), () => source.RowSelected(table, path));
+					if (lines.Count > first)
+					{
+						lines[first].Delete = () => source.CommitEditingStyle(table, UITableViewCellEditingStyle.Delete, path);
+					}
 				}
 				addText(lines, "footer", source.TitleForFooter(table, section));
 			}
@@ -924,6 +945,8 @@ namespace UIKit
 			internal Action Tap { get; set; }
 
 			internal Action<string> Type { get; set; }
+
+			internal Action Delete { get; set; }
 
 			internal bool Disabled { get; set; }
 		}

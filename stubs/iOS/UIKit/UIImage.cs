@@ -35,6 +35,14 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// The image stretched between the given insets when resized (the same blank placeholder).
+		/// </summary>
+		public UIImage CreateResizableImage(UIEdgeInsets capInsets)
+		{
+			return new UIImage(Name);
+		}
+
+		/// <summary>
 		/// The image's size in points: none, since the placeholder has no pixels.
 		/// </summary>
 		public CoreGraphics.CGSize Size

@@ -1,4 +1,5 @@
 using System;
+using UIKit;
 
 namespace WelmeBex.Mobile.Applications
 {
@@ -31,6 +32,29 @@ namespace WelmeBex.Mobile.Applications
 		public static void ResetSuggestedRefresh()
 		{
 			suggestedRefreshTime = DateTime.Now + refreshInterval;
+		}
+
+		/// <summary>
+		/// Lets the user pull the subscriber's table down to refresh it: the pull runs refresh.
+		/// </summary>
+		public static void Subscribe(Action refresh, UITableViewController subscriber)
+		{
+			UIRefreshControl control = new UIRefreshControl();
+			control.ValueChanged += (sender, e) =>
+			{
+				refresh();
+				ResetSuggestedRefresh();
+				control.EndRefreshing();
+			};
+			subscriber.RefreshControl = control;
+		}
+
+		/// <summary>
+		/// Ends the pull to refresh of the subscriber's table.
+		/// </summary>
+		public static void Unsubscribe(UITableViewController subscriber)
+		{
+			subscriber.RefreshControl = null;
 		}
 
 		#endregion

@@ -31,6 +31,14 @@ namespace WelmeBex.Mobile.Applications
 			base.ViewWillDisappear(animated);
 		}
 
+		/// <summary>
+		/// The table is fed by the <see cref="EditingSource"/>, which deletes rows.
+		/// </summary>
+		public override Source CreateSizingSource(bool unevenRows)
+		{
+			return new EditingSource(this);
+		}
+
         #endregion
 
         #region Member Methods
@@ -72,7 +80,7 @@ namespace WelmeBex.Mobile.Applications
 
 		/// <summary>
 		/// Table source that removes rows on swipe or edit-mode delete, but only for elements
-		/// implementing IDeletable with Deletable set.
+		/// implementing IDeletable that can be deleted and are.
 		/// </summary>
 		public class EditingSource : Source 
 		{
@@ -94,7 +102,7 @@ namespace WelmeBex.Mobile.Applications
 						{
 							var deletableElement = item as IDeletable;
 
-							if (deletableElement.Deletable)
+							if (deletableElement.CanDelete && deletableElement.Delete())
 							{
                                 // The element is removed inside a begin/end update pair so the
                                 // table animates the change and stays in step with the section.

@@ -178,6 +178,34 @@ namespace WelmeBex.Mobile.Applications
             }
         }
 
+        /// <summary>
+        /// A section of one row showing the text over as many lines as it needs.
+        /// </summary>
+        public static Section CreateMultilineElement(string text) {
+            return new Section() { new MultilineElement(text) };
+        }
+
+        /// <summary>
+        /// A section whose rows stand one under the other, such as the key-value rows of a record.
+        /// </summary>
+        public class StackPanelStyledElement : Section {
+            /// <summary>
+            /// An empty panel; rows are added to it.
+            /// </summary>
+            public StackPanelStyledElement() : base() {
+            }
+        }
+
+        /// <summary>
+        /// A row showing a key with its value beside it.
+        /// </summary>
+        public class KeyValueStyledStringElement : StyledStringElement {
+            /// <summary>
+            /// The row of a key and its value.
+            /// </summary>
+            public KeyValueStyledStringElement(string key, string value) : base(key, value, UITableViewCellStyle.Value1) {
+            }
+        }
 
     }
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace WelmeBex.Utilities.Logging
 {
 	/// <summary>
@@ -39,5 +41,15 @@ namespace WelmeBex.Utilities.Logging
 		/// The list the item belongs to; empty when the log has no lists.
 		/// </summary>
 		public string List { get; set; }
+
+		/// <summary>
+		/// The column's values that can be shown.
+		/// </summary>
+		public List<string> CSVLogDisplayValues { get; set; }
+
+		/// <summary>
+		/// The column's values chosen to be shown.
+		/// </summary>
+		public List<string> SelectedCSVLogDisplayValue { get; set; }
 	}
 }

@@ -189,6 +189,144 @@ namespace WelmeBex.Utilities.VehicleManagement
 			this.BarrelMeter.Reset();
 		}
 
+		/// <summary>
+		/// Raised on the main thread on each change of the scan tool's connection.
+		/// </summary>
+		public static event EventHandler<ConnectionStateEventArgs> ConnectionStateChanged
+		{
+			add
+			{
+				lock (csvLogSync)
+				{
+					if (connectionStateChanged == null)
+						AppDelegate.ConnectionStateChanged += handleConnectionStateChanged;
+					connectionStateChanged += value;
+				}
+			}
+			remove
+			{
+				lock (csvLogSync)
+				{
+					connectionStateChanged -= value;
+					if (connectionStateChanged == null)
+						AppDelegate.ConnectionStateChanged -= handleConnectionStateChanged;
+				}
+			}
+		}
+
+		/// <summary>
+		/// The CSV data log being written; null while none is.
+		/// </summary>
+		public static WelmeBex.Utilities.Logging.CSVLogFile CurrentCSVLogFile { get; private set; }
+
+		/// <summary>
+		/// Starts a CSV data log of the selected vehicle (none without one), in Logs/NAME/yyyy-MM-dd_HH-mm-ss.csv
+		/// of the application data folder: while it is open, each frame of live values becomes a row (see
+		/// <see cref="WelmeBex.Utilities.Logging.CSVLogFile"/>).
+		/// </summary>
+		public static void BeginCSVLog()
+		{
+			Vehicle vehicle = SelectedVehicle;
+			if (vehicle == null || string.IsNullOrEmpty(vehicle.Name))
+				return;
+			lock (csvLogSync)
+			{
+				if (CurrentCSVLogFile != null)
+					return;
+				DateTime start = DateTime.Now;
+				string folder = System.IO.Path.Combine(ApplicationPaths.ApplicationDataPath, "Logs", vehicle.Name);
+				string path = System.IO.Path.Combine(folder, start.ToString("yyyy-MM-dd_HH-mm-ss", System.Globalization.CultureInfo.InvariantCulture) + ".csv");
+				System.IO.Directory.CreateDirectory(folder);
+				System.IO.File.WriteAllText(path, string.Empty);
+				csvLogStart = start;
+				csvLogColumns = null;
+				csvLogFrame.Clear();
+				CurrentCSVLogFile = WelmeBex.Utilities.Logging.CSVLogFile.FromPath(path);
+			}
+			DorsaRioSharedDataObject.Instance.NewPIDResponseArrived += handleCSVLogValue;
+			DorsaRioSharedDataObject.Instance.PIDFrameCompleted += handleCSVLogFrame;
+		}
+
+		/// <summary>
+		/// Ends the CSV data log being written, if any.
+		/// </summary>
+		public static void EndCSVLog()
+		{
+			DorsaRioSharedDataObject.Instance.NewPIDResponseArrived -= handleCSVLogValue;
+			DorsaRioSharedDataObject.Instance.PIDFrameCompleted -= handleCSVLogFrame;
+			lock (csvLogSync)
+			{
+				CurrentCSVLogFile = null;
+			}
+		}
+
+		private static readonly object csvLogSync = new object();
+		private static readonly Dictionary<string, string> csvLogFrame = new Dictionary<string, string>();
+		private static List<string> csvLogColumns;
+		private static DateTime csvLogStart;
+		private static EventHandler<ConnectionStateEventArgs> connectionStateChanged;
+
+		private static void handleConnectionStateChanged(object sender, ConnectionStateEventArgs e)
+		{
+			CoreFoundation.DispatchQueue.MainQueue.DispatchAsync(() =>
+			{
+				EventHandler<ConnectionStateEventArgs> handler = connectionStateChanged;
+				if (handler != null)
+					handler(sender, e);
+			});
+		}
+
+		/// <summary>
+		/// Keeps a numeric value of the frame under its column, "Name (units)".
+		/// </summary>
+		private static void handleCSVLogValue(object sender, PIDResponseEventArgs e)
+		{
+			PID pid = e.Block.Response.Pid;
+			if (e.Statistics == null || pid == null)
+				return;
+			lock (csvLogSync)
+				csvLogFrame[pid.Units.Length == 0 ? e.Key : e.Key + " (" + pid.Units + ")"] = e.Statistics.Last.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>
+		/// Writes the frame's values as a row (after the header, written with the first frame that has values:
+		/// its columns are the log's); a column without a value in the frame gets the filler value.
+		/// </summary>
+		private static void handleCSVLogFrame(object sender, PIDFrameCompletedEventArgs e)
+		{
+			lock (csvLogSync)
+			{
+				if (CurrentCSVLogFile == null || csvLogFrame.Count == 0)
+					return;
+				string filler = WelmeBex.Utilities.Logging.CSVLogFile.FillerValue;
+				System.Text.StringBuilder text = new System.Text.StringBuilder();
+				if (csvLogColumns == null)
+				{
+					csvLogColumns = new List<string>(csvLogFrame.Keys);
+					text.AppendLine("DT,Latitude,Longitude,Altitude,Time (s)," + string.Join(",", csvLogColumns));
+				}
+				DateTime now = DateTime.Now;
+				WelmeBex.Utilities.Locations.Location location = WelmeBex.Utilities.Locations.LocationManager.Instance.LastLocation;
+				System.Globalization.CultureInfo invariant = System.Globalization.CultureInfo.InvariantCulture;
+				List<string> row = new List<string>
+				{
+					now.ToString("yyyy-MM-dd HH:mm:ss", invariant),
+					location == null ? filler : location.Latitude.ToString(invariant),
+					location == null ? filler : location.Longitude.ToString(invariant),
+					filler,
+					(now - csvLogStart).TotalSeconds.ToString("0.###", invariant)
+				};
+				foreach (string column in csvLogColumns)
+				{
+					string value;
+					row.Add(csvLogFrame.TryGetValue(column, out value) ? value : filler);
+				}
+				text.AppendLine(string.Join(",", row));
+				csvLogFrame.Clear();
+				System.IO.File.AppendAllText(CurrentCSVLogFile.CSVFilePath, text.ToString());
+			}
+		}
+
 		#endregion
 
 		#region Private members

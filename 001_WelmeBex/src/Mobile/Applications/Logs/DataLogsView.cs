@@ -26,8 +26,10 @@ namespace WelmeBex.Mobile.Applications.Logs
 			Style = UITableViewStyle.Grouped;
 			
 			AddMenuButton();
+			NavigationItem.RightBarButtonItem = new UIBarButtonItem(Vehicle.CurrentCSVLogFile == null ? "Start" : "Stop", UIBarButtonItemStyle.Plain, HandleLogButtonClicked);
 
             Title = GetTranslation("datalogs_title", "Data Logs");
+            Root = new RootElement(Title);
 
 			refreshView();
 		}
@@ -94,7 +96,7 @@ namespace WelmeBex.Mobile.Applications.Logs
             {
                 logSection.Add(new StyledStringElement(GetTranslation("datalogs_nologs", "No Logs"))
                 { 
-                    BackgroundColor = Utilities.TableViewUtilities.EmptyListColor,
+                    BackgroundColor = TableViewUtilities.EmptyListColor,
                     TextAlignment = UITextAlignment.Center,
                     Alignment = UITextAlignment.Center 
                 });
@@ -129,6 +131,19 @@ namespace WelmeBex.Mobile.Applications.Logs
         {
         }
 
+        /// <summary>
+        /// Starts a log, or stops the one being written; the button then names the next action.
+        /// </summary>
+        private void HandleLogButtonClicked(object sender, EventArgs e)
+        {
+            if (Vehicle.CurrentCSVLogFile == null)
+                startLogging();
+            else
+                stopLogging();
+            NavigationItem.RightBarButtonItem.Title = Vehicle.CurrentCSVLogFile == null ? "Start" : "Stop";
+            refreshView();
+        }
+
         private static void WrapAction(Action action)
         {
             // no animation right now
@@ -143,6 +158,22 @@ namespace WelmeBex.Mobile.Applications.Logs
 
             private void deleteLog()
             {
+            }
+
+            /// <summary>
+            /// The header is no log: it is never deleted.
+            /// </summary>
+            public bool CanDelete
+            {
+                get { return false; }
+            }
+
+            /// <summary>
+            /// Deletes nothing (see <see cref="CanDelete"/>).
+            /// </summary>
+            public bool Delete()
+            {
+                return false;
             }
             #endregion
 
@@ -167,6 +198,25 @@ namespace WelmeBex.Mobile.Applications.Logs
             {
                 get;
                 private set;
+            }
+
+            /// <summary>
+            /// Whether the row's log file is there to be deleted (and is not the log being written).
+            /// </summary>
+            public bool CanDelete
+            {
+                get { return System.IO.File.Exists(CSVLogFile.CSVFilePath) && (Vehicle.CurrentCSVLogFile == null || Vehicle.CurrentCSVLogFile.CSVFilePath != CSVLogFile.CSVFilePath); }
+            }
+
+            /// <summary>
+            /// Deletes the row's log file; false when it was already gone.
+            /// </summary>
+            public bool Delete()
+            {
+                if (!CanDelete)
+                    return false;
+                System.IO.File.Delete(CSVLogFile.CSVFilePath);
+                return true;
             }
 
             private void HandleTapped()

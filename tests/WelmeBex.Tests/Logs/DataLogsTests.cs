@@ -1,0 +1,143 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using ObdAdapter;
+using UIKit;
+using WelmeBex.Mobile.Applications.Logs;
+using WelmeBex.OBD2;
+using WelmeBex.Tests.Start;
+using WelmeBex.Utilities;
+using WelmeBex.Utilities.Logging;
+using WelmeBex.Utilities.VehicleManagement;
+using Xunit;
+
+namespace WelmeBex.Tests.Logs
+{
+	/// <summary>
+	/// The iPad menu's Data Logs screen, opened on the host with the app connected to the adapter stand-in: recording
+	/// a CSV log of the live values, opening a log (its graph, route and share preview) and deleting one.
+	/// </summary>
+	[Collection("Host")]
+	public class DataLogsTests : IDisposable
+	{
+		private static readonly string logsFolder = Path.Combine(ApplicationPaths.ApplicationDataPath, "Logs");
+		private AdapterServer adapter;
+
+		public DataLogsTests()
+		{
+			if (Directory.Exists(logsFolder))
+				Directory.Delete(logsFolder, true);
+		}
+
+		public void Dispose()
+		{
+			Vehicle.EndCSVLog();
+			ScanTool.Instance.Disconnect();
+			Host.Reset();
+			if (this.adapter != null)
+				this.adapter.Dispose();
+		}
+
+		private void OpenDataLogs()
+		{
+			this.adapter = AdapterServer.Start(0);
+			StartTests.PointAt(this.adapter.Port);
+			Host.Launch("AppDelegate");
+			Assert.True(StartTests.WaitForUpAndRunning());
+			StartTests.CloseVehicleSheets();
+			((UINavigationController)UIApplication.SharedApplication.KeyWindow.RootViewController).PushViewController(new DataLogsView(), true);
+		}
+
+		/// <summary>
+		/// A log as the app writes it: two positions, then a row without one; a row without an engine speed.
+		/// </summary>
+		private static string WriteLog()
+		{
+			string path = Path.Combine(logsFolder, "VIN1", "2024-05-06_07-08-09.csv");
+			Directory.CreateDirectory(Path.GetDirectoryName(path));
+			File.WriteAllText(path, "DT,Latitude,Longitude,Altitude,Time (s),Engine speed (rpm),Vehicle speed (km/h)\n"
+				+ "2024-05-06 07:08:09,48.1,11.5,,0,800,0\n"
+				+ "2024-05-06 07:08:10,48.102,11.503,,1,,12\n"
+				+ "2024-05-06 07:08:11,,,,2,1500,20\n");
+			return path;
+		}
+
+		[Fact]
+		public void RecordingWhileConnectedListsTheLogOfTheLiveValues()
+		{
+			this.OpenDataLogs();
+			Assert.NotNull(StartTests.Line(@"\[row\] No Logs"));
+
+			Host.Execute("tap Start");
+			string path = Vehicle.CurrentCSVLogFile.CSVFilePath;
+			Stopwatch watch = Stopwatch.StartNew();
+			while (File.ReadAllLines(path).Length < 3 && watch.Elapsed < TimeSpan.FromSeconds(10))
+				Host.Execute("wait 0.2");
+			Assert.NotNull(StartTests.Line(@"\[bar\] Stop"));
+			Host.Execute("tap Stop");
+
+			string[] lines = File.ReadAllLines(path);
+			Assert.StartsWith("DT,Latitude,Longitude,Altitude,Time (s),", lines[0]);
+			int rpm = Array.IndexOf(lines[0].Split(','), "Engine speed (rpm)");
+			Assert.True(double.Parse(lines[2].Split(',')[rpm], System.Globalization.CultureInfo.InvariantCulture) > 500, lines[2]);
+			Assert.NotNull(StartTests.Line(@"\[bar\] Start"));
+			Assert.NotNull(StartTests.Line(@"\[row\] " + CSVLogFile.ConvertTimeStampStringFromFilename(Path.GetFileNameWithoutExtension(path))));
+			Host.Execute("wait 0.6");
+			Assert.Equal(lines.Length, File.ReadAllLines(path).Length);
+		}
+
+		[Fact]
+		public void OpeningALogShowsItsGraphRouteAndSharePreview()
+		{
+			WriteLog();
+			this.OpenDataLogs();
+
+			Host.Execute("tap 2024-05-06 07:08:09");
+			Assert.Equal("1. [title] Log Details", Host.Screen()[0]);
+			Host.Execute("tap View CSV");
+			Assert.NotNull(StartTests.Line(@"\[row\] Distance units - km"));
+			Assert.NotNull(StartTests.Line(@"\[row\] Time units - s"));
+			// The row without an engine speed is left out of its values.
+			Assert.NotNull(StartTests.Line(@"\[row\] Engine speed \(rpm\) - 2 values"));
+			Host.Execute("tap Engine speed");
+			Host.Execute("tap Vehicle speed");
+			Host.Execute("tap Plot Graphs With Values");
+			Assert.NotNull(StartTests.Line(@"\[view\] 2024-05-06 07:08:09 \| Engine speed \(rpm\): 1500 \(2 points\) \| Vehicle speed \(km/h\): 20 \(3 points\)"));
+
+			Host.Execute("back");
+			Host.Execute("back");
+			Host.Execute("tap Show route in Maps");
+			Assert.NotNull(StartTests.Line(@"\[map\] map 48\.1010,11\.5015 span 0\.0020x0\.0030, 1 overlays, 0 annotations"));
+
+			Host.Execute("back");
+			Host.Execute("tap Share log");
+			Assert.NotNull(StartTests.Line(@"\[label\] 2024-05-06 07:08:09 \(3\)"));
+		}
+
+		[Fact]
+		public void SwipingALogAwayDeletesItsFile()
+		{
+			string path = WriteLog();
+			this.OpenDataLogs();
+
+			Host.Execute("delete 2024-05-06 07:08:09");
+
+			Assert.False(File.Exists(path));
+			Assert.Null(StartTests.Line(@"\[row\] 2024-05-06 07:08:09"));
+		}
+
+		[Fact]
+		public void ALogStartedBeforeAnyValuesHasNoItemsOrUnits()
+		{
+			string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			File.WriteAllText(path, string.Empty);
+
+			CSVLogFile log = CSVLogFile.FromPath(path);
+
+			Assert.Empty(log.DataLogDimensions);
+			Assert.Equal(string.Empty, log.TimeUnit + log.DistanceUnit + log.TemperatureUnit);
+			File.Delete(path);
+		}
+	}
+}
