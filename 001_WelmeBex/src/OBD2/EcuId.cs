@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using WelmeBex.Resources;
 
@@ -59,6 +60,18 @@ namespace WelmeBex.OBD2
 			get
 			{
 				return Localizer.S("ECU {0}", this);
+			}
+		}
+
+		/// <summary>
+		/// The standard parameters of service 01 the ECU of the connected vehicle supports, in number order; empty
+		/// for an ECU that did not answer.
+		/// </summary>
+		public IList<PID> PIDs
+		{
+			get
+			{
+				return ScanTool.Instance.CachedPids.Of(this);
 			}
 		}
 

@@ -19,7 +19,7 @@ namespace WelmeBex.OBD2
 	/// OBD-II requests and parse the replies; a broken
 	/// link fails the waiting request and is reported as <see cref="ConnectionFailureReason.ConnectionLost"/>.
 	/// </summary>
-	public sealed class ScanTool
+	public sealed partial class ScanTool
 	{
 		#region Constants
 
@@ -346,6 +346,8 @@ namespace WelmeBex.OBD2
 				cancellation = this.attemptCancellation.Token;
 				thisAttempt = ++this.attempt;
 				this.currentConnectionSettings = connectionSettings;
+				if (this.connectionDetails.ConnectionStatus == ConnectionStatus.Disconnected && this.connectionDetails.FailureReason != ConnectionFailureReason.None && this.connectionDetails.FailureReason != ConnectionFailureReason.Canceled)
+					Interlocked.Increment(ref this.retryCount);
 			}
 
 			previousCancellation.Cancel();
@@ -512,9 +514,11 @@ namespace WelmeBex.OBD2
 				{
 					selected = current.SelectedEcu;
 				}
-				List<EcuMessage> answers = reply.Messages.Where(m => selected.IsUnknown || m.Ecu.Equals(selected)).OrderBy(m => m.Ecu).ToList();
+				// Without headers the replies name no ECU: they are all the (only) answering ECU's.
+				List<EcuMessage> answers = reply.Messages.Where(m => selected.IsUnknown || !current.HeadersOn || m.Ecu.Equals(selected)).OrderBy(m => m.Ecu).ToList();
 				if (answers.Count == 0)
 					throw reply.Messages.Count == 0 ? reply.ToException(request) : new NoDataException("The selected ECU " + selected + " did not answer " + request + ".");
+				this.HandleResponse(this, answers.ToArray());
 				return answers;
 			}
 			catch (ScanToolException ex) when (ex.Reason == ConnectionFailureReason.ConnectionLost)
@@ -613,6 +617,7 @@ namespace WelmeBex.OBD2
 					return;
 				current.SelectedEcu = index >= 0 && index < current.Ecus.Count ? current.Ecus[index] : EcuId.Unknown;
 			}
+			this.CachedPids.Forget();
 		}
 
 		#endregion

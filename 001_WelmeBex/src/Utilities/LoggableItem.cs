@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using WelmeBex.OBD2;
+
 namespace WelmeBex.Utilities
 {
 	/// <summary>
@@ -57,5 +60,13 @@ namespace WelmeBex.Utilities
 		/// The highest value of its range.
 		/// </summary>
 		public float Max { get; }
+
+		/// <summary>
+		/// Every standard parameter (service 01) the app can read, in number order.
+		/// </summary>
+		public static IEnumerable<PID> AllPIDs
+		{
+			get { return PID.All; }
+		}
 	}
 }

@@ -16,7 +16,7 @@ namespace WelmeBex.Tests.LiveData
 		/// A CAN car: ECU 7E8 supports 0C, 13 (not a value parameter) and the next bitmap, where it supports 2F;
 		/// ECU 7E9 supports 0D and refuses 010C.
 		/// </summary>
-		private static Func<string, string> TwoEcuCar()
+		internal static Func<string, string> TwoEcuCar()
 		{
 			bool headers = false;
 			return command =>

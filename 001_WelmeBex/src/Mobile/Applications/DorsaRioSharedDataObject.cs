@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading;
 using WelmeBex.OBD2;
 using WelmeBex.Resources;
@@ -10,9 +11,11 @@ namespace WelmeBex.Mobile.Applications
 	/// <summary>
 	/// The live data the screens share. While a handler is subscribed to <see cref="PIDFrameCompleted"/> or
 	/// <see cref="NewPIDResponseArrived"/>, a background thread reads frame after frame: first the scan tool's
-	/// connection status, then (once the connection is up and running) each standard parameter the vehicle
-	/// supports, through the scan tool; each value comes through <see cref="NewPIDResponseArrived"/> (on that
-	/// thread) with its statistics since the polling began, and each frame ends with
+	/// connection status, then (once the connection is up and running) each standard parameter whose sending
+	/// setting is on (<see cref="PID.IsSent"/>: the vehicle supports it; the settings are updated as a connection
+	/// comes up), through the scan tool. Each value the scan tool's response handler hands on
+	/// (<see cref="ScanTool.HandleResponse"/>) comes through <see cref="NewPIDResponseArrived"/> (on the thread that
+	/// handled it) with its statistics since the polling began, and each frame ends with
 	/// <see cref="PIDFrameCompleted"/>. Polling stops when the last handler is removed.
 	/// </summary>
 	internal sealed class DorsaRioSharedDataObject
@@ -33,8 +36,10 @@ namespace WelmeBex.Mobile.Applications
 		private readonly object sync = new object();
 		private EventHandler<PIDFrameCompletedEventArgs> pidFrameCompleted;
 		private EventHandler<PIDResponseEventArgs> newPIDResponseArrived;
+		private readonly Dictionary<PID, PIDStatistics> statistics = new Dictionary<PID, PIDStatistics>();
 		private bool polling;
 		private int run;
+		private volatile bool takeUpSentPids;
 
 		#endregion
 
@@ -105,6 +110,15 @@ namespace WelmeBex.Mobile.Applications
 			}
 		}
 
+		/// <summary>
+		/// Has the polling ask, from its next frame, for the parameters the sending settings now name, with their
+		/// statistics begun anew.
+		/// </summary>
+		public void TakeUpSentPids()
+		{
+			this.takeUpSentPids = true;
+		}
+
 		#endregion
 
 		#region Polling
@@ -122,6 +136,10 @@ namespace WelmeBex.Mobile.Applications
 			this.polling = wanted;
 			this.run++;
 			Monitor.PulseAll(this.sync);
+			if (wanted)
+				ScanTool.Instance.ResponseFramesHandled += this.HandleResponseFrames;
+			else
+				ScanTool.Instance.ResponseFramesHandled -= this.HandleResponseFrames;
 			if (wanted)
 				new Thread(this.Poll) { IsBackground = true, Name = "Live PID values" }.Start(this.run);
 		}
@@ -152,7 +170,6 @@ namespace WelmeBex.Mobile.Applications
 		{
 			int thisRun = (int)state;
 			ScanTool scanTool = ScanTool.Instance;
-			Dictionary<PID, PIDStatistics> statistics = new Dictionary<PID, PIDStatistics>();
 			IList<PID> pids = new List<PID>();
 			ConnectionStatusDetails pidsReadFor = null;
 			while (this.PauseBeforeFrame(thisRun))
@@ -161,15 +178,24 @@ namespace WelmeBex.Mobile.Applications
 				this.Raise(this.newPIDResponseArrived, new PIDResponseEventArgs(Localizer.S("Connection"), Describe(details.ConnectionStatus), null));
 				try
 				{
-					// The supported parameters are read once per connection.
-					if (details.ConnectionStatus == ConnectionStatus.UpAndRunning && details != pidsReadFor)
+					// The sending settings follow each new connection; a new vehicle selection has them taken up again.
+					if (details.ConnectionStatus == ConnectionStatus.UpAndRunning && (details != pidsReadFor || this.takeUpSentPids))
 					{
-						pids = scanTool.ReadSupportedPids();
+						if (details != pidsReadFor)
+						{
+							foreach (PID pid in PID.All)
+								pid.UpdatePidSendingSettings();
+						}
+						this.takeUpSentPids = false;
+						pids = PID.All.Where(pid => pid.IsSent).ToList();
 						pidsReadFor = details;
-						statistics.Clear();
+						lock (this.statistics)
+						{
+							this.statistics.Clear();
+						}
 					}
 					for (int i = 0; i < pids.Count && details == pidsReadFor && this.IsCurrent(thisRun); i++)
-						this.Read(scanTool, pids[i], statistics);
+						Read(scanTool, pids[i]);
 				}
 				catch (ScanToolException ex)
 				{
@@ -181,28 +207,45 @@ namespace WelmeBex.Mobile.Applications
 		}
 
 		/// <summary>
-		/// Reads one parameter and tells its value; a parameter the vehicle does not give this time is skipped.
+		/// Asks for one parameter (its value comes through the scan tool's response handler); a parameter the
+		/// vehicle does not give this time is skipped.
 		/// </summary>
-		private void Read(ScanTool scanTool, PID pid, Dictionary<PID, PIDStatistics> statistics)
+		private static void Read(ScanTool scanTool, PID pid)
 		{
-			byte[] data;
 			try
 			{
-				data = scanTool.ReadPid(pid);
+				scanTool.ReadPid(pid);
 			}
 			catch (NoDataException)
 			{
-				return;
 			}
+		}
 
-			PIDStatistics pidStatistics = null;
-			if (pid.IsNumeric)
+		/// <summary>
+		/// Tells the value of each sent parameter in the frames of a reply (the first ECU's that gives it).
+		/// </summary>
+		private void HandleResponseFrames(EcuMessage[] frames)
+		{
+			HashSet<PID> told = new HashSet<PID>();
+			foreach (EcuMessage frame in frames)
 			{
-				double value = pid.Decode(data);
-				pidStatistics = statistics.TryGetValue(pid, out pidStatistics) ? pidStatistics.With(value) : new PIDStatistics(pid, value);
-				statistics[pid] = pidStatistics;
+				PID pid = !frame.IsNegative && frame.Data.Length >= 2 && frame.Data[0] == 0x41 ? PID.Find(frame.Data[1]) : null;
+				if (pid == null || !pid.IsSent || frame.Data.Length < 2 + pid.ByteCount || !told.Add(pid))
+					continue;
+
+				byte[] data = frame.Data.Skip(2).Take(pid.ByteCount).ToArray();
+				PIDStatistics pidStatistics = null;
+				if (pid.IsNumeric)
+				{
+					double value = pid.Decode(data);
+					lock (this.statistics)
+					{
+						pidStatistics = this.statistics.TryGetValue(pid, out pidStatistics) ? pidStatistics.With(value) : new PIDStatistics(pid, value);
+						this.statistics[pid] = pidStatistics;
+					}
+				}
+				this.Raise(this.newPIDResponseArrived, new PIDResponseEventArgs(pid.Name, pid.Describe(data), pidStatistics) { Block = new PIDBlock(pid, data) });
 			}
-			this.Raise(this.newPIDResponseArrived, new PIDResponseEventArgs(pid.Name, pid.Describe(data), pidStatistics) { Block = new PIDBlock(pid, data) });
 		}
 
 		private static string Describe(ConnectionStatus status)

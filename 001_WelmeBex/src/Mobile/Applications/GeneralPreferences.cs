@@ -168,6 +168,11 @@ namespace WelmeBex.Mobile.Applications {
 		/// </summary>
 		private static readonly string SyncCsvLogsTiCloudKey;
 
+		/// <summary>
+		/// Preferences key for whether the vehicle's manufacturer support is looked for as it connects
+		/// </summary>
+		private const string AutoDetectKey = "General.AutoDetect";
+
 		internal ReadinessStandard EmissionsReadinessStandard {
 			set { StoreValue(EmissionsReadinessStandardKey, value.ToString(), i => EmissionsReadinessStandard = (ReadinessStandard)Enum.Parse(typeof(ReadinessStandard), i)); }
 		}
@@ -347,6 +352,13 @@ namespace WelmeBex.Mobile.Applications {
 		}
 
 		public event EventHandler HideMasterViewInLandscapeModeChanged;
+
+		/// <summary>
+		///   Whether the vehicle's manufacturer support is looked for as it connects; Never until another choice is stored
+		/// </summary>
+		internal AutoDetectPreferences AutoDetect {
+			get { return EnumUtilities.ParseEnum(ConfigurationManager.Storage.GetValueOrDefault<string>(AutoDetectKey, null), AutoDetectPreferences.Never); }
+		}
 
 		/// <summary>
 		///   Raised with the key of a preference that changes what the screens show (the language)

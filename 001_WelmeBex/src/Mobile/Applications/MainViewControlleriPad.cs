@@ -8,6 +8,7 @@ using CoreGraphics;
 using MonoTouch.Dialog;
 
 using WelmeBex.OBD2;
+using WelmeBex.OBD2.Connection;
 using WelmeBex.OBD2.Enhanced;
 using WelmeBex.Mobile.Applications.Components;
 using WelmeBex.Utilities.VehicleManagement;
@@ -137,7 +138,7 @@ namespace WelmeBex.Mobile.Applications
 
                 EnhancedModuleSelector.UpdateCachedSettingsBasedOnNewVehicleSelection(this);
 
-                ScanToolManager.Instance.HandleNewVehicleSelection();
+                ScanToolOperations.Instance.HandleNewVehicleSelection();
 
                 // Replays the most recent response frames after the switch so data that arrived
                 // already is handled under the new settings.
@@ -151,7 +152,7 @@ namespace WelmeBex.Mobile.Applications
             BeginInvokeOnMainThread(() => {
                 // Only a vehicle whose module address differs from the DPID module address gets
                 // the send-settings update and the module picker.
-                if (e.EnhancedVehicle.Dpid.PhysicalModuleAddress != OBD2DeviceModules.DpidModuleAddress) {
+                if (e.VehicleWithEnhancedSupportFlag.Dpid.PhysicalModuleAddress != OBD2DeviceModules.DpidModuleAddress) {
                     Settings.Instance.ScanTool.CachedPids.UpdateSendSettingsForEnhanced();
                     EnhancedModuleSelector.ShowPopupAsk(this);
                 }

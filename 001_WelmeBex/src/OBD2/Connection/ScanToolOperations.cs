@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using UIKit;
+using WelmeBex.Mobile.Applications;
 using WelmeBex.Mobile.Applications.Components;
 using WelmeBex.Resources;
 using WelmeBex.Utilities;
@@ -121,6 +122,15 @@ namespace WelmeBex.OBD2.Connection
 		public void SelectECU(int index, CommunicationProtocol protocol)
 		{
 			ScanTool.Instance.SelectEcu(index, protocol);
+		}
+
+		/// <summary>
+		/// After a new vehicle is selected: the live-data polling asks, from its next frame, for the parameters
+		/// the sending settings now name, with their statistics begun anew.
+		/// </summary>
+		public void HandleNewVehicleSelection()
+		{
+			DorsaRioSharedDataObject.Instance.TakeUpSentPids();
 		}
 
 		/// <summary>

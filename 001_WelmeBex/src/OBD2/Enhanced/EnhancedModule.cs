@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace WelmeBex.OBD2.Enhanced
 {
 	/// <summary>
@@ -15,5 +17,10 @@ namespace WelmeBex.OBD2.Enhanced
 
 		/// <inheritdoc/>
 		public string DisplayTitle { get; }
+
+		/// <summary>
+		/// The module's enhanced parameters, as its definition gives them.
+		/// </summary>
+		public IList<PID> AllPIDs { get; } = new List<PID>();
 	}
 }

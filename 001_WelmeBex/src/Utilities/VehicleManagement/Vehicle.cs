@@ -76,6 +76,64 @@ namespace WelmeBex.Utilities.VehicleManagement
 		/// </summary>
 		public IList<LoggableItem> AvailableLoggableItems { get; }
 
+		/// <summary>
+		/// The maker as the VIN records it: its world manufacturer identifier (characters 1 to 3); null without a
+		/// whole VIN. The app has no table of makers' names.
+		/// </summary>
+		public string Make
+		{
+			get { return this.VIN != null && this.VIN.Length == 17 ? this.VIN.Substring(0, 3) : null; }
+		}
+
+		/// <summary>
+		/// The model as the VIN records it: its vehicle descriptor section (characters 4 to 8); null without a
+		/// whole VIN.
+		/// </summary>
+		public string BaseModel
+		{
+			get { return this.VIN != null && this.VIN.Length == 17 ? this.VIN.Substring(3, 5) : null; }
+		}
+
+		/// <summary>
+		/// The engine as the VIN records it: the engine code of its descriptor section (character 8); null without a
+		/// whole VIN.
+		/// </summary>
+		public string Engine
+		{
+			get { return this.VIN != null && this.VIN.Length == 17 ? this.VIN.Substring(7, 1) : null; }
+		}
+
+		/// <summary>
+		/// The vehicle's ECUs that answered the scan tool, in address order; none while it is not the vehicle
+		/// connected.
+		/// </summary>
+		public IEnumerable<VehicleEcu> ECUs
+		{
+			get { return VehicleEcu.AllOf(this); }
+		}
+
+		/// <summary>
+		/// The ECU whose replies the scan tool uses: the chosen one, else the first that answered; null while the
+		/// vehicle is not connected.
+		/// </summary>
+		public VehicleEcu PrimaryECU
+		{
+			get { return VehicleEcu.Of(this, ScanTool.Instance.SelectedEcu); }
+		}
+
+		/// <summary>
+		/// The vehicle's powertrain control module as found on connecting, before any choice: the ECU with the
+		/// lowest address; null while the vehicle is not connected.
+		/// </summary>
+		public VehicleEcu OriginalPcm
+		{
+			get
+			{
+				List<EcuId> ecus = ScanTool.Instance.AnsweringEcus;
+				return VehicleEcu.Of(this, ecus.Count > 0 ? ecus[0] : null);
+			}
+		}
+
 		#endregion
 
 		#region Events

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using WelmeBex.OBD2.Enhanced;
+
 namespace WelmeBex.Utilities.VehicleManagement
 {
 	/// <summary>
@@ -28,6 +31,17 @@ namespace WelmeBex.Utilities.VehicleManagement
 		/// The vehicle's systems.
 		/// </summary>
 		public VehicleSystem VehicleSystem { get; } = new VehicleSystem();
+
+		/// <summary>
+		/// The vehicle's manufacturer modules that have enhanced parameters, as the installed enhanced definitions
+		/// give them (none is installed: the list stays empty).
+		/// </summary>
+		public IList<EnhancedModule> EnhancedPIDModules { get; } = new List<EnhancedModule>();
+
+		/// <summary>
+		/// The module the vehicle's data parameters are asked of, as recorded for the vehicle.
+		/// </summary>
+		public VehicleDpid Dpid { get; } = new VehicleDpid();
 
 		#endregion
 	}

@@ -105,6 +105,17 @@ namespace WelmeBex.Mobile.Applications.Components
 		}
 
 		/// <summary>
+		/// The settings of the vehicle the app works with (its ECU choice).
+		/// </summary>
+		internal VehicleManagement Vehicle
+		{
+			get
+			{
+				return VehicleManagement.Instance;
+			}
+		}
+
+		/// <summary>
 		/// The app's general preferences.
 		/// </summary>
 		internal GeneralPreferences General
