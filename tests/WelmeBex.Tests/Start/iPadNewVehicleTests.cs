@@ -47,7 +47,7 @@ namespace WelmeBex.Tests.Start
 			Assert.True(StartTests.WaitForUpAndRunning());
 			Stopwatch watch = Stopwatch.StartNew();
 			while (!Host.Screen()[0].EndsWith("[alert] Scan Tool Connection") && watch.Elapsed < TimeSpan.FromSeconds(5))
-				Host.Execute("wait 0.1");
+				Host.Execute(Host.Screen()[0].EndsWith("[alert] Adapter Registration") ? "tap Not Now" : "wait 0.1");
 			return Host.Screen();
 		}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Linq;
 using ObdAdapter;
 using UIKit;
@@ -10,8 +11,8 @@ using Xunit;
 namespace WelmeBex.Tests.Start
 {
 	/// <summary>
-	/// The parts of the iPad's split view that build (the split view itself waits for the Data Logs screen): the
-	/// master pane's connection status, the connect and disconnect of its button, and the screens its menu opens.
+	/// The iPad's split view: launched on an iPad, its menu beside the screen chosen from it; the master pane's
+	/// connection status, the connect and disconnect of its button, and the screens its menu opens.
 	/// </summary>
 	[Collection("Host")]
 	public class iPadTests : IDisposable
@@ -21,6 +22,7 @@ namespace WelmeBex.Tests.Start
 		public void Dispose()
 		{
 			ScanTool.Instance.Disconnect();
+			Environment.SetEnvironmentVariable("IOS_IDIOM", null);
 			Host.Reset();
 			if (this.adapter != null)
 				this.adapter.Dispose();
@@ -29,6 +31,34 @@ namespace WelmeBex.Tests.Start
 		private static UINavigationController root
 		{
 			get { return (UINavigationController)UIApplication.SharedApplication.KeyWindow.RootViewController; }
+		}
+
+		[Fact]
+		public void OnAniPadTheMenuOpensTheChosenScreenBesideIt()
+		{
+			this.adapter = AdapterServer.Start(0);
+			StartTests.PointAt(this.adapter.Port);
+			Environment.SetEnvironmentVariable("IOS_IDIOM", "pad");
+			Host.Launch("AppDelegate");
+			if (Host.Screen()[0].EndsWith("[alert] No Internet Connection"))
+				Host.Execute("tap OK");
+			Assert.Equal(new[] { "1. [title] OBD Fusion", "2. [label] Disconnected", "3. [row] Home Screen" }, Host.Screen().Take(3));
+			Assert.EndsWith("[label] Choose a screen from the menu.", Host.Screen().Last());
+
+			// The home grid connects as it appears; the menu's first appearance asks to register the adapter.
+			Host.Execute("tap Home Screen");
+			Assert.True(StartTests.WaitForUpAndRunning());
+			Stopwatch watch = Stopwatch.StartNew();
+			while (!Host.Screen()[0].EndsWith("[alert] Adapter Registration") && watch.Elapsed < TimeSpan.FromSeconds(5))
+				Host.Execute("wait 0.1");
+			Host.Execute("tap Not Now");
+			while (Host.Screen()[0].Contains("[alert]") || Host.Screen()[0].Contains("[sheet]"))
+				Host.Execute("tap OK");
+			Assert.Equal("2. [label] Connected", Host.Screen()[1]);
+
+			Host.Execute("tap Trouble Codes");
+			Assert.Contains(Host.Screen(), l => l.EndsWith("[title] Trouble Codes"));
+			Assert.Contains(Host.Screen(), l => l.EndsWith("[row] Home Screen"));
 		}
 
 		[Fact]
@@ -82,6 +112,8 @@ namespace WelmeBex.Tests.Start
 
 			Host.Execute("back");
 			Assert.True(closed);
+			// The home screen connects again as it comes back.
+			StartTests.CloseConnectionFailure();
 		}
 
 		[Fact]

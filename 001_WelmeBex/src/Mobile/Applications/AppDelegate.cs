@@ -68,7 +68,7 @@ namespace WelmeBex.Mobile.Applications
 			}
 
 			window = new UIWindow(UIScreen.MainScreen.Bounds);
-			viewController = new MainViewControlleriPhone();
+			viewController = UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Pad ? (UIViewController)new MainViewControlleriPad() : new MainViewControlleriPhone();
 			rootNavigationController = new UINavigationController(viewController);
 			NavigationHelper.Instance.Initialize(rootNavigationController, viewController);
 			window.RootViewController = rootNavigationController;
