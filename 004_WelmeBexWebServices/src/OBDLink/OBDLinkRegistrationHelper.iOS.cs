@@ -12,8 +12,8 @@ namespace WelmeBex.WebServices.OBDLink
 	public static class OBDLinkRegistrationHelper
 	{
 		private static string webserviceUrl;
-		private static readonly string XmlContentType = "text/xml";
-		private static readonly string Put = "PUT";
+		private static readonly string XmlContentType;
+		private static readonly string Put;
 		private static string registerMethod;
 		private static readonly HttpClient httpClient = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
@@ -60,10 +60,10 @@ namespace WelmeBex.WebServices.OBDLink
 				body = stream.ToArray();
 			}
 
-			using (HttpRequestMessage request = new HttpRequestMessage(new HttpMethod(Put), address))
+			using (HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Put, address))
 			{
 				request.Content = new ByteArrayContent(body);
-				request.Content.Headers.ContentType = new MediaTypeHeaderValue(XmlContentType);
+				request.Content.Headers.ContentType = new MediaTypeHeaderValue(System.Net.Mime.MediaTypeNames.Text.Xml);
 				try
 				{
 					using (HttpResponseMessage response = httpClient.Send(request))
