@@ -42,11 +42,11 @@ namespace WelmeBex.Tests.Start
 			Host.Launch("AppDelegate");
 			if (Host.Screen()[0].EndsWith("[alert] No Internet Connection"))
 				Host.Execute("tap OK");
-			Assert.Equal(new[] { "1. [title] OBD Fusion", "2. [label] Disconnected", "3. [row] Home Screen" }, Host.Screen().Take(3));
+			Assert.Equal(new[] { "1. [title] OBD Fusion", "2. [bar] <image images/connection.png>", "3. [label] Disconnected", "4. [row] Home Screen" }, Host.Screen().Take(4));
 			Assert.EndsWith("[label] Choose a screen from the menu.", Host.Screen().Last());
 
-			// The home grid connects as it appears; the menu's first appearance asks to register the adapter.
-			Host.Execute("tap Home Screen");
+			// The menu's connect button; once connected, the menu's first appearance asks to register the adapter.
+			Host.Execute("tap images/connection.png");
 			Assert.True(StartTests.WaitForUpAndRunning());
 			Stopwatch watch = Stopwatch.StartNew();
 			while (!Host.Screen()[0].EndsWith("[alert] Adapter Registration") && watch.Elapsed < TimeSpan.FromSeconds(5))
@@ -54,7 +54,7 @@ namespace WelmeBex.Tests.Start
 			Host.Execute("tap Not Now");
 			while (Host.Screen()[0].Contains("[alert]") || Host.Screen()[0].Contains("[sheet]"))
 				Host.Execute("tap OK");
-			Assert.Equal("2. [label] Connected", Host.Screen()[1]);
+			Assert.Equal(new[] { "2. [bar] <image images/connection_connected.png>", "3. [label] Connected" }, Host.Screen().Skip(1).Take(2));
 
 			Host.Execute("tap Trouble Codes");
 			Assert.Contains(Host.Screen(), l => l.EndsWith("[title] Trouble Codes"));

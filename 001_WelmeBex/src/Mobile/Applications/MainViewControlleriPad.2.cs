@@ -61,7 +61,7 @@ namespace WelmeBex.Mobile.Applications
             {
                 base.ViewDidLoad();
 
-                createContentsButtonIfNotCreated();
+                AddContentsButton();
 
                 Root.Clear();
 

@@ -300,8 +300,9 @@ namespace WelmeBex.Mobile.Applications
             #region Private methods
             private void setConnectionState(ConnectionStatus connectionStatus)
             {
-                // The status is ignored; the status items are always shown.
+                // The status items are always shown; the menu's connect button follows the status.
                 ShowStatusItems();
+                Dialog.SetConnectionState(connectionStatus);
             }
             #endregion
             #region UI event handlers
