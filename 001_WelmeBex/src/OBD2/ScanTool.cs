@@ -554,17 +554,7 @@ namespace WelmeBex.OBD2
 		/// </summary>
 		internal IList<PID> ReadSupportedPids()
 		{
-			SortedSet<int> supported = new SortedSet<int>();
-			for (int bitmapPid = 0; bitmapPid < 0x100 && (bitmapPid == 0 || supported.Contains(bitmapPid)); bitmapPid += 0x20)
-			{
-				string request = "01" + bitmapPid.ToString("X2", CultureInfo.InvariantCulture);
-				foreach (EcuMessage message in bitmapPid == 0 ? this.Request(request) : this.RequestOrNone(request))
-				{
-					if (!message.IsNegative && message.Data.Length >= 6 && message.Data[1] == bitmapPid)
-						supported.UnionWith(PID.DecodeSupported(bitmapPid, message.Data.Skip(2).ToArray()));
-				}
-			}
-			return supported.Select(PID.Find).Where(pid => pid != null).ToList();
+			return this.ReadSupportedPidsByEcu().Values.SelectMany(pids => pids).Distinct().OrderBy(pid => pid.Number).ToList();
 		}
 
 		/// <summary>
