@@ -164,7 +164,7 @@ namespace WelmeBex.Utilities.Logging
 		{
 			if (this.dimensions != null)
 				return;
-			string[][] rows = File.ReadAllLines(this.Path).Where(l => l.Trim().Length > 0).Select(l => l.Split(',')).ToArray();
+			string[][] rows = ReadRows(this.Path);
 			this.header = rows.Length == 0 ? new string[0] : rows[0].Select(h => h.Trim()).ToArray();
 			this.dimensions = Enumerable.Range(FixedColumnCount, Math.Max(this.header.Length - FixedColumnCount, 0))
 				.SelectMany(column => rows.Skip(1).Select(r => new { Name = this.header[column], Value = column < r.Length ? r[column].Trim() : FillerValue }))
@@ -177,12 +177,32 @@ namespace WelmeBex.Utilities.Logging
 		}
 
 		/// <summary>
+		/// The lines of a data log that are not blank, each split into its cells (the header first).
+		/// </summary>
+		internal static string[][] ReadRows(string path)
+		{
+			return File.ReadAllLines(path).Where(l => l.Trim().Length > 0).Select(l => l.Split(',')).ToArray();
+		}
+
+		/// <summary>
+		/// Splits a column header "Name (units)" into its name and units; a header without units is all name.
+		/// </summary>
+		internal static void SplitColumnHeader(string columnHeader, out string name, out string units)
+		{
+			int open = columnHeader.LastIndexOf(" (", StringComparison.Ordinal);
+			bool hasUnits = open > 0 && columnHeader.EndsWith(")", StringComparison.Ordinal);
+			name = hasUnits ? columnHeader.Substring(0, open) : columnHeader;
+			units = hasUnits ? columnHeader.Substring(open + 2, columnHeader.Length - open - 3) : string.Empty;
+		}
+
+		/// <summary>
 		/// The units of a column header "Name (units)"; empty when it has none.
 		/// </summary>
 		private static string UnitsOf(string columnHeader)
 		{
-			int open = columnHeader.LastIndexOf(" (", StringComparison.Ordinal);
-			return open > 0 && columnHeader.EndsWith(")", StringComparison.Ordinal) ? columnHeader.Substring(open + 2, columnHeader.Length - open - 3) : string.Empty;
+			string name, units;
+			SplitColumnHeader(columnHeader, out name, out units);
+			return units;
 		}
 
 		/// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using WelmeBex.Utilities.Locations;
 using WelmeBex.Utilities.Logging;
@@ -48,15 +47,14 @@ namespace WelmeBex.Mobile.Applications.Components
 		/// </summary>
 		public void ParseFile()
 		{
-			string[][] rows = File.ReadAllLines(this.LogFilePath).Where(l => l.Trim().Length > 0).Select(l => l.Split(',')).ToArray();
+			string[][] rows = CSVLogFile.ReadRows(this.LogFilePath);
 			List<CSVLogDataItem> items = new List<CSVLogDataItem>();
 			for (int column = 0; rows.Length > 0 && column < rows[0].Length; column++)
 			{
-				string header = rows[0][column].Trim();
-				int open = header.LastIndexOf(" (");
-				bool hasUnits = open > 0 && header.EndsWith(")");
+				string name, units;
+				CSVLogFile.SplitColumnHeader(rows[0][column].Trim(), out name, out units);
 				float[] values = rows.Skip(1).Select(r => column < r.Length ? number(r[column]) : 0f).ToArray();
-				items.Add(new CSVLogDataItem(hasUnits ? header.Substring(0, open) : header, hasUnits ? header.Substring(open + 2, header.Length - open - 3) : string.Empty, values));
+				items.Add(new CSVLogDataItem(name, units, values));
 			}
 			this.dataItems = items;
 			this.DataCount = System.Math.Max(rows.Length - 1, 0);
