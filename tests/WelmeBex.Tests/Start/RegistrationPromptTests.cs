@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using ObdAdapter;
 using RegistrationService;
 using UIKit;
@@ -37,20 +36,6 @@ namespace WelmeBex.Tests.Start
 				this.service.Dispose();
 		}
 
-		/// <summary>
-		/// Runs the host's queued work, closing the vehicle sheets a connection brings, until the alert is on top.
-		/// </summary>
-		private static void WaitForAlert(string title)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!Host.Screen()[0].EndsWith("[alert] " + title) && watch.Elapsed < TimeSpan.FromSeconds(10))
-			{
-				StartTests.CloseVehicleSheets();
-				Host.Execute("wait 0.1");
-			}
-			Assert.EndsWith("[alert] " + title, Host.Screen()[0]);
-		}
-
 		private static void AssertNotAsked()
 		{
 			Log.Instance.PromptForRegistrationIfNeeded();
@@ -68,11 +53,11 @@ namespace WelmeBex.Tests.Start
 			// Asked as the home screen starts connecting: the question waits for the connection.
 			Log.Instance.PromptForRegistrationIfNeeded();
 			Assert.True(StartTests.WaitForUpAndRunning());
-			WaitForAlert("Adapter Registration");
+			StartTests.WaitForAlert("Adapter Registration");
 			Assert.Equal("2. [message] Register your adapter (" + Elm327.Description + ", version 1.5)?", Host.Screen()[1]);
 
 			Host.Execute("tap Register");
-			WaitForAlert("Registration Complete");
+			StartTests.WaitForAlert("Registration Complete");
 			Host.Execute("tap OK");
 
 			OBDLinkiOSRegistration taken = Assert.Single(this.service.Received);
@@ -88,7 +73,7 @@ namespace WelmeBex.Tests.Start
 			Host.Launch("AppDelegate");
 			Assert.True(StartTests.WaitForUpAndRunning());
 			Log.Instance.PromptForRegistrationIfNeeded();
-			WaitForAlert("Adapter Registration");
+			StartTests.WaitForAlert("Adapter Registration");
 
 			Host.Execute("tap Not Now");
 
@@ -102,14 +87,14 @@ namespace WelmeBex.Tests.Start
 			Host.Launch("AppDelegate");
 			Assert.True(StartTests.WaitForUpAndRunning());
 			Log.Instance.PromptForRegistrationIfNeeded();
-			WaitForAlert("Adapter Registration");
+			StartTests.WaitForAlert("Adapter Registration");
 
 			Host.Execute("tap Register");
 			Assert.Equal(new[] { "1. [alert] Registration Not Available", "2. [message] No registration service address is set.", "3. [action] OK" }, Host.Screen());
 			Host.Execute("tap OK");
 
 			Log.Instance.PromptForRegistrationIfNeeded();
-			WaitForAlert("Adapter Registration");
+			StartTests.WaitForAlert("Adapter Registration");
 		}
 	}
 }

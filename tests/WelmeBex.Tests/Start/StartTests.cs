@@ -57,6 +57,20 @@ namespace WelmeBex.Tests.Start
 		}
 
 		/// <summary>
+		/// Runs the host's queued work, closing the vehicle sheets a connection brings, until the alert is on top.
+		/// </summary>
+		internal static void WaitForAlert(string title)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (!Host.Screen()[0].EndsWith("[alert] " + title) && watch.Elapsed < TimeSpan.FromSeconds(10))
+			{
+				CloseVehicleSheets();
+				Host.Execute("wait 0.1");
+			}
+			Assert.EndsWith("[alert] " + title, Host.Screen()[0]);
+		}
+
+		/// <summary>
 		/// Waits for the message that the connection the home screen starts as it appears has failed (nothing
 		/// listens at the saved address), checks that it says why, and closes it.
 		/// </summary>

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
 using ObdAdapter;
 using UIKit;
@@ -48,9 +47,7 @@ namespace WelmeBex.Tests.Start
 			// The menu's connect button; once connected, the menu's first appearance asks to register the adapter.
 			Host.Execute("tap images/connection.png");
 			Assert.True(StartTests.WaitForUpAndRunning());
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!Host.Screen()[0].EndsWith("[alert] Adapter Registration") && watch.Elapsed < TimeSpan.FromSeconds(5))
-				Host.Execute("wait 0.1");
+			StartTests.WaitForAlert("Adapter Registration");
 			Host.Execute("tap Not Now");
 			while (Host.Screen()[0].Contains("[alert]") || Host.Screen()[0].Contains("[sheet]"))
 				Host.Execute("tap OK");
