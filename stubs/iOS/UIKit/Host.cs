@@ -193,7 +193,8 @@ namespace UIKit
 		/// delete N|TEXT: deletes a table row as a swipe-to-delete does (the table source's
 		/// CommitEditingStyle with Delete for that row).
 		/// type N TEXT: sets the text field of line N and raises its editing events.
-		/// back: pops the navigation stack, or dismisses what is presented.
+		/// back: pops the navigation stack, closes a popover, or taps an alert's cancel action; a screen
+		/// presented modally closes only through its own buttons.
 		/// wait SECONDS: runs queued work for that long.
 		/// </summary>
 		public static bool Execute(string command)
@@ -324,6 +325,10 @@ namespace UIKit
 			}
 			if (top.PresentingViewController != null)
 			{
+				if (!UIPopoverController.Shows(top))
+				{
+					throw new CommandException("this screen is presented over the one beneath and closes only through its own buttons; tap one of them.");
+				}
 				top.DismissViewController(true, null);
 				return;
 			}

@@ -1,4 +1,5 @@
 // Stand-in of iOS's UIKit.UIPopoverController (host): shows a controller in a popover over the screen.
+using System.Runtime.CompilerServices;
 using CoreGraphics;
 
 namespace UIKit
@@ -10,6 +11,8 @@ namespace UIKit
 	/// </summary>
 	public class UIPopoverController : Foundation.NSObject
 	{
+		static readonly ConditionalWeakTable<UIViewController, UIPopoverController> shown = new ConditionalWeakTable<UIViewController, UIPopoverController>();
+
 		/// <summary>
 		/// The popover of a controller.
 		/// </summary>
@@ -34,7 +37,17 @@ namespace UIKit
 				top = top.PresentedViewController;
 			}
 			ContentViewController.ModalPresentationStyle = UIModalPresentationStyle.FormSheet;
+			shown.AddOrUpdate(ContentViewController, this);
 			top.PresentViewController(ContentViewController, animated, null);
+		}
+
+		/// <summary>
+		/// Whether the controller was shown in a popover, which a touch outside it closes.
+		/// </summary>
+		internal static bool Shows(UIViewController controller)
+		{
+			UIPopoverController popover;
+			return shown.TryGetValue(controller, out popover);
 		}
 	}
 }

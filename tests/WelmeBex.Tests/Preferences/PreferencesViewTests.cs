@@ -76,7 +76,7 @@ namespace WelmeBex.Tests.Preferences
 			Show();
 			Host.Execute("tap Metric");
 			Show();
-			Host.Execute("back");
+			Host.Execute("tap Done");
 			Show();
 			Host.Reset();
 			// What a new process of the app reads: the preferences file as written.
@@ -88,7 +88,7 @@ namespace WelmeBex.Tests.Preferences
 			Assert.Equal(UnitSystem.Metric, WelmeBex.Mobile.Applications.Preferences.Current.UnitSystem);
 			Show();
 			Host.Execute("tap Standard");
-			Host.Execute("back");
+			Host.Execute("tap Done");
 			Assert.Equal(UnitSystem.Standard, WelmeBex.Mobile.Applications.Preferences.Current.UnitSystem);
 		}
 	}

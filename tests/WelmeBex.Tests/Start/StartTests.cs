@@ -167,13 +167,16 @@ namespace WelmeBex.Tests.Start
 		}
 
 		[Fact]
-		public void MenuOpensHelpOnceTheLicenceIsAcceptedAndBackReturnsHome()
+		public void MenuOpensHelpOnlyOnceTheLicenceIsAcceptedAndBackReturnsHome()
 		{
 			WelmeBex.Mobile.Applications.Preferences.AcceptedLicenseAgreementVersion.Value = 0;
 			Host.Launch("AppDelegate");
 			CloseConnectionFailure();
 
 			Host.Execute("tap MenuButton");
+			Assert.Equal(new[] { "1. [button] Accept", "2. [button] Do Not Accept" }, Host.Screen());
+			// The agreement closes only through its own buttons: back leaves it, and Help unopened.
+			Assert.ThrowsAny<Exception>(() => Host.Execute("back"));
 			Assert.Equal(new[] { "1. [button] Accept", "2. [button] Do Not Accept" }, Host.Screen());
 			Host.Execute("tap Do Not Accept");
 			Assert.Equal("1. [alert] Unable to Continue", Host.Screen()[0]);

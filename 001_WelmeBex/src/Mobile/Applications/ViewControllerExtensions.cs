@@ -9,13 +9,14 @@ namespace WelmeBex.Mobile.Applications
 	{
 		/// <summary>
 		/// Opens the screen under the title from parent: presented in a navigation bar of its own
-		/// (PresentModal), or pushed on the parent's navigation stack (Push).
+		/// with a Done button that closes it (PresentModal), or pushed on the parent's navigation stack (Push).
 		/// </summary>
 		public static void PresentOrPushViewController(this UIViewController viewController, string title, UIViewController parent, PresentationOption option)
 		{
 			viewController.Title = title;
 			if (option == PresentationOption.PresentModal)
 			{
+				viewController.NavigationItem.RightBarButtonItem = new UIBarButtonItem(UIBarButtonSystemItem.Done, delegate { viewController.DismissViewController(true, null); });
 				parent.PresentViewController(new UINavigationController(viewController), true, null);
 			}
 			else
