@@ -75,6 +75,14 @@ namespace WelmeBex.OBD2
 			}
 		}
 
+		/// <summary>
+		/// The ECU itself; <see cref="Unknown"/> (any ECU) for the OBD-II functional (broadcast) request address.
+		/// </summary>
+		public EcuId EmptyForBroadcast()
+		{
+			return this.Address == "7DF" || this.Address == "18DB33F1" ? Unknown : this;
+		}
+
 		#endregion
 
 		#region Equality and order

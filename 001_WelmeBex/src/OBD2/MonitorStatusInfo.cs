@@ -29,7 +29,7 @@ namespace WelmeBex.OBD2
 
 		#region Private fields
 
-		private readonly List<Monitor> monitors = new List<Monitor>();
+		private readonly List<TestStatus> monitors = new List<TestStatus>();
 
 		#endregion
 
@@ -90,6 +90,15 @@ namespace WelmeBex.OBD2
 		public int TroubleCodeCount { get; }
 
 		/// <summary>
+		/// Every monitor of the vehicle's kind of engine (continuous first): whether the vehicle supports it, and
+		/// whether it reports it complete (an unsupported monitor is reported complete).
+		/// </summary>
+		public IList<TestStatus> TestStatuses
+		{
+			get { return this.monitors; }
+		}
+
+		/// <summary>
 		/// Whether the vehicle passes the readiness check of a standard. <paramref name="notReadyReasons"/> is
 		/// set to the reasons it does not (empty when it does): the lamp on, an incomplete continuous monitor,
 		/// and the incomplete non-continuous monitors when more are incomplete than the standard allows.
@@ -101,14 +110,14 @@ namespace WelmeBex.OBD2
 				reasons.Add("Malfunction indicator lamp is on");
 
 			List<string> incomplete = new List<string>();
-			foreach (Monitor monitor in this.monitors)
+			foreach (TestStatus monitor in this.monitors)
 			{
-				if (monitor.IsComplete)
+				if (monitor.ReportedComplete)
 					continue;
-				if (monitor.IsContinuous)
-					reasons.Add(monitor.Name + " monitor not complete");
+				if (monitor.MonitorType.IsContinuous)
+					reasons.Add(monitor.MonitorType.Name + " monitor not complete");
 				else
-					incomplete.Add(monitor.Name + " monitor not complete");
+					incomplete.Add(monitor.MonitorType.Name + " monitor not complete");
 			}
 
 			if (incomplete.Count > AllowedIncomplete(readinessStandard))
@@ -139,32 +148,10 @@ namespace WelmeBex.OBD2
 		{
 			for (int bit = 0; bit < names.Length; bit++)
 			{
-				if (names[bit] != null && (supported & (1 << bit)) != 0)
-					this.monitors.Add(new Monitor(names[bit], continuous, (incomplete & (1 << bit)) == 0));
+				if (names[bit] != null)
+					this.monitors.Add(new TestStatus(new MonitorType(names[bit], continuous),
+						(supported & (1 << bit)) != 0 ? AvailabilityStatus.Available : AvailabilityStatus.NotAvailable, (incomplete & (1 << bit)) == 0));
 			}
-		}
-
-		#endregion
-
-		#region Monitor
-
-		/// <summary>
-		/// One supported monitor and whether it has completed.
-		/// </summary>
-		private sealed class Monitor
-		{
-			internal Monitor(string name, bool isContinuous, bool isComplete)
-			{
-				this.Name = name;
-				this.IsContinuous = isContinuous;
-				this.IsComplete = isComplete;
-			}
-
-			internal string Name { get; }
-
-			internal bool IsContinuous { get; }
-
-			internal bool IsComplete { get; }
 		}
 
 		#endregion

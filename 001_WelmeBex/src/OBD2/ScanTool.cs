@@ -215,6 +215,20 @@ namespace WelmeBex.OBD2
 		}
 
 		/// <summary>
+		/// The number of the last connection attempt (1 for the first); a new connection has a new number.
+		/// </summary>
+		internal int ConnectionAttempt
+		{
+			get
+			{
+				lock (this.sync)
+				{
+					return this.attempt;
+				}
+			}
+		}
+
+		/// <summary>
 		/// The kind of adapter the scan tool connects to, from the port of the last connection attempt, or of
 		/// the communication settings.
 		/// </summary>

@@ -29,7 +29,8 @@ namespace Foundation
 		}
 
 		/// <summary>
-		/// Makes the calling thread the main thread and drops work queued before.
+		/// Makes the calling thread the main thread, with the main thread's synchronization context, and drops work
+		/// queued before.
 		/// </summary>
 		internal static void Claim()
 		{
@@ -39,6 +40,7 @@ namespace Foundation
 				work.Clear();
 				signaled = false;
 			}
+			SynchronizationContext.SetSynchronizationContext(new MainThreadSynchronizationContext());
 		}
 
 		/// <summary>
@@ -51,6 +53,10 @@ namespace Foundation
 				mainThread = null;
 				work.Clear();
 				signaled = false;
+			}
+			if (SynchronizationContext.Current is MainThreadSynchronizationContext)
+			{
+				SynchronizationContext.SetSynchronizationContext(null);
 			}
 		}
 

@@ -35,5 +35,14 @@ namespace Foundation
 		{
 			return key;
 		}
+
+		/// <summary>
+		/// The localized text for the key (the second argument tells translators what it is); the stand-in has no
+		/// translations, so the key itself.
+		/// </summary>
+		public string GetLocalizedString(string key, string comment)
+		{
+			return key;
+		}
 	}
 }

@@ -14,7 +14,7 @@ namespace UIKit
 	/// Runs the app in place of iOS. Launch creates the app delegate and calls FinishedLaunching
 	/// and OnActivated; Screen gives what the key window shows as numbered lines (title, bar
 	/// buttons, labels, buttons, text fields, switches, table rows, alerts and their actions);
-	/// Execute runs one command: "tap N|TEXT", "delete N|TEXT", "type N TEXT", "back", "wait SECONDS" or "quit".
+	/// Execute runs one command: "tap N|TEXT", "delete N|TEXT", "type N TEXT", "pull", "back", "wait SECONDS" or "quit".
 	/// UIApplication.Main does Launch and then Run on standard input and output.
 	/// </summary>
 	public static class Host
@@ -193,6 +193,7 @@ namespace UIKit
 		/// delete N|TEXT: deletes a table row as a swipe-to-delete does (the table source's
 		/// CommitEditingStyle with Delete for that row).
 		/// type N TEXT: sets the text field of line N and raises its editing events.
+		/// pull: pulls the screen's table down as a pull-to-refresh does (its refresh control's ValueChanged).
 		/// back: pops the navigation stack, or dismisses what is presented.
 		/// wait SECONDS: runs queued work for that long.
 		/// </summary>
@@ -219,6 +220,9 @@ namespace UIKit
 				case "type":
 					type(argument);
 					break;
+				case "pull":
+					pull();
+					break;
 				case "back":
 					back();
 					break;
@@ -231,7 +235,7 @@ namespace UIKit
 					wait(TimeSpan.FromSeconds(seconds));
 					break;
 				default:
-					throw new CommandException("unknown command \"" + verb + "\" (commands: tap N|TEXT, delete N|TEXT, type N TEXT, back, wait SECONDS, quit).");
+					throw new CommandException("unknown command \"" + verb + "\" (commands: tap N|TEXT, delete N|TEXT, type N TEXT, pull, back, wait SECONDS, quit).");
 			}
 			RunPending();
 			return true;
@@ -281,6 +285,36 @@ namespace UIKit
 				throw new CommandException("line " + index + " is not a text field.");
 			}
 			line.Type(text);
+		}
+
+		static void pull()
+		{
+			checkTouches();
+			UIWindow window = UIApplication.SharedApplication.KeyWindow;
+			UIRefreshControl control = window == null ? null : refreshControlIn(topController(window.RootViewController));
+			if (control == null)
+			{
+				throw new CommandException("no table on the screen can be pulled to refresh.");
+			}
+			control.SendValueChanged();
+		}
+
+		static UIRefreshControl refreshControlIn(UIViewController controller)
+		{
+			if (controller == null)
+			{
+				return null;
+			}
+			foreach (UIViewController child in controller.VisibleChildren.Reverse())
+			{
+				UIRefreshControl control = refreshControlIn(child);
+				if (control != null)
+				{
+					return control;
+				}
+			}
+			UITableView table = controller.IsViewLoaded ? controller.View as UITableView : null;
+			return table == null ? null : table.RefreshControl;
 		}
 
 		static void back()
@@ -478,7 +512,7 @@ namespace UIKit
 		/// <summary>
 		/// What the key window shows, one numbered line per item: "N. [kind] text". The top
 		/// controller is followed from the root through what is presented, the navigation
-		/// stack's top, the selected tab and both panes of a split view; then come views added
+		/// stack's top, the selected tab (then the tab bar) and both panes of a split view; then come views added
 		/// to the window itself. A shown alert view or action sheet covers all that: then only
 		/// the last one shown is on the screen.
 		/// </summary>
@@ -573,6 +607,7 @@ namespace UIKit
 				{
 					addController(lines, tabs.SelectedViewController, true);
 				}
+				addTabs(lines, tabs);
 				return;
 			}
 			if (showTitle)
@@ -619,6 +654,32 @@ namespace UIKit
 				{
 					addBarItem(lines, barItem);
 				}
+			}
+		}
+
+		/// <summary>
+		/// The tab bar: one line per tab (its controller's title, or its navigation root's; else "Tab N"), the
+		/// selected one marked; tapping a tab selects it.
+		/// </summary>
+		static void addTabs(List<Line> lines, UITabBarController tabs)
+		{
+			UIViewController[] children = tabs.ViewControllers;
+			for (int i = 0; i < children.Length; i++)
+			{
+				UINavigationController navigation = children[i] as UINavigationController;
+				UIViewController root = navigation != null && navigation.ViewControllers.Length > 0 ? navigation.ViewControllers[0] : children[i];
+				string text = children[i].Title ?? root.Title ?? "Tab " + (i + 1).ToString(CultureInfo.InvariantCulture);
+				string badge = children[i].TabBarItem.BadgeValue ?? root.TabBarItem.BadgeValue;
+				if (badge != null)
+				{
+					text += " (" + badge + ")";
+				}
+				if (i == tabs.SelectedIndex)
+				{
+					text += " (selected)";
+				}
+				nint index = i;
+				lines.Add(new Line("tab", flatten(text)) { Tap = () => tabs.SelectedIndex = index });
 			}
 		}
 

@@ -9,6 +9,13 @@ namespace UIKit
 	public class UIImageView : UIView
 	{
 		/// <summary>
+		/// Creates the view with an empty frame.
+		/// </summary>
+		public UIImageView()
+		{
+		}
+
+		/// <summary>
 		/// Creates the view with its frame.
 		/// </summary>
 		public UIImageView(CGRect frame) : base(frame)

@@ -32,6 +32,11 @@ namespace UIKit
 		public string Title { get; set; }
 
 		/// <summary>
+		/// A line of text shown above the title.
+		/// </summary>
+		public string Prompt { get; set; }
+
+		/// <summary>
 		/// Whether the back button is hidden.
 		/// </summary>
 		public bool HidesBackButton { get; set; }

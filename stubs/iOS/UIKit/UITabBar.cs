@@ -10,5 +10,10 @@ namespace UIKit
 		/// The defaults set for all tab bars.
 		/// </summary>
 		public static new UIViewAppearance Appearance { get; } = new UIViewAppearance();
+
+		/// <summary>
+		/// The look of the bar.
+		/// </summary>
+		public UIBarStyle BarStyle { get; set; }
 	}
 }

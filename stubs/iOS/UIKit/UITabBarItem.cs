@@ -12,5 +12,15 @@ namespace UIKit
 		/// The text of the badge over the item; null for none.
 		/// </summary>
 		public string BadgeValue { get; set; }
+
+		/// <summary>
+		/// The colour of the badge.
+		/// </summary>
+		public UIColor BadgeColor { get; set; }
+
+		/// <summary>
+		/// The image of the item.
+		/// </summary>
+		public UIImage Image { get; set; }
 	}
 }

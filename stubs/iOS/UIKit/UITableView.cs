@@ -11,6 +11,8 @@ namespace UIKit
 	/// </summary>
 	public class UITableView : UIScrollView
 	{
+		readonly System.Collections.Generic.Dictionary<string, Type> cellClasses = new System.Collections.Generic.Dictionary<string, Type>();
+
 		/// <summary>
 		/// The inset of the separators between rows.
 		/// </summary>
@@ -112,6 +114,28 @@ namespace UIKit
 		public UITableViewCell DequeueReusableCell(NSString identifier)
 		{
 			return null;
+		}
+
+		/// <summary>
+		/// Cells of the class are made for the name by DequeueReusableCell with an index path.
+		/// </summary>
+		public void RegisterClassForCellReuse(Type cellType, string reuseIdentifier)
+		{
+			cellClasses[reuseIdentifier] = cellType;
+		}
+
+		/// <summary>
+		/// A cell for the row: a new one of the class registered under the name (made with its handle constructor,
+		/// as the runtime does); throws when none is registered, as iOS does.
+		/// </summary>
+		public UITableViewCell DequeueReusableCell(string identifier, NSIndexPath indexPath)
+		{
+			Type cellType;
+			if (!cellClasses.TryGetValue(identifier, out cellType))
+			{
+				throw new InvalidOperationException("unable to dequeue a cell with identifier " + identifier + ": no class is registered for it.");
+			}
+			return (UITableViewCell)Activator.CreateInstance(cellType, IntPtr.Zero);
 		}
 
 		/// <summary>

@@ -35,6 +35,20 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Creates a cell of the Default style.
+		/// </summary>
+		public UITableViewCell() : this(UITableViewCellStyle.Default, (string)null)
+		{
+		}
+
+		/// <summary>
+		/// Creates a cell of the Default style for an existing native handle (as a nib or a table's reuse makes it).
+		/// </summary>
+		public UITableViewCell(IntPtr handle) : this()
+		{
+		}
+
+		/// <summary>
 		/// The defaults set for all cells.
 		/// </summary>
 		public static new UITableViewCellAppearance Appearance { get; } = new UITableViewCellAppearance();

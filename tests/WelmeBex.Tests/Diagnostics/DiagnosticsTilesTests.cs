@@ -44,7 +44,7 @@ namespace WelmeBex.Tests.Diagnostics
 		[Fact]
 		public void ReadFaultCodesListsTheConfirmedAndPendingCodes()
 		{
-			LaunchConnected();
+			this.adapter = LaunchConnected();
 
 			Open("ReadFaults");
 
@@ -55,7 +55,7 @@ namespace WelmeBex.Tests.Diagnostics
 		[Fact]
 		public void ClearFaultCodesClearsThemAndAReadFindsNone()
 		{
-			LaunchConnected();
+			this.adapter = LaunchConnected();
 			Open("ClearFaults");
 			Assert.True(WaitFor(screen => screen.Contains("[row] P0171")));
 			Assert.Equal("[title] Clear Fault Codes", Lines()[0]);
@@ -73,7 +73,7 @@ namespace WelmeBex.Tests.Diagnostics
 		[Fact]
 		public void FreezeFrameShowsTheCodeAndTheValuesStoredWithIt()
 		{
-			LaunchConnected();
+			this.adapter = LaunchConnected();
 
 			Open("FreezeFrame");
 
@@ -109,21 +109,22 @@ namespace WelmeBex.Tests.Diagnostics
 		}
 
 		/// <summary>
-		/// Launches the app with the adapter stand-in and waits until the home screen's connection is up.
+		/// Launches the app with the adapter stand-in (returned) and waits until the home screen's connection is up.
 		/// </summary>
-		private void LaunchConnected()
+		internal static AdapterServer LaunchConnected()
 		{
-			this.adapter = AdapterServer.Start(0);
-			StartTests.PointAt(this.adapter.Port);
+			AdapterServer adapter = AdapterServer.Start(0);
+			StartTests.PointAt(adapter.Port);
 			Host.Launch("AppDelegate");
 			Assert.True(StartTests.WaitForUpAndRunning());
 			StartTests.CloseVehicleSheets();
+			return adapter;
 		}
 
 		/// <summary>
 		/// Launches the app with no adapter and waits until the home screen's connection attempt has failed.
 		/// </summary>
-		private static void LaunchDisconnected()
+		internal static void LaunchDisconnected()
 		{
 			Host.Launch("AppDelegate");
 			StartTests.CloseConnectionFailure();
@@ -133,7 +134,7 @@ namespace WelmeBex.Tests.Diagnostics
 		/// <summary>
 		/// Taps a home tile, accepting the licence agreement when the app asks for it first.
 		/// </summary>
-		private static void Open(string tile)
+		internal static void Open(string tile)
 		{
 			Host.Execute("tap " + tile);
 			if (Host.Screen()[0].EndsWith("[button] Accept"))
@@ -143,7 +144,7 @@ namespace WelmeBex.Tests.Diagnostics
 		/// <summary>
 		/// The screen's lines without their numbers.
 		/// </summary>
-		private static List<string> Lines()
+		internal static List<string> Lines()
 		{
 			return Host.Screen().Select(line => line.Substring(line.IndexOf(' ') + 1)).ToList();
 		}
@@ -151,7 +152,7 @@ namespace WelmeBex.Tests.Diagnostics
 		/// <summary>
 		/// Runs the host's queued work until the screen meets the condition; false after 15 seconds.
 		/// </summary>
-		private static bool WaitFor(Func<List<string>, bool> condition)
+		internal static bool WaitFor(Func<List<string>, bool> condition)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
 			while (!condition(Lines()))

@@ -54,7 +54,7 @@ namespace WelmeBex.Tests.OBD2
 		/// <summary>
 		/// A port on 127.0.0.1 where nothing listens.
 		/// </summary>
-		protected static int ClosedPort()
+		protected internal static int ClosedPort()
 		{
 			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();

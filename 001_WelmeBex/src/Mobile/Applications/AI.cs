@@ -49,6 +49,11 @@ namespace WelmeBex.Mobile.Applications
 		internal static AIUserInterface UI { get; } = new AIUserInterface();
 
 		/// <summary>
+		/// The kind of build the app is.
+		/// </summary>
+		internal static AIVersion Version { get; } = new AIVersion();
+
+		/// <summary>
 		/// The vehicle the app works with.
 		/// </summary>
 		internal static VehicleManagement VehicleManagement
@@ -165,7 +170,25 @@ namespace WelmeBex.Mobile.Applications
 		}
 
 		/// <summary>
-		/// The colours of the graphs.
+		/// The kind of build the app is.
+		/// </summary>
+		internal sealed class AIVersion
+		{
+			/// <summary>
+			/// Whether the app is a demo build (compiled with the DEMO constant).
+			/// </summary>
+			internal bool IsDemo
+			{
+#if DEMO
+				get { return true; }
+#else
+				get { return false; }
+#endif
+			}
+		}
+
+		/// <summary>
+		/// The colours of the graphs and of the tab badges.
 		/// </summary>
 		internal sealed class AIColors
 		{
@@ -173,6 +196,11 @@ namespace WelmeBex.Mobile.Applications
 			{
 				this.SetColors();
 			}
+
+			/// <summary>
+			/// The colour of the badges of the tabs (the count of trouble codes), red as iOS draws them.
+			/// </summary>
+			internal UIColor BadgeColor { get; } = UIColor.Red;
 
 			/// <summary>
 			/// The colour of axis lines and ticks.

@@ -111,6 +111,14 @@ namespace WelmeBex.Mobile.Applications
 		/// <summary>
 		/// Hides the progress display.
 		/// </summary>
+		public void Dismiss()
+		{
+			Dispose();
+		}
+
+		/// <summary>
+		/// Hides the progress display.
+		/// </summary>
 		public void HideProgressBar()
 		{
 			Dispose();

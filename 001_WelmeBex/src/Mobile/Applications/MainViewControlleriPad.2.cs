@@ -130,10 +130,18 @@ namespace WelmeBex.Mobile.Applications
                         {
                             CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
                         },
+                        new HighlightStyledImageStringElement("Diagnostics", "ButtonTroubleCodes", ()=>
+                            {
+                                setActiveController(new UIRootedNavigationController(new
+                                    Controllers.DiagnosticsViewController()));
+                            })
+                        {
+                            CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
+                        },
                         new HighlightStyledImageStringElement("Vehicle Tests", "ButtonVehicleTests", ()=>
                             {
                                 setActiveController(new UIRootedNavigationController(new
-                                    MonitorTests()));
+                                    Controllers.MonitorsViewController()));
                             })
                         {
                             CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,

@@ -15,6 +15,14 @@ namespace WelmeBex.Mobile.Applications
 	{
 		public MonitorTestRow () : base()
 		{
+			// The cell's views, as its nib lays them out: the monitor's name, then whether it is available and
+			// complete, each with its image.
+			nameLabel = new UILabel ();
+			availableLabel = new UILabel { Text = Localizer.S ("Available") };
+			availableImage = new UIImageView ();
+			completeLabel = new UILabel { Text = Localizer.S ("Complete") };
+			completeImage = new UIImageView ();
+			ContentView.AddSubviews (nameLabel, availableLabel, availableImage, completeLabel, completeImage);
 		}
 
 		public MonitorTestRow (IntPtr handle) : base (handle)

@@ -44,6 +44,24 @@ namespace WelmeBex.Mobile.Applications
 
 				this.isReady = monitorStatus.IsReady(readinessStandard, ref notReadyReason);
 			}
+
+			/// <summary>
+			/// One row per monitor; none without a status.
+			/// </summary>
+			public override nint RowsInSection(UITableView tableview, nint section)
+			{
+				return monitorStatus == null ? 0 : monitorStatus.TestStatuses.Count;
+			}
+
+			/// <summary>
+			/// The monitor's name, and whether it is available and complete.
+			/// </summary>
+			public override UITableViewCell GetCell(UITableView tableView, NSIndexPath indexPath)
+			{
+				MonitorTestRow row = new MonitorTestRow();
+				row.SetTestStatus(monitorStatus.TestStatuses[(int)indexPath.Row]);
+				return row;
+			}
 		}
 
 		private UIBarButtonItem menuButton;

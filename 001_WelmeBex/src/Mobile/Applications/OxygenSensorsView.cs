@@ -9,8 +9,9 @@ using UIKit;
 
 using BigTed;
 using WelmeBex.OBD2;
+using WelmeBex.OBD2.Connection;
+using WelmeBex.Resources;
 using WelmeBex.Resources.View;
-using WelmeBex.Resources.Model;
 using WelmeBex.Resources.Store;
 using WelmeBex.Mobile.Applications.Components;
 using System.Threading.Tasks;
@@ -20,7 +21,7 @@ namespace WelmeBex.Mobile.Applications
     /// <summary>
     /// The Oxygen Sensor View that displays Service 05 results.  
     /// </summary>
-    public class OxygenSensorsView : ScanToolConnectionUIViewController
+    public partial class OxygenSensorsView : ScanToolConnectionUIViewController
     {
         private UIBarButtonItem refreshButton;
         private Service05Results service05ResultsFromReport;
@@ -47,6 +48,7 @@ namespace WelmeBex.Mobile.Applications
                 var screenResources = new OxygenSensorsScreenResources(new FileSystemHelper());
                 this.buttonRead.SetTitle(
                     ViewHelper.GetBestTextForButton(screenResources, "ReadSolid", this.buttonRead.Frame.Width, NSBundle.MainBundle), UIControlState.Normal);
+                this.buttonRead.TouchUpInside += HandleRefreshButtonClicked;
             }
             catch (Exception e)
             {
@@ -104,7 +106,7 @@ namespace WelmeBex.Mobile.Applications
             {
                 // A failure to show the HUD is only logged; progressBar then stays null and the
                 // later dispose is skipped.
-                progressBar = BTProgressHUD.Show("Reading...", maskType: ProgressHUD.MaskType.Black);
+                progressBar = new ProgressHandle(this, "Reading...");
             }
             catch (Exception e)
             {
@@ -121,7 +123,7 @@ namespace WelmeBex.Mobile.Applications
                 try
                 {
                     // Read the data
-                    results = SharedScanToolManager.Instance.GetOxygenSensors();
+                    results = ScanToolOperations.Instance.GetOxygenSensors();
                     // Saving the recent report happens only after a read that did not throw, and
                     // before the result is checked for Success, so an unsuccessful result is still
                     // stored.
@@ -144,7 +146,7 @@ namespace WelmeBex.Mobile.Applications
                         if (errorOccurred || results == null || !results.Success)
                         {
                             // An error occurred.  Show an alert
-                            Utilities.ShowAlert("Error", "An error occurred while retrieving Oxygen Sensor Monitor Results.");
+                            PlatformAlertHelper.ShowOkDialog("Error", "An error occurred while retrieving Oxygen Sensor Monitor Results.");
                         }
                         else
                         {
@@ -221,7 +223,7 @@ namespace WelmeBex.Mobile.Applications
         /// One section for each TestModuleResult, in report order; rows are the tests inside that
         /// module.
         /// </summary>
-        class OxygenSensorsTableSource : UITableViewSourceStyled
+        partial class OxygenSensorsTableSource : UITableViewSourceStyled
         {
             private Service05Results service05Results;
 
@@ -242,7 +244,7 @@ namespace WelmeBex.Mobile.Applications
                 // the next lines would then throw.
                 UITableViewCell cell = tableView.DequeueReusableCell(CellKeyStyled, indexPath) as UITableViewCellStyled;
 
-                TestResult currentResult = service05Results.TestModuleResults[indexPath.Section][indexPath.Row];
+                TestResult currentResult = service05Results.TestModuleResults[(int)indexPath.Section][(int)indexPath.Row];
                 cell.TextLabel.Text = currentResult.ResultName;
 
                 // Units holds "NoUnitsInReport" for reports saved without a units field; those
@@ -277,7 +279,7 @@ namespace WelmeBex.Mobile.Applications
     /// <summary>
     /// The On-Board Tests View that displays Service 06 results. 
     /// </summary>
-    public class OnBoardTestsView : ScanToolConnectionUIViewController
+    public partial class OnBoardTestsView : ScanToolConnectionUIViewController
     {
         private UIBarButtonItem refreshButton;
         private Service06Results service06ResultsFromReport;
@@ -302,6 +304,7 @@ namespace WelmeBex.Mobile.Applications
             var screenResources = new OnboardTestsScreenResources(new FileSystemHelper());
             this.buttonRead.SetTitle(
                 ViewHelper.GetBestTextForButton(screenResources, "ReadSolid", this.buttonRead.Frame.Width, NSBundle.MainBundle), UIControlState.Normal);
+            this.buttonRead.TouchUpInside += HandleRefreshButtonClicked;
         }
 
         public override void ViewDidAppear(bool animated)
@@ -337,11 +340,11 @@ namespace WelmeBex.Mobile.Applications
         {
             // The J8150 check and the Hyundai name check must both pass before the warning dialog
             // is shown.
-            bool isJ8150 = SharedScanToolManager.Instance.IslnitDeviceJ8150();
+            bool isJ8150 = ScanToolOperations.Instance.IslnitDeviceJ8150();
 
             // In case of Hyundai- show warning that making sure that engine is off.
             // For J1850-AN the legacy warning should be thrown.
-            if ((isJ8150) && (SharedScanToolManager.Instance.FriendlyName.Contains("Hyundai")))
+            if ((isJ8150) && (ScanToolOperations.Instance.FriendlyName.Contains("Hyundai")))
             {
                 var warningDialog = new WarningDialog();
                 // ReadDataCore runs only if the user confirms; declining aborts the read without
@@ -371,7 +374,7 @@ namespace WelmeBex.Mobile.Applications
 
             try
             {
-                progressBar = BTProgressHUD.Show("Reading...", maskType: ProgressHUD.MaskType.Black);
+                progressBar = new ProgressHandle(this, "Reading...");
             }
             catch (Exception e)
             {
@@ -387,7 +390,7 @@ namespace WelmeBex.Mobile.Applications
                 try
                 {
                     // Read the data
-                    results = SharedScanToolManager.Instance.GetTestResults();
+                    results = ScanToolOperations.Instance.GetTestResults();
                     // The report is stored before Success is checked, so failed reads are saved
                     // too.
                     errorOccurred = false;
@@ -407,7 +410,7 @@ namespace WelmeBex.Mobile.Applications
                         if (errorOccurred || results == null || !results.Success)
                         {
                             // An error occurred.  Show an alert
-                            Utilities.ShowAlert("Error", "An error occurred while retrieving On-Board Test Results.");
+                            PlatformAlertHelper.ShowOkDialog("Error", "An error occurred while retrieving On-Board Test Results.");
                         }
                         else
                         {
@@ -481,7 +484,7 @@ namespace WelmeBex.Mobile.Applications
         /// dictionary, so sections follow the dictionary's enumeration order, the same order used
         /// for AddSection.
         /// </summary>
-        class OnBoardTestsTableSource : UITableViewSourceStyled
+        partial class OnBoardTestsTableSource : UITableViewSourceStyled
         {
             private Dictionary<string, List<TestResult>> groups;
             private bool groupByComponent;
@@ -605,7 +608,7 @@ namespace WelmeBex.Mobile.Applications
             {
                 // ElementAt walks the dictionary on every call, so each cell costs time in
                 // proportion to the section number.
-                TestResult currentResult = groups.ElementAt(indexPath.Section).Value[indexPath.Row];
+                TestResult currentResult = groups.ElementAt((int)indexPath.Section).Value[(int)indexPath.Row];
 
                 UITableViewCell cell = tableView.DequeueReusableCell(CellKeyStyled, indexPath);
 
@@ -620,7 +623,7 @@ namespace WelmeBex.Mobile.Applications
                         cell.DetailTextLabel.Text =
                             currentResult.ResultMinMaxTestValue != UIConstants.NoResult?
                                 currentResult.ResultMinMaxTestValue + " " + currentResult.Units + " " + currentResult.ResultEvaluation :
-                                i18n.GetString("TestDidNotCompleteMessage");
+                                Localizer.Get("TestDidNotCompleteMessage");
                     }
                     else if (currentResult.PassFail <= PassFailType.INCOMPLETE)
                     {
@@ -636,7 +639,7 @@ namespace WelmeBex.Mobile.Applications
                     // Unsupported rows show the name the sections are not keyed by, so the row
                     // still identifies the test.
                     cell.TextLabel.Text = groupByComponent ? currentResult.ResultName : currentResult.Component;
-                    cell.DetailTextLabel.Text = i18n.GetString("ThisTestNotSupported");
+                    cell.DetailTextLabel.Text = Localizer.Get("ThisTestNotSupported");
                 }
 
                 return cell;

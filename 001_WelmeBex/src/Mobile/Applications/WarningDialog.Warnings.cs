@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using UIKit;
+using WelmeBex.Resources;
 
 namespace WelmeBex.Mobile.Applications
 {
@@ -45,6 +47,18 @@ namespace WelmeBex.Mobile.Applications
 		public void Display()
 		{
 			display(0);
+		}
+
+		/// <summary>
+		/// Shows the warning of the type, asking the user to go on or cancel; confirmed receives the answer (true: go
+		/// on) as a completed task.
+		/// </summary>
+		public void Present(WarningType warningType, Action<Task<bool>> confirmed)
+		{
+			string warning = Localizer.S("Make sure the vehicle's engine is off before the data is read.");
+			UIAlertView alert = new UIAlertView(Localizer.S("Warning"), warning, null, Localizer.S("Cancel"), Localizer.S("Continue"));
+			alert.Dismissed += (sender, e) => confirmed(Task.FromResult(e.ButtonIndex == 1));
+			alert.Show();
 		}
 
 		private void display(int index)

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using UIKit;
 using WelmeBex.Mobile.Applications;
 using WelmeBex.Mobile.Applications.Components;
@@ -171,6 +173,50 @@ namespace WelmeBex.OBD2.Connection
 			{
 				Trace.WriteLine("Reading the monitor status failed: " + ex.Message);
 				return null;
+			}
+		}
+
+		/// <summary>
+		/// Reads the oxygen sensor test results, one module per sensor, in the unit system of the preferences: on CAN
+		/// from the oxygen sensor monitors of service 06 (SAE J1979 offers no service 05 there), else from service 05.
+		/// Throws a <see cref="ScanToolException"/> when the scan tool is not connected or the read fails.
+		/// </summary>
+		public Service05Results GetOxygenSensors()
+		{
+			ScanTool scanTool = ScanTool.Instance;
+			bool can = scanTool.ConnectedProtocol.IsCan();
+			IEnumerable<TestResult> results = can ? scanTool.ReadOnBoardTests(mid => mid <= 0x10).SelectMany(module => module) : scanTool.ReadOxygenSensorTests();
+			return new Service05Results(can, results.GroupBy(result => result.Component).Select(sensor => new TestModuleResult(sensor.Key, sensor)).ToList(),
+				Preferences.Current.UnitSystem == UnitSystem.Metric ? UIConstants.MetricUnits : UIConstants.USUnits);
+		}
+
+		/// <summary>
+		/// Reads the on-board test results of service 06, one module per answering ECU. Throws a
+		/// <see cref="ScanToolException"/> when the scan tool is not connected or the read fails.
+		/// </summary>
+		public Service06Results GetTestResults()
+		{
+			return new Service06Results(ScanTool.Instance.ReadOnBoardTests(mid => true));
+		}
+
+		/// <summary>
+		/// Whether the connection reaches the modules through a J8150 gateway (see
+		/// <see cref="OBDIIECUConnection.SupportsClearingHistoricalJ8150Codes"/>).
+		/// </summary>
+		public bool IslnitDeviceJ8150()
+		{
+			return ScanToolConnectionManager.GetOBD2Connection().SupportsClearingHistoricalJ8150Codes();
+		}
+
+		/// <summary>
+		/// The name of the adapter the scan tool is connected to (its description); empty without one.
+		/// </summary>
+		public string FriendlyName
+		{
+			get
+			{
+				IElmDevice device = ScanTool.Instance.GetElmDevice();
+				return device == null ? string.Empty : device.Description;
 			}
 		}
 

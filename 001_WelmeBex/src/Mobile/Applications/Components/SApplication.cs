@@ -1,4 +1,5 @@
 using System.Reflection;
+using WelmeBex.Mobile.Applications.Diagnostics;
 
 namespace WelmeBex.Mobile.Applications.Components
 {
@@ -7,6 +8,29 @@ namespace WelmeBex.Mobile.Applications.Components
 	/// </summary>
 	internal static class SApplication
 	{
+		private static readonly DiagnosticReport diagnosticReport = new DiagnosticReport();
+
+		/// <summary>
+		/// The number of the scan tool's connection (each connection has a new one).
+		/// </summary>
+		internal static int ConnectionId
+		{
+			get { return WelmeBex.OBD2.ScanTool.Instance.ConnectionAttempt; }
+		}
+
+		/// <summary>
+		/// How the last read of the diagnostic report went.
+		/// </summary>
+		internal static DiagnosticItemState LastDiagnosticScanState { get; set; }
+
+		/// <summary>
+		/// The app's diagnostic report of the connected vehicle.
+		/// </summary>
+		internal static DiagnosticReport GetDiagnosticReport()
+		{
+			return diagnosticReport;
+		}
+
 		/// <summary>
 		/// The application's version, as its assembly carries it (e.g. "1.0.0").
 		/// </summary>

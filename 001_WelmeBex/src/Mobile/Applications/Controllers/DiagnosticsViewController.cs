@@ -1,5 +1,6 @@
 using System;
 using UIKit;
+using WelmeBex.Resources;
 using WelmeBex.Utilities;
 
 namespace WelmeBex.Mobile.Applications.Controllers
@@ -57,12 +58,12 @@ namespace WelmeBex.Mobile.Applications.Controllers
 
             troubleCodes = new TroubleCodesView ();
             freezeFrame = new FreezeFrameView ();
-            pidGrid = new PIDsGridView ();
+            pidGrid = new PIDGridView ();
             // Demo builds show the clear-codes screen in the fourth tab instead of the diagnostic
             // report.
             diagnosticReport = 
                 AI.Version.IsDemo 
-                ? (UIViewController)new ClearCodesView ()
+                ? (UIViewController)new TroubleCodesView { Title = Localizer.S ("Clear Fault Codes") }
                 : new DiagnosticReportView ();
 
             // Each tab gets its own navigation controller; AddContentsButton depends on this.

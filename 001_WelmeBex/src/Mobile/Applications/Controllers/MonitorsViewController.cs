@@ -54,10 +54,9 @@ namespace WelmeBex.Mobile.Applications.Controllers
             
             Title = "Monitors";
             
-            // The monitor tests view receives the adapter interface directly.
-            monitorTests = new MonitorTestsView (AI.BluetoothInterface);
-            oxygenSensors = new OxygenSensorTestsView ();
-            onboardTests = new OnboardTestsView ();
+            monitorTests = new MonitorTests ();
+            oxygenSensors = new OxygenSensorsView ();
+            onboardTests = new OnBoardTestsView ();
             vehicleInformation = new VehicleInformationView ();
 
             // Each tab gets its own navigation controller; AddContentsButton depends on this.

@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
-using WelmeBex.Utilities.OBD2;
+using WelmeBex.Mobile.Applications.Components;
 using WelmeBex.OBD2;
 
 namespace WelmeBex.Mobile.Applications.Diagnostics
@@ -210,10 +210,10 @@ namespace WelmeBex.Mobile.Applications.Diagnostics
                                 }
 
                                 // 0x7DF is the OBD-II functional broadcast request address. With
-                                // 20 items the scan stops once more than 10 timed starts have run.
+                                // 20 items the scan stops once more than 10 module starts have failed.
                                 if (item.ModePid.TxCanId == 0x7DF)
                                 {
-                                    if (averagingStopwatch.NumberOfAverages > 0.5 * numberOfItems)
+                                    if (module.CommunicationStartState.ReadErrors > 0.5 * numberOfItems)
                                     {
                                         if (view != null)
                                         {
@@ -246,6 +246,12 @@ namespace WelmeBex.Mobile.Applications.Diagnostics
 
                                 averagingStopwatch.Stop();
 
+                                // Reads the item and hands what the vehicle gave to the view.
+                                lastDiagnosticItemState = item.Read() ? DiagnosticItemState.Available : DiagnosticItemState.NotAvailable;
+                                if (view != null)
+                                {
+                                    view.SetItemData(item, lastDiagnosticItemState, item.Data);
+                                }
                             }
                         });
 
