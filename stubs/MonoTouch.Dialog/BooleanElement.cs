@@ -41,6 +41,15 @@ namespace MonoTouch.Dialog
 		}
 
 		/// <summary>
+		/// Whether the switch is on (Value).
+		/// </summary>
+		public bool BoolValue
+		{
+			get { return Value; }
+			set { Value = value; }
+		}
+
+		/// <summary>
 		/// Raised when Value changes.
 		/// </summary>
 		public event EventHandler ValueChanged;

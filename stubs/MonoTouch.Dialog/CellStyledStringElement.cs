@@ -16,6 +16,13 @@ namespace MonoTouch.Dialog
 		}
 
 		/// <summary>
+		/// A row with its caption that runs tapped when it is selected.
+		/// </summary>
+		public CellStyledStringElement(string caption, System.Action tapped) : base(caption, tapped)
+		{
+		}
+
+		/// <summary>
 		/// How the row is edited: Delete while its table is in editing mode, else None.
 		/// </summary>
 		public UITableViewCellEditingStyle EditingStyle

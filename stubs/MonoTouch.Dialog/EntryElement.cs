@@ -29,6 +29,16 @@ namespace MonoTouch.Dialog
 		}
 
 		/// <summary>
+		/// The keyboard the field brings up.
+		/// </summary>
+		public UIKeyboardType KeyboardType { get; set; }
+
+		/// <summary>
+		/// Which letters the field capitalizes by itself.
+		/// </summary>
+		public UITextAutocapitalizationType AutocapitalizationType { get; set; }
+
+		/// <summary>
 		/// The text the field shows while it is empty.
 		/// </summary>
 		public string Placeholder { get; set; }

@@ -87,6 +87,17 @@ namespace MonoTouch.Dialog
 		}
 
 		/// <summary>
+		/// Adds sections in order.
+		/// </summary>
+		public void Add(IEnumerable<Section> newSections)
+		{
+			foreach (Section section in newSections)
+			{
+				Add(section);
+			}
+		}
+
+		/// <summary>
 		/// Shows the element's row afresh.
 		/// </summary>
 		public void Reload(Element element, UITableViewRowAnimation animation)

@@ -118,6 +118,22 @@ namespace MonoTouch.Dialog
 		/// <summary>
 		/// Adds rows in order.
 		/// </summary>
+		public void Add(IEnumerable<Element> newElements)
+		{
+			AddAll(newElements);
+		}
+
+		/// <summary>
+		/// Adds a row that opens its own dialog.
+		/// </summary>
+		public void Add(RootElement element)
+		{
+			Add((Element)element);
+		}
+
+		/// <summary>
+		/// Adds rows in order.
+		/// </summary>
 		public void AddAll(IEnumerable<Element> newElements)
 		{
 			foreach (Element element in newElements)

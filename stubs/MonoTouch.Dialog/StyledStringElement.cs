@@ -18,6 +18,36 @@ namespace MonoTouch.Dialog
 		}
 
 		/// <summary>
+		/// A row with a caption and a value beside it.
+		/// </summary>
+		public StyledStringElement(string caption, string value) : this(caption, value, UITableViewCellStyle.Value1)
+		{
+		}
+
+		/// <summary>
+		/// The title of a button that cancels.
+		/// </summary>
+		public const string CANCEL_TEXT = "Cancel";
+
+		/// <summary>
+		/// The title of a button that saves.
+		/// </summary>
+		public const string SAVE_TEXT = "Save";
+
+		/// <summary>
+		/// The title of a button that closes a screen.
+		/// </summary>
+		public const string DISMISS_TEXT = "Dismiss";
+
+		/// <summary>
+		/// The colour of a row's text, unless one is set.
+		/// </summary>
+		public static UIColor DefaultTextColor
+		{
+			get { return UIColor.Black; }
+		}
+
+		/// <summary>
 		/// A row with a caption and a value, in the given cell style.
 		/// </summary>
 		public StyledStringElement(string caption, string value, UITableViewCellStyle style) : base(caption)

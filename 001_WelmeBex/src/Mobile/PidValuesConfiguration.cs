@@ -6,7 +6,6 @@ using WelmeBex.Utilities;
 using WelmeBex.Utilities.Sensors;
 using WelmeBex.Utilities.Utilities;
 using WelmeBex.Utilities.Xml;
-using Xamarin.iOS.AppDelegate;
 using Formatting = WelmeBex.Utilities.Utilities.Formatting;
 
 namespace WelmeBex.Mobile

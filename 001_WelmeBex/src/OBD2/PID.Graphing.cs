@@ -25,11 +25,11 @@ namespace WelmeBex.OBD2
 
 		/// <summary>
 		/// The request that reads the parameter: "01" and its number in hex (e.g. "010C"); "07" for the pending
-		/// trouble codes.
+		/// trouble codes; a user-defined parameter's own request.
 		/// </summary>
 		public string PidCode
 		{
-			get { return this.Number < 0 ? "07" : "01" + this.Number.ToString("X2", CultureInfo.InvariantCulture); }
+			get { return this.UserDefined ? this.UserRequest : this.Number < 0 ? "07" : "01" + this.Number.ToString("X2", CultureInfo.InvariantCulture); }
 		}
 
 		/// <summary>

@@ -558,17 +558,19 @@ namespace WelmeBex.OBD2
 		}
 
 		/// <summary>
-		/// Reads a standard parameter's current data bytes (service 01; A first) from the first answering ECU
-		/// that gives them. Throws as <see cref="Request"/> does, and <see cref="NoDataException"/> when no
-		/// answer carries the parameter.
+		/// Reads a parameter's data bytes (A first) from the first answering ECU that gives them, with its request
+		/// (<see cref="PID.PidCode"/>: service 01 for a standard parameter): the bytes after the reply's echo of
+		/// the request. Throws as <see cref="Request"/> does, and <see cref="NoDataException"/> when no answer
+		/// carries the parameter.
 		/// </summary>
 		internal byte[] ReadPid(PID pid)
 		{
-			string request = "01" + pid.Number.ToString("X2", CultureInfo.InvariantCulture);
+			string request = pid.PidCode;
+			byte[] sent = Enumerable.Range(0, request.Length / 2).Select(i => Convert.ToByte(request.Substring(2 * i, 2), 16)).ToArray();
 			foreach (EcuMessage message in this.Request(request))
 			{
-				if (!message.IsNegative && message.Data.Length >= 2 + pid.ByteCount && message.Data[1] == pid.Number)
-					return message.Data.Skip(2).Take(pid.ByteCount).ToArray();
+				if (!message.IsNegative && message.Data.Length >= sent.Length + pid.ByteCount && message.Data.Skip(1).Take(sent.Length - 1).SequenceEqual(sent.Skip(1)))
+					return message.Data.Skip(sent.Length).Take(pid.ByteCount).ToArray();
 			}
 			throw new NoDataException("No ECU gave the data of " + request + ".");
 		}

@@ -5,9 +5,9 @@ namespace WelmeBex.Utilities
 {
 	/// <summary>
 	/// A value of the vehicle that the app can show, log and plot: its name, (optionally) a category, units
-	/// and range.
+	/// and range. Items sort by name.
 	/// </summary>
-	public class LoggableItem
+	public class LoggableItem : System.IComparable<LoggableItem>
 	{
 		/// <summary>
 		/// Creates the item with its name and category (null: none).
@@ -60,6 +60,19 @@ namespace WelmeBex.Utilities
 		/// The highest value of its range.
 		/// </summary>
 		public float Max { get; }
+
+		/// <summary>
+		/// How many samples of the item a log takes per record (its cycles).
+		/// </summary>
+		public int SampleCount { get; set; }
+
+		/// <summary>
+		/// Orders items by name (ordinal).
+		/// </summary>
+		public int CompareTo(LoggableItem other)
+		{
+			return other == null ? 1 : string.CompareOrdinal(this.Name, other.Name);
+		}
 
 		/// <summary>
 		/// Every standard parameter (service 01) the app can read, in number order.

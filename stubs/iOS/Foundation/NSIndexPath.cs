@@ -17,7 +17,7 @@ namespace Foundation
 		/// <summary>
 		/// The path of a row in a section.
 		/// </summary>
-		internal static NSIndexPath FromRowSection(nint row, nint section)
+		public static NSIndexPath FromRowSection(nint row, nint section)
 		{
 			return new NSIndexPath(row, section);
 		}

@@ -74,6 +74,14 @@ namespace Foundation
 		}
 
 		/// <summary>
+		/// The flag stored under the key; false when there is none.
+		/// </summary>
+		public bool BoolForKey(string defaultName)
+		{
+			return StringForKey(defaultName) == "1";
+		}
+
+		/// <summary>
 		/// Stores a flag under the key.
 		/// </summary>
 		public void SetBool(bool value, string defaultName)

@@ -254,6 +254,36 @@ namespace UIKit
 	public enum UITableViewRowAnimation
 	{
 		Fade = 0,
-		None = 5
+		None = 5,
+		Automatic = 100
+	}
+
+	/// <summary>
+	/// How a presented controller comes onto the screen.
+	/// </summary>
+	public enum UIModalTransitionStyle
+	{
+		CoverVertical = 0,
+		FlipHorizontal = 1
+	}
+
+	/// <summary>
+	/// The keyboard a text field brings up.
+	/// </summary>
+	public enum UIKeyboardType
+	{
+		Default = 0,
+		ASCIICapable = 1,
+		NumberPad = 4
+	}
+
+	/// <summary>
+	/// Which letters a text field capitalizes by itself.
+	/// </summary>
+	public enum UITextAutocapitalizationType
+	{
+		None = 0,
+		Words = 1,
+		Sentences = 2
 	}
 }

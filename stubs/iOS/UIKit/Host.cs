@@ -803,6 +803,10 @@ namespace UIKit
 			if (toggle != null)
 			{
 				lines.Add(new Line("switch", join(caption, toggle.On ? "on" : "off", ": ")) { Tap = toggle.Toggle, Disabled = !toggle.Enabled });
+				foreach (UIButton button in buttonsIn(cell.ContentView))
+				{
+					addView(lines, button);
+				}
 				return;
 			}
 			string text = join(caption, cell.DetailTextLabel == null ? null : flatten(cell.DetailTextLabel.Text), " - ");

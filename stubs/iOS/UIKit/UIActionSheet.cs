@@ -7,7 +7,7 @@ namespace UIKit
 {
 	/// <summary>
 	/// A list of choices. ShowInView puts it over the screen; tapping a button runs the handler
-	/// given with it and raises WillDismiss with its index.
+	/// given with it and raises Clicked and WillDismiss with its index.
 	/// </summary>
 	public class UIActionSheet : UIView
 	{
@@ -81,6 +81,11 @@ namespace UIKit
 		public event EventHandler<UIButtonEventArgs> WillDismiss;
 
 		/// <summary>
+		/// Raised when a button is tapped, with its index.
+		/// </summary>
+		public event EventHandler<UIButtonEventArgs> Clicked;
+
+		/// <summary>
 		/// Adds a button and returns its index.
 		/// </summary>
 		public nint AddButton(string title)
@@ -118,7 +123,7 @@ namespace UIKit
 		}
 
 		/// <summary>
-		/// Does what tapping a button does: its handler runs, WillDismiss, the sheet goes.
+		/// Does what tapping a button does: its handler runs, Clicked, WillDismiss, the sheet goes.
 		/// </summary>
 		internal void Tap(nint buttonIndex)
 		{
@@ -126,6 +131,11 @@ namespace UIKit
 			if (handlers.TryGetValue(buttonIndex, out handler) && handler != null)
 			{
 				handler();
+			}
+			EventHandler<UIButtonEventArgs> clicked = Clicked;
+			if (clicked != null)
+			{
+				clicked(this, new UIButtonEventArgs(buttonIndex));
 			}
 			dismiss(buttonIndex);
 		}

@@ -14,6 +14,13 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// The image of the given data (a blank placeholder, also without data).
+		/// </summary>
+		public UIImage(NSData data) : this("data")
+		{
+		}
+
+		/// <summary>
 		/// The name or file the image was asked for.
 		/// </summary>
 		internal string Name { get; private set; }

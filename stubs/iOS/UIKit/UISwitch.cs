@@ -28,6 +28,16 @@ namespace UIKit
 		public bool On { get; set; }
 
 		/// <summary>
+		/// The image shown while on.
+		/// </summary>
+		public UIImage OnImage { get; set; }
+
+		/// <summary>
+		/// The image shown while off.
+		/// </summary>
+		public UIImage OffImage { get; set; }
+
+		/// <summary>
 		/// Flips the switch as a tap would, and raises ValueChanged.
 		/// </summary>
 		internal void Toggle()

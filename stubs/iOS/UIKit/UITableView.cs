@@ -122,6 +122,20 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Takes rows out (the host asks the source afresh each time it shows the table).
+		/// </summary>
+		public void DeleteRows(Foundation.NSIndexPath[] atIndexPaths, UITableViewRowAnimation withRowAnimation)
+		{
+		}
+
+		/// <summary>
+		/// Makes cells of the class for the name (the host keeps no cells for reuse).
+		/// </summary>
+		public void RegisterClassForCellReuse(Type cellType, NSString reuseIdentifier)
+		{
+		}
+
+		/// <summary>
 		/// Reloads the sections' rows (the host asks the source afresh each time it shows the table).
 		/// </summary>
 		public void ReloadSections(Foundation.NSIndexSet sections, UITableViewRowAnimation withRowAnimation)

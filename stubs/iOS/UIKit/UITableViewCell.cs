@@ -28,6 +28,15 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Creates a cell of the Default style for a subclass the table makes.
+		/// </summary>
+		public UITableViewCell(IntPtr handle) : base(handle)
+		{
+			Style = UITableViewCellStyle.Default;
+			AddSubview(contentView);
+		}
+
+		/// <summary>
 		/// Creates a cell of the given style, reused under the name.
 		/// </summary>
 		public UITableViewCell(UITableViewCellStyle style, Foundation.NSString reuseIdentifier) : this(style, reuseIdentifier.ToString())
@@ -77,6 +86,11 @@ namespace UIKit
 		/// A view at the right of the cell, such as a switch.
 		/// </summary>
 		internal UIView AccessoryView { get; set; }
+
+		/// <summary>
+		/// The view behind the cell while it is selected.
+		/// </summary>
+		public UIView SelectedBackgroundView { get; set; }
 
 		/// <summary>
 		/// How the cell looks while selected.

@@ -34,6 +34,11 @@ namespace UIKit
 		public string Placeholder { get; set; }
 
 		/// <summary>
+		/// The colour of the text.
+		/// </summary>
+		public UIColor TextColor { get; set; }
+
+		/// <summary>
 		/// Raised when editing starts.
 		/// </summary>
 		public event EventHandler Started;

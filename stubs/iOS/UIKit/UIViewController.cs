@@ -272,6 +272,14 @@ namespace UIKit
 		public UIBarButtonItem[] ToolbarItems { get; set; }
 
 		/// <summary>
+		/// Sets the toolbar's items.
+		/// </summary>
+		public void SetToolbarItems(UIBarButtonItem[] items, bool animated)
+		{
+			ToolbarItems = items;
+		}
+
+		/// <summary>
 		/// The controller's item in a tab bar.
 		/// </summary>
 		public UITabBarItem TabBarItem { get; } = new UITabBarItem();
@@ -343,6 +351,11 @@ namespace UIKit
 		/// How the controller covers the screen when presented.
 		/// </summary>
 		public UIModalPresentationStyle ModalPresentationStyle { get; set; }
+
+		/// <summary>
+		/// How the controller comes onto the screen when presented (the host shows it at once).
+		/// </summary>
+		public UIModalTransitionStyle ModalTransitionStyle { get; set; }
 
 		/// <summary>
 		/// The controller presented by this one or by its containers.

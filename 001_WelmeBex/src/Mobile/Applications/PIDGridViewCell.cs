@@ -12,35 +12,45 @@ namespace WelmeBex.Mobile.Applications
 	public class PIDGridViewCell : UITableViewCell
 	{
 		public static readonly NSString Key = new NSString ("PIDGridViewCell");
-		public static readonly UINib Nib;
 
-		static PIDGridViewCell ()
-		{
-			Nib = UINib.FromName ("PIDGridViewCell", NSBundle.MainBundle);
-		}
-
+		/// <summary>
+		/// The cell the table makes for <see cref="Key"/>: its labels are built in code (there is no nib).
+		/// </summary>
 		public PIDGridViewCell (IntPtr handle) : base (handle)
 		{
+			createLabels ();
 			styleCell ();
 		}
 
 		public static void RegisterCell(UITableView tableView) {
-			tableView.RegisterNibForCellReuse (Nib, PIDGridViewCell.Key);
+			tableView.RegisterClassForCellReuse (typeof (PIDGridViewCell), PIDGridViewCell.Key);
 		}
 
 		public void SetValues(PID pid, string pidValue, PIDStatistics statistics, UnitSystem unitSystem) {
-			PidNameLabel.Text = pid.ShortName;
+			PidNameLabel.Text = pid.Name;
 			ValueLabel.Text = pidValue;
 
 			if (statistics != null) {
-				MinLabel.Text = statistics.Minimum.ToDisplayValue(unitSystem);
-				MaxLabel.Text = statistics.Maximum.ToDisplayValue(unitSystem);
-				MeanLabel.Text = statistics.Average.ToDisplayValue(unitSystem);
+				MinLabel.Text = pid.FormatNumber(statistics.Minimum);
+				MaxLabel.Text = pid.FormatNumber(statistics.Maximum);
+				MeanLabel.Text = pid.FormatNumber(statistics.Average);
 			} else {
 				SetLabelToNoValue(MinLabel);
 				SetLabelToNoValue(MaxLabel);
 				SetLabelToNoValue(MeanLabel);
 			}
+		}
+
+		/// <summary>
+		/// The name, value, minimum, mean and maximum labels, side by side in the content view.
+		/// </summary>
+		private void createLabels() {
+			PidNameLabel = new UILabel ();
+			ValueLabel = new UILabel ();
+			MinLabel = new UILabel ();
+			MeanLabel = new UILabel ();
+			MaxLabel = new UILabel ();
+			ContentView.AddSubviews (PidNameLabel, ValueLabel, MinLabel, MeanLabel, MaxLabel);
 		}
 
 		private void styleCell() {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using WelmeBex.OBD2;
+using WelmeBex.Utilities;
 
 namespace WelmeBex.Mobile.Applications
 {
@@ -144,7 +145,8 @@ namespace WelmeBex.Mobile.Applications
 		}
 
 		/// <summary>
-		/// Whether a screen whose frame handler is added needs the parameter, or it is logged.
+		/// Whether a screen whose frame handler is added needs the parameter, or it is logged (chosen by a graph, or
+		/// among the logged items).
 		/// </summary>
 		internal bool IsInCart(PID pid)
 		{
@@ -155,6 +157,7 @@ namespace WelmeBex.Mobile.Applications
 			}
 			PIDSupported[] logged = PIDs.Instance.OBD2LoggingPIDs;
 			return (logged != null && logged.Any(p => p.Pid == pid)) ||
+				PIDs.Instance.LoggedItems.OfType<PIDLoggableItem>().Any(item => item.PID == pid) ||
 				readers.Any(reader => reader.RequiredPIDs.Contains(pid));
 		}
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using WelmeBex.OBD2;
+using WelmeBex.Utilities;
 
 namespace WelmeBex.Mobile.Applications
 {
@@ -45,6 +46,11 @@ namespace WelmeBex.Mobile.Applications
 		/// The parameters chosen to be logged.
 		/// </summary>
 		internal PIDSupported[] OBD2LoggingPIDs { get; set; }
+
+		/// <summary>
+		/// The items chosen to be logged, kept (when saved) in the app's data folder as PidValuesConfiguration.xml.
+		/// </summary>
+		internal PidValuesConfiguration LoggedItems { get; } = new PidValuesConfiguration(ApplicationPaths.ApplicationDataPath);
 
 		/// <summary>
 		/// The parameter of a collection entry (key: the collection, value: the parameter); null when the value

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 
 #if __UNIFIED__
 using Foundation;
@@ -18,6 +19,25 @@ namespace WelmeBex.Mobile.Applications
 {
 	public class SupportedPIDsViewer : BaseDialogViewController
 	{
+		#region UIViewController
+
+		/// <summary>
+		/// Reads the PIDs the connected vehicle's ECUs support (off the main thread) and shows them.
+		/// </summary>
+		public override void ViewDidLoad()
+		{
+			base.ViewDidLoad();
+
+			Root = new RootElement("Supported PIDs") { new Section { new StyledStringElement("Reading the vehicle...") } };
+			Task.Run(() =>
+			{
+				List<EcuSupportedItemsViewModel> supportedSaePids = EcuSupportedItemsViewModel.ReadSupportedSaePids();
+				InvokeOnMainThread(() => CreateRoot(supportedSaePids));
+			});
+		}
+
+		#endregion
+
 		#region Private Methods
 
 		void CreateRoot(List<EcuSupportedItemsViewModel> supportedSaePids)

@@ -1,7 +1,6 @@
 using System;
 using UIKit;
 using MonoTouch.Dialog;
-using WelmeBex.Mobile.Applications.Enumerations;
 using WelmeBex.OBD2;
 using System.Collections.Generic;
 
@@ -28,17 +27,19 @@ namespace WelmeBex.Mobile.Applications
 
         void setupUserInterface ()
         {
-            // Cancel follows the same order as dismiss: pop, raise ViewClosing, then drop the
-            // root.
+            // Cancel follows the same order as dismiss: close the editor (the root of the
+            // navigation controller presented for it), raise ViewClosing, then drop the root.
             NavigationItem.SetLeftBarButtonItem (
                 new UIBarButtonItem (StyledStringElement.CANCEL_TEXT, UIBarButtonItemStyle.Plain, delegate {
-                    NavigationController.PopViewController (true);
+                    DismissViewController (true, null);
                     NotifyViewClosing ();
                     SetRootToNull ();
                 }), true
             );
 
             NavigationItem.SetRightBarButtonItem (new UIBarButtonItem (StyledStringElement.SAVE_TEXT, UIBarButtonItemStyle.Plain, HandleSavePidClicked), true);
+
+            SetToolbarItems (new [] { new UIBarButtonItem ("Test PID", UIBarButtonItemStyle.Plain, TestButton_TouchUpInside) }, false);
         }
 
         /// <summary>

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Foundation;
 using UIKit;
 using MonoTouch.Dialog;
-using WelmeBex.Mobile.Applications.Enumerations;
 using WelmeBex.OBD2;
 
 namespace WelmeBex.Mobile.Applications
@@ -53,8 +52,8 @@ namespace WelmeBex.Mobile.Applications
                 SetRootToNull ();
             }), true);
 
-            // The Menu button only starts a new PID; import, export and remove-all are reached by
-            // other paths.
+            // The Menu button starts a new PID, adds a predefined one, imports, exports or removes
+            // them all.
             NavigationItem.SetRightBarButtonItem (new UIBarButtonItem ("Menu...", UIBarButtonItemStyle.Plain, HandleMenuButtonClicked), true);
 
             Style = UITableViewStyle.Grouped;
@@ -98,17 +97,12 @@ namespace WelmeBex.Mobile.Applications
                                     new RootElement ("Select A Module") {
                                         new Section {
                                             new CellStyledStringElement ("OBD Requests", () => {
-                                                // The code passed to updateModuleValues and the one
-                                                // passed to updateTransmitHeaderAndReceiveAttributes
-                                                // differ in spelling and case (for example "ENG" and
-                                                // "Engine"); both are kept as written, since the
-                                                // receivers are keyed on these exact strings.
                                                 updateModuleValues ("OBD");
                                                 updateTransmitHeaderAndReceiveAttributes (advancedUserPid, "OBD");
                                             }) { Accessory = advancedUserPid.ModuleName.Equals ("OBD") ? UITableViewCellAccessory.Checkmark : UITableViewCellAccessory.None },
                                             new CellStyledStringElement ("Engine", () => {
                                                 updateModuleValues ("ENG");
-                                                updateTransmitHeaderAndReceiveAttributes (advancedUserPid, "Engine");
+                                                updateTransmitHeaderAndReceiveAttributes (advancedUserPid, "ENG");
                                             }) { Accessory = advancedUserPid.ModuleName.Equals ("ENG") ? UITableViewCellAccessory.Checkmark : UITableViewCellAccessory.None },
                                             new CellStyledStringElement ("Transmission", () => {
                                                 updateModuleValues ("TRANS");
@@ -285,11 +279,9 @@ namespace WelmeBex.Mobile.Applications
 
                         currentRoot = null;
 
-                        // Section 0 is reloaded only after the modal dismissal completes, so the
-                        // list shows the saved changes.
-                        PresentedViewController.DismissViewController(true, delegate {
-                            Root.Reload(Root[0], UITableViewRowAnimation.Automatic);
-                        });
+                        // The list is built again only after the modal dismissal completes, so it
+                        // shows the saved changes.
+                        PresentedViewController.DismissViewController(true, setupUserInterface);
                     };
 
                     UINavigationController navController = new UINavigationController(uiButtonDialogViewController);
@@ -318,7 +310,7 @@ namespace WelmeBex.Mobile.Applications
                     // The index path is read before the element is removed, because after removal
                     // the element no longer has a position.
                     NSIndexPath indexPath = advancedPidElement.GetImmediateIndexPathInSection(Root[0]);
-                    Root[0].Elements.RemoveAt(indexPath.Row);
+                    Root[0].Elements.RemoveAt((int)indexPath.Row);
                     advancedPidElement.GetContainerTableView().DeleteRows(new NSIndexPath[] { indexPath }, UITableViewRowAnimation.Automatic);
 
                     advancedPidElement.GetContainerTableView().EndUpdates();
@@ -466,15 +458,16 @@ namespace WelmeBex.Mobile.Applications
                         break;
                 }
 
-                // Only section 0 is reloaded, since the predefined categories are not changed
-                // here.
-                Root.Reload(Root[0], UITableViewRowAnimation.Automatic);
+                // The list is built again, so it shows the added PID.
+                setupUserInterface();
             };
+
+            PresentViewController(predefinedListView, true, null);
         }
 
         void importPidsFromFile() {
-            // Files are looked up in the app's Personal folder; only .txt and .csv are offered.
-            var directory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            // Files are looked up in the app's Documents folder; only .txt and .csv are offered.
+            var directory = WelmeBex.Utilities.ApplicationPaths.ApplicationDataPath;
             string[] fileArray = IOUtilities.GetFilteredFileList(directory, new string[] { ".txt", ".csv" }, true);
 
             // An empty list stops the import before any picker is built.
@@ -498,6 +491,8 @@ namespace WelmeBex.Mobile.Applications
             importUserPidViewController.ConfirmsCancel = true;
             // The chosen file is handled when the picker closes.
             importUserPidViewController.ViewClosing += HandleImportViewClosing;
+
+            PresentViewController(new UINavigationController(importUserPidViewController), true, null);
         }
 
         /// <summary>
@@ -521,6 +516,10 @@ namespace WelmeBex.Mobile.Applications
                 // The first empty line ends the import, and any lines after it are ignored.
                 if (line.Equals(""))
                     break;
+
+                // The names of the fields that an export writes first are no PID.
+                if (line.Equals(DorsaRioUtilities.USER_DEFINED_PID_METADATA))
+                    continue;
 
                 // The split keeps empty fields, so ",," still counts toward the 14 to 25 field
                 // limit.
@@ -584,6 +583,7 @@ namespace WelmeBex.Mobile.Applications
             });
 
             pidImportViewController.SetToolbarItems(new UIBarButtonItem[] { importPidsButton, selectNoneButton }, false);
+            pidImportViewController.NavigationItem.SetRightBarButtonItem(new UIBarButtonItem(StyledStringElement.SAVE_TEXT, UIBarButtonItemStyle.Plain, HandleSavePidClicked), false);
 
             foreach(AdvancedPidBooleanElement element in pidSection) {
                 element.ValueChanged += (object sender, EventArgs e) =>
@@ -606,22 +606,29 @@ namespace WelmeBex.Mobile.Applications
 
         void HandleMenuButtonClicked (object sender, EventArgs e)
         {
-            createNewPid();
+            UIAlertController menu = UIAlertController.Create("User Defined PIDs", null, UIAlertControllerStyle.ActionSheet);
+            menu.AddAction(UIAlertAction.Create("Add A New PID", UIAlertActionStyle.Default, action => createNewPid()));
+            menu.AddAction(UIAlertAction.Create("Add A Predefined PID", UIAlertActionStyle.Default, action => importPredefinedPid()));
+            menu.AddAction(UIAlertAction.Create("Import PIDs", UIAlertActionStyle.Default, action => importPidsFromFile()));
+            menu.AddAction(UIAlertAction.Create("Export PIDs", UIAlertActionStyle.Default, action => editPid()));
+            menu.AddAction(UIAlertAction.Create("Remove All PIDs", UIAlertActionStyle.Destructive, action => promptRemoveAllPids()));
+            menu.AddAction(UIAlertAction.Create(StyledStringElement.CANCEL_TEXT, UIAlertActionStyle.Cancel, null));
+            PresentViewController(menu, true, null);
         }
 
         void promptRemoveAllPids() {
-            // Button index 1 is "Remove All"; index 0 is Cancel.
+            // Button index 0 is "Remove All" (the destructive button comes first); index 1 is Cancel.
             UIActionSheet askDeletePids = new UIActionSheet ("Are you sure you want to remove all of the user defined PIDs?", null, "Cancel", "Remove All");
 
             askDeletePids.Clicked += delegate(object removePidsSender, UIButtonEventArgs removeDataEventArgs2)
             {
-                if (removeDataEventArgs2.ButtonIndex == 1) {
-                    // PIDs are removed one by one from the full list, and the list is reloaded
+                if (removeDataEventArgs2.ButtonIndex == 0) {
+                    // PIDs are removed one by one from the full list, and the list is built again
                     // once at the end.
                     foreach (AdvancedUserPID advancedUserPid in OBDSession.UnitOfWork.AdvancedUserPidRepository.GetAllAdvancedUserPids()) {
                         OBDSession.UnitOfWork.AdvancedUserPidRepository.RemoveAdvancedUserPid(advancedUserPid, OBDSession.UnitOfWork.AdvancedUserPidRepository.DataProvider);
                     }
-                    Root.Reload(Root[0], UITableViewRowAnimation.Automatic);
+                    setupUserInterface();
                 }
             };
 
@@ -820,9 +827,7 @@ namespace WelmeBex.Mobile.Applications
 
                 currentRoot = null;
 
-                PresentedViewController.DismissViewController(true, delegate {
-                    Root.Reload(Root[0], UITableViewRowAnimation.Automatic);
-                });
+                PresentedViewController.DismissViewController(true, setupUserInterface);
             };
 
             UINavigationController navController = new UINavigationController(editPidViewController);
@@ -844,6 +849,8 @@ namespace WelmeBex.Mobile.Applications
             };
             exportUserPidViewController.ConfirmsCancel = true;
             exportUserPidViewController.ViewClosing += HandleExportViewClosing;
+
+            PresentViewController(new UINavigationController(exportUserPidViewController), true, null);
         }
 
         private void exportToCsvFile (string file)
@@ -882,12 +889,12 @@ namespace WelmeBex.Mobile.Applications
         }
 
         /// <summary>
-        /// Disposes the root only when the args do not ask for it, then reloads section 0 once the
-        /// modal is gone.
+        /// Disposes the root (of an editor, if one was open) only when the args do not ask for it,
+        /// then reloads section 0 once the modal is gone and reads the file chosen.
         /// </summary>
         private void HandleImportViewClosing (object s2, ViewClosingEventArgs e2)
         {
-            if (!e2.DisposeRootElement) {
+            if (!e2.DisposeRootElement && currentRoot != null) {
                 currentRoot.Dispose ();
             }
 
@@ -895,6 +902,8 @@ namespace WelmeBex.Mobile.Applications
 
             PresentedViewController.DismissViewController (true, delegate {
                 Root.Reload (Root [0], UITableViewRowAnimation.Automatic);
+                if (e2.Result)
+                    importFromCsvFile (((ManagedFileSelectorDialogViewController<BasicFileTypeImageFactory>)s2).SelectedFile);
             });
         }
 
@@ -943,6 +952,24 @@ namespace WelmeBex.Mobile.Applications
             public AdvancedUserPID UserPid {
                 get;
                 private set;
+            }
+
+            /// <summary>
+            /// Whether the form is of a stored PID, which can be deleted.
+            /// </summary>
+            public bool CanDelete {
+                get { return UserPid != null; }
+            }
+
+            /// <summary>
+            /// Removes the form's stored PID from the repository.
+            /// </summary>
+            public bool Delete ()
+            {
+                if (!CanDelete)
+                    return false;
+                OBDSession.UnitOfWork.AdvancedUserPidRepository.RemoveAdvancedUserPid (UserPid, OBDSession.UnitOfWork.AdvancedUserPidRepository.DataProvider);
+                return true;
             }
         }
     }
