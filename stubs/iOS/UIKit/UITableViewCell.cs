@@ -93,6 +93,11 @@ namespace UIKit
 		internal UIView AccessoryView { get; set; }
 
 		/// <summary>
+		/// The view behind the cell while it is selected.
+		/// </summary>
+		public UIView SelectedBackgroundView { get; set; }
+
+		/// <summary>
 		/// How the cell looks while selected.
 		/// </summary>
 		public UITableViewCellSelectionStyle SelectionStyle { get; set; }
