@@ -32,6 +32,14 @@ namespace WelmeBex.Resources
 			get { return Localizer.Get(nameof(CancelButton)); }
 		}
 
+		/// <summary>
+		/// Subject of the mail that sends the app's log to support.
+		/// </summary>
+		public static string SupportLogEmailSubject
+		{
+			get { return Localizer.Get(nameof(SupportLogEmailSubject)); }
+		}
+
 		#endregion
 	}
 }

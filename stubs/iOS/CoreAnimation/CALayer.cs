@@ -24,5 +24,10 @@ namespace CoreAnimation
 		/// Radius of the rounded corners.
 		/// </summary>
 		public nfloat CornerRadius { get; set; }
+
+		/// <summary>
+		/// Whether sublayers are clipped to the layer's bounds.
+		/// </summary>
+		public bool MasksToBounds { get; set; }
 	}
 }

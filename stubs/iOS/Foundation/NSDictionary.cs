@@ -31,6 +31,14 @@ namespace Foundation
 		}
 
 		/// <summary>
+		/// The value stored under the key, or null.
+		/// </summary>
+		public NSObject ValueForKey(NSString key)
+		{
+			return this[key];
+		}
+
+		/// <summary>
 		/// The key and value pairs.
 		/// </summary>
 		internal void Add(NSObject key, NSObject value)
@@ -61,6 +69,14 @@ namespace Foundation
 		/// </summary>
 		public NSDictionary()
 		{
+		}
+
+		/// <summary>
+		/// Creates the dictionary of one key and its value.
+		/// </summary>
+		public NSDictionary(TKey key, TValue value)
+		{
+			Add(key, value);
 		}
 
 		/// <summary>

@@ -159,7 +159,9 @@ namespace UIKit
 	public enum UITableViewCellStyle
 	{
 		Default = 0,
-		Value1 = 1
+		Value1 = 1,
+		Value2 = 2,
+		Subtitle = 3
 	}
 
 	/// <summary>

@@ -50,8 +50,8 @@ namespace UIKit
 		}
 
 		/// <summary>
-		/// Forgets the running app: its windows, alerts, timers and queued work, the loaded user defaults
-		/// and the device (IOS_IDIOM is read again). The main thread is given up.
+		/// Forgets the running app: its windows, alerts, timers and queued work, the loaded user defaults,
+		/// its notifications and the device (IOS_IDIOM is read again). The main thread is given up.
 		/// </summary>
 		public static void Reset()
 		{
@@ -60,6 +60,7 @@ namespace UIKit
 			UIApplication.Reset();
 			UIDevice.Reset();
 			NSUserDefaults.ResetStandard();
+			UserNotifications.UNUserNotificationCenter.Reset();
 			lock (modals)
 			{
 				modals.Clear();

@@ -92,6 +92,11 @@ namespace UIKit
 		public UIApplicationState ApplicationState { get; private set; }
 
 		/// <summary>
+		/// The number on the app's icon.
+		/// </summary>
+		public nint ApplicationIconBadgeNumber { get; set; }
+
+		/// <summary>
 		/// The orientation of the status bar (portrait: the stand-in does not rotate).
 		/// </summary>
 		public UIInterfaceOrientation StatusBarOrientation { get; private set; }

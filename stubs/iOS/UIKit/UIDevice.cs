@@ -62,6 +62,14 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Whether the operating system's version is major.minor or later.
+		/// </summary>
+		public bool CheckSystemVersion(int major, int minor)
+		{
+			return new Version(SystemVersion) >= new Version(major, minor);
+		}
+
+		/// <summary>
 		/// Identifies the device to the app's vendor; it stays the same while the app's files are kept (it is
 		/// made on first use and kept in the app's folder).
 		/// </summary>

@@ -12,5 +12,15 @@ namespace UIKit
 		/// The text shown.
 		/// </summary>
 		public string AlertBody { get; set; }
+
+		/// <summary>
+		/// The app's own values sent with the notification.
+		/// </summary>
+		public NSDictionary UserInfo { get; set; }
+
+		/// <summary>
+		/// The number on the app's icon when the notification is delivered.
+		/// </summary>
+		public nint ApplicationIconBadgeNumber { get; set; }
 	}
 }

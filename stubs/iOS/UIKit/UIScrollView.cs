@@ -63,6 +63,16 @@ namespace UIKit
 		public bool AlwaysBounceVertical { get; set; }
 
 		/// <summary>
+		/// Whether the content bounces horizontally even when it fits.
+		/// </summary>
+		public bool AlwaysBounceHorizontal { get; set; }
+
+		/// <summary>
+		/// Whether the content bounces past its edges.
+		/// </summary>
+		public bool Bounces { get; set; }
+
+		/// <summary>
 		/// The pull-to-refresh control.
 		/// </summary>
 		public UIRefreshControl RefreshControl { get; set; }

@@ -185,6 +185,11 @@ namespace UIKit
 		public bool Hidden { get; set; }
 
 		/// <summary>
+		/// Whether the view draws all of its frame (no transparency).
+		/// </summary>
+		public bool Opaque { get; set; }
+
+		/// <summary>
 		/// How the view follows its superview's size (the host lays nothing out).
 		/// </summary>
 		public UIViewAutoresizing AutoresizingMask { get; set; }
@@ -352,6 +357,14 @@ namespace UIKit
 
 		/// <summary>
 		/// Adds a view in front of the others (moving it from its old superview).
+		/// </summary>
+		public void Add(UIView view)
+		{
+			AddSubview(view);
+		}
+
+		/// <summary>
+		/// Adds the view on top of the subviews (taking it from its former superview).
 		/// </summary>
 		public void AddSubview(UIView view)
 		{

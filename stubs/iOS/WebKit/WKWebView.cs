@@ -34,6 +34,26 @@ namespace WebKit
 		internal NSData Data { get; private set; }
 
 		/// <summary>
+		/// The HTML last loaded.
+		/// </summary>
+		internal string Html { get; private set; }
+
+		/// <summary>
+		/// The view that scrolls the content.
+		/// </summary>
+		public UIScrollView ScrollView { get; } = new UIScrollView();
+
+		/// <summary>
+		/// Shows the HTML; relative references resolve against the base URL.
+		/// </summary>
+		public void LoadHtmlString(string htmlString, NSUrl baseUrl)
+		{
+			Html = htmlString;
+			Url = baseUrl;
+			Data = null;
+		}
+
+		/// <summary>
 		/// Loads the URL of the request.
 		/// </summary>
 		public void LoadRequest(NSUrlRequest request)

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using UIKit;
 using WelmeBex.Mobile.Applications;
 using WelmeBex.OBD2;
@@ -24,10 +22,7 @@ namespace WelmeBex.Tests.Preferences
 		public PreferencesViewTests(ITestOutputHelper output)
 		{
 			this.output = output;
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			StartTests.PointAt(((IPEndPoint)probe.LocalEndpoint).Port);
-			probe.Stop();
+			StartTests.PointAtAFreePort();
 		}
 
 		public void Dispose()

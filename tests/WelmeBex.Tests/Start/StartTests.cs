@@ -30,6 +30,14 @@ namespace WelmeBex.Tests.Start
 		/// </summary>
 		public StartTests()
 		{
+			PointAtAFreePort();
+		}
+
+		/// <summary>
+		/// Saves as the adapter's address a port on 127.0.0.1 where nothing listens.
+		/// </summary>
+		internal static void PointAtAFreePort()
+		{
 			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
 			PointAt(((IPEndPoint)probe.LocalEndpoint).Port);

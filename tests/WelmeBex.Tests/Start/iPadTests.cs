@@ -56,6 +56,8 @@ namespace WelmeBex.Tests.Start
 			Host.Execute("tap Trouble Codes");
 			Assert.Contains(Host.Screen(), l => l.EndsWith("[title] Trouble Codes"));
 			Assert.Contains(Host.Screen(), l => l.EndsWith("[row] Home Screen"));
+			Host.Execute("tap Settings");
+			Assert.Contains(Host.Screen(), l => l.EndsWith("[title] Settings"));
 		}
 
 		[Fact]
@@ -114,15 +116,21 @@ namespace WelmeBex.Tests.Start
 		}
 
 		[Fact]
-		public void NotificationsSaysThereAreNone()
+		public void NotificationsListsTheConnectionFailureTheAppPosted()
 		{
 			Host.Launch("AppDelegate");
 			StartTests.CloseConnectionFailure();
 
+			// The failure's notification is scheduled, and delivered a second later.
 			root.PushViewController(new NotificationsView(), false);
 			Host.RunPending();
-
-			Assert.Equal(new[] { "1. [title] Notifications", "2. [back] Back", "3. [row] No notifications" }, Host.Screen());
+			Assert.StartsWith("4. [row] Connection Error - The app could not connect to the adapter: no adapter answers", Host.Screen()[3]);
+			Host.Execute("back");
+			StartTests.CloseConnectionFailure();
+			Host.Execute("wait 1.2");
+			root.PushViewController(new NotificationsView(), false);
+			Host.RunPending();
+			Assert.Equal("3. [header] Delivered", Host.Screen()[2]);
 		}
 	}
 }

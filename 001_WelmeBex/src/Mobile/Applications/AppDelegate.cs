@@ -50,6 +50,8 @@ namespace WelmeBex.Mobile.Applications
 			}
 		}
 
+        private bool wasConnected;
+
         private bool firstActivation = true; // Used to work around Firebase 8.1.0 becoming unstable when activation handler is called immediately at startup
 
 		UIApplicationShortcutItem _launchedShortcutItem;
@@ -58,6 +60,7 @@ namespace WelmeBex.Mobile.Applications
 
 		public override bool FinishedLaunching (UIApplication application, NSDictionary launchOptions)
 		{
+			AnalyticsHelper.Initialize();
 			SetLanguage(new Preferences());
 
 			// The adapter's address and port saved on the communications preferences screen.
@@ -82,6 +85,7 @@ namespace WelmeBex.Mobile.Applications
 			ScanTool.Instance.ConnectionChanged += HandleConnectionChanged;
 			suscribeToInAppPurchaseEvents();
 			addForceTouchQuickActionShortcuts(application);
+			NotificationHelper.RegisterNotificationTypes();
 
 			return true;
 		}
@@ -125,6 +129,10 @@ namespace WelmeBex.Mobile.Applications
         public override void ReceivedLocalNotification(UIApplication application, UILocalNotification notification)
         {
             Global.LogHandler.Log(LogLevels.INFORMATION, "Application received notification: {0}", notification.AlertBody);
+
+            // A vehicle-nearby notification (it carries its beacon region) asks whether to connect.
+            if (notification.UserInfo != null && notification.UserInfo.ValueForKey(AppDelegate.LOCAL_NOTIFICATION_KEY_BEACON) != null)
+                NotificationHelper.HandleReceivedLocalNotification(application, notification, this.viewController);
         }
 
 		public override void HandleAction (UIApplication application, string actionIdentifier, UILocalNotification localNotification, Action completionHandler)
@@ -421,8 +429,13 @@ namespace WelmeBex.Mobile.Applications
 				switch (Global.Connection.State)
 				{
 					case ConnectionStates.DISCONNECTED:
+						// A connection that was made and has ended: the user is told, to connect again.
+						if (this.wasConnected)
+							NotificationHelper.DisplayDisconnectNotification();
+						this.wasConnected = false;
 						break;
 					case ConnectionStates.CONNECTED:
+						this.wasConnected = true;
 						break;
 					default:
 						break;

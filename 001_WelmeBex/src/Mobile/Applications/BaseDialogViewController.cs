@@ -100,6 +100,23 @@ namespace WelmeBex.Mobile.Applications
 		}
 
 		/// <summary>
+		/// The Next button (Next or Done: on to the next page of a series, or the end), below the dialog; created on
+		/// first use.
+		/// </summary>
+		public UIButton NextButton
+		{
+			get { return nextButton ?? (nextButton = addFooterButton(Localizer.S("Next"))); }
+		}
+
+		/// <summary>
+		/// The Cancel button, below the dialog; created on first use.
+		/// </summary>
+		public UIButton CancelButton
+		{
+			get { return cancelButton ?? (cancelButton = addFooterButton(DynamicText.Cancel)); }
+		}
+
+		/// <summary>
 		/// The vehicle the screen shows; unless one is set, the vehicle the scan tool is connected to when the
 		/// screen first asks (the screen keeps it, so it unsubscribes from the vehicle it subscribed to).
 		/// </summary>
@@ -139,6 +156,8 @@ namespace WelmeBex.Mobile.Applications
 
 		private UIButton doneButton;
 		private UIButton secondButton;
+		private UIButton nextButton;
+		private UIButton cancelButton;
 		private Vehicle vehicle;
 
 		private UIButton addFooterButton(string title)

@@ -1,6 +1,5 @@
 using System;
 
-using BTProgressHUD;
 using MonoTouch.Dialog;
 using WelmeBex.Mobile.Applications;
 using UIKit;
@@ -52,7 +51,7 @@ namespace WelmeBex.Mobile.Applications
 
             DismissViewController(true, null);
 
-            OnViewClosing();
+            NotifyViewClosing();
         }
 
         #endregion

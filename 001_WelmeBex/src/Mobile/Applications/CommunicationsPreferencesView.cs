@@ -43,6 +43,31 @@ namespace WelmeBex.Mobile.Applications
         {
             Root = new BaseRootElement(Title);
         }
+
+        /// <summary>
+        /// A switch row that stores its preference each time it is turned.
+        /// </summary>
+        protected BooleanElement CreatePreferenceElement(string caption, bool value, Action<bool> store)
+        {
+            BooleanElement element = new BooleanElement(caption, value);
+            element.ValueChanged += (sender, e) => StorePreference(() => store(element.Value));
+            return element;
+        }
+
+        /// <summary>
+        /// Stores a preference; one whose key is not known (null) cannot be stored, and the user is told why.
+        /// </summary>
+        protected void StorePreference(Action store)
+        {
+            try
+            {
+                store();
+            }
+            catch (ArgumentNullException ex)
+            {
+                DialogHelper.Instance.ShowNotification("Preference Not Saved", ex.Message, "OK");
+            }
+        }
     }
 
     public class CommunicationsPreferencesView : BasePreferencesView
@@ -164,8 +189,42 @@ namespace WelmeBex.Mobile.Applications
         {
         }
 
+        private RadioGroup autoDetectRadioGroup;
+
+        /// <summary>
+        /// Whether the vehicle's manufacturer support is looked for as it connects, and the switches of the general
+        /// preferences, each stored as it is turned (they start off: nothing stored can be read under their keys).
+        /// </summary>
+        public override void ViewDidLoad()
+        {
+            base.ViewDidLoad();
+
+            GeneralPreferences general = Preferences.Current.General;
+            autoDetectRadioGroup = new RadioGroup((int)general.AutoDetect);
+
+            Root = new RootElement(Title, autoDetectRadioGroup)
+            {
+                new Section("Auto Detect")
+                {
+                    new RadioElement(AutoDetectPreferences.Never.ToString()),
+                    new RadioElement(AutoDetectPreferences.Always.ToString()),
+                },
+                new Section()
+                {
+                    CreatePreferenceElement("Show Tips", false, v => general.ShowTipsEnabled = v),
+                    CreatePreferenceElement("Keep Screen On", false, v => general.KeepScreenOn = v),
+                    CreatePreferenceElement("Start On Dashboard Page", false, v => general.StartOnDashboardPage = v),
+                    CreatePreferenceElement("Hide Status Bar", false, v => general.HideStatusBar = v),
+                    CreatePreferenceElement("Hide Communication Errors", false, v => general.DoNotShowCommunicationErrorsDialog = v),
+                    CreatePreferenceElement("Debug Log", false, v => general.DebugEnabled = v),
+                },
+            };
+        }
+
         public override void SavePreferences()
         {
+            Preferences.Current.General.AutoDetect = (AutoDetectPreferences)autoDetectRadioGroup.Selected;
+
             Preferences.Save();
         }
     }
@@ -175,6 +234,18 @@ namespace WelmeBex.Mobile.Applications
         public AdvancedPreferencesView()
             : base()
         {
+        }
+
+        /// <summary>
+        /// The switch of J1850 safe mode on Wi-Fi interfaces (off: nothing stored can be read under its key).
+        /// </summary>
+        public override void ViewDidLoad()
+        {
+            base.ViewDidLoad();
+
+            BooleanElement disableJ1850SafeModeElement = new BooleanElement("Disable J1850 Safe Mode", false);
+            disableJ1850SafeModeElement.ValueChanged += DisableJ1850SafeModeElement_ValueChanged;
+            Root.Add(new Section() { disableJ1850SafeModeElement });
         }
 
         public override void ViewDidAppear(bool animated)
@@ -189,6 +260,7 @@ namespace WelmeBex.Mobile.Applications
 
         private void DisableJ1850SafeModeElement_ValueChanged(object sender, EventArgs e)
         {
+            StorePreference(() => Preferences.Current.General.DisableJ1850SafeMode = ((BooleanElement)sender).Value);
         }
     }
 }

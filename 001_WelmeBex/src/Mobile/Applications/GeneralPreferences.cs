@@ -358,6 +358,7 @@ namespace WelmeBex.Mobile.Applications {
 		/// </summary>
 		internal AutoDetectPreferences AutoDetect {
 			get { return EnumUtilities.ParseEnum(ConfigurationManager.Storage.GetValueOrDefault<string>(AutoDetectKey, null), AutoDetectPreferences.Never); }
+			set { StoreValue(AutoDetectKey, value.ToString(), i => AutoDetect = EnumUtilities.ParseEnum(i, AutoDetectPreferences.Never)); }
 		}
 
 		/// <summary>

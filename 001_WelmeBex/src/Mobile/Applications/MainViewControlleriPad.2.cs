@@ -167,6 +167,14 @@ namespace WelmeBex.Mobile.Applications
                         {
                             CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
                         },
+                        new HighlightStyledImageStringElement("Settings", "ButtonSettings", ()=>
+                            {
+                                setActiveController(new UIRootedNavigationController(new
+                                    SettingsViewController()));
+                            })
+                        {
+                            CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
+                        },
                         new HighlightStyledImageStringElement("Gauge Designer", "gearWheel2", ()=>
                             {
                                 setActiveController(new UIRootedNavigationController(new

@@ -8,7 +8,6 @@ using WelmeBex.Mobile.Applications.Components;
 using WelmeBex.Utilities;
 using System.IO;
 using WelmeBex.OBD2;
-using WelmeBex.Mobile.Basecode.ViewControllers;
 using WelmeBex.Beacons.Core;
 using WelmeBex.Mobile.Resources;
 

@@ -131,5 +131,17 @@ namespace WelmeBex.Mobile.Applications
 		}
 
 		#endregion
+
+		#region Internal methods
+
+		/// <summary>
+		/// The text of the key.
+		/// </summary>
+		internal static string Get(string key)
+		{
+			return Localizer.Get(key);
+		}
+
+		#endregion
 	}
 }

@@ -2,7 +2,6 @@ using System;
 using Foundation;
 using UIKit;
 using MonoTouch.Dialog;
-using WelmeBex.Resources.Images;
 using WelmeBex.Resources;
 
 namespace WelmeBex.Mobile.Applications

@@ -7,11 +7,10 @@ using WelmeBex.Utilities.Logging;
 using WelmeBex.Utilities;
 using WelmeBex.Utilities.VehicleManagement;
 using WelmeBex.OBD2;
-using WelmeBex.OBD2.StandardProtocol;
 
 namespace WelmeBex.Mobile.Applications
 {
-    public static class TableViewUtilities
+    public static partial class TableViewUtilities
     {
         /// <summary>
         /// A searchable dialog shown modally with a Done button that dismisses it.

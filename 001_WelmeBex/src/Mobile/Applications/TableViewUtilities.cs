@@ -9,7 +9,7 @@ namespace WelmeBex.Mobile.Applications
     /// <summary>
     /// Shared table layout and styling helpers.
     /// </summary>
-    public static class TableViewUtilities
+    public static partial class TableViewUtilities
     {
         /// <summary>
         /// The background of the rows that stand for an empty list (and of the action rows below a list).

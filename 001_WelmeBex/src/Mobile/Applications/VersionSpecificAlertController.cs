@@ -1,6 +1,5 @@
 using System;
 using CoreGraphics;
-using WelmeBex.Mobile.Utilities;
 using UIKit;
 using WebKit;
 

@@ -234,6 +234,94 @@ namespace WelmeBex.Mobile.Resources
 			get { return Localizer.Get(nameof(TemperaturePIDUnit)); }
 		}
 
+		/// <summary>
+		/// Title of a button that connects to the adapter.
+		/// </summary>
+		public static string Generic_Connect
+		{
+			get { return Localizer.Get(nameof(Generic_Connect)); }
+		}
+
+		/// <summary>
+		/// Title of a button that tries to connect again.
+		/// </summary>
+		public static string Generic_Retry
+		{
+			get { return Localizer.Get(nameof(Generic_Retry)); }
+		}
+
+		/// <summary>
+		/// Title of a button that declines a connection prompt.
+		/// </summary>
+		public static string WarningDialog_Cancel
+		{
+			get { return Localizer.Get(nameof(WarningDialog_Cancel)); }
+		}
+
+		/// <summary>
+		/// Title of the prompt to connect to the vehicle near ({0}).
+		/// </summary>
+		public static string NotificationHelper_ShowConnectionPopup
+		{
+			get { return Localizer.Get(nameof(NotificationHelper_ShowConnectionPopup)); }
+		}
+
+		/// <summary>
+		/// Message that the app connects to the vehicle near ({0}) when it is opened.
+		/// </summary>
+		public static string NotificationHelper_ShowBTClassicApp
+		{
+			get { return Localizer.Get(nameof(NotificationHelper_ShowBTClassicApp)); }
+		}
+
+		/// <summary>
+		/// Title of the notification that a vehicle ({0}) is near.
+		/// </summary>
+		public static string NotificationHelper_ShowConnectionText
+		{
+			get { return Localizer.Get(nameof(NotificationHelper_ShowConnectionText)); }
+		}
+
+		/// <summary>
+		/// Title of the notification that the connection to the adapter ended.
+		/// </summary>
+		public static string NotificationHelper_LostConnectionTitle
+		{
+			get { return Localizer.Get(nameof(NotificationHelper_LostConnectionTitle)); }
+		}
+
+		/// <summary>
+		/// Text of the notification that the connection ended, over Bluetooth.
+		/// </summary>
+		public static string NotificationHelper_LostConnectionText_Nearby
+		{
+			get { return Localizer.Get(nameof(NotificationHelper_LostConnectionText_Nearby)); }
+		}
+
+		/// <summary>
+		/// Text of the notification that the connection ended, with the paired vehicles ({0}).
+		/// </summary>
+		public static string NotificationHelper_LostConnectionText
+		{
+			get { return Localizer.Get(nameof(NotificationHelper_LostConnectionText)); }
+		}
+
+		/// <summary>
+		/// Title of the notification that a connection failed.
+		/// </summary>
+		public static string ConnectViewController_ConnectionError_Title
+		{
+			get { return Localizer.Get(nameof(ConnectViewController_ConnectionError_Title)); }
+		}
+
+		/// <summary>
+		/// Text of the notification of a connection that failed without a message.
+		/// </summary>
+		public static string ConnectViewController_ConnectionError_UnknownError
+		{
+			get { return Localizer.Get(nameof(ConnectViewController_ConnectionError_UnknownError)); }
+		}
+
 		#endregion
 	}
 }

@@ -98,11 +98,15 @@ namespace WelmeBex.OBD2.Connection
 			CommunicationProtocol protocol = scanTool.CommunicationSettings.Protocol;
 			scanTool.BeginConnect(!protocol.IsSpecific(), (connected, error) =>
 			{
-				// A failed attempt (not one the user stopped) tells the user why, as the connect dialogs do.
+				// A failed attempt (not one the user stopped) tells the user why, as the connect dialogs do, and posts a
+				// notification of it.
 				ConnectionFailureReason reason = ConnectionFailureReasonExtensions.FromException(error);
 				if (!connected && reason != ConnectionFailureReason.Canceled)
+				{
+					NotificationHelper.DisplayConnectionFailureNotification(CommonUITasks.ConnectionFailureMessage(reason));
 					UIApplication.SharedApplication.BeginInvokeOnMainThread(() =>
 						new UIAlertView(Localizations.Current.ScanToolDialogTitleBluetoothError, CommonUITasks.ConnectionFailureMessage(reason), null, Localizer.S("OK")).Show());
+				}
 			}, null);
 		}
 

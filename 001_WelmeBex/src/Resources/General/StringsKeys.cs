@@ -53,6 +53,46 @@ namespace WelmeBex.Resources.General
 		/// </summary>
 		public const string General_OK = nameof(General_OK);
 
+		/// <summary>
+		/// Name of the preferences in a settings export.
+		/// </summary>
+		public const string SettingsPreferences = nameof(SettingsPreferences);
+
+		/// <summary>
+		/// Name of the graph settings in a settings export.
+		/// </summary>
+		public const string Graphing = nameof(Graphing);
+
+		/// <summary>
+		/// Name of the logging settings in a settings export.
+		/// </summary>
+		public const string SettingsLogging = nameof(SettingsLogging);
+
+		/// <summary>
+		/// Name of the user-defined PIDs in a settings export.
+		/// </summary>
+		public const string SettingsUserDefinedPidsTitle = nameof(SettingsUserDefinedPidsTitle);
+
+		/// <summary>
+		/// Name of the saved vehicles in a settings export.
+		/// </summary>
+		public const string SettingsVehicleDatabaseTitle = nameof(SettingsVehicleDatabaseTitle);
+
+		/// <summary>
+		/// Name of the trip statistics in a settings export.
+		/// </summary>
+		public const string TripStatistics = nameof(TripStatistics);
+
+		/// <summary>
+		/// Name of the dashboards in a settings export.
+		/// </summary>
+		public const string SettingsDashboardsTitle = nameof(SettingsDashboardsTitle);
+
+		/// <summary>
+		/// Name of all the settings of a settings export together.
+		/// </summary>
+		public const string General_Everything = nameof(General_Everything);
+
 		#endregion
 	}
 }

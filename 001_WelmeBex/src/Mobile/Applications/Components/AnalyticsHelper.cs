@@ -1,8 +1,8 @@
 using System;
+using System.Collections.Generic;
 using WelmeBex.OBD2;
 using WelmeBex.Resources;
 using System.Runtime.CompilerServices;
-using WelmeBex.Utilities.Context;
 using WelmeBex.Utilities;
 using WelmeBex.Utilities.VehicleManagement;
 
@@ -108,7 +108,8 @@ namespace WelmeBex.Mobile.Applications.Components
                             severity = "High";
                             break;
                     }
-                    string vehiclePart = vehicle.Make + vehicle.Model;
+                    string vehiclePart = vehicle.Make + vehicle.BaseModel;
+                    GoogleAnalyticsHelper.SendEvent("trouble_code", new Dictionary<string, string> { { "type", type }, { "severity", severity }, { "vehicle", vehiclePart } });
                 }
             });
         }
@@ -118,7 +119,7 @@ namespace WelmeBex.Mobile.Applications.Components
         {
             PerformActionIfCollectingEnabled(() =>
             {
-                var pidManager = PIDsManager.SharedPIDsManager;
+                var pidManager = PIDs.Instance;
             });
         }
 
@@ -127,7 +128,7 @@ namespace WelmeBex.Mobile.Applications.Components
         {
             PerformActionIfCollectingEnabled(() =>
             {
-  
+                GoogleAnalyticsHelper.Initialize();
             }, forceAction: true);
         }
 
@@ -139,6 +140,17 @@ namespace WelmeBex.Mobile.Applications.Components
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetScreenName(string screenName)
         {
+            PerformActionIfCollectingEnabled(() => GoogleAnalyticsHelper.SetScreenName(screenName));
+        }
+
+        /// <summary>
+        /// Runs the action (which sends to the analytics service) only while analytics are collected, unless
+        /// forced.
+        /// </summary>
+        private static void PerformActionIfCollectingEnabled(Action action, bool forceAction = false)
+        {
+            if (forceAction || ShouldCollectAnalytics)
+                action();
         }
     }
 }

@@ -1,25 +1,12 @@
 using WelmeBex.Shared.InAppPurchasing;
 using WelmeBex.Utilities.Logging;
 using WelmeBex.Utilities.TripManagement;
-using WelmeBex.WebServices.iOS.TripStatisticsService;
-using WelmeBex.WebServices.iOS.VehicleDatabaseService;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using WelmeBex.Utilities;
-using WelmeBex.WebServices.iOS.DiagnosticService;
 using WelmeBex.Resources.General;
-using WelmeBex.WebServices.iOS.DataService;
-using WelmeBex.Mobile.Applications.ObdInterfaces;
-using WelmeBex.Mobile.Applications.ViewControllers;
-using WelmeBex.WebServices.iOS;
-using WelmeBex.Utilities.Graphing;
-using WelmeBex.Utilities.Utilities;
-using WelmeBex.Mobile.iOS.Utilities;
-using WelmeBex.Mobile.Applications.Components.Graphing;
-using WelmeBex.Utilities.Custom;
-using WelmeBex.Shared.Conversion;
 
 namespace WelmeBex.Mobile.Applications.Components
 {
@@ -110,8 +97,8 @@ namespace WelmeBex.Mobile.Applications.Components
 
     internal class FileNamePath
     {
-        internal string Name { set; private get; }
+        internal string Name { set; get; }
 
-        internal string Path { set; private get; }
+        internal string Path { set; get; }
     }
 }

@@ -1,25 +1,10 @@
 using Foundation;
-using WelmeBex.Mobile.Applications.Components.Graphing;
-using WelmeBex.Mobile.Applications.ObdInterfaces;
-using WelmeBex.Mobile.Applications.ViewControllers;
-using WelmeBex.Mobile.Applications.ViewControllers.DashboardManagement;
-using WelmeBex.Mobile.Applications.ViewControllers.Graphing.GraphSelection;
-using WelmeBex.Mobile.Applications.ViewControllers.Graphing.OnlineSensors;
-using WelmeBex.Mobile.Applications.ViewControllers.InAppPurchase;
-using WelmeBex.Mobile.Applications.ViewControllers.LinkedDevices;
-using WelmeBex.Mobile.Applications.ViewControllers.Logging;
-using WelmeBex.Mobile.Applications.ViewControllers.TripManagement;
-using WelmeBex.Mobile.Applications.ViewControllers.VehicleDatabase;
-using WelmeBex.Mobile.Applications.ViewControllers.VehicleProfiles;
-using WelmeBex.Mobile.iOS.Utilities;
 using WelmeBex.OBD2;
 using WelmeBex.Resources.General;
 using WelmeBex.Shared.InAppPurchasing;
 using WelmeBex.Utilities;
-using WelmeBex.Utilities.Graphing;
 using WelmeBex.Utilities.Logging;
 using WelmeBex.Utilities.TripManagement;
-using WelmeBex.Utilities.Utilities;
 using System;
 
 namespace WelmeBex.Mobile.Applications.Components

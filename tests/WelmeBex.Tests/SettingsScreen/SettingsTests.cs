@@ -1,0 +1,153 @@
+using System;
+using System.IO;
+using System.Linq;
+using UIKit;
+using WelmeBex.Mobile.Applications;
+using WelmeBex.OBD2;
+using WelmeBex.Tests.Start;
+using WelmeBex.Utilities;
+using Xunit;
+
+namespace WelmeBex.Tests.SettingsScreen
+{
+	/// <summary>
+	/// The settings screen (a row of the iPad menu, see iPadTests), opened over the app as launched, and its rows: the
+	/// preferences, the export and import of the settings, the support mail; the General and Advanced preferences; the
+	/// analytics of the screens.
+	/// </summary>
+	[Collection("Host")]
+	public class SettingsTests : IDisposable
+	{
+		public SettingsTests()
+		{
+			StartTests.PointAtAFreePort();
+		}
+
+		public void Dispose()
+		{
+			ScanTool.Instance.Disconnect();
+			Host.Reset();
+		}
+
+		private static void open()
+		{
+			Host.Launch("AppDelegate");
+			StartTests.CloseConnectionFailure();
+			((UINavigationController)UIApplication.SharedApplication.KeyWindow.RootViewController).PushViewController(new SettingsViewController(), false);
+			Host.RunPending();
+		}
+
+		[Fact]
+		public void SettingsScreenShowsItsRowsAndTheMenuOffersTheExportAndImport()
+		{
+			open();
+			Assert.Equal(new[] { "1. [title] Settings", "2. [bar] <image Menu>", "3. [row] Preferences", "4. [row] Export Settings", "5. [row] Import Settings", "6. [row] Email Support" }, Host.Screen());
+
+			Host.Execute("tap Preferences");
+			Assert.Equal("1. [title] Preferences", Host.Screen()[0]);
+			Host.Execute("back");
+			Host.Execute("tap <image Menu>");
+			Assert.Equal(new[] { "1. [sheet] Settings", "2. [action] Cancel", "3. [action] Export Settings", "4. [action] Import Settings" }, Host.Screen());
+			Host.Execute("tap Cancel");
+		}
+
+		[Fact]
+		public void SupportMailReachesTheComposerWithTheAppLogAttached()
+		{
+			open();
+			Global.LogHandler.Log(LogLevels.INFORMATION, "Support mail test");
+			Host.Execute("tap Email Support");
+			Host.Execute("wait 0.6");
+			Assert.Equal("1. [title] New Message", Host.Screen()[0]);
+			Assert.Equal("4. [label] To: support@vehicle-diagnostics.example", Host.Screen()[3]);
+			Assert.Equal("5. [label] Subject: Support Log", Host.Screen()[4]);
+			Assert.Matches(@"^6\. \[label\] Attachments: iPhone-iOS17\.0\|WelmeBex [\d.]+_[\d-]+_[\d.]+\.log \(\d+ bytes\)$", Host.Screen()[5]);
+			Assert.False(File.Exists(ErrorLogSupportWriter.SupportLogPath));
+
+			Host.Execute("tap Send");
+			Assert.NotNull(StartTests.Line(@"\[title\] Settings"));
+			string sent = Directory.GetDirectories(MessageUI.MFMailComposeViewController.SentMailFolder).OrderBy(d => d).Last();
+			Assert.Contains("Subject: Support Log", File.ReadAllText(Path.Combine(sent, "mail.txt")));
+			Assert.Contains("Support mail test", File.ReadAllText(Directory.GetFiles(sent, "*.log").Single()));
+		}
+
+		[Fact]
+		public void SettingsZipExportsAndImportsTheGraphSettingsButNotThePreferencesWhoseFileNameIsHidden()
+		{
+			open();
+			string graphs = Path.Combine(ApplicationPaths.ApplicationDataPath, "GraphConfiguration.xml");
+			Directory.CreateDirectory(ApplicationPaths.ApplicationDataPath);
+			File.WriteAllText(graphs, "<graphs />");
+			string[] before = Directory.GetFiles(ApplicationPaths.ApplicationDataPath);
+
+			Host.Execute("tap Export Settings");
+			Host.Execute("tap Export");
+			Assert.Equal(new[] { "1. [alert] Export Failed", "2. [message] Value cannot be null. (Parameter 'path2')", "3. [action] OK" }, Host.Screen());
+			Host.Execute("tap OK");
+
+			Host.Execute("tap Export Settings");
+			Host.Execute("tap Preferences: on");
+			Host.Execute("tap Export");
+			Assert.StartsWith("2. [message] The settings were saved to Settings_", Host.Screen()[1]);
+			Host.Execute("tap OK");
+			string zip = Directory.GetFiles(ApplicationPaths.ApplicationDataPath).Except(before).Single();
+			Assert.Equal(string.Empty, Path.GetExtension(zip));
+
+			// The import lists the files with the settings zip extension: with it hidden, every file.
+			File.WriteAllText(graphs, "<changed />");
+			Host.Execute("tap Import Settings");
+			Assert.Contains(Host.Screen(), l => l.EndsWith("[row] GraphConfiguration.xml"));
+			Host.Execute("tap " + Path.GetFileName(zip));
+			Host.Execute("tap Done");
+			Host.Execute("tap Preferences: on");
+			Host.Execute("tap Import");
+			Assert.Equal("1. [alert] Settings Imported", Host.Screen()[0]);
+			Assert.StartsWith("2. [message] Graphing", Host.Screen()[1]);
+			Host.Execute("tap OK");
+			Assert.Equal("<graphs />", File.ReadAllText(graphs));
+
+			File.Delete(zip);
+			File.Delete(graphs);
+		}
+
+		[Fact]
+		public void GeneralKeepsTheAutoDetectChoiceAndTellsThatPreferencesWithHiddenKeysAreNotKept()
+		{
+			open();
+			try
+			{
+				Host.Execute("tap Preferences");
+				Host.Execute("tap Action");
+				Host.Execute("tap General");
+				Host.Execute("tap Always");
+				Host.Execute("tap Show Tips");
+				Assert.Equal(new[] { "1. [alert] Preference Not Saved", "2. [message] Value cannot be null. (Parameter 'key')", "3. [action] OK" }, Host.Screen());
+				Host.Execute("tap OK");
+				Host.Execute("back");
+				// What a new process of the app reads: the preferences file as written.
+				Assert.Equal("Always", new PreferenceStore(PreferenceStore.Shared.FilePath).GetValueOrDefault<string>("General.AutoDetect", null));
+
+				Host.Execute("tap Action");
+				Host.Execute("tap Advanced");
+				Host.Execute("tap Disable J1850 Safe Mode");
+				Assert.Equal("1. [alert] Preference Not Saved", Host.Screen()[0]);
+				Host.Execute("tap OK");
+			}
+			finally
+			{
+				PreferenceStore.Shared.Set<string>("General.AutoDetect", null);
+			}
+		}
+
+		[Fact]
+		public void AnalyticsAreConfiguredAtLaunchAndTheSettingsScreenSendsNothingWhileCollectionIsOff()
+		{
+			int sent = Firebase.Analytics.Analytics.Events.Count;
+			open();
+
+			Assert.True(Firebase.Core.App.IsConfigured);
+			Assert.NotNull(StartTests.Line(@"\[title\] Settings"));
+			Assert.Equal(sent, Firebase.Analytics.Analytics.Events.Count);
+		}
+	}
+}
