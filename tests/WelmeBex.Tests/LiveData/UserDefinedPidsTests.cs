@@ -38,10 +38,10 @@ namespace WelmeBex.Tests.LiveData
 		}
 
 		/// <summary>
-		/// Launches the app connected to the adapter stand-in (or, without one, where nothing answers) and pushes the
-		/// screen on the home screen's navigation controller.
+		/// Launches the app connected to the adapter stand-in (or, without one, where nothing answers) and opens the
+		/// settings screen's row.
 		/// </summary>
-		private void Open(UIViewController screen, bool connected)
+		private void Open(string row, bool connected)
 		{
 			this.adapter = connected ? AdapterServer.Start(0) : null;
 			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -54,8 +54,9 @@ namespace WelmeBex.Tests.LiveData
 			else
 				StartTests.CloseConnectionFailure();
 			StartTests.CloseVehicleSheets();
-			((UINavigationController)UIApplication.SharedApplication.KeyWindow.RootViewController).PushViewController(screen, false);
+			((UINavigationController)UIApplication.SharedApplication.KeyWindow.RootViewController).PushViewController(new SettingsViewController(), false);
 			Host.RunPending();
+			Host.Execute("tap " + row);
 		}
 
 		private static string WaitFor(string pattern)
@@ -91,7 +92,7 @@ namespace WelmeBex.Tests.LiveData
 		[Fact]
 		public void SupportedPidsListsThePidsTheCarReportsOrWhyThereAreNone()
 		{
-			Open(new SupportedPIDsViewer(), true);
+			Open("Supported PIDs", true);
 			Host.Execute("tap " + WaitFor(@"\[row\] Current Data \(Service 01\) >").Split('.')[0]);
 			Host.Execute("tap ECU");
 
@@ -100,7 +101,7 @@ namespace WelmeBex.Tests.LiveData
 			Assert.Null(StartTests.Line(@"\[row\] 0100 .*"));
 
 			Dispose();
-			Open(new SupportedPIDsViewer(), false);
+			Open("Supported PIDs", false);
 			Host.Execute("tap " + WaitFor(@"\[row\] Current Data \(Service 01\) >").Split('.')[0]);
 			Host.Execute("tap Vehicle");
 			Assert.NotNull(StartTests.Line(@"\[row\] None - The vehicle is not connected\."));
@@ -109,7 +110,7 @@ namespace WelmeBex.Tests.LiveData
 		[Fact]
 		public void AddRefusesAnEmptyNameAndABadFormulaTestsThePidOnTheCarAndSavesIt()
 		{
-			Open(new UserDefinedPidsView(), true);
+			Open("User Defined PIDs", true);
 			Menu("Add A New PID");
 			Host.Execute("tap Save");
 			Assert.Equal("2. [message] Enter the name of the PID.", Host.Screen()[1]);
@@ -138,7 +139,7 @@ namespace WelmeBex.Tests.LiveData
 		public void EditSavesTheChangesOfTheStoredPidAndCancelKeepsIt()
 		{
 			this.repository.AddAdvancedUserPid(new AdvancedUserPID("Boost", "g", 1, "0", "255", "B1", "7E0", "0B", "kPa", "OBD", "Manifold", true), this.repository.DataProvider);
-			Open(new UserDefinedPidsView(), false);
+			Open("User Defined PIDs", false);
 
 			Host.Execute("tap Edit");
 			Type("Name", "Manifold pressure");
@@ -164,7 +165,7 @@ namespace WelmeBex.Tests.LiveData
 		public void APredefinedPidIsAddedItsSwitchIsKeptAndDeleteRemovesARow()
 		{
 			this.repository.AddAdvancedUserPid(new AdvancedUserPID("Boost", "g", 1, "0", "255", "B1", "7E0", "0B", "kPa", "OBD", "Manifold", true), this.repository.DataProvider);
-			Open(new UserDefinedPidsView(), false);
+			Open("User Defined PIDs", false);
 
 			Menu("Add A Predefined PID");
 			Host.Execute("tap ABS Brake Pressure");
@@ -181,7 +182,7 @@ namespace WelmeBex.Tests.LiveData
 		public void ExportedPidsAreImportedBackFromTheFileAfterRemoveAll()
 		{
 			this.repository.AddAdvancedUserPid(new AdvancedUserPID("Boost", "g", 1, "0", "255", "B1 - 100", "7E0", "0B", "kPa", "OBD", "Manifold, absolute", true), this.repository.DataProvider);
-			Open(new UserDefinedPidsView(), false);
+			Open("User Defined PIDs", false);
 
 			Menu("Export PIDs");
 			Type("New File", "exported");
