@@ -7,7 +7,7 @@ using System.Threading;
 
 namespace ObdAdapter
 {
-	/// <summary>Starts the adapter: <c>dotnet run --project stubs/ObdAdapter -- [port]</c> (default 35000).</summary>
+	/// <summary>Starts the adapter: <c>dotnet run --project stubs/ObdAdapter -- [port] [vin]</c> (default 35000).</summary>
 	public static class Program
 	{
 		/// <summary>The port used when none is given.</summary>
@@ -20,15 +20,18 @@ namespace ObdAdapter
 		public static int Main(string[] args)
 		{
 			int port = DefaultPort;
-			if (args.Length > 0 && (!int.TryParse(args[0], NumberStyles.None, CultureInfo.InvariantCulture, out port) || port > 65535))
+			if (args.Length > 2 || (args.Length > 0 && (!int.TryParse(args[0], NumberStyles.None, CultureInfo.InvariantCulture, out port) || port > 65535))
+				|| (args.Length > 1 && args[1].Length != 17))
 			{
-				Console.Error.WriteLine("usage: ObdAdapter [port]   (default " + DefaultPort + ", 0 picks a free port)");
+				Console.Error.WriteLine("usage: ObdAdapter [port] [vin]   (default " + DefaultPort + ", 0 picks a free port; the car's VIN has 17 characters)");
 				return 2;
 			}
 
 			using (ManualResetEventSlim stop = new ManualResetEventSlim())
 			using (AdapterServer server = AdapterServer.Start(port))
 			{
+				if (args.Length > 1)
+					server.Car.Vin = args[1];
 				Console.CancelKeyPress += (sender, e) =>
 				{
 					e.Cancel = true;

@@ -1,4 +1,4 @@
-// Part of the stand-in of the adapter registration web service: the command-line start.
+// Part of the stand-in of the vendor's web services (adapter registration, vehicle reports): the command-line start.
 using System;
 using System.Globalization;
 using System.IO;
@@ -13,8 +13,8 @@ namespace RegistrationService
 		public const int DefaultPort = 8090;
 
 		/// <summary>
-		/// Listens on 127.0.0.1 until Ctrl+C or the end of standard input; prints each registration taken, and
-		/// appends it to the file when one is given.
+		/// Listens on 127.0.0.1 until Ctrl+C or the end of standard input; prints each registration and vehicle report
+		/// taken, and appends it to the file when one is given.
 		/// </summary>
 		public static int Main(string[] args)
 		{
@@ -48,7 +48,7 @@ namespace RegistrationService
 				});
 				input.IsBackground = true;
 				input.Start();
-				Console.WriteLine("RegistrationService: registration service stand-in at " + server.Address + " (PUT " + RegistrationServer.MethodPath + "; Ctrl+C or end of input stops it)");
+				Console.WriteLine("RegistrationService: registration and vehicle reporting service stand-in at " + server.Address + " (PUT " + RegistrationServer.MethodPath + ", " + RegistrationServer.ReportPath + "; Ctrl+C or end of input stops it)");
 				stop.Wait();
 			}
 			return 0;

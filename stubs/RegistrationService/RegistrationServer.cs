@@ -1,6 +1,7 @@
-// Part of the stand-in of the adapter registration web service: the HTTP server on 127.0.0.1 that takes the registrations.
+// Part of the stand-in of the vendor's web services (adapter registration, vehicle reports): the HTTP server on 127.0.0.1 that takes them.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Globalization;
 using System.IO;
 using System.Net;
@@ -11,13 +12,15 @@ using System.Threading.Tasks;
 using System.Xml;
 using System.Xml.Serialization;
 using WelmeBex.WebServices.OBDLink;
+using WelmeBex.WebServices.VehicleReportingv2;
 
 namespace RegistrationService
 {
 	/// <summary>
-	/// A registration service on 127.0.0.1: a PUT of an adapter registration (XML of an
-	/// <see cref="OBDLinkiOSRegistration"/>) to <see cref="MethodPath"/> is kept and answered 200; a body that is
-	/// not such a registration gets 400, another path 404, another method 405. One request per connection.
+	/// A registration and vehicle reporting service on 127.0.0.1: a PUT of an adapter registration (XML of an
+	/// <see cref="OBDLinkiOSRegistration"/>) to <see cref="MethodPath"/>, or of a vehicle report (XML of a
+	/// <see cref="VehicleReport"/>) to <see cref="ReportPath"/>, is kept and answered 200; a body that is not what
+	/// the path takes gets 400, another path 404, another method 405. One request per connection.
 	/// </summary>
 	public sealed class RegistrationServer : IDisposable
 	{
@@ -26,17 +29,22 @@ namespace RegistrationService
 		/// <summary>The path of the register method.</summary>
 		public const string MethodPath = "/" + nameof(IOBDLinkRegistrationService.RegisterDeviceiOS);
 
+		/// <summary>The path of the vehicle report method.</summary>
+		public const string ReportPath = "/" + nameof(VehicleReport);
+
 		const int MaxHeaderLength = 8192;
 		const int MaxBodyLength = 65536;
 		const int ReadTimeoutMilliseconds = 5000;
 
 		static readonly XmlSerializer serializer = new XmlSerializer(typeof(OBDLinkiOSRegistration));
+		static readonly XmlSerializer reportSerializer = new XmlSerializer(typeof(VehicleReport));
 
 		readonly TcpListener listener;
 		readonly string filePath;
 		readonly TextWriter output;
 		readonly object sync = new object();
 		readonly List<OBDLinkiOSRegistration> received = new List<OBDLinkiOSRegistration>();
+		readonly List<VehicleReport> receivedReports = new List<VehicleReport>();
 
 		#endregion
 
@@ -92,6 +100,18 @@ namespace RegistrationService
 			}
 		}
 
+		/// <summary>The vehicle reports taken so far, oldest first.</summary>
+		public IReadOnlyList<VehicleReport> ReceivedReports
+		{
+			get
+			{
+				lock (this.sync)
+				{
+					return this.receivedReports.ToArray();
+				}
+			}
+		}
+
 		/// <summary>Stops listening.</summary>
 		public void Dispose()
 		{
@@ -142,7 +162,7 @@ namespace RegistrationService
 			}
 		}
 
-		/// <summary>Reads one request and takes the registration in it; the status code to answer.</summary>
+		/// <summary>Reads one request and takes the registration or report in it; the status code to answer.</summary>
 		int Handle(Stream stream)
 		{
 			string[] head = ReadHead(stream).Split(new[] { "\r\n" }, StringSplitOptions.None);
@@ -158,7 +178,8 @@ namespace RegistrationService
 					&& !int.TryParse(head[i].Substring(colon + 1).Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out length))
 					return 400;
 			}
-			if (requestLine[1] != MethodPath)
+			XmlSerializer bodySerializer = requestLine[1] == MethodPath ? serializer : requestLine[1] == ReportPath ? reportSerializer : null;
+			if (bodySerializer == null)
 				return 404;
 			if (requestLine[0] != "PUT")
 				return 405;
@@ -177,12 +198,12 @@ namespace RegistrationService
 				read += count;
 			}
 
-			OBDLinkiOSRegistration registration;
+			object taken;
 			try
 			{
 				using (XmlReader reader = XmlReader.Create(new MemoryStream(body), new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null }))
 				{
-					registration = serializer.Deserialize(reader) as OBDLinkiOSRegistration;
+					taken = bodySerializer.Deserialize(reader);
 				}
 			}
 			catch (InvalidOperationException)
@@ -193,18 +214,33 @@ namespace RegistrationService
 			{
 				return 400;
 			}
-			if (registration == null)
+			OBDLinkiOSRegistration registration = taken as OBDLinkiOSRegistration;
+			VehicleReport report = taken as VehicleReport;
+			if (registration == null && (report == null || report.Vehicle == null))
 				return 400;
 
 			lock (this.sync)
 			{
-				this.received.Add(registration);
+				if (registration != null)
+					this.received.Add(registration);
+				else
+					this.receivedReports.Add(report);
 				if (this.filePath != null)
 					File.AppendAllText(this.filePath, Encoding.UTF8.GetString(body).Replace("\r", string.Empty).Replace("\n", string.Empty) + Environment.NewLine);
-				if (this.output != null)
+				if (this.output != null && registration != null)
 				{
 					iOSBuildInformation build = registration.Build ?? new iOSBuildInformation();
 					this.output.WriteLine("Registered: {0} (firmware {1}, {2}) from {3} {4} {5}", registration.DeviceName, registration.FirmwareId, registration.DeviceSummary, build.Model, build.SystemName, build.SystemVersion);
+				}
+				else if (this.output != null)
+				{
+					Vehicle vehicle = report.Vehicle;
+					ReportInformation information = report.ReportInformation ?? new ReportInformation();
+					List<SupportedItemBitmap> bitmaps = report.SupportedItems ?? new List<SupportedItemBitmap>();
+					this.output.WriteLine("Vehicle report: VIN {0} ({1} {2} {3} {4}), protocol {5}, OBD standard {6}, {7} supported-item bitmaps from ECU {8}; fingerprint {9}; from {10} {11} on {12} with {13}",
+						vehicle.Vin, vehicle.Year, vehicle.Make, vehicle.Model, vehicle.Option, vehicle.OBDProtocol, vehicle.OBDStandard, bitmaps.Count,
+						string.Join(", ", bitmaps.Select(b => b.Ecu).Distinct()), vehicle.Fingerprint, information.ReportingApplication, information.ApplicationVersion,
+						information.ReportingPlatform, information.ReportingAdapter);
 				}
 			}
 			return 200;

@@ -94,21 +94,33 @@ namespace WelmeBex.OBD2
 		/// </summary>
 		internal Dictionary<EcuId, List<PID>> ReadSupportedPidsByEcu()
 		{
-			Dictionary<EcuId, SortedSet<int>> supported = new Dictionary<EcuId, SortedSet<int>>();
-			for (int bitmapPid = 0; bitmapPid < 0x100 && (bitmapPid == 0 || supported.Values.Any(s => s.Contains(bitmapPid))); bitmapPid += 0x20)
+			return this.ReadSupportBitmaps("01").ToDictionary(entry => entry.Key,
+				entry => entry.Value.SelectMany(bitmap => PID.DecodeSupported(bitmap.Key, bitmap.Value)).Select(PID.Find).Where(pid => pid != null).ToList());
+		}
+
+		/// <summary>
+		/// The support bitmaps of a service (01, 06, 08, 09) that each answering ECU gives (only the chosen ECU's
+		/// when one is chosen): by ECU, the four bytes of the bitmap of each range it answered (00, 20, 40, ...),
+		/// by the range's first number. A range is asked while a bitmap of the one before says it exists; throws as
+		/// <see cref="Request"/> does when the first range fails.
+		/// </summary>
+		internal Dictionary<EcuId, SortedDictionary<int, byte[]>> ReadSupportBitmaps(string service)
+		{
+			Dictionary<EcuId, SortedDictionary<int, byte[]>> supported = new Dictionary<EcuId, SortedDictionary<int, byte[]>>();
+			for (int bitmapPid = 0; bitmapPid < 0x100 && (bitmapPid == 0 || supported.Values.Any(b => b.TryGetValue(bitmapPid - 0x20, out byte[] previous) && (previous[3] & 0x01) != 0)); bitmapPid += 0x20)
 			{
-				string request = "01" + bitmapPid.ToString("X2", CultureInfo.InvariantCulture);
+				string request = service + bitmapPid.ToString("X2", CultureInfo.InvariantCulture);
 				foreach (EcuMessage message in bitmapPid == 0 ? this.Request(request) : this.RequestOrNone(request))
 				{
 					if (message.IsNegative || message.Data.Length < 6 || message.Data[1] != bitmapPid)
 						continue;
-					SortedSet<int> numbers;
-					if (!supported.TryGetValue(message.Ecu, out numbers))
-						supported[message.Ecu] = numbers = new SortedSet<int>();
-					numbers.UnionWith(PID.DecodeSupported(bitmapPid, message.Data.Skip(2).ToArray()));
+					SortedDictionary<int, byte[]> bitmaps;
+					if (!supported.TryGetValue(message.Ecu, out bitmaps))
+						supported[message.Ecu] = bitmaps = new SortedDictionary<int, byte[]>();
+					bitmaps[bitmapPid] = message.Data.Skip(2).Take(4).ToArray();
 				}
 			}
-			return supported.ToDictionary(entry => entry.Key, entry => entry.Value.Select(PID.Find).Where(pid => pid != null).ToList());
+			return supported;
 		}
 
 		#endregion

@@ -1,9 +1,3 @@
-using System;
-using System.Globalization;
-using System.IO;
-using System.Net.Http;
-using System.Net.Http.Headers;
-using System.Threading.Tasks;
 using System.Xml.Serialization;
 using WelmeBex.WebServices;
 
@@ -15,7 +9,6 @@ namespace WelmeBex.WebServices.OBDLink
 		private static readonly string XmlContentType;
 		private static readonly string Put;
 		private static string registerMethod;
-		private static readonly HttpClient httpClient = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
 		/// <summary>
 		/// Setter only; the value is kept in webserviceUrl for later requests.
@@ -45,49 +38,7 @@ namespace WelmeBex.WebServices.OBDLink
 		/// </summary>
 		public static bool RegisterDeviceiOS(OBDLinkiOSRegistration registrationInformation, out string failure)
 		{
-			Uri address;
-			if (string.IsNullOrWhiteSpace(webserviceUrl) || !Uri.TryCreate(webserviceUrl + registerMethod, UriKind.Absolute, out address)
-				|| (address.Scheme != Uri.UriSchemeHttp && address.Scheme != Uri.UriSchemeHttps))
-			{
-				failure = "No web address of the registration service is set.";
-				return false;
-			}
-
-			byte[] body;
-			using (MemoryStream stream = new MemoryStream())
-			{
-				WebServiceHelper.SerializeToXml(registrationInformation, stream);
-				body = stream.ToArray();
-			}
-
-			using (HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Put, address))
-			{
-				request.Content = new ByteArrayContent(body);
-				request.Content.Headers.ContentType = new MediaTypeHeaderValue(System.Net.Mime.MediaTypeNames.Text.Xml);
-				try
-				{
-					using (HttpResponseMessage response = httpClient.Send(request))
-					{
-						if (response.IsSuccessStatusCode)
-						{
-							failure = null;
-							return true;
-						}
-						failure = string.Format(CultureInfo.InvariantCulture, "The registration service answered {0} ({1}).", (int)response.StatusCode, response.ReasonPhrase);
-						return false;
-					}
-				}
-				catch (HttpRequestException ex)
-				{
-					failure = "The registration service could not be reached: " + ex.Message;
-					return false;
-				}
-				catch (TaskCanceledException)
-				{
-					failure = "The registration service did not answer in time.";
-					return false;
-				}
-			}
+			return WebServiceHelper.PutAsXml(webserviceUrl + registerMethod, registrationInformation, "registration service", out failure);
 		}
 
 	}

@@ -99,6 +99,31 @@ namespace WelmeBex.Mobile.Applications
 			{
 				get { return Path.Combine(ApplicationPaths.ApplicationDataPath, "GraphConfiguration.xml"); }
 			}
+
+			/// <summary>
+			/// The local database of the vehicle reports' supported-item bitmaps, in the app's documents.
+			/// </summary>
+			internal string VehicleReportUniqueCodesPath
+			{
+				get { return Path.Combine(ApplicationPaths.ApplicationDataPath, "VehicleReports", "UniqueCodes.db"); }
+			}
+
+			/// <summary>
+			/// The local database of the vehicle reports' report information, in the app's documents.
+			/// </summary>
+			internal string VehicleReportSettingsPath
+			{
+				get { return Path.Combine(ApplicationPaths.ApplicationDataPath, "VehicleReports", "Settings.db"); }
+			}
+
+			/// <summary>
+			/// The local database of the reported vehicles (their builds and synchronization state), in the app's
+			/// documents.
+			/// </summary>
+			internal string VehicleReportBuildsPath
+			{
+				get { return Path.Combine(ApplicationPaths.ApplicationDataPath, "VehicleReports", "Builds.db"); }
+			}
 		}
 
 		/// <summary>
@@ -133,6 +158,16 @@ namespace WelmeBex.Mobile.Applications
 					}
 					ScanTool.Instance.ConnectionChanged -= onMain;
 				}
+			}
+
+			/// <summary>
+			/// Raised (on a background thread) after the connection has changed, once the connection sequence is
+			/// complete (the app's OBD-II connection's <see cref="OBDIIECUConnection.AfterConnecting"/>).
+			/// </summary>
+			internal event EventHandler<ConnectionStateEventArgs> AfterConnectionChanged
+			{
+				add { Global.Connection.AfterConnecting += value; }
+				remove { Global.Connection.AfterConnecting -= value; }
 			}
 
 			/// <summary>

@@ -66,6 +66,7 @@ namespace WelmeBex.Mobile.Applications
 				Components.Settings.Instance.LoadCommunicationSettings();
 				ScanTool.Instance.CommunicationSettings = Components.Settings.Instance.CommunicationSettings;
 			}
+			Components.VehicleReporting.VehicleReportingHelper.Initialize();
 
 			window = new UIWindow(UIScreen.MainScreen.Bounds);
 			viewController = UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Pad ? (UIViewController)new MainViewControlleriPad() : new MainViewControlleriPhone();

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UIKit;
 using WelmeBex.Mobile.Applications.Components;
+using WelmeBex.Mobile.Applications.Components.VehicleReporting;
 using WelmeBex.OBD2;
 using WelmeBex.OBD2.Connection;
 using WelmeBex.OBD2.Enhanced;
@@ -38,8 +39,8 @@ namespace WelmeBex.Mobile.Applications
 
 		/// <summary>
 		/// Asks, over <paramref name="controller"/>, which of the ECUs that answered the app asks for the vehicle's
-		/// data (or the automatic choice); the answer is chosen, recorded for the vehicle, and the parameters sent
-		/// follow it. Nothing is asked while no ECU answered.
+		/// data (or the automatic choice); the answer is chosen, recorded for the vehicle, the parameters sent
+		/// follow it, and the vehicle is reported again. Nothing is asked while no ECU answered.
 		/// </summary>
 		internal static void ShowPopupAsk(UIViewController controller)
 		{
@@ -63,6 +64,7 @@ namespace WelmeBex.Mobile.Applications
 			Settings.Instance.Vehicle.SelectedPcmIndex = index;
 			ScanTool.Instance.CachedPids.UpdateSendSettingsForEnhanced();
 			ScanToolOperations.Instance.HandleNewVehicleSelection();
+			VehicleReportingHelper.NotifyVehicleBuildChanged(Vehicle.SelectedVehicle);
 		}
 	}
 }
