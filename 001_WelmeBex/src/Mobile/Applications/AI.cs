@@ -104,6 +104,31 @@ namespace WelmeBex.Mobile.Applications
 			{
 				get { return Path.Combine(ApplicationPaths.ApplicationDataPath, "GraphConfiguration.xml"); }
 			}
+
+			/// <summary>
+			/// The local database of the vehicle reports' supported-item bitmaps, in the app's documents.
+			/// </summary>
+			internal string VehicleReportUniqueCodesPath
+			{
+				get { return Path.Combine(ApplicationPaths.ApplicationDataPath, "VehicleReports", "UniqueCodes.db"); }
+			}
+
+			/// <summary>
+			/// The local database of the vehicle reports' report information, in the app's documents.
+			/// </summary>
+			internal string VehicleReportSettingsPath
+			{
+				get { return Path.Combine(ApplicationPaths.ApplicationDataPath, "VehicleReports", "Settings.db"); }
+			}
+
+			/// <summary>
+			/// The local database of the reported vehicles (their builds and synchronization state), in the app's
+			/// documents.
+			/// </summary>
+			internal string VehicleReportBuildsPath
+			{
+				get { return Path.Combine(ApplicationPaths.ApplicationDataPath, "VehicleReports", "Builds.db"); }
+			}
 		}
 
 		/// <summary>
@@ -141,6 +166,16 @@ namespace WelmeBex.Mobile.Applications
 			}
 
 			/// <summary>
+			/// Raised (on a background thread) after the connection has changed, once the connection sequence is
+			/// complete (the app's OBD-II connection's <see cref="OBDIIECUConnection.AfterConnecting"/>).
+			/// </summary>
+			internal event EventHandler<ConnectionStateEventArgs> AfterConnectionChanged
+			{
+				add { Global.Connection.AfterConnecting += value; }
+				remove { Global.Connection.AfterConnecting -= value; }
+			}
+
+			/// <summary>
 			/// The scan tool's connection state.
 			/// </summary>
 			internal ConnectionState ConnectionState
@@ -175,15 +210,11 @@ namespace WelmeBex.Mobile.Applications
 		internal sealed class AIVersion
 		{
 			/// <summary>
-			/// Whether the app is a demo build (compiled with the DEMO constant).
+			/// Whether the app is a demo build (DemoHelper.IsDemo).
 			/// </summary>
 			internal bool IsDemo
 			{
-#if DEMO
-				get { return true; }
-#else
-				get { return false; }
-#endif
+				get { return Components.DemoHelper.IsDemo; }
 			}
 		}
 
