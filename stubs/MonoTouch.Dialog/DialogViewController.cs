@@ -24,6 +24,27 @@ namespace MonoTouch.Dialog
 		}
 
 		/// <summary>
+		/// Creates the dialog for a root; pushing says whether it is pushed onto a navigation stack.
+		/// </summary>
+		public DialogViewController(RootElement root, bool pushing) : this(root)
+		{
+		}
+
+		/// <summary>
+		/// Raised as the dialog goes off screen.
+		/// </summary>
+		public event EventHandler ViewClosing;
+
+		/// <summary>
+		/// Tells that the dialog is closing.
+		/// </summary>
+		public override void ViewWillDisappear(bool animated)
+		{
+			base.ViewWillDisappear(animated);
+			ViewClosing?.Invoke(this, EventArgs.Empty);
+		}
+
+		/// <summary>
 		/// The root shown; setting it shows the new root, and its caption becomes the title when
 		/// there is none.
 		/// </summary>

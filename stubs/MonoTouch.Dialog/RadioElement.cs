@@ -17,13 +17,19 @@ namespace MonoTouch.Dialog
 		}
 
 		/// <summary>
+		/// The group the choice is recorded in, in place of its root's group.
+		/// </summary>
+		public RadioGroup Group { get; set; }
+
+		/// <summary>
 		/// The cell: the caption, with a check mark when chosen.
 		/// </summary>
 		public override UITableViewCell GetCell(UITableView tv)
 		{
 			UITableViewCell cell = base.GetCell(tv);
 			RootElement root = GetRootElement();
-			bool chosen = root != null && root.RadioSelected >= 0 && root.RadioSelected == root.IndexOfRadio(this);
+			int selected = Group != null ? Group.Selected : root == null ? -1 : root.RadioSelected;
+			bool chosen = root != null && selected >= 0 && selected == root.IndexOfRadio(this);
 			cell.Accessory = chosen ? UITableViewCellAccessory.Checkmark : UITableViewCellAccessory.None;
 			return cell;
 		}
@@ -34,7 +40,11 @@ namespace MonoTouch.Dialog
 		public override void Selected(DialogViewController dvc, UITableView tableView, NSIndexPath path)
 		{
 			RootElement root = GetRootElement();
-			if (root != null)
+			if (root != null && Group != null)
+			{
+				Group.Selected = root.IndexOfRadio(this);
+			}
+			else if (root != null)
 			{
 				root.RadioSelected = root.IndexOfRadio(this);
 			}

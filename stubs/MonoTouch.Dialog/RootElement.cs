@@ -43,6 +43,11 @@ namespace MonoTouch.Dialog
 		public UITableView TableView { get; internal set; }
 
 		/// <summary>
+		/// Whether the rows may differ in height.
+		/// </summary>
+		public bool UnevenRows { get; set; }
+
+		/// <summary>
 		/// The number of sections.
 		/// </summary>
 		public int Count

@@ -16,6 +16,11 @@ namespace CoreAnimation
 		public CGColor BorderColor { get; set; }
 
 		/// <summary>
+		/// The layer's position and size.
+		/// </summary>
+		public CGRect Frame { get; set; }
+
+		/// <summary>
 		/// Width of the border.
 		/// </summary>
 		public nfloat BorderWidth { get; set; }

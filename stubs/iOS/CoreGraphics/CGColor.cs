@@ -11,9 +11,16 @@ namespace CoreGraphics
 		/// <summary>
 		/// Creates the colour from its components (0 to 1).
 		/// </summary>
-		internal CGColor(nfloat red, nfloat green, nfloat blue, nfloat alpha)
+		public CGColor(nfloat red, nfloat green, nfloat blue, nfloat alpha)
 		{
 			Components = new nfloat[] { red, green, blue, alpha };
+		}
+
+		/// <summary>
+		/// Creates the opaque colour from its components (0 to 1).
+		/// </summary>
+		public CGColor(nfloat red, nfloat green, nfloat blue) : this(red, green, blue, 1)
+		{
 		}
 
 		/// <summary>

@@ -6,9 +6,9 @@ namespace CoreGraphics
 	/// <summary>
 	/// A drawing context. The stand-in renders nothing, so every drawing call does nothing.
 	/// </summary>
-	public class CGContext
+	public class CGContext : IDisposable
 	{
-		CGContext()
+		internal CGContext()
 		{
 		}
 
@@ -58,6 +58,140 @@ namespace CoreGraphics
 		/// Draws the path (does nothing).
 		/// </summary>
 		public void StrokePath()
+		{
+		}
+
+		/// <summary>
+		/// Saves the drawing state (does nothing).
+		/// </summary>
+		public void SaveState()
+		{
+		}
+
+		/// <summary>
+		/// Restores the drawing state last saved (does nothing).
+		/// </summary>
+		public void RestoreState()
+		{
+		}
+
+		/// <summary>
+		/// Adds a path (does nothing).
+		/// </summary>
+		public void AddPath(CGPath path)
+		{
+		}
+
+		/// <summary>
+		/// Closes the path (does nothing).
+		/// </summary>
+		public void ClosePath()
+		{
+		}
+
+		/// <summary>
+		/// Draws the path (does nothing).
+		/// </summary>
+		public void DrawPath(CGPathDrawingMode mode)
+		{
+		}
+
+		/// <summary>
+		/// Fills the path (does nothing).
+		/// </summary>
+		public void FillPath()
+		{
+		}
+
+		/// <summary>
+		/// Fills the path by the even-odd rule (does nothing).
+		/// </summary>
+		public void EOFillPath()
+		{
+		}
+
+		/// <summary>
+		/// Clips to the path (does nothing).
+		/// </summary>
+		public void Clip()
+		{
+		}
+
+		/// <summary>
+		/// Adds an arc to the path (does nothing).
+		/// </summary>
+		public void AddArc(nfloat x, nfloat y, nfloat radius, nfloat startAngle, nfloat endAngle, bool clockwise)
+		{
+		}
+
+		/// <summary>
+		/// Draws lines between pairs of points (does nothing).
+		/// </summary>
+		public void StrokeLineSegments(CGPoint[] points)
+		{
+		}
+
+		/// <summary>
+		/// Moves the coordinates (does nothing).
+		/// </summary>
+		public void TranslateCTM(nfloat tx, nfloat ty)
+		{
+		}
+
+		/// <summary>
+		/// Turns the coordinates (radians) (does nothing).
+		/// </summary>
+		public void RotateCTM(nfloat angle)
+		{
+		}
+
+		/// <summary>
+		/// Scales the coordinates (does nothing).
+		/// </summary>
+		public void ScaleCTM(nfloat sx, nfloat sy)
+		{
+		}
+
+		/// <summary>
+		/// Draws a layer (does nothing).
+		/// </summary>
+		public void DrawLayer(CGLayer layer, CGPoint point)
+		{
+		}
+
+		/// <summary>
+		/// Draws a gradient along a line (does nothing).
+		/// </summary>
+		public void DrawLinearGradient(CGGradient gradient, CGPoint startPoint, CGPoint endPoint, CGGradientDrawingOptions options)
+		{
+		}
+
+		/// <summary>
+		/// Allows antialiasing (does nothing).
+		/// </summary>
+		public void SetAllowsAntialiasing(bool allowsAntialiasing)
+		{
+		}
+
+		/// <summary>
+		/// Turns antialiasing on or off (does nothing).
+		/// </summary>
+		public void SetShouldAntialias(bool shouldAntialias)
+		{
+		}
+
+		/// <summary>
+		/// The bounds of the clipping area: none, as nothing is drawn.
+		/// </summary>
+		public CGRect GetClipBoundingBox()
+		{
+			return CGRect.Empty;
+		}
+
+		/// <summary>
+		/// Releases the context.
+		/// </summary>
+		public void Dispose()
 		{
 		}
 	}

@@ -19,6 +19,13 @@ namespace CoreGraphics
 		}
 
 		/// <summary>
+		/// Creates the point from double coordinates.
+		/// </summary>
+		public CGPoint(double x, double y) : this((nfloat)x, (nfloat)y)
+		{
+		}
+
+		/// <summary>
 		/// The origin.
 		/// </summary>
 		public static readonly CGPoint Empty = new CGPoint(0, 0);

@@ -69,6 +69,79 @@ namespace CoreGraphics
 		}
 
 		/// <summary>
+		/// The rectangle of a System.Drawing rectangle.
+		/// </summary>
+		public static implicit operator CGRect(System.Drawing.RectangleF rect)
+		{
+			return new CGRect(rect.X, rect.Y, rect.Width, rect.Height);
+		}
+
+		/// <summary>
+		/// The size.
+		/// </summary>
+		public CGSize Size
+		{
+			get { return new CGSize(Width, Height); }
+		}
+
+		/// <summary>
+		/// The left edge.
+		/// </summary>
+		public nfloat Left
+		{
+			get { return X; }
+		}
+
+		/// <summary>
+		/// The top edge.
+		/// </summary>
+		public nfloat Top
+		{
+			get { return Y; }
+		}
+
+		/// <summary>
+		/// The right edge: X plus Width.
+		/// </summary>
+		public nfloat Right
+		{
+			get { return X + Width; }
+		}
+
+		/// <summary>
+		/// The rectangle from its edges.
+		/// </summary>
+		public static CGRect FromLTRB(nfloat left, nfloat top, nfloat right, nfloat bottom)
+		{
+			return new CGRect(left, top, right - left, bottom - top);
+		}
+
+		/// <summary>
+		/// The rectangle grown by x on the left and right and by y on the top and bottom (shrunk when negative).
+		/// </summary>
+		public static CGRect Inflate(CGRect rect, nfloat x, nfloat y)
+		{
+			return new CGRect(rect.X - x, rect.Y - y, rect.Width + 2 * x, rect.Height + 2 * y);
+		}
+
+		/// <summary>
+		/// The rectangle shrunk by dx on the left and right and by dy on the top and bottom.
+		/// </summary>
+		public CGRect Inset(nfloat dx, nfloat dy)
+		{
+			return Inflate(this, -dx, -dy);
+		}
+
+		/// <summary>
+		/// Moves the rectangle by dx and dy.
+		/// </summary>
+		public void Offset(nfloat dx, nfloat dy)
+		{
+			X += dx;
+			Y += dy;
+		}
+
+		/// <summary>
 		/// The left edge.
 		/// </summary>
 		public nfloat GetMinX()
@@ -82,6 +155,30 @@ namespace CoreGraphics
 		public nfloat GetMidX()
 		{
 			return X + Width / 2;
+		}
+
+		/// <summary>
+		/// The top edge.
+		/// </summary>
+		public nfloat GetMinY()
+		{
+			return Y;
+		}
+
+		/// <summary>
+		/// The right edge.
+		/// </summary>
+		public nfloat GetMaxX()
+		{
+			return X + Width;
+		}
+
+		/// <summary>
+		/// The bottom edge.
+		/// </summary>
+		public nfloat GetMaxY()
+		{
+			return Y + Height;
 		}
 
 		/// <summary>

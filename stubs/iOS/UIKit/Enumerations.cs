@@ -80,6 +80,59 @@ namespace UIKit
 	}
 
 	/// <summary>
+	/// Where a control's content sits across it.
+	/// </summary>
+	public enum UIControlContentHorizontalAlignment
+	{
+		Center = 0,
+		Left = 1,
+		Right = 2,
+		Fill = 3
+	}
+
+	/// <summary>
+	/// The keyboard of a text field.
+	/// </summary>
+	public enum UIKeyboardType
+	{
+		Default = 0,
+		ASCIICapable = 1,
+		DecimalPad = 8
+	}
+
+	/// <summary>
+	/// Whether a text field corrects typing.
+	/// </summary>
+	public enum UITextAutocorrectionType
+	{
+		Default = 0,
+		No = 1,
+		Yes = 2
+	}
+
+	/// <summary>
+	/// The border of a text field.
+	/// </summary>
+	public enum UITextBorderStyle
+	{
+		None = 0,
+		Line = 1,
+		Bezel = 2,
+		RoundedRect = 3
+	}
+
+	/// <summary>
+	/// When a text field shows its side view.
+	/// </summary>
+	public enum UITextFieldViewMode
+	{
+		Never = 0,
+		WhileEditing = 1,
+		UnlessEditing = 2,
+		Always = 3
+	}
+
+	/// <summary>
 	/// Alignment of text.
 	/// </summary>
 	public enum UITextAlignment
@@ -104,6 +157,7 @@ namespace UIKit
 	public enum UIViewAutoresizing
 	{
 		None = 0,
+		FlexibleRightMargin = 4,
 		FlexibleWidth = 2,
 		FlexibleHeight = 16,
 		FlexibleDimensions = FlexibleWidth | FlexibleHeight
@@ -167,7 +221,8 @@ namespace UIKit
 	/// </summary>
 	public enum UITableViewCellSelectionStyle
 	{
-		None = 0
+		None = 0,
+		Default = 3
 	}
 
 	/// <summary>

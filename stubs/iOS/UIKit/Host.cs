@@ -192,7 +192,7 @@ namespace UIKit
 		/// alert action); TEXT picks the first line with that text, else the first containing it.
 		/// delete N|TEXT: deletes a table row as a swipe-to-delete does (the table source's
 		/// CommitEditingStyle with Delete for that row).
-		/// type N TEXT: sets the text field of line N and raises its editing events.
+		/// type N TEXT: sets the text field of line N and raises its editing events (a slider: moves it to the number TEXT).
 		/// back: pops the navigation stack, or dismisses what is presented.
 		/// wait SECONDS: runs queued work for that long.
 		/// </summary>
@@ -375,6 +375,16 @@ namespace UIKit
 				}
 			}
 			return null;
+		}
+
+		static float number(string text)
+		{
+			float value;
+			if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+			{
+				throw new CommandException("a slider needs a number, not \"" + text + "\".");
+			}
+			return value;
 		}
 
 		static void wait(TimeSpan duration)
@@ -735,6 +745,22 @@ namespace UIKit
 			if (toggle != null)
 			{
 				lines.Add(new Line("switch", toggle.On ? "on" : "off") { Tap = toggle.Toggle, Disabled = !toggle.Enabled });
+				return;
+			}
+			UISlider slider = view as UISlider;
+			if (slider != null)
+			{
+				lines.Add(new Line("slider", slider.Value.ToString(CultureInfo.InvariantCulture)) { Type = text => slider.Slide(number(text)), Disabled = !slider.Enabled });
+				return;
+			}
+			UISegmentedControl segments = view as UISegmentedControl;
+			if (segments != null)
+			{
+				for (int i = 0; i < segments.Titles.Length; i++)
+				{
+					nint segment = i;
+					lines.Add(new Line("segment", segments.Titles[i] + (segments.SelectedSegment == i ? " (selected)" : string.Empty)) { Tap = () => segments.Select(segment), Disabled = !segments.Enabled });
+				}
 				return;
 			}
 			UITableView table = view as UITableView;

@@ -18,6 +18,15 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// A constraint that an attribute of one view relates to an attribute of another, times a
+		/// multiplier plus a constant (kept, never solved).
+		/// </summary>
+		public static NSLayoutConstraint Create(NSObject view1, NSLayoutAttribute attribute1, NSLayoutRelation relation, NSObject view2, NSLayoutAttribute attribute2, nfloat multiplier, nfloat constant)
+		{
+			return new NSLayoutConstraint(view1, view2, constant);
+		}
+
+		/// <summary>
 		/// Whether the constraint takes part in layout.
 		/// </summary>
 		public bool Active { get; set; }
@@ -36,6 +45,34 @@ namespace UIKit
 		/// The distance or size.
 		/// </summary>
 		internal nfloat Constant { get; private set; }
+	}
+
+	/// <summary>
+	/// The part of a view a constraint ties.
+	/// </summary>
+	public enum NSLayoutAttribute
+	{
+		NoAttribute = 0,
+		Left = 1,
+		Right = 2,
+		Top = 3,
+		Bottom = 4,
+		Leading = 5,
+		Trailing = 6,
+		Width = 7,
+		Height = 8,
+		CenterX = 9,
+		CenterY = 10
+	}
+
+	/// <summary>
+	/// How a constraint relates its two sides.
+	/// </summary>
+	public enum NSLayoutRelation
+	{
+		LessThanOrEqual = -1,
+		Equal = 0,
+		GreaterThanOrEqual = 1
 	}
 
 	/// <summary>

@@ -81,6 +81,16 @@ namespace UIKit
 		public UIEdgeInsets ContentEdgeInsets { get; set; }
 
 		/// <summary>
+		/// Where the title and image sit across the button.
+		/// </summary>
+		public UIControlContentHorizontalAlignment ContentHorizontalAlignment { get; set; }
+
+		/// <summary>
+		/// Whether the image darkens while the button is pressed.
+		/// </summary>
+		public bool AdjustsImageWhenHighlighted { get; set; }
+
+		/// <summary>
 		/// Sets the title shown in a state.
 		/// </summary>
 		public void SetTitle(string title, UIControlState forState)

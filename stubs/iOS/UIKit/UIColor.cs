@@ -109,6 +109,30 @@ namespace UIKit
 			get { return new UIColor(2f / 3, 2f / 3, 2f / 3, 1); }
 		}
 
+		/// <summary>
+		/// Orange.
+		/// </summary>
+		public static UIColor Orange
+		{
+			get { return new UIColor(1, 0.5f, 0, 1); }
+		}
+
+		/// <summary>
+		/// Yellow.
+		/// </summary>
+		public static UIColor Yellow
+		{
+			get { return new UIColor(1, 1, 0, 1); }
+		}
+
+		/// <summary>
+		/// Green.
+		/// </summary>
+		public static UIColor Green
+		{
+			get { return new UIColor(0, 1, 0, 1); }
+		}
+
 		#endregion
 
 		/// <summary>
@@ -133,6 +157,22 @@ namespace UIKit
 		public static UIColor FromRGBA(nfloat red, nfloat green, nfloat blue, nfloat alpha)
 		{
 			return new UIColor(red, green, blue, alpha);
+		}
+
+		/// <summary>
+		/// The colour of a CoreGraphics colour.
+		/// </summary>
+		public static UIColor FromCGColor(CGColor color)
+		{
+			return new UIColor(color.Components[0], color.Components[1], color.Components[2], color.Components[3]);
+		}
+
+		/// <summary>
+		/// A colour from components between 0 and 255.
+		/// </summary>
+		public static UIColor FromRGBA(int red, int green, int blue, int alpha)
+		{
+			return new UIColor(red / 255f, green / 255f, blue / 255f, alpha / 255f);
 		}
 
 		/// <summary>

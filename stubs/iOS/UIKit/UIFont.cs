@@ -5,6 +5,16 @@ using Foundation;
 namespace UIKit
 {
 	/// <summary>
+	/// How heavy a font is.
+	/// </summary>
+	public enum UIFontWeight
+	{
+		Regular,
+		Semibold,
+		Bold
+	}
+
+	/// <summary>
 	/// A font.
 	/// </summary>
 	public class UIFont : NSObject
@@ -55,6 +65,22 @@ namespace UIKit
 		public static UIFont BoldSystemFontOfSize(nfloat size)
 		{
 			return new UIFont(size, true);
+		}
+
+		/// <summary>
+		/// The system font in the given size and weight (bold from Semibold up).
+		/// </summary>
+		public static UIFont SystemFontOfSize(nfloat size, UIFontWeight weight)
+		{
+			return new UIFont(size, weight >= UIFontWeight.Semibold);
+		}
+
+		/// <summary>
+		/// The same font in another size.
+		/// </summary>
+		public UIFont WithSize(nfloat size)
+		{
+			return new UIFont(size, IsBold);
 		}
 
 		/// <summary>

@@ -66,12 +66,48 @@ namespace UIKit
 	/// </summary>
 	public class UITapGestureRecognizer : UIGestureRecognizer
 	{
+		/// <summary>
+		/// Creates the recognizer with what it calls on a tap.
+		/// </summary>
+		public UITapGestureRecognizer(Action<UITapGestureRecognizer> action)
+		{
+		}
+
+		/// <summary>
+		/// Creates the recognizer with what it calls on a tap.
+		/// </summary>
+		public UITapGestureRecognizer(Action action)
+		{
+		}
+
+		/// <summary>
+		/// How many taps make the gesture.
+		/// </summary>
+		public nuint NumberOfTapsRequired { get; set; } = 1;
+
+		/// <summary>
+		/// Whether the touches of a recognized tap are kept from the view.
+		/// </summary>
+		public bool CancelsTouchesInView { get; set; } = true;
 	}
 
 	/// <summary>
 	/// Recognizes a long press.
 	/// </summary>
 	public class UILongPressGestureRecognizer : UIGestureRecognizer
+	{
+		/// <summary>
+		/// Creates the recognizer with what it calls as the press goes on.
+		/// </summary>
+		public UILongPressGestureRecognizer(Action<UILongPressGestureRecognizer> action)
+		{
+		}
+	}
+
+	/// <summary>
+	/// Recognizes a drag.
+	/// </summary>
+	public class UIPanGestureRecognizer : UIGestureRecognizer
 	{
 	}
 }

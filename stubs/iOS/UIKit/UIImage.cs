@@ -8,7 +8,10 @@ namespace UIKit
 	/// </summary>
 	public class UIImage : NSObject
 	{
-		UIImage(string name)
+		/// <summary>
+		/// The image in the given file (a blank placeholder).
+		/// </summary>
+		public UIImage(string name)
 		{
 			Name = name;
 		}

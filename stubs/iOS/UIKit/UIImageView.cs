@@ -16,6 +16,14 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Creates the view showing the image.
+		/// </summary>
+		public UIImageView(UIImage image)
+		{
+			Image = image;
+		}
+
+		/// <summary>
 		/// The image shown.
 		/// </summary>
 		public UIImage Image { get; set; }

@@ -43,7 +43,7 @@ namespace UIKit
 		/// <summary>
 		/// The font.
 		/// </summary>
-		public UIFont Font { get; set; }
+		public UIFont Font { get; set; } = UIFont.SystemFontOfSize(UIFont.LabelFontSize);
 
 		/// <summary>
 		/// Alignment of the text.

@@ -37,6 +37,14 @@ namespace UIKit
 		public bool HidesBackButton { get; set; }
 
 		/// <summary>
+		/// Hides or shows the back button.
+		/// </summary>
+		public void SetHidesBackButton(bool hides, bool animated)
+		{
+			HidesBackButton = hides;
+		}
+
+		/// <summary>
 		/// The left button (the first of the left buttons).
 		/// </summary>
 		public UIBarButtonItem LeftBarButtonItem

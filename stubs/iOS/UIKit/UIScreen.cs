@@ -1,4 +1,5 @@
 // Stand-in of iOS's UIKit.UIScreen (host): the screen, 320x568 points on a phone, 768x1024 on a pad.
+using System;
 using CoreGraphics;
 using Foundation;
 
@@ -21,6 +22,14 @@ namespace UIKit
 		public static UIScreen MainScreen
 		{
 			get { return mainScreen; }
+		}
+
+		/// <summary>
+		/// How many pixels make a point (the host's screens: 2).
+		/// </summary>
+		public nfloat Scale
+		{
+			get { return 2; }
 		}
 
 		/// <summary>

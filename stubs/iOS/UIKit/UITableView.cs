@@ -24,6 +24,13 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Creates a table of the given style.
+		/// </summary>
+		public UITableView(UITableViewStyle style) : this(CGRect.Empty, style)
+		{
+		}
+
+		/// <summary>
 		/// Creates a table of the given style with its frame.
 		/// </summary>
 		public UITableView(CGRect frame, UITableViewStyle style) : base(frame)

@@ -76,7 +76,12 @@ namespace UIKit
 		/// <summary>
 		/// A view at the right of the cell, such as a switch.
 		/// </summary>
-		internal UIView AccessoryView { get; set; }
+		public UIView AccessoryView { get; set; }
+
+		/// <summary>
+		/// The view behind the cell's content.
+		/// </summary>
+		public UIView BackgroundView { get; set; }
 
 		/// <summary>
 		/// How the cell looks while selected.

@@ -34,6 +34,59 @@ namespace UIKit
 		public string Placeholder { get; set; }
 
 		/// <summary>
+		/// The view shown above the keyboard while the field is edited.
+		/// </summary>
+		public new UIView InputAccessoryView { get; set; }
+
+		/// <summary>
+		/// The font of the text.
+		/// </summary>
+		public UIFont Font { get; set; } = UIFont.SystemFontOfSize(UIFont.LabelFontSize);
+
+		/// <summary>
+		/// How the text is aligned.
+		/// </summary>
+		public UITextAlignment TextAlignment { get; set; }
+
+		/// <summary>
+		/// The keyboard shown for the field.
+		/// </summary>
+		public UIKeyboardType KeyboardType { get; set; }
+
+		/// <summary>
+		/// Whether typing is corrected.
+		/// </summary>
+		public UITextAutocorrectionType AutocorrectionType { get; set; }
+
+		/// <summary>
+		/// The border drawn around the field.
+		/// </summary>
+		public UITextBorderStyle BorderStyle { get; set; }
+
+		/// <summary>
+		/// A view shown at the field's left.
+		/// </summary>
+		public UIView LeftView { get; set; }
+
+		/// <summary>
+		/// When the left view is shown.
+		/// </summary>
+		public UITextFieldViewMode LeftViewMode { get; set; }
+
+		/// <summary>
+		/// Asked whether the return key ends editing.
+		/// </summary>
+		public Func<UITextField, bool> ShouldReturn { get; set; }
+
+		/// <summary>
+		/// Ends editing (the host has no keyboard to hide); whether it did.
+		/// </summary>
+		public bool ResignFirstResponder()
+		{
+			return true;
+		}
+
+		/// <summary>
 		/// Raised when editing starts.
 		/// </summary>
 		public event EventHandler Started;
@@ -49,6 +102,11 @@ namespace UIKit
 		public event EventHandler Ended;
 
 		/// <summary>
+		/// Raised when editing ends, as the control's event.
+		/// </summary>
+		public event EventHandler EditingDidEnd;
+
+		/// <summary>
 		/// Does what typing would: starts editing, replaces the text and ends editing.
 		/// </summary>
 		internal void Type(string text)
@@ -57,6 +115,7 @@ namespace UIKit
 			Text = text;
 			raise(EditingChanged);
 			raise(Ended);
+			raise(EditingDidEnd);
 		}
 
 		void raise(EventHandler handler)

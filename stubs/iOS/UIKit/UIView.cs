@@ -15,6 +15,7 @@ namespace UIKit
 	{
 		readonly List<UIView> subviews = new List<UIView>();
 		readonly List<UIGestureRecognizer> gestureRecognizers = new List<UIGestureRecognizer>();
+		readonly List<NSLayoutConstraint> constraints = new List<NSLayoutConstraint>();
 		CGRect frame;
 		CALayer layer;
 		NSLayoutXAxisAnchor leadingAnchor;
@@ -185,6 +186,26 @@ namespace UIKit
 		public bool Hidden { get; set; }
 
 		/// <summary>
+		/// Whether touches reach the view.
+		/// </summary>
+		public bool UserInteractionEnabled { get; set; } = true;
+
+		/// <summary>
+		/// The text VoiceOver reads for the view.
+		/// </summary>
+		public string AccessibilityLabel { get; set; }
+
+		/// <summary>
+		/// The transform of the view's drawing (the host draws nothing).
+		/// </summary>
+		public CGAffineTransform Transform { get; set; }
+
+		/// <summary>
+		/// Whether the subviews follow the view's size (the host lays nothing out).
+		/// </summary>
+		public bool AutosizesSubviews { get; set; }
+
+		/// <summary>
 		/// How the view follows its superview's size (the host lays nothing out).
 		/// </summary>
 		public UIViewAutoresizing AutoresizingMask { get; set; }
@@ -247,10 +268,41 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// The view shown above the keyboard while the view is editing (none).
+		/// </summary>
+		public virtual UIView InputAccessoryView
+		{
+			get { return null; }
+		}
+
+		/// <summary>
 		/// Marks the view for drawing (nothing is drawn in the stand-in).
 		/// </summary>
 		public virtual void SetNeedsDisplay()
 		{
+		}
+
+		/// <summary>
+		/// Marks part of the view for drawing (nothing is drawn in the stand-in).
+		/// </summary>
+		public void SetNeedsDisplayInRect(CGRect rect)
+		{
+		}
+
+		/// <summary>
+		/// The constraints the view holds.
+		/// </summary>
+		public NSLayoutConstraint[] Constraints
+		{
+			get { return constraints.ToArray(); }
+		}
+
+		/// <summary>
+		/// Adds constraints to the view (kept, never solved).
+		/// </summary>
+		public void AddConstraints(params NSLayoutConstraint[] constraintsToAdd)
+		{
+			constraints.AddRange(constraintsToAdd);
 		}
 
 		/// <summary>

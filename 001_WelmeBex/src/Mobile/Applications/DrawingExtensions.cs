@@ -12,6 +12,14 @@ namespace WelmeBex.Mobile.Applications
 	public static class DrawingExtensions
 	{
 		/// <summary>
+		/// The UIKit colour of a CoreGraphics colour.
+		/// </summary>
+		public static UIColor ToUIColor(this CGColor color)
+		{
+			return UIColor.FromCGColor(color);
+		}
+
+		/// <summary>
 		/// The image with overlay's image drawn over it at overlay's place (a badge at its top left corner).
 		/// </summary>
 		public static UIImage AddImage(this UIImage image, UIImageView overlay)

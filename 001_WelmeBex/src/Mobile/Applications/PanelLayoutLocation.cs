@@ -46,6 +46,16 @@ namespace WelmeBex.Mobile.Applications
 		internal bool IsSquare { set => isSquare = value; }
 
 		/// <summary>
+		/// Whether the panel is on the left: at the left edge, narrower than the page.
+		/// </summary>
+		internal bool IsLeft => leftPercentage == 0 && widthPercentage < 100;
+
+		/// <summary>
+		/// Whether the panel is on the right: away from the left edge.
+		/// </summary>
+		internal bool IsRight => leftPercentage > 0;
+
+		/// <summary>
 		/// Values are written in the given culture, so the reader must parse them with the same
 		/// culture, e.g. "0,5" under a comma-decimal locale.
 		/// </summary>

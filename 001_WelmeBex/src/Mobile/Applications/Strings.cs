@@ -43,6 +43,38 @@ namespace WelmeBex.Mobile.Applications
 		}
 
 		/// <summary>
+		/// Title of the radial gauge designer's choice of the frame properties.
+		/// </summary>
+		internal static string FrameConfigurationString
+		{
+			get { return Localizer.Get(nameof(FrameConfigurationString)); }
+		}
+
+		/// <summary>
+		/// Title of the radial gauge designer's choice of the axis properties.
+		/// </summary>
+		internal static string AxisConfigurationString
+		{
+			get { return Localizer.Get(nameof(AxisConfigurationString)); }
+		}
+
+		/// <summary>
+		/// Title of the radial gauge designer's choice of the needle properties.
+		/// </summary>
+		internal static string NeedleConfigurationString
+		{
+			get { return Localizer.Get(nameof(NeedleConfigurationString)); }
+		}
+
+		/// <summary>
+		/// Title of the radial gauge designer's choice of the range properties.
+		/// </summary>
+		internal static string RangeConfigurationString
+		{
+			get { return Localizer.Get(nameof(RangeConfigurationString)); }
+		}
+
+		/// <summary>
 		/// Name of the image of an empty circle (the connection indicator when not connected).
 		/// </summary>
 		internal static string LocalImageNameEmptyCircle

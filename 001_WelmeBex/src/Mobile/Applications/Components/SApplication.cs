@@ -1,5 +1,7 @@
 using System.Reflection;
 
+using UIKit;
+
 namespace WelmeBex.Mobile.Applications.Components
 {
 	/// <summary>
@@ -15,6 +17,46 @@ namespace WelmeBex.Mobile.Applications.Components
 			Assembly assembly = typeof(SApplication).Assembly;
 			AssemblyInformationalVersionAttribute informational = assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>();
 			return informational != null ? informational.InformationalVersion.Split('+')[0] : assembly.GetName().Version.ToString();
+		}
+
+		/// <summary>
+		/// The app's see-through white (the glass over gauges).
+		/// </summary>
+		internal static UIColor GetTransparentWhiteUIColor()
+		{
+			return UIColor.FromWhiteAlpha(1, 0.25f);
+		}
+
+		/// <summary>
+		/// The app's white background.
+		/// </summary>
+		internal static UIColor GetWhiteBackgroundUIColor()
+		{
+			return UIColor.White;
+		}
+
+		/// <summary>
+		/// The app's black.
+		/// </summary>
+		internal static UIColor GetBlackUIColor()
+		{
+			return UIColor.Black;
+		}
+
+		/// <summary>
+		/// The app's first shade of black, a little lighter than black.
+		/// </summary>
+		internal static UIColor GetBlack1UIColor()
+		{
+			return UIColor.FromWhiteAlpha(0.1f, 1);
+		}
+
+		/// <summary>
+		/// The app's second shade of black, lighter than the first.
+		/// </summary>
+		internal static UIColor GetBlack2UIColor()
+		{
+			return UIColor.FromWhiteAlpha(0.2f, 1);
 		}
 	}
 }

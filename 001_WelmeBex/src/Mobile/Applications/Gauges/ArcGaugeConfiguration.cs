@@ -50,10 +50,40 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
 		public SGaugeArcStyle Style
 		{
+			get { return this.style; }
 			set
 			{
 				this.style = value;
 			}
+		}
+
+		/// <summary>
+		/// The symbol written on the dial (the first title line).
+		/// </summary>
+		internal string Symbol
+		{
+			get { return this.Title1; }
+		}
+
+		/// <summary>
+		/// The units of the value (the second title line).
+		/// </summary>
+		internal string Units
+		{
+			get { return this.Title2; }
+		}
+
+		/// <summary>
+		/// Copies the fields directly so the copy raises no change events; the copy shares the style.
+		/// </summary>
+		public override GaugeConfiguration Clone()
+		{
+			ArcGaugeConfiguration other = new ArcGaugeConfiguration(this.style);
+			other.valueMultiplier = this.valueMultiplier;
+			other.minValue = this.minValue;
+			other.maxValue = this.maxValue;
+			CopyTo(other);
+			return other;
 		}
 
 		//These functions are required because the built in ones for IsDirty, Save, Load only work for direct

@@ -5,7 +5,6 @@ using CoreGraphics;
 using Foundation;
 using GaugeEngine;
 using WelmeBex.Mobile.Applications.Components;
-using WelmeBex.Mobile.Applications.Properties;
 using WelmeBex.Utilities.Filter;
 using UIKit;
 
@@ -35,6 +34,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
         double currentValue;
         internal override double CurrentValue
         {
+            get { return currentValue; }
             set
             {
                 // Keeps a local copy as well as the base value, so ForceCurrentValue can feed the
@@ -45,7 +45,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
         internal override double FilterPole
         {
-            set { filter.SetPole(value); }
+            set { filter.FilterPole = value; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -102,7 +102,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
         internal void ForceCurrentValue()
         {
             // Pushes the latest value straight into the filter so the next output skips smoothing.
-            filter.ForceNext(currentValue);
+            filter.ForceCurrentValue(currentValue);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -470,6 +470,14 @@ namespace WelmeBex.Mobile.Applications.Gauges
                 // Refreshed on every draw so VoiceOver reads the value just shown.
                 SetAccessibilityLabel();
             }
+        }
+
+        /// <summary>
+        /// The gauge as the host prints it: its symbol, the value as it is written on the dial, and its units.
+        /// </summary>
+        protected override string HostText
+        {
+            get { return (Configuration.Symbol + " " + ((int)CurrentValue).ToString() + " " + Configuration.Units).Trim(); }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

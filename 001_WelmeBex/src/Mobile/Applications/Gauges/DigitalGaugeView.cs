@@ -67,7 +67,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
         {
             set
             {
-                filter.Pole = value;
+                filter.FilterPole = value;
             }
         }
 
@@ -76,7 +76,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
         /// </summary>
         internal void ForceCurrentValue()
         {
-            filter.ForceOutput(currentValue);
+            filter.ForceCurrentValue(currentValue);
         }
 
         public DigitalGaugeView(WelmeBex.Mobile.Applications.Components.PlatformContext context, DigitalGaugeConfiguration configuration, PanelLayoutLocation panelLayoutLocation)
@@ -125,10 +125,10 @@ namespace WelmeBex.Mobile.Applications.Gauges
             CGRect innerRect;
             switch (panelLayoutLocation)
             {
-                case PanelLayoutLocation.Left:
+                case PanelLayoutLocation location when location.IsLeft:
                     innerRect = new CGRect(gridBorder, borderWidth, width, height);
                     break;
-                case PanelLayoutLocation.Right:
+                case PanelLayoutLocation location when location.IsRight:
                     // With gridBorder 4 and borderWidth 10, a width of 200 becomes 194.
                     innerRect = new CGRect(borderWidth, borderWidth, width + gridBorder - borderWidth, height);
                     break;

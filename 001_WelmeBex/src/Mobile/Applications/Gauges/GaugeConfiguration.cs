@@ -40,8 +40,22 @@ namespace WelmeBex.Mobile.Applications.Gauges
                 title2 = value;
             }
         }
+        /// <summary>
+        /// The lowest value the gauge shows.
+        /// </summary>
+        internal virtual double MinimumValue { get; set; }
+
+        /// <summary>
+        /// The highest value the gauge shows.
+        /// </summary>
+        internal virtual double MaximumValue { get; set; }
+
         internal NumberOfDecimals NumDecimals
         {
+            get
+            {
+                return numDecimals;
+            }
             set
             {
                 numDecimals = value;
@@ -49,26 +63,26 @@ namespace WelmeBex.Mobile.Applications.Gauges
         }
 
         /// <summary>
-        /// Maps the decimals setting to a composite format, for example DecimalsOne formats 12.345
+        /// Maps the decimals setting to a composite format, for example One formats 12.345
         /// as "12.3".
         /// </summary>
         internal string FormatString
         {
             get
             {
-                if (numDecimals == NumberOfDecimals.DecimalsNone)
+                if (numDecimals == NumberOfDecimals.Zero)
                 {
                     return "{0:0}";
                 }
-                if (numDecimals == NumberOfDecimals.DecimalsOne)
+                if (numDecimals == NumberOfDecimals.One)
                 {
                     return "{0:0.0}";
                 }
-                if (numDecimals == NumberOfDecimals.DecimalsTwo)
+                if (numDecimals == NumberOfDecimals.Two)
                 {
                     return "{0:0.00}";
                 }
-                if (numDecimals == NumberOfDecimals.DecimalsThree)
+                if (numDecimals == NumberOfDecimals.Three)
                 {
                     return "{0:0.000}";
                 }

@@ -14,12 +14,14 @@ namespace WelmeBex.Mobile.Applications.Gauges {
         Left = 0,
         Right,
         Top,
-        Bottom
+        Bottom,
+        Clockwise,
+        Counterclockwise
     }
 
 
     /// <summary>
-    /// The value of each member equals its number of decimals, from 0 to 2.
+    /// The value of each member equals its number of decimals, from 0 to 3.
     /// </summary>
     enum NumberOfDecimals {
 
@@ -30,7 +32,26 @@ namespace WelmeBex.Mobile.Applications.Gauges {
         One,
 
         [Description ("2")]
-        Two
+        Two,
+
+        [Description ("3")]
+        Three
+    }
+
+
+    /// <summary>
+    /// Where the pointer of an arc gauge points.
+    /// </summary>
+    enum PointerLocation {
+        PointToRoundEnd = 0
+    }
+
+
+    /// <summary>
+    /// The shape of the end of an arc gauge's pointer.
+    /// </summary>
+    enum PointerEndType {
+        Round = 0
     }
 
 
@@ -41,7 +62,8 @@ namespace WelmeBex.Mobile.Applications.Gauges {
         DarkLeft = 0,
         DarkRight,
         DarkTop,
-        DarkBottom
+        DarkBottom,
+        Gauge1
     }
 
 
@@ -66,7 +88,13 @@ namespace WelmeBex.Mobile.Applications.Gauges {
         Light,
 
         [Description ("Head-Up Display")]
-        Hud
+        Hud,
+
+        [Description ("Retro")]
+        Retro,
+
+        [Description ("Bubble")]
+        Bubble
     }
 
 
@@ -86,6 +114,14 @@ namespace WelmeBex.Mobile.Applications.Gauges {
 
         [Description ("Light")]
         Light
+    }
+
+
+    /// <summary>
+    /// Where the ticks of an arc gauge sit.
+    /// </summary>
+    enum TickLocation {
+        Near = 0
     }
 
 

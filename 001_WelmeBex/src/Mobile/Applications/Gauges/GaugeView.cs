@@ -22,11 +22,20 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
         // dashboard gauge editing
         bool editModeEnabled;
-        internal abstract double CurrentValue { get; set; }
+        /// <summary>
+        /// The value the gauge shows; each gauge kind keeps its own copy as it smooths it.
+        /// </summary>
+        internal virtual double CurrentValue { get; set; }
         internal abstract double FilterPole { set; }
 
         internal abstract void Deflate();
-        internal abstract bool DoDrawingActivities();
+        /// <summary>
+        /// Whether the gauge can be drawn now: false while the view has no area yet.
+        /// </summary>
+        internal virtual bool DoDrawingActivities()
+        {
+            return Bounds.Width > 0 && Bounds.Height > 0;
+        }
 
         internal abstract void Invalidate();
 
@@ -48,12 +57,12 @@ namespace WelmeBex.Mobile.Applications.Gauges
             }
         }
         /// <summary>
-        /// On sets a pole of 0.2 and Off sets 0.0; the effect depends on the subclass filter.
+        /// Any smoothing level sets a pole of 0.2 and None sets 0.0; the effect depends on the subclass filter.
         /// </summary>
         internal virtual DashboardGaugeSmoothing Smoothing { 
             set
             {
-                if (value == DashboardGaugeSmoothing.On)
+                if (value != DashboardGaugeSmoothing.None)
                 {
                     FilterPole = 0.2;
                 }
@@ -89,6 +98,52 @@ namespace WelmeBex.Mobile.Applications.Gauges
         {
         }
 
+        /// <summary>
+        /// A gauge at its place on a dashboard page.
+        /// </summary>
+        protected GaugeView(PlatformContext context, PanelLayoutLocation panelLayoutLocation)
+        {
+            this.panelLayoutLocation = panelLayoutLocation;
+        }
+
+        /// <summary>
+        /// A gauge at its place on a dashboard page, with the settings all gauge kinds share.
+        /// </summary>
+        protected GaugeView(PlatformContext context, GaugeConfiguration commonConfiguration, PanelLayoutLocation panelLayoutLocation)
+            : this(context, panelLayoutLocation)
+        {
+        }
+
+        /// <summary>
+        /// The title the gauge shows.
+        /// </summary>
+        internal string Title { get; set; }
+
+        /// <summary>
+        /// The name under which the gauge kind's filter pole is kept in the settings.
+        /// </summary>
+        internal string FilterPoleConfigKeyword { get; set; }
+
+        /// <summary>
+        /// The scale of the screen's pixels to the view's points, by which drawing into a layer is scaled.
+        /// </summary>
+        protected nfloat GetViewScale()
+        {
+            return UIScreen.MainScreen.Scale;
+        }
+
+        /// <summary>
+        /// The largest square that fits in the bounds, centred in them: round gauges are drawn in it.
+        /// </summary>
+        protected CGRect BoundsAdjustedForAspectRatio
+        {
+            get
+            {
+                nfloat side = (nfloat)Math.Min(Bounds.Width, Bounds.Height);
+                return new CGRect(Bounds.X + (Bounds.Width - side) / 2, Bounds.Y + (Bounds.Height - side) / 2, side, side);
+            }
+        }
+
         protected PanelLayoutLocation panelLayoutLocation;
         private IOnLongClickListener longClickListener;
 
@@ -100,6 +155,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
         internal void SetOnLongClickListener(IOnLongClickListener listener)
         {
             longClickListener = listener;
+            AddGestureRecognizer(new UILongPressGestureRecognizer(longClickResponder));
         }
         /// <summary>
         /// The fill colour is set for the context, but DrawString takes its colour from the
@@ -129,15 +185,15 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
             if (view is DigitalGaugeView)
             {
-                longClickListener.OnListen((DigitalGaugeView)view);
+                longClickListener.OnLongClick((DigitalGaugeView)view);
             }
             else if (view is ArcGaugeView)
             {
-                longClickListener.OnListen((ArcGaugeView)view);
+                longClickListener.OnLongClick((ArcGaugeView)view);
             }
             else if (view is RadialGaugeView)
             {
-                longClickListener.OnListen((RadialGaugeView)view);
+                longClickListener.OnLongClick((RadialGaugeView)view);
             }
         }
 

@@ -27,12 +27,22 @@ namespace WelmeBex.Mobile.Applications.Gauges
 		/// </summary>
 		internal static UIColor GetXmlNodeColor(XmlNode xmlNode, string name)
 		{
-			string text = getText(xmlNode, name);
-			uint rgba;
-			if (text == null || text.Length != 9 || !text.StartsWith("#") || !uint.TryParse(text.Substring(1), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out rgba))
-				return UIColor.Black;
+			UIColor color;
+			return TryParseXmlColor(getText(xmlNode, name), out color) ? color : UIColor.Black;
+		}
 
-			return UIColor.FromRGBA((rgba >> 24) / 255f, ((rgba >> 16) & 0xFF) / 255f, ((rgba >> 8) & 0xFF) / 255f, (rgba & 0xFF) / 255f);
+		/// <summary>
+		/// Reads a colour written as "#RRGGBBAA"; false when the text is not one.
+		/// </summary>
+		internal static bool TryParseXmlColor(string text, out UIColor color)
+		{
+			uint rgba;
+			color = null;
+			if (text == null || text.Length != 9 || !text.StartsWith("#") || !uint.TryParse(text.Substring(1), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out rgba))
+				return false;
+
+			color = UIColor.FromRGBA((rgba >> 24) / 255f, ((rgba >> 16) & 0xFF) / 255f, ((rgba >> 8) & 0xFF) / 255f, (rgba & 0xFF) / 255f);
+			return true;
 		}
 
 		/// <summary>

@@ -8,7 +8,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
     /// <summary>
     /// Dial gauge settings; each setter raises ConfigurationChanged, and Clone and FromXml do not.
     /// </summary>
-    class RadialGaugeConfiguration : GaugeConfiguration
+    partial class RadialGaugeConfiguration : GaugeConfiguration
     {
         ValueMultiplier valueMultiplier;
         double minValue;
@@ -35,6 +35,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
         internal double MinValue
         {
+            get { return minValue; }
             set
             {
                 minValue = value;
@@ -43,6 +44,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
         }
         internal double MaxValue
         {
+            get { return maxValue; }
             set
             {
                 maxValue = value;
@@ -52,6 +54,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
         public SGaugeRadialStyle Style
         {
+            get { return style; }
             set
             {
                 style = value;

@@ -8,12 +8,12 @@ using CoreText;
 using UIKit;
 
 using WelmeBex.Mobile.Applications;
-using WelmeBex.Mobile.Applications.Requests;
 using WelmeBex.Mobile.Applications.Components;
-using WelmeBex.Mobile.Applications.Elements;
 using WelmeBex.Utilities.Filter;
 
 using System.Runtime.CompilerServices;
+
+using ColorType = System.Drawing.Color;
 
 namespace WelmeBex.Mobile.Applications.Gauges
 {
@@ -32,6 +32,15 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
 		private double currentValue;
 		private CGLayer backgroundLayer;
+
+		/// <summary>
+		/// The pole the filters smooth with.
+		/// </summary>
+		private double filterPole
+		{
+			get { return this.filter.FilterPole; }
+		}
+
 		private const int NumberOfMinorTicks = 4;
 
 		internal RadialGaugeConfiguration Configuration
@@ -51,6 +60,10 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
 			this.Title = this.configuration.Title;
 			this.FilterPoleConfigKeyword = "RadialFilterPole";
+			// No smoothing until Smoothing or FilterPole sets a pole.
+			this.filter = new SinglePoleIIRFilter(0);
+			this.minFilter = new SinglePoleIIRFilter(0);
+			this.maxFilter = new SinglePoleIIRFilter(0);
 
 			this.minValue = 0;
 			this.maxValue = 0;
@@ -188,6 +201,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
 		internal override double CurrentValue
 		{
+			get { return this.currentValue; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
@@ -252,15 +266,15 @@ namespace WelmeBex.Mobile.Applications.Gauges
 				float sweepAngle = 0;
 				float angleRange = this.configuration.AngleEnd - this.configuration.AngleStart;
 
-				foreach (RadialRange radialRange in this.configuration.Ranges)
+				foreach (SGaugeRange radialRange in this.configuration.Ranges)
 				{
 					// Translate these ranges to the starting and ending angles.
-					startAngle = (radialRange.RangeStart - this.configuration.AxisRange.Minimum) / gaugeRange * angleRange + this.configuration.AngleStart;
+					startAngle = (radialRange.MinValue - this.configuration.AxisRange.Minimum) / gaugeRange * angleRange + this.configuration.AngleStart;
 					// Worked example with axis 0..100, angles 135..405 and a range of 50..100:
 					// start = 270, sweep = 135.
-					sweepAngle = (radialRange.RangeEnd - this.configuration.AxisRange.Minimum) / gaugeRange * angleRange + this.configuration.AngleStart - startAngle;
+					sweepAngle = (radialRange.MaxValue - this.configuration.AxisRange.Minimum) / gaugeRange * angleRange + this.configuration.AngleStart - startAngle;
 
-					context.SetStrokeColor(radialRange.Color);
+					context.SetStrokeColor(radialRange.Color.CGColor);
 					context.AddArc(rangeRectangle.Left + rangeRectangle.Width / 2, rangeRectangle.Top + rangeRectangle.Height / 2, rangeRectangle.Width / 2,
 							(startAngle * (float)(Math.PI / 180)), ((startAngle + sweepAngle) * (float)(Math.PI / 180)), false);
 					context.DrawPath(CGPathDrawingMode.Stroke);
@@ -455,11 +469,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
 		{
 			context.SetLineWidth(0.5f / scaleDivisor);
 
-			// Draw the lower value based on the lowest value in the gauge range, no matter what the range start is set to
-			double gaugeRange = this.configuration.AxisRange.Maximum - this.configuration.AxisRange.Minimum;
-			// The value is mapped over a fixed 180 degrees, not AngleEnd − AngleStart. The min/max
-			// marks use the same mapping so they line up with the needle.
-			double currentAngle = (this.currentValue - this.configuration.AxisRange.Minimum) / gaugeRange * 180 + this.configuration.AngleStart;
+			double currentAngle = this.needleAngle;
 
 			// Draw the value as text
 			context.SetFillColor(((RadialNeedle) this.configuration.Needle).Color);
@@ -474,15 +484,9 @@ namespace WelmeBex.Mobile.Applications.Gauges
 			else  // on the bottom of the gauge make it a little lower so it does not hit the needle
 				valueRect.Offset(0, 5);
 
-			var max= (float) Math.Max(this.configuration.AxisRange.Maximum, -this.configuration.AxisRange.Minimum);
-			// Example: a maximum of 250 shows 0 decimals, 50 shows 1 and 8 shows 2. A large
-			// negative minimum counts through its magnitude.
-			int decimalPlaces = max > 100 ? 0 : max > 10 ? 1 : 2;
-
 			using (var drawFont = UIFont.SystemFontOfSize(((RadialNeedle)this.configuration.Needle).ValueSize / (nfloat)scaleDivisor,
 				((RadialNeedle)this.configuration.Needle).ValueAsBold ? UIFontWeight.Bold : UIFontWeight.Regular)) {
-				using (var drawFormat = new NSAttributedString(this.currentValue.ToString(decimalPlaces == 0 ? "0" : "0." + new string('0', decimalPlaces))
-							+ this.configuration.ScaleUnits,
+				using (var drawFormat = new NSAttributedString(this.valueText,
 					new UIStringAttributes { Font = drawFont, ForegroundColor = ((RadialNeedle) this.configuration.Needle).Color.ToUIColor() })) {
 					drawFormat.DrawString(valueRect);
 				}
@@ -499,6 +503,36 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
 			((RadialNeedle)this.configuration.Needle).Draw(context, needleRectangle, this.configuration.AxisRange, this.configuration.AngleStart, this.configuration.AngleRange, centerPoint, currentValue, scaleDivisor);
 			context.RestoreState();
+		}
+
+		/// <summary>
+		/// The angle of the needle for the value shown.
+		/// </summary>
+		private double needleAngle
+		{
+			get
+			{
+				// Draw the lower value based on the lowest value in the gauge range, no matter what the range start is set to
+				double gaugeRange = this.configuration.AxisRange.Maximum - this.configuration.AxisRange.Minimum;
+				// The value is mapped over a fixed 180 degrees, not AngleEnd − AngleStart. The min/max
+				// marks use the same mapping so they line up with the needle.
+				return (this.currentValue - this.configuration.AxisRange.Minimum) / gaugeRange * 180 + this.configuration.AngleStart;
+			}
+		}
+
+		/// <summary>
+		/// The value shown as text, with its units.
+		/// </summary>
+		private string valueText
+		{
+			get
+			{
+				var max= (float) Math.Max(this.configuration.AxisRange.Maximum, -this.configuration.AxisRange.Minimum);
+				// Example: a maximum of 250 shows 0 decimals, 50 shows 1 and 8 shows 2. A large
+				// negative minimum counts through its magnitude.
+				int decimalPlaces = max > 100 ? 0 : max > 10 ? 1 : 2;
+				return this.currentValue.ToString(decimalPlaces == 0 ? "0" : "0." + new string('0', decimalPlaces)) + this.configuration.ScaleUnits;
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -566,6 +600,33 @@ namespace WelmeBex.Mobile.Applications.Gauges
 			}
 
 			context.DrawLayer(this.backgroundLayer, new CGPoint());
+		}
+
+		/// <summary>
+		/// Draws the background (cached), the min/max marks, the needle with the value and the glass.
+		/// </summary>
+		public override void Draw(CGRect rect)
+		{
+			if (!this.DoDrawingActivities())
+				return;
+
+			CGContext context = UIGraphics.GetCurrentContext();
+			nfloat scaleDivisor = this.GetViewScale();
+			nfloat faceInset = (this.configuration.OutsideMargin + this.configuration.RimInsideMargin + this.configuration.RimWidth) / scaleDivisor;
+			CGRect faceRectangle = CGRect.Inflate(this.BoundsAdjustedForAspectRatio, -faceInset, -faceInset);
+
+			this.drawBackground(context, scaleDivisor);
+			this.drawMinAndMaxIndicators(context, faceRectangle, scaleDivisor);
+			this.drawNeedleAndValue(context, faceRectangle, scaleDivisor);
+			this.drawGlassEffect(context, faceRectangle);
+		}
+
+		/// <summary>
+		/// The gauge as the host prints it: its title, the value text and the needle's angle.
+		/// </summary>
+		protected override string HostText
+		{
+			get { return (this.configuration.Title + " " + this.valueText).Trim() + " (needle at " + this.needleAngle.ToString("0.#", System.Globalization.CultureInfo.InvariantCulture) + "°)"; }
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -25,6 +25,16 @@ namespace WelmeBex.Mobile.Applications.Gauges
 			SetStyle(style);
 		}
 
+		protected override SGaugeStyle CreateNew()
+		{
+			return new SGaugeArcStyle();
+		}
+
+		/// <summary>
+		/// Whether the title and value are written in bold.
+		/// </summary>
+		internal bool UseBoldFont { get; set; }
+
 		/// <summary>
 		/// The version is the base version followed by the axis, frame and range versions, so
 		/// changing any part's version changes this one.
@@ -36,16 +46,19 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
 		internal SGaugeAxisStyle Axis
 		{
+			get { return this.axis; }
 			set { this.axis = value; }
 		}
 
 		internal SGaugeArcFrameStyle Frame
 		{
+			get { return this.frame; }
 			set { this.frame = value; }
 		}
 
 		internal SGaugeRangeStyle Range
 		{
+			get { return this.range; }
 			set { this.range = value; }
 		}
 

@@ -33,12 +33,14 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
 		internal float Position
 		{
+			get { return this.position; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.position = value; }
 		}
 
 		internal float Width
 		{
+			get { return this.width; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.width = value; }
 		}

@@ -12,7 +12,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
 	/// Writes its four child styles in a fixed order. All four must be set before ToXml, or it
 	/// fails with a null reference.
 	/// </summary>
-	internal class SGaugeAxisStyle
+	internal partial class SGaugeAxisStyle
 	{
 		#region Fields
 
@@ -27,24 +27,28 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
 		internal SGaugeAxisTickSyle MinorTicks
 		{
+			get { return this.minorTicks; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.minorTicks = value; }
 		}
 
 		internal SGaugeAxisTickSyle MajorTicks
 		{
+			get { return this.majorTicks; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.majorTicks = value; }
 		}
 
 		internal SGaugeAxisTickLabelStyle TickLabels
 		{
+			get { return this.tickLabels; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.tickLabels = value; }
 		}
 
 		internal SGaugeAxisBaselineStyle Baseline
 		{
+			get { return this.baseline; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.baseline = value; }
 		}
@@ -52,6 +56,22 @@ namespace WelmeBex.Mobile.Applications.Gauges
 		#endregion
 
 		#region Public Methods
+
+		/// <summary>
+		/// The version of the part's file form.
+		/// </summary>
+		internal string FileVersion
+		{
+			get { return "1.0"; }
+		}
+
+		/// <summary>
+		/// The name of the element the part is written as.
+		/// </summary>
+		internal string XmlNodeName
+		{
+			get { return "Axis"; }
+		}
 
 		/// <summary>
 		/// The child elements come in order: minor ticks, major ticks, labels, baseline. Both tick

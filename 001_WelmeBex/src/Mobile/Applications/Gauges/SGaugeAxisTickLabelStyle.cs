@@ -30,12 +30,14 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
 		internal bool Visible
 		{
+			get { return this.visible; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.visible = value; }
 		}
 
 		internal UIColor Color
 		{
+			get { return this.color; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.color = value; }
 		}
@@ -48,12 +50,14 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
 		internal float FontScale
 		{
+			get { return this.fontScale; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.fontScale = value; }
 		}
 
 		internal float OffsetFromTickline
 		{
+			get { return this.offsetFromTickline; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.offsetFromTickline = value; }
 		}

@@ -27,18 +27,21 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
 		internal UIColor Color
 		{
+			get { return this.color; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.color = value; }
 		}
 
 		internal float Width
 		{
+			get { return this.width; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.width = value; }
 		}
 
 		internal float Length
 		{
+			get { return this.length; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.length = value; }
 		}

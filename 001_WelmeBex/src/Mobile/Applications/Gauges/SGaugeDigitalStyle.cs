@@ -72,5 +72,35 @@ namespace  WelmeBex.Mobile.Applications.Gauges
         {
             base.SetStyle(style);
         }
+
+        /// <summary>
+        /// The built-in styles that the digital gauge draws in their own way.
+        /// </summary>
+        internal const SGaugeDigitalBuiltInStyle SGaugeDigitalStyle_Retro = SGaugeDigitalBuiltInStyle.Retro;
+        internal const SGaugeDigitalBuiltInStyle SGaugeDigitalStyle_Bubble = SGaugeDigitalBuiltInStyle.Bubble;
+
+        /// <summary>
+        /// The built-in style the style started as.
+        /// </summary>
+        public static implicit operator SGaugeDigitalBuiltInStyle(SGaugeDigitalStyle style)
+        {
+            return (SGaugeDigitalBuiltInStyle)style.builtInStyle;
+        }
+
+        /// <summary>
+        /// The number of the built-in style the style started as.
+        /// </summary>
+        public static explicit operator int(SGaugeDigitalStyle style)
+        {
+            return style.builtInStyle;
+        }
+
+        /// <summary>
+        /// The built-in style of that number.
+        /// </summary>
+        public static explicit operator SGaugeDigitalStyle(int style)
+        {
+            return new SGaugeDigitalStyle((SGaugeDigitalBuiltInStyle)style);
+        }
     }
 }

@@ -32,24 +32,28 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
 		internal bool Visible
 		{
+			get { return this.visible; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.visible = value; }
 		}
 
 		internal float StartingLength
 		{
+			get { return this.startingLength; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.startingLength = value; }
 		}
 
 		internal float Length
 		{
+			get { return this.length; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.length = value; }
 		}
 
 		internal float Width
 		{
+			get { return this.width; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.width = value; }
 		}
@@ -62,6 +66,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
 		internal float BorderWidth
 		{
+			get { return this.borderWidth; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.borderWidth = value; }
 		}

@@ -29,12 +29,14 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
 		internal float KnobRadius
 		{
+			get { return this.knobRadius; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.knobRadius = value; }
 		}
 
 		internal float KnobBorderWidth
 		{
+			get { return this.knobBorderWidth; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { this.knobBorderWidth = value; }
 		}

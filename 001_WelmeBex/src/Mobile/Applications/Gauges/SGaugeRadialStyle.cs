@@ -51,26 +51,31 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
         internal SGaugeAxisStyle Axis
         {
+            get { return axis; }
             set { axis = value; }
         }
 
         internal SGaugeRadialNeedleStyle Needle
         {
+            get { return needle; }
             set { needle = value; }
         }
 
         internal SGaugeRadialFrameStyle Frame
         {
+            get { return frame; }
             set { frame = value; }
         }
 
         internal SGaugeRangeStyle Range
         {
+            get { return range; }
             set { range = value; }
         }
 
         internal bool UseBoldFont
         {
+            get { return useBoldFont; }
             set { useBoldFont = value; }
         }
 
@@ -117,6 +122,22 @@ namespace WelmeBex.Mobile.Applications.Gauges
         internal void SetStyle(SGaugeRadialBuiltInStyle style)
         {
             base.SetStyle(style);
+        }
+
+        /// <summary>
+        /// The number of the built-in style the style started as.
+        /// </summary>
+        public static explicit operator int(SGaugeRadialStyle style)
+        {
+            return style.builtInStyle;
+        }
+
+        /// <summary>
+        /// The built-in style of that number.
+        /// </summary>
+        public static explicit operator SGaugeRadialStyle(int style)
+        {
+            return new SGaugeRadialStyle((SGaugeRadialBuiltInStyle)style);
         }
     }
 }

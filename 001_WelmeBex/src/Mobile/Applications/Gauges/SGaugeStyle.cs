@@ -16,6 +16,16 @@ namespace WelmeBex.Mobile.Applications.Gauges
 	/// </summary>
 	internal abstract class SGaugeStyle
 	{
+		#region Fields
+
+		/// <summary>
+		/// The number of the built-in style this style started as (0, the first, for one read from a file):
+		/// the number a gauge configuration keeps in the dashboard file.
+		/// </summary>
+		protected int builtInStyle;
+
+		#endregion
+
 		#region Constructor
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -27,11 +37,19 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
 		#region Methods
 
-		protected abstract string FileVersion
+		/// <summary>
+		/// The version of the style's file form; a style made of parts adds theirs to it.
+		/// </summary>
+		protected virtual string FileVersion
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get;
+			get { return "1.0"; }
 		}
+
+		/// <summary>
+		/// The name of the element that holds the style inside a gauge configuration's XML.
+		/// </summary>
+		internal string XmlNodeName { get; set; }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void Save(string fileName)
@@ -70,8 +88,13 @@ namespace WelmeBex.Mobile.Applications.Gauges
 			}
 		}
 
+		/// <summary>
+		/// Writes the style's values; the base style holds none of its own, its subclasses write theirs.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal abstract void ToXml(XmlWriter writer, CultureInfo cultureInfo);
+		internal virtual void ToXml(XmlWriter writer, CultureInfo cultureInfo)
+		{
+		}
 
 		/// <summary>
 		/// Reads the style from a file that Save wrote.
@@ -94,8 +117,13 @@ namespace WelmeBex.Mobile.Applications.Gauges
 			this.FromXml(document.DocumentElement, cultureInfo);
 		}
 
+		/// <summary>
+		/// Reads the style's values; the base style holds none of its own, its subclasses read theirs.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal abstract void FromXml(XmlNode xmlNode, CultureInfo cultureInfo);
+		internal virtual void FromXml(XmlNode xmlNode, CultureInfo cultureInfo)
+		{
+		}
 
 		#endregion
 
@@ -108,6 +136,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
 		/// </summary>
 		protected void SetStyle(Enum style)
 		{
+			this.builtInStyle = Convert.ToInt32(style);
 			this.FromXml(new XmlDocument().CreateElement("root"), new CultureInfo("en-US"));
 		}
 

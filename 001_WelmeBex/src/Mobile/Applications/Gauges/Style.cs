@@ -67,6 +67,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
         UIColor glassColor;
         internal UIColor GlassColor
         {
+            get { return glassColor; }
             set { glassColor = value; }
         }
 
@@ -101,24 +102,28 @@ namespace WelmeBex.Mobile.Applications.Gauges
         UIColor titleColor;
         internal UIColor TitleColor
         {
+            get { return titleColor; }
             set { titleColor = value; }
         }
 
         float titleFontScale;
         internal float TitleFontScale
         {
+            get { return titleFontScale; }
             set { titleFontScale = value; }
         }
 
         float titlePosition;
         internal float TitlePosition
         {
+            get { return titlePosition; }
             set { titlePosition = value; }
         }
 
         float titleHorizontalPosition;
         internal float TitleHorizontalPosition
         {
+            get { return titleHorizontalPosition; }
             set { titleHorizontalPosition = value; }
         }
 
@@ -149,29 +154,54 @@ namespace WelmeBex.Mobile.Applications.Gauges
         UIColor valueColor;
         internal UIColor ValueColor
         {
+            get { return valueColor; }
             set { valueColor = value; }
         }
 
         float valueFontScale;
         internal float ValueFontScale
         {
+            get { return valueFontScale; }
             set { valueFontScale = value; }
         }
 
         float valuePosition;
         internal float ValuePosition
         {
+            get { return valuePosition; }
             set { valuePosition = value; }
         }
 
         float valueHorizontalPosition;
         internal float ValueHorizontalPosition
         {
+            get { return valueHorizontalPosition; }
             set { valueHorizontalPosition = value; }
         }
 
         internal SGaugeFrameStyle()
         {
+        }
+
+        /// <summary>
+        /// The pointer of an arc gauge's frame points to the round end of the arc.
+        /// </summary>
+        internal const PointerLocation PointerLocationPointToRoundEnd = PointerLocation.PointToRoundEnd;
+
+        /// <summary>
+        /// The version of the part's file form.
+        /// </summary>
+        internal string FileVersion
+        {
+            get { return "1.0"; }
+        }
+
+        /// <summary>
+        /// The name of the element the part is written as.
+        /// </summary>
+        internal string XmlNodeName
+        {
+            get { return "frame"; }
         }
 
         /// <summary>
@@ -290,12 +320,14 @@ namespace WelmeBex.Mobile.Applications.Gauges
         float angleStart;
         internal float AngleStart
         {
+            get { return angleStart; }
             set { angleStart = value; }
         }
 
         float angleEnd;
         internal float AngleEnd
         {
+            get { return angleEnd; }
             set { angleEnd = value; }
         }
 
@@ -308,18 +340,21 @@ namespace WelmeBex.Mobile.Applications.Gauges
         bool minMaxVisible;
         internal bool MinMaxVisible
         {
+            get { return minMaxVisible; }
             set { minMaxVisible = value; }
         }
 
         UIColor minColor;
         internal UIColor MinColor
         {
+            get { return minColor; }
             set { minColor = value; }
         }
 
         UIColor maxColor;
         internal UIColor MaxColor
         {
+            get { return maxColor; }
             set { maxColor = value; }
         }
 
@@ -387,30 +422,35 @@ namespace WelmeBex.Mobile.Applications.Gauges
         float rangeInnerPosition;
         internal float RangeInnerPosition
         {
+            get { return rangeInnerPosition; }
             set { rangeInnerPosition = value; }
         }
 
         float rangeOuterPosition;
         internal float RangeOuterPosition
         {
+            get { return rangeOuterPosition; }
             set { rangeOuterPosition = value; }
         }
 
         float rangeBorderWidth;
         internal float RangeBorderWidth
         {
+            get { return rangeBorderWidth; }
             set { rangeBorderWidth = value; }
         }
 
         UIColor rangeBorderColor;
         internal UIColor RangeBorderColor
         {
+            get { return rangeBorderColor; }
             set { rangeBorderColor = value; }
         }
 
         bool fillEnabled;
         internal bool FillEnabled
         {
+            get { return fillEnabled; }
             set { fillEnabled = value; }
         }
 
@@ -429,23 +469,42 @@ namespace WelmeBex.Mobile.Applications.Gauges
         UIColor fillColor;
         internal UIColor FillColor
         {
+            get { return fillColor; }
             set { fillColor = value; }
         }
 
         float fillBorderWidth;
         internal float FillBorderWidth
         {
+            get { return fillBorderWidth; }
             set { fillBorderWidth = value; }
         }
 
         UIColor fillBorderColor;
         internal UIColor FillBorderColor
         {
+            get { return fillBorderColor; }
             set { fillBorderColor = value; }
         }
 
         internal SGaugeRangeStyle()
         {
+        }
+
+        /// <summary>
+        /// The version of the part's file form.
+        /// </summary>
+        internal string FileVersion
+        {
+            get { return "1.0"; }
+        }
+
+        /// <summary>
+        /// The name of the element the part is written as.
+        /// </summary>
+        internal string XmlNodeName
+        {
+            get { return "ranges"; }
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 {
 	/// <summary>
 	/// Table row with a caption and a colour box shown as the text field's left view; tapping the
-	/// box opens a colour picker.
+	/// box opens a colour picker. The field holds the colour as "#RRGGBBAA" text, which can be typed.
 	/// </summary>
 	public class ColorPickerTableViewCell : UITableViewCell
 	{
@@ -58,6 +58,9 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 			set
 			{
 				colorBox.BackgroundColor = value;
+				string text;
+				value.GetXmlColorString(out text);
+				textField.Text = text;
 			}
 		}
 
@@ -101,8 +104,18 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 		{
 		}
 
+		/// <summary>
+		/// A colour typed as "#RRGGBBAA" is shown in the box and told to the handler; other text is not a colour.
+		/// </summary>
 		void TextField_Ended(object sender, EventArgs e)
 		{
+			UIColor color;
+			if (!GeneralUtilities.TryParseXmlColor(textField.Text, out color))
+				return;
+
+			colorBox.BackgroundColor = color;
+			if (colorChangedHandler != null)
+				colorChangedHandler(color);
 		}
 
 		/// <summary>

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using MonoTouch.Dialog;
-using WelmeBex.Mobile.Applications.Graphing;
-using Test;
 using UIKit;
 
 namespace WelmeBex.Mobile.Applications.Gauges.Designer
@@ -14,16 +12,23 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 	/// </summary>
 	abstract class SGaugeDesignerViewController : UIViewController
 	{
-		protected UITableView tableView;
+		protected UITableView propertiesTableView;
 		protected UIView bottomView;
+
+		/// <summary>
+		/// The area of the gauge's preview, the gauge's name and the value shown as text.
+		/// </summary>
+		protected UIView gaugeBackgroundImage;
+		protected UITextField nameTextField;
+		protected UITextField valueTextField;
 
 		UIBarButtonItem menuButton;
 		UIBarButtonItem cancelButton;
-		string activeTemplateName;
+		protected string activeTemplateName;
 
 		//optional needle debug
 		UILabel needleSliderLabel;
-		UISlider needleSlider;
+		protected UISlider valueSlider;
 
 		UIColor backgroundColor;
 		bool canceled;
@@ -39,6 +44,16 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 		protected abstract void SetStyleFromTemplate(SGaugeStyle style);
 
 		protected abstract void SaveActiveStyleAsTemplate(string templateName);
+
+		/// <summary>
+		/// Places the preview gauge in the preview area (its bounds).
+		/// </summary>
+		protected abstract void SetGaugeFrame(CoreGraphics.CGRect frame);
+
+		/// <summary>
+		/// The folder under which the templates are saved (the app's data folder unless set).
+		/// </summary>
+		internal string ApplicationDataDirectory { get; set; } = WelmeBex.Utilities.ApplicationPaths.ApplicationDataPath;
 
 		public event EventHandler ViewClosed;
 
@@ -78,25 +93,32 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 			NavigationItem.SetRightBarButtonItem(cancelButton, true);
 
 			//make the table view and bottom view
-			tableView = new UITableView(UITableViewStyle.Plain);
-			tableView.RowHeight = 45f;
-			tableView.ScrollEnabled = true;
+			propertiesTableView = new UITableView(UITableViewStyle.Plain);
+			propertiesTableView.RowHeight = 45f;
+			propertiesTableView.ScrollEnabled = true;
 
 			bottomView = new UIView();
 
-			View.AddSubview(tableView);
+			gaugeBackgroundImage = new UIView();
+			nameTextField = new UITextField { Placeholder = "Name", Text = Configuration.Title1 };
+			valueTextField = new UITextField { Placeholder = "Value" };
+
+			View.AddSubview(gaugeBackgroundImage);
+			View.AddSubview(nameTextField);
+			View.AddSubview(valueTextField);
+			View.AddSubview(propertiesTableView);
 			View.AddSubview(bottomView);
 
 			//needle debug
 			var NEEDLE_SLIDER_WIDTH = 200;
 
-			needleSlider = new UISlider { Value = 0 };
-			needleSlider.TranslatesAutoresizingMaskIntoConstraints = false;
+			valueSlider = new UISlider { Value = 0 };
+			valueSlider.TranslatesAutoresizingMaskIntoConstraints = false;
 
-			View.AddSubview(needleSlider);
+			View.AddSubview(valueSlider);
 
-			var centerXConstraint = NSLayoutConstraint.Create(needleSlider, NSLayoutAttribute.CenterX, NSLayoutRelation.Equal, View, NSLayoutAttribute.CenterX, 1.0f, 0);
-			var leftConstraint = NSLayoutConstraint.Create(needleSlider, NSLayoutAttribute.Left, NSLayoutRelation.Equal, View, NSLayoutAttribute.Left, 1.0f, NEEDLE_SLIDER_WIDTH);
+			var centerXConstraint = NSLayoutConstraint.Create(valueSlider, NSLayoutAttribute.CenterX, NSLayoutRelation.Equal, View, NSLayoutAttribute.CenterX, 1.0f, 0);
+			var leftConstraint = NSLayoutConstraint.Create(valueSlider, NSLayoutAttribute.Left, NSLayoutRelation.Equal, View, NSLayoutAttribute.Left, 1.0f, NEEDLE_SLIDER_WIDTH);
 
 			needleSliderLabel = new UILabel();
 			needleSliderLabel.Text = "NEEDLE VALUE 0";
@@ -106,7 +128,7 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 			View.AddSubview(needleSliderLabel);
 
 			var centerXConstraintLabel = NSLayoutConstraint.Create(needleSliderLabel, NSLayoutAttribute.CenterX, NSLayoutRelation.Equal, View, NSLayoutAttribute.CenterX, 1.0f, 0);
-			var bottomConstraintLabel = NSLayoutConstraint.Create(needleSlider, NSLayoutAttribute.Top, NSLayoutRelation.Equal, needleSliderLabel, NSLayoutAttribute.Bottom, 1, 0);
+			var bottomConstraintLabel = NSLayoutConstraint.Create(valueSlider, NSLayoutAttribute.Top, NSLayoutRelation.Equal, needleSliderLabel, NSLayoutAttribute.Bottom, 1, 0);
 
 			View.AddConstraints(centerXConstraint, leftConstraint, centerXConstraintLabel, bottomConstraintLabel);
 
@@ -127,7 +149,13 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 		{
 			var bottomHeight = View.Frame.Height / 12;
 
-			tableView.Frame = new CoreGraphics.CGRect(0, 0, View.Frame.Width, View.Frame.Height - bottomHeight);
+			// The preview and the name and value fields on the left, the table on the right.
+			var previewSide = View.Frame.Width / 2;
+			gaugeBackgroundImage.Frame = new CoreGraphics.CGRect(0, 0, previewSide, previewSide);
+			nameTextField.Frame = new CoreGraphics.CGRect(0, previewSide, previewSide, bottomHeight / 2);
+			valueTextField.Frame = new CoreGraphics.CGRect(0, previewSide + bottomHeight / 2, previewSide, bottomHeight / 2);
+			SetGaugeFrame(gaugeBackgroundImage.Bounds);
+			propertiesTableView.Frame = new CoreGraphics.CGRect(previewSide, 0, View.Frame.Width - previewSide, View.Frame.Height - bottomHeight);
 			bottomView.Frame = new CoreGraphics.CGRect(0, View.Frame.Height - bottomHeight, View.Frame.Width, bottomHeight);
 
 			//move the bottom stuff up to make room for needle debug stuff
@@ -155,7 +183,7 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 
 		public void Teardown()
 		{
-			teardown(tableView);
+			teardown(propertiesTableView);
 			teardown(bottomView);
 		}
 
@@ -244,15 +272,23 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 				else
 					template = userTemplates[(int)group.Selected - builtInTemplates.Count];
 
-				activeTemplateName = template.Name;
-				AppSettingsManager.Current.GaugeActiveUserTemplateName = activeTemplateName;
-				SetStyleFromTemplate(template.Style);
+				LoadTemplate(template);
 			};
 
 			var nav = new UINavigationController(dvc);
 			PresentViewController(nav, true, null);
 			nav.Dispose();
 			dvc.Dispose();
+		}
+
+		/// <summary>
+		/// Makes the template the active one and applies its style to the gauge.
+		/// </summary>
+		internal void LoadTemplate(SGaugeTemplate template)
+		{
+			activeTemplateName = template.Name;
+			AppSettingsManager.Current.GaugeActiveUserTemplateName = activeTemplateName;
+			SetStyleFromTemplate(template.Style);
 		}
 
 		void promptSaveAsTemplate()

@@ -25,27 +25,17 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 
 			var gaugeRect = gaugeBackgroundImage.Frame;
 
-			digitalGauge = new DigitalGaugeView();
+			digitalGauge = new DigitalGaugeView(null, (DigitalGaugeConfiguration)Configuration, new PanelLayoutLocation());
 
 			digitalGauge.Frame = gaugeRect;
 
 			digitalGauge.UserInteractionEnabled = false;
 
-			// The drawing area is the background image bounds contracted by 10 on each side, for
-			// example 200 by 100 becomes 180 by 80.
-			var gaugeViewRect = gaugeBackgroundImage.Bounds.Contract(10, 10, 10, 10);
-
-			configuration.style.gauge = new SGaugeDigitalStyle();
-
-			digitalGauge.Background = configuration.style.gauge.OuterBackground.ToBackgroundItem(gaugeViewRect);
-			digitalGauge.InnerBackground = configuration.style.gauge.InnerBackground.ToBackgroundItem(gaugeViewRect);
-			digitalGauge.Bevel = configuration.style.gauge.BevelItem.ToBevelItem();
-
 			gaugeBackgroundImage.AddSubview(digitalGauge);
 
 			// Overwritten just below; the slider ranges from 0 to 100 regardless of the configured
 			// maximum.
-			valueSlider.MaxValue = (float)configuration.customisation.maximumValue;
+			valueSlider.MaxValue = (float)Configuration.MaximumValue;
 
 			valueTextField.Text = "0";
 
@@ -53,29 +43,29 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 			valueSlider.MaxValue = 100;
 			valueSlider.ValueChanged += delegate
 			{
-				digitalGauge.Value = (float)valueSlider.Value;
+				digitalGauge.CurrentValue = (float)valueSlider.Value;
 			};
 
-			nameTextField.TextChanged += delegate
+			nameTextField.EditingChanged += delegate
 			{
-				digitalGaugeConfiguration.name = nameTextField.Text; 
-				configuration.name = nameTextField.Text;
+				digitalGaugeConfiguration.Title1 = nameTextField.Text; 
+				Configuration.Title1 = nameTextField.Text;
 			};
 
-			digitalGaugeConfiguration.name = nameTextField.Text;
-			configuration.name = nameTextField.Text;
+			digitalGaugeConfiguration.Title1 = nameTextField.Text;
+			Configuration.Title1 = nameTextField.Text;
 
 			// Starts the preview at a quarter of the configured maximum, clamped by the slider to
 			// its 0 to 100 range.
-			valueSlider.Value = (float)(configuration.customisation.maximumValue * 0.25f);
-			digitalGauge.Value = (float)valueSlider.Value;
+			valueSlider.Value = (float)(Configuration.MaximumValue * 0.25f);
+			digitalGauge.CurrentValue = (float)valueSlider.Value;
 
 			// The cast throws if the shared configuration is not a DigitalGaugeConfiguration.
-			frameTableViewSource = new FrameTableViewSource((DigitalGaugeConfiguration)configuration, vc => this.PresentViewController(vc, true, null));
-			// Any property edit saves the active style under the configuration's template name.
+			frameTableViewSource = new FrameTableViewSource((DigitalGaugeConfiguration)Configuration, vc => this.PresentViewController(vc, true, null));
+			// Any property edit saves the active style under the active template's name.
 			frameTableViewSource.Changed += delegate
 			{
-				SaveActiveStyleAsTemplate(configuration.templateName);
+				SaveActiveStyleAsTemplate(activeTemplateName);
 			};
 			propertiesTableView.Source = frameTableViewSource;
 
@@ -96,17 +86,18 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 
 		protected override void SetGaugeFrame(CGRect frame)
 		{
+			digitalGauge.Frame = frame;
 		}
 
 		protected override void SetupValueSlider(UISlider slider)
 		{
-			slider.MinValue = (float)configuration.customisation.minimumValue;
-			slider.MaxValue = (float)configuration.customisation.maximumValue;
+			slider.MinValue = (float)Configuration.MinimumValue;
+			slider.MaxValue = (float)Configuration.MaximumValue;
 			slider.Continuous = false;
 
 			slider.ValueChanged += delegate 
 			{
-				digitalGauge.Value = (float)slider.Value; 
+				digitalGauge.CurrentValue = (float)slider.Value; 
 			};
 		}
 
@@ -117,17 +108,22 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 			if (!(style is SGaugeDigitalStyle))
 				return;
 
+			((DigitalGaugeConfiguration)Configuration).Style = (SGaugeDigitalStyle)style;
 			propertiesTableView.ReloadData();
 		}
  
+		/// <summary>
+		/// Saves the style as the named template; without a name (a new template not saved yet) there is none to save.
+		/// </summary>
 		protected override void SaveActiveStyleAsTemplate(string templateName)
 		{
-
+			if (templateName != null)
+				SGaugeStyleTemplateHelper.SaveDigitalTemplate(ApplicationDataDirectory, templateName, ((DigitalGaugeConfiguration)Configuration).Style);
 		}
 
 		#endregion
 
-		private abstract class GaugeTableViewSource : UITableViewSourceStyled
+		private abstract partial class GaugeTableViewSource : GaugePropertyTableSource
 		{
 			private DigitalGaugeConfiguration digitalGaugeConfiguration;
 			protected Action<UIViewController> presentViewControllerDelegate;
@@ -142,14 +138,13 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 			{
 				get 
 				{
-					// Returns null when the stored style is not digital.
-					return digitalGaugeConfiguration.style.gauge as SGaugeDigitalStyle;
+					return digitalGaugeConfiguration.Style;
 				}
 			}
 
 			protected void NotifyChange()
 			{
-
+				OnChanged();
 			}
 		}
 
@@ -157,34 +152,50 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 		{
 			private void SetInnerBackgroundColor(UIColor color)
 			{
+				Style.Frame.InnerBackgroundColor = color;
+				NotifyChange();
 			}
 
 			private void SetOuterBackgroundColor(UIColor color)
 			{
+				Style.Frame.OuterBackgroundColor = color;
+				NotifyChange();
 			}
 
 			private void SetInnerBackgroundBackColor(UIColor color)
 			{
+				Style.Frame.InnerBackgroundBackColor = color;
+				NotifyChange();
 			}
 
 			private void SetOuterBackgroundBackColor(UIColor color)
 			{
+				Style.Frame.OuterBackgroundBackColor = color;
+				NotifyChange();
 			}
 
 			private void SetBevelColor1(UIColor color)
 			{
+				Style.Frame.BevelColor1 = color;
+				NotifyChange();
 			}
 
 			private void SetBevelColor2(UIColor color)
 			{
+				Style.Frame.BevelColor2 = color;
+				NotifyChange();
 			}
 
 			private void SetBevelWidth(float value)
 			{
+				Style.Frame.BevelWidth = value;
+				NotifyChange();
 			}
 
 			private void SetBevelFlatness(float value)
 			{
+				Style.Frame.BevelFlatness = value;
+				NotifyChange();
 			}
 		}
 	}

@@ -3,7 +3,6 @@ using System;
 using Foundation;
 using UIKit;
 using System.Collections.Generic;
-using WelmeBex.Utilities.Preferences;
 using CoreGraphics;
 using AdvancedColorPicker;
 
@@ -32,31 +31,15 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 
 			var gaugeRect = gaugeBackgroundImage.Frame;
 
-			radialGauge = new RadialGaugeView(gaugeRect);
+			radialGauge = new RadialGaugeView(null, (RadialGaugeConfiguration)Configuration, new PanelLayoutLocation()) { Frame = gaugeRect };
 
 			radialGauge.UserInteractionEnabled = false;
-
-			configuration.style.gauge = new SGaugeRadialStyle();
-
-			CGRect gaugeViewRect = new CGRect(CGPoint.Empty, gaugeBackgroundImage.Frame.Size);
-
-			radialGauge.Background = configuration.style.gauge.OuterBackground.ToBackgroundItem(gaugeViewRect);
-			radialGauge.InnerBackground = configuration.style.gauge.InnerBackground.ToBackgroundItem(gaugeViewRect);
-			radialGauge.Bevel = configuration.style.gauge.BevelItem.ToBevelItem();
-			radialGauge.Axis = configuration.style.gauge.Axis.ToAxisItem(gaugeViewRect);
-
-			radialGauge.Needle = configuration.style.gauge.Needle.ToNeedleItem(gaugeViewRect);
-
-			foreach (var range in configuration.style.gauge.Ranges)
-			{
-				radialGauge.AddRange(range.ToRangeItem(gaugeViewRect));
-			}
 
 			gaugeBackgroundImage.AddSubview(radialGauge);
 
 			// This maximum is overwritten a few lines below, so the slider ends up ranging over 0
 			// to 100 whatever the customisation holds.
-			valueSlider.MaxValue = (float)configuration.customisation.maximumValue;
+			valueSlider.MaxValue = (float)Configuration.MaximumValue;
 
 			valueTextField.Text = "0";
 
@@ -64,41 +47,41 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 			valueSlider.MaxValue = 100;
 			valueSlider.ValueChanged += delegate
 			{
-				radialGauge.Value = (float)valueSlider.Value;
+				radialGauge.CurrentValue = (float)valueSlider.Value;
 			};
 
-			nameTextField.TextChanged += delegate
+			nameTextField.EditingChanged += delegate
 			{
-				radialGaugeConfiguration.name = nameTextField.Text;
-				this.configuration.name = nameTextField.Text;
+				radialGaugeConfiguration.Title1 = nameTextField.Text;
+				this.Configuration.Title1 = nameTextField.Text;
 			};
 
-			radialGaugeConfiguration.name = nameTextField.Text;
-			this.configuration.name = nameTextField.Text;
+			radialGaugeConfiguration.Title1 = nameTextField.Text;
+			this.Configuration.Title1 = nameTextField.Text;
 
 			// The preview starts at a quarter of the configured maximum, for example 200 when the
 			// maximum is 800; the slider clamps this to its own 0 to 100 range, so the example
 			// shows 100.
-			valueSlider.Value = (float)(configuration.customisation.maximumValue * 0.25f);
+			valueSlider.Value = (float)(Configuration.MaximumValue * 0.25f);
 			// Setting the slider value from code does not raise ValueChanged here, so the gauge is
 			// given the value directly.
-			radialGauge.Value = (float)valueSlider.Value;
+			radialGauge.CurrentValue = (float)valueSlider.Value;
 
 			// Each table source casts the shared configuration to RadialGaugeConfiguration; the
 			// cast throws if the base class holds any other configuration type.
-			frameTableViewSource = new FrameTableViewSource(radialGauge, (RadialGaugeConfiguration)configuration, vc => this.PresentViewController(vc, true, null));
+			frameTableViewSource = new FrameTableViewSource(radialGauge, (RadialGaugeConfiguration)Configuration, vc => this.PresentViewController(vc, true, null));
 			frameTableViewSource.Changed += HandlePropertyChanged;
 			propertiesTableView.Source = frameTableViewSource;
 
-			axisTableViewSource = new AxisTableViewSource(radialGauge, (RadialGaugeConfiguration)configuration, vc => this.PresentViewController(vc, true, null));
+			axisTableViewSource = new AxisTableViewSource(radialGauge, (RadialGaugeConfiguration)Configuration, vc => this.PresentViewController(vc, true, null));
 			axisTableViewSource.Changed += HandlePropertyChanged;
 
-			needleTableViewSource = new NeedleTableViewSource(radialGauge, (RadialGaugeConfiguration)configuration, vc => this.PresentViewController(vc, true, null));
+			needleTableViewSource = new NeedleTableViewSource(radialGauge, (RadialGaugeConfiguration)Configuration, vc => this.PresentViewController(vc, true, null));
 			needleTableViewSource.Changed += HandlePropertyChanged;
 
 			// The range source also gets the table view and gauge size, because adding a range
-			// reloads the table and builds its range item against the gauge.
-			rangeTableViewSource = new RangeTableViewSource(propertiesTableView, gaugeBackgroundImage.Frame.Size, radialGauge, (RadialGaugeConfiguration)configuration, vc => this.PresentViewController(vc, true, null));
+			// reloads the table.
+			rangeTableViewSource = new RangeTableViewSource(propertiesTableView, gaugeBackgroundImage.Frame.Size, radialGauge, (RadialGaugeConfiguration)Configuration, vc => this.PresentViewController(vc, true, null));
 			rangeTableViewSource.Changed += HandlePropertyChanged;
 		}
 
@@ -117,15 +100,15 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 			// (needle) and the needle table is shown again each time.
 			propertySelector = new UISegmentedControl(new string[]
 				{
-					LocalizableString.FrameConfigurationString,
-					LocalizableString.AxisConfigurationString,
-					LocalizableString.NeedleConfigurationString,
-					LocalizableString.RangeConfigurationString
+					Strings.FrameConfigurationString,
+					Strings.AxisConfigurationString,
+					Strings.NeedleConfigurationString,
+					Strings.RangeConfigurationString
 				})
 			{
 				// The selector is centred over the properties table horizontally and inset 6
 				// points from the top and bottom of the controls view.
-				Frame = new CGRect(new CGPoint((controlsBackgroundView.Bounds.Width - propertiesTableView.Bounds.Width) / 2.0f + propertiesTableView.Frame.X + cancelButton.Bounds.X, 6), new CGSize(propertiesTableView.Bounds.Size.Width - cancelButton.Bounds.X * 2, controlsBackgroundView.Bounds.Size.Height - 12)),
+				Frame = new CGRect(new CGPoint((bottomView.Bounds.Width - propertiesTableView.Bounds.Width) / 2.0f + propertiesTableView.Frame.X, 6), new CGSize(propertiesTableView.Bounds.Size.Width, bottomView.Bounds.Size.Height - 12)),
 				SelectedSegment = 2,
 				TintColor = new UIColor(red: 0.2f, green: 0.55f, blue: 0.85f, alpha: 1),
 				ApportionsSegmentWidthsByContent = true,
@@ -140,7 +123,7 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 			// the control.
 			setActiveTableViewSource();
 
-			controlsBackgroundView.AddSubview(propertySelector);
+			bottomView.AddSubview(propertySelector);
 		}
 
 		/// <summary>
@@ -181,6 +164,7 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 
 		protected override void SetGaugeFrame(CGRect frame)
 		{
+			radialGauge.Frame = frame;
 		}
 
 		/// <summary>
@@ -189,13 +173,13 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 		/// </summary>
 		protected override void SetupValueSlider(UISlider slider)
 		{
-			slider.MinValue = (float)configuration.customisation.minimumValue;
-			slider.MaxValue = (float)configuration.customisation.maximumValue;
+			slider.MinValue = (float)Configuration.MinimumValue;
+			slider.MaxValue = (float)Configuration.MaximumValue;
 			slider.Continuous = false;
 
 			slider.ValueChanged += delegate 
 			{
-				radialGauge.Value = (float)slider.Value; 
+				radialGauge.CurrentValue = (float)slider.Value; 
 			};
 		}
 
@@ -206,12 +190,13 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 			if (!(style is SGaugeRadialStyle))
 				return;
 
+			((RadialGaugeConfiguration)Configuration).Style = (SGaugeRadialStyle)style;
 			propertiesTableView.ReloadData();
 		}
 
 		protected override void SaveActiveStyleAsTemplate(string templateName)
 		{
-
+			SGaugeStyleTemplateHelper.SaveRadialTemplate(ApplicationDataDirectory, templateName, ((RadialGaugeConfiguration)Configuration).Style);
 		}
 
 		#endregion
@@ -220,15 +205,18 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 
 		private void HandlePropertyChanged(object sender, EventArgs e)
 		{
+			// The preview drops its cached background, so the next drawing shows the new style.
+			radialGauge.Deflate();
+			radialGauge.SetNeedsDisplay();
 		}
 
 		#endregion
 
 		/// <summary>
-		/// Base for the property tables: each edit writes to both the stored style and the live
-		/// gauge view so the preview and the saved settings stay in step.
+		/// Base for the property tables: each edit writes to the configuration's style, which the
+		/// live gauge view draws, so the preview and the saved settings stay in step.
 		/// </summary>
-		private abstract class GaugeTableViewSource : UITableViewSourceStyled
+		private abstract partial class GaugeTableViewSource : GaugePropertyTableSource
 		{
 			protected RadialGaugeView radialGauge;
 			protected RadialGaugeConfiguration configuration;
@@ -245,28 +233,26 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 			{
 				get 
 				{
-					// Returns null when the configuration holds a style that is not radial, and
-					// every setter below would then throw.
-					return configuration.style.gauge as SGaugeRadialStyle;
+					// The configuration's style, whose parts the rows edit.
+					return configuration.Style;
 				}
 			}
 
 			protected void NotifyChange()
 			{
-
+				OnChanged();
 			}
 		}
 
 		private partial class FrameTableViewSource : GaugeTableViewSource
 		{
 			/// <summary>
-			/// The style value is written first and then the view, so the reloaded rows read the
-			/// new value from the style.
+			/// The style value is written first, so the reloaded rows read the new value from the
+			/// style.
 			/// </summary>
 			private void SetStartAngle(float value)
 			{
-				Style.startAngle = value;
-				radialGauge.StartAngle = value;
+				Style.Frame.AngleStart = value;
 				tableView.ReloadData();
 
 				NotifyChange();
@@ -274,8 +260,7 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 
 			private void SetEndAngle(float value)
 			{
-				Style.endAngle = value;
-				radialGauge.EndAngle = value;
+				Style.Frame.AngleEnd = value;
 				tableView.ReloadData();
 
 				NotifyChange();
@@ -283,8 +268,7 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 
 			private void SetInnerBackgroundColor(UIColor color)
 			{
-				Style.innerBackground.color = color.ToRGBA();
-				radialGauge.InnerBackground.Color = color.ToRGBA();
+				Style.Frame.InnerBackgroundColor = color;
 
 				tableView.ReloadData();
 
@@ -293,8 +277,7 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 
 			private void SetOuterBackgroundColor(UIColor color)
 			{
-				Style.outerBackground.color = color.ToRGBA();
-				radialGauge.Background.Color = color.ToRGBA();
+				Style.Frame.OuterBackgroundColor = color;
 
 				tableView.ReloadData();
 
@@ -303,8 +286,7 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 
 			private void SetInnerBackgroundBackColor(UIColor color)
 			{
-				Style.innerBackground.backColor = color.ToRGBA();
-				radialGauge.InnerBackground.BackColor = color.ToRGBA();
+				Style.Frame.InnerBackgroundBackColor = color;
 
 				tableView.ReloadData();
 
@@ -313,8 +295,7 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 
 			private void SetOuterBackgroundBackColor(UIColor color)
 			{
-				Style.outerBackground.backColor = color.ToRGBA();
-				radialGauge.Background.BackColor = color.ToRGBA();
+				Style.Frame.OuterBackgroundBackColor = color;
 
 				tableView.ReloadData();
 
@@ -323,8 +304,7 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 
 			private void SetBevelColor1(UIColor color)
 			{
-				Style.bevel.color1 = color.ToRGBA();
-				radialGauge.Bevel.Color1 = color.ToRGBA();
+				Style.Frame.BevelColor1 = color;
 
 				tableView.ReloadData();
 
@@ -333,8 +313,7 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 
 			private void SetBevelColor2(UIColor color)
 			{
-				Style.bevel.color2 = color.ToRGBA();
-				radialGauge.Bevel.Color2 = color.ToRGBA();
+				Style.Frame.BevelColor2 = color;
 
 				tableView.ReloadData();
 
@@ -343,8 +322,7 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 
 			private void SetBevelWidth(float value)
 			{
-				Style.bevel.width = value;
-				radialGauge.Bevel.Width = value;
+				Style.Frame.BevelWidth = value;
 				tableView.ReloadData();
 
 				NotifyChange();
@@ -352,8 +330,7 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 
 			private void SetBevelFlatness(float value)
 			{
-				Style.bevel.flatness = value;
-				radialGauge.Bevel.Flatness = value;
+				Style.Frame.BevelFlatness = value;
 
 				tableView.ReloadData();
 
@@ -401,8 +378,8 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 					button.SetTitle(caption, UIControlState.Normal);
 					button.SetTitleColor(UIColor.Black, UIControlState.Normal);
 
-					button.SetBackgroundImage(new UIImage(Resources.Design.translucentbutton_png), UIControlState.Normal);
-					button.SetBackgroundImage(new UIImage(Resources.Design.translucentbuttonhilight_png), UIControlState.Highlighted);
+					button.SetBackgroundImage(new UIImage(WelmeBex.Resources.Design.translucentbutton_png), UIControlState.Normal);
+					button.SetBackgroundImage(new UIImage(WelmeBex.Resources.Design.translucentbuttonhilight_png), UIControlState.Highlighted);
 
 					ContentView.AddSubview(button);
 					button.TouchUpInside += Button_TouchUpInside;
@@ -512,28 +489,18 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 			#endregion
 
 			/// <summary>
-			/// Adds a range spanning 90 to 270 in dark grey with two default bevel colours, then
-			/// appends it to both the style and the gauge so their range lists keep the same order.
+			/// Adds a range spanning 90 to 270 in dark grey to the style, whose ranges the gauge
+			/// draws.
 			/// </summary>
 			void addNewRange(UITableView tableView)
 			{
 				SGaugeRange range = new SGaugeRange();
 
-				range.start = 90;
-				range.end = 270;
-				range.color.red = 50;
-				range.color.green = 50;
-				range.color.blue = 50;
-				range.bevelColors = new SColor4[]
-				{
-					new SColor4(),
-					new SColor4()
-				};
+				range.MinValue = 90;
+				range.MaxValue = 270;
+				range.Color = UIColor.FromRGB(50, 50, 50);
 
-				Style.ranges.Add(range);
-				// The range item is built against the gauge bounds rather than the frame, so it
-				// uses the view's own coordinates.
-				radialGauge.AddRange(range.ToRangeItem(radialGauge.Bounds));
+				Style.Range.Ranges.Add(range);
 
 				tableView.ReloadData();
 			}

@@ -1,0 +1,23 @@
+namespace WelmeBex.Mobile.Applications
+{
+	/// <summary>
+	/// The settings of the app's session.
+	/// </summary>
+	internal class AppSettingsManager
+	{
+		private static readonly AppSettingsManager current = new AppSettingsManager();
+
+		/// <summary>
+		/// The app's settings.
+		/// </summary>
+		internal static AppSettingsManager Current
+		{
+			get { return current; }
+		}
+
+		/// <summary>
+		/// The name of the gauge template last loaded or saved in a gauge designer.
+		/// </summary>
+		internal string GaugeActiveUserTemplateName { get; set; }
+	}
+}
