@@ -193,7 +193,7 @@ namespace UIKit
 		/// alert action); TEXT picks the first line with that text, else the first containing it.
 		/// delete N|TEXT: deletes a table row as a swipe-to-delete does (the table source's
 		/// CommitEditingStyle with Delete for that row).
-		/// type N TEXT: sets the text field of line N and raises its editing events.
+		/// type N TEXT: sets the text field of line N and raises its editing events (a slider: moves it to the number TEXT).
 		/// pull: pulls the screen's table down as a pull-to-refresh does (its refresh control's ValueChanged).
 		/// back: pops the navigation stack, closes a popover, or taps an alert's cancel action; a screen
 		/// presented modally closes only through its own buttons.
@@ -415,6 +415,16 @@ namespace UIKit
 				}
 			}
 			return null;
+		}
+
+		static float number(string text)
+		{
+			float value;
+			if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+			{
+				throw new CommandException("a slider needs a number, not \"" + text + "\".");
+			}
+			return value;
 		}
 
 		static void wait(TimeSpan duration)
@@ -802,6 +812,22 @@ namespace UIKit
 			if (toggle != null)
 			{
 				lines.Add(new Line("switch", toggle.On ? "on" : "off") { Tap = toggle.Toggle, Disabled = !toggle.Enabled });
+				return;
+			}
+			UISlider slider = view as UISlider;
+			if (slider != null)
+			{
+				lines.Add(new Line("slider", slider.Value.ToString(CultureInfo.InvariantCulture)) { Type = text => slider.Slide(number(text)), Disabled = !slider.Enabled });
+				return;
+			}
+			UISegmentedControl segments = view as UISegmentedControl;
+			if (segments != null)
+			{
+				for (int i = 0; i < segments.Titles.Length; i++)
+				{
+					nint segment = i;
+					lines.Add(new Line("segment", segments.Titles[i] + (segments.SelectedSegment == i ? " (selected)" : string.Empty)) { Tap = () => segments.Select(segment), Disabled = !segments.Enabled });
+				}
 				return;
 			}
 			UITableView table = view as UITableView;
