@@ -70,6 +70,12 @@ namespace WelmeBex.OBD2
 		/// </summary>
 		public bool ShouldPickECU { get; set; }
 
+		/// <summary>
+		/// The connected vehicle's modules with enhanced parameters: they come with the enhanced diagnostics
+		/// definitions, none of which is installed, so there are none.
+		/// </summary>
+		public IList<Enhanced.EnhancedModule> EnhancedPIDModules { get; } = new List<Enhanced.EnhancedModule>();
+
 		#endregion
 
 		#region Internal methods

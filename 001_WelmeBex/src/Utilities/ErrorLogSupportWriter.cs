@@ -35,20 +35,30 @@ namespace WelmeBex.Utilities
 		/// </summary>
 		public bool WriteSupportLog()
 		{
-			UIDevice device = UIDevice.CurrentDevice;
-			string header = string.Format(CultureInfo.InvariantCulture, "{0} on {1}, {2} {3}, {4:yyyy-MM-dd HH:mm:ss}{5}",
-				Information.PartNumberText, device.Model, device.SystemName, device.SystemVersion, DateTime.Now, Environment.NewLine);
 			try
 			{
 				Directory.CreateDirectory(Path.GetDirectoryName(SupportLogPath));
-				File.WriteAllText(SupportLogPath, header);
-				if (File.Exists(Global.LogHandler.FilePath))
-					File.AppendAllText(SupportLogPath, File.ReadAllText(Global.LogHandler.FilePath));
+				File.WriteAllText(SupportLogPath, this.SupportLogText);
 				return true;
 			}
 			catch (IOException)
 			{
 				return false;
+			}
+		}
+
+		/// <summary>
+		/// The text of the support log: the app, the device and the time, then the app's log. Throws an
+		/// IOException when the app's log cannot be read.
+		/// </summary>
+		public string SupportLogText
+		{
+			get
+			{
+				UIDevice device = UIDevice.CurrentDevice;
+				string header = string.Format(CultureInfo.InvariantCulture, "{0} on {1}, {2} {3}, {4:yyyy-MM-dd HH:mm:ss}{5}",
+					Information.PartNumberText, device.Model, device.SystemName, device.SystemVersion, DateTime.Now, Environment.NewLine);
+				return File.Exists(Global.LogHandler.FilePath) ? header + File.ReadAllText(Global.LogHandler.FilePath) : header;
 			}
 		}
 

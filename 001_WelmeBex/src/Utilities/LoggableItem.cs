@@ -81,5 +81,21 @@ namespace WelmeBex.Utilities
 		{
 			get { return PID.All; }
 		}
+
+		/// <summary>
+		/// The standard parameters by category, in the categories' order.
+		/// </summary>
+		public static IEnumerable<KeyValuePair<PID.Category, IEnumerable<PID>>> OrderedPIDs
+		{
+			get { yield return new KeyValuePair<PID.Category, IEnumerable<PID>>(PID.Category.Standard, AllPIDs); }
+		}
+
+		/// <summary>
+		/// A parameter as an item to log: a new <see cref="PIDLoggableItem"/> of it.
+		/// </summary>
+		public static implicit operator LoggableItem(PID pid)
+		{
+			return new PIDLoggableItem(pid);
+		}
 	}
 }

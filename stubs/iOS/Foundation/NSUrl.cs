@@ -23,11 +23,19 @@ namespace Foundation
 		internal string AbsoluteString { get; private set; }
 
 		/// <summary>
+		/// The path of a file URL.
+		/// </summary>
+		public string Path
+		{
+			get { return new Uri(AbsoluteString).LocalPath; }
+		}
+
+		/// <summary>
 		/// A file URL for the path; a relative path is taken from the app bundle.
 		/// </summary>
 		public static NSUrl FromFilename(string path)
 		{
-			string fullPath = Path.IsPathRooted(path) ? path : Path.Combine(NSBundle.MainBundle.BundlePath, path);
+			string fullPath = System.IO.Path.IsPathRooted(path) ? path : System.IO.Path.Combine(NSBundle.MainBundle.BundlePath, path);
 			return new NSUrl(new Uri(fullPath).AbsoluteUri);
 		}
 

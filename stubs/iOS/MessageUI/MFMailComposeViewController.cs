@@ -48,6 +48,14 @@ namespace MessageUI
 		}
 
 		/// <summary>
+		/// Whether the device can send mail: the stand-in keeps each mail sent, so it always can.
+		/// </summary>
+		public static bool CanSendMail
+		{
+			get { return true; }
+		}
+
+		/// <summary>
 		/// Raised when the user sends the mail or cancels it.
 		/// </summary>
 		public event EventHandler<MFComposeResultEventArgs> Finished;
@@ -115,7 +123,7 @@ namespace MessageUI
 			EventHandler<MFComposeResultEventArgs> handler = Finished;
 			if (handler != null)
 			{
-				handler(this, new MFComposeResultEventArgs(result));
+				handler(this, new MFComposeResultEventArgs(result) { Controller = this });
 			}
 		}
 	}
@@ -148,5 +156,10 @@ namespace MessageUI
 		/// How the user left it.
 		/// </summary>
 		public MFMailComposeResult Result { get; private set; }
+
+		/// <summary>
+		/// The composer the user left.
+		/// </summary>
+		public MFMailComposeViewController Controller { get; internal set; }
 	}
 }

@@ -61,6 +61,17 @@ namespace UIKit
 	}
 
 	/// <summary>
+	/// Whether an alert view asks for text.
+	/// </summary>
+	public enum UIAlertViewStyle
+	{
+		Default = 0,
+		SecureTextInput = 1,
+		PlainTextInput = 2,
+		LoginAndPasswordInput = 3
+	}
+
+	/// <summary>
 	/// How a presented controller covers the screen.
 	/// </summary>
 	public enum UIModalPresentationStyle

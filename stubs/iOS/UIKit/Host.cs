@@ -748,6 +748,10 @@ namespace UIKit
 			{
 				addText(lines, "alert", alertView.Title);
 				addText(lines, "message", alertView.Message);
+				foreach (UITextField field in alertView.TextFields)
+				{
+					addField(lines, field.Placeholder, field, null);
+				}
 				string[] buttons = alertView.ButtonTitles;
 				for (int i = 0; i < buttons.Length; i++)
 				{

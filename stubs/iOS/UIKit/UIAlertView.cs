@@ -62,6 +62,34 @@ namespace UIKit
 		public string Message { get; set; }
 
 		/// <summary>
+		/// Whether the alert asks for text: with PlainTextInput it has one text field.
+		/// </summary>
+		public UIAlertViewStyle AlertViewStyle
+		{
+			get { return style; }
+			set
+			{
+				style = value;
+				TextFields = value == UIAlertViewStyle.PlainTextInput ? new[] { new UITextField() } : new UITextField[0];
+			}
+		}
+
+		UIAlertViewStyle style;
+
+		/// <summary>
+		/// The alert's text fields.
+		/// </summary>
+		internal UITextField[] TextFields { get; private set; } = new UITextField[0];
+
+		/// <summary>
+		/// The text field at the index.
+		/// </summary>
+		public UITextField GetTextField(nint textFieldIndex)
+		{
+			return TextFields[(int)textFieldIndex];
+		}
+
+		/// <summary>
 		/// The index of the cancel button, or -1.
 		/// </summary>
 		internal nint CancelButtonIndex { get; private set; }

@@ -379,6 +379,14 @@ namespace UIKit
 		public bool IsBeingDismissed { get; private set; }
 
 		/// <summary>
+		/// Shows a controller over this one (the older name of <see cref="PresentViewController"/>).
+		/// </summary>
+		public void PresentModalViewController(UIViewController modalViewController, bool animated)
+		{
+			PresentViewController(modalViewController, animated, null);
+		}
+
+		/// <summary>
 		/// Shows a controller over this one. As on iOS, a controller that already presents one
 		/// does not present a second (a warning goes to standard error). The completion handler
 		/// runs later on the main thread.

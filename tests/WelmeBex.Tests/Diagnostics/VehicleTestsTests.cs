@@ -71,7 +71,7 @@ namespace WelmeBex.Tests.Diagnostics
 		[Fact]
 		public void VehicleTestsTabsShowTheMonitorsOxygenSensorsOnBoardTestsAndVehicleInformation()
 		{
-			LaunchPadConnected();
+			this.adapter = LaunchPadConnected();
 
 			Host.Execute("tap Vehicle Tests");
 			Assert.True(WaitFor(lines => lines.Contains("[row] Oxygen sensor | Available | Complete")));
@@ -94,7 +94,7 @@ namespace WelmeBex.Tests.Diagnostics
 		[Fact]
 		public void DiagnosticsTabsShowTheCodesFrameAndPidsAndTheReportRunsToItsEndOrIsStopped()
 		{
-			LaunchPadConnected();
+			this.adapter = LaunchPadConnected();
 
 			Host.Execute("tap Diagnostics");
 			Assert.True(WaitFor(lines => lines.Contains("[row] P0171")));
@@ -145,10 +145,10 @@ namespace WelmeBex.Tests.Diagnostics
 		/// what the connection brings (the registration prompt of the menu's first appearance, declined, and the
 		/// vehicle's messages).
 		/// </summary>
-		private void LaunchPadConnected()
+		internal static AdapterServer LaunchPadConnected()
 		{
-			this.adapter = AdapterServer.Start(0);
-			StartTests.PointAt(this.adapter.Port);
+			AdapterServer adapter = AdapterServer.Start(0);
+			StartTests.PointAt(adapter.Port);
 			Environment.SetEnvironmentVariable("IOS_IDIOM", "pad");
 			Host.Launch("AppDelegate");
 			if (Host.Screen()[0].EndsWith("[alert] No Internet Connection"))
@@ -158,6 +158,7 @@ namespace WelmeBex.Tests.Diagnostics
 			Host.Execute("wait 0.5");
 			while (Lines()[0].StartsWith("[alert]") || Lines()[0].StartsWith("[sheet]"))
 				Host.Execute(Lines().Contains("[action] Not Now") ? "tap Not Now" : "tap OK");
+			return adapter;
 		}
 	}
 }

@@ -70,6 +70,10 @@ namespace WelmeBex.Mobile.Applications
 				ScanTool.Instance.CommunicationSettings = Components.Settings.Instance.CommunicationSettings;
 			}
 
+			// The cloud services that take the settings exported and the finished CSV logs.
+			_ = Components.iCloudHelper.Instance;
+			_ = Components.DropboxHelper.Instance;
+
 			window = new UIWindow(UIScreen.MainScreen.Bounds);
 			viewController = UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Pad ? (UIViewController)new MainViewControlleriPad() : new MainViewControlleriPhone();
 			rootNavigationController = new UINavigationController(viewController);

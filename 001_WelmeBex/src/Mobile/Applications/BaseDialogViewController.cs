@@ -17,6 +17,14 @@ namespace WelmeBex.Mobile.Applications
 		{
 		}
 
+		/// <summary>
+		/// Starts with the given root.
+		/// </summary>
+		public BaseDialogViewController (RootElement root)
+			: base (root)
+		{
+		}
+
 		public override void ViewDidLoad ()
 		{
 			base.ViewDidLoad ();

@@ -57,7 +57,7 @@ namespace WelmeBex.Mobile.Applications
         /// <summary>
         /// Stores a preference; one whose key is not known (null) cannot be stored, and the user is told why.
         /// </summary>
-        protected void StorePreference(Action store)
+        internal static void StorePreference(Action store)
         {
             try
             {

@@ -1,7 +1,7 @@
 namespace WelmeBex.Mobile.Applications
 {
     /// <summary>
-    /// Write-only holder for the cloud-sync token and the flag for syncing CSV logs.
+    /// Holder for the cloud-sync token and the flag for syncing CSV logs.
     /// </summary>
     internal class DropboxPreferences : PreferencesBase
     {
@@ -10,6 +10,10 @@ namespace WelmeBex.Mobile.Applications
 
         internal string UserToken
         {
+            get
+            {
+                return ConfigurationManager.Storage.GetValueOrDefault<string>(UserTokenKey, null);
+            }
             set
             {
                 // A null token is passed through to storage unchanged.
@@ -19,6 +23,10 @@ namespace WelmeBex.Mobile.Applications
 
         internal bool SyncCsvLogs
         {
+            get
+            {
+                return ConfigurationManager.Storage.GetValueOrDefault(SyncCsvLogsKey, false);
+            }
             set
             {
                 SetBool(SyncCsvLogsKey, value);

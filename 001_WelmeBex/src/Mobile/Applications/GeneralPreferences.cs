@@ -338,6 +338,7 @@ namespace WelmeBex.Mobile.Applications {
 		}
 
 		internal bool SyncCsvLogsToiCloud {
+			get { return ConfigurationManager.Storage.GetValueOrDefault(SyncCsvLogsTiCloudKey, false); }
 			set { StoreValue(SyncCsvLogsTiCloudKey, value.ToString(), s=>SyncCsvLogsToiCloud = bool.Parse(s)); }
 		}
 

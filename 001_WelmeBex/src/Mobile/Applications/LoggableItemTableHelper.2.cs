@@ -12,7 +12,7 @@ namespace WelmeBex.Mobile.Applications
     /// <summary>
     /// Helper for choosing a single loggable item from a table.
     /// </summary>
-    public class LoggableItemTableHelper
+    public partial class LoggableItemTableHelper
 	{
         private class LoggableItemRadioElement : StyledRadioElement
         {

@@ -15,7 +15,7 @@ namespace WelmeBex.Mobile.Applications
     /// Builds the single-choice picker tables for one loggable item and exposes the choice the user
     /// ends up with.
     /// </summary>
-    public class LoggableItemTableHelper
+    public partial class LoggableItemTableHelper
     {
         /// <summary>
         /// A custom type of section that contains a ref to the SubviewTableHelper

@@ -154,6 +154,14 @@ namespace WelmeBex.Mobile.Applications
                         {
                             CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
                         },
+                        new HighlightStyledImageStringElement("Logs", "ButtonDataLogs", ()=>
+                            {
+                                setActiveController(new UIRootedNavigationController(new
+                                    Controllers.LogsViewController()));
+                            })
+                        {
+                            CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
+                        },
                         new HighlightStyledImageStringElement("Notifications", "ButtonNotifications", ()=>
                             {
                                 setActiveController(new UIRootedNavigationController(new

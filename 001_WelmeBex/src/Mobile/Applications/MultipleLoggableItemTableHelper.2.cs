@@ -2,7 +2,6 @@ using WelmeBex.Utilities.Logging;
 using WelmeBex.Utilities.VehicleManagement;
 using WelmeBex.Utilities;
 using WelmeBex.OBD2;
-using WelmeBex.OBD2.StandardProtocol;
 
 using MonoTouch.Dialog;
 using UIKit;
@@ -13,7 +12,7 @@ namespace WelmeBex.Mobile.Applications
     /// <summary>
     /// Helper for choosing several loggable items, one switch per item.
     /// </summary>
-    public class MultipleLoggableItemTableHelper
+    public partial class MultipleLoggableItemTableHelper
 	{
         private class LoggableItemBooleanElement : StyledBooleanElement
         {

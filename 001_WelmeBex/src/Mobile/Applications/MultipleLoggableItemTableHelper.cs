@@ -3,11 +3,10 @@ using CoreGraphics;
 using Foundation;
 using MonoTouch.Dialog;
 using WelmeBex.OBD2;
+using WelmeBex.Mobile.Applications.Components;
 using WelmeBex.Utilities;
-using WelmeBex.Mobile.Applications.Screens.iPad;
 using System.Collections.Generic;
 using UIKit;
-using WelmeBex.Domain.Settings;
 
 namespace WelmeBex.Mobile.Applications
 {
@@ -15,7 +14,7 @@ namespace WelmeBex.Mobile.Applications
     /// Builds multi-select tables of standard and enhanced PIDs and writes the checked state back
     /// through caller-supplied callbacks.
     /// </summary>
-    public class MultipleLoggableItemTableHelper
+    public partial class MultipleLoggableItemTableHelper
     {
         /// <summary>
         /// A custom type of section that contains a ref to the SubviewTableHelper
@@ -50,6 +49,14 @@ namespace WelmeBex.Mobile.Applications
                 this.topLevelViewController = topLevelViewController;
 
                 this.sections = sections;
+            }
+
+            /// <summary>
+            /// The sections of the table.
+            /// </summary>
+            public List<Section> Sections
+            {
+                get { return sections; }
             }
 
             /// <summary>
@@ -202,6 +209,15 @@ namespace WelmeBex.Mobile.Applications
             enhancedPIDsItemsSection.MarkVersionWithItemCount();
 
             subviewHelper = new MultipleLoggableItemSubviewTableHelper(sections, topLevelViewController);
+        }
+
+        /// <summary>
+        /// The sections of the table: the SAE header, a section per category of standard PIDs, the enhanced header
+        /// and a section per category of enhanced PIDs.
+        /// </summary>
+        public List<Section> Sections
+        {
+            get { return subviewHelper.Sections; }
         }
 
         public void ApplyResults(Action<LoggableItem> addItem, Action<LoggableItem> removeItem)

@@ -14,6 +14,7 @@ namespace WelmeBex.Mobile.Applications
 
 		private PIDs()
 		{
+			this.LoggedItems.Load();
 		}
 
 		/// <summary>
@@ -48,7 +49,8 @@ namespace WelmeBex.Mobile.Applications
 		internal PIDSupported[] OBD2LoggingPIDs { get; set; }
 
 		/// <summary>
-		/// The items chosen to be logged, kept (when saved) in the app's data folder as PidValuesConfiguration.xml.
+		/// The items chosen to be logged, kept (when saved) in the app's data folder as PidValuesConfiguration.xml, and read
+		/// from it as the app starts.
 		/// </summary>
 		internal PidValuesConfiguration LoggedItems { get; } = new PidValuesConfiguration(ApplicationPaths.ApplicationDataPath);
 

@@ -49,6 +49,11 @@ namespace WelmeBex.Mobile.Applications
                 },
                 new Section()
                 {
+                    new StyledStringElement("Logging Setup", () => NavigationController.PushViewController(new LoggingSetupView(), true)),
+                    new StyledStringElement("Backup & Restore", () => NavigationController.PushViewController(new CloudSyncSettingsView(), true)),
+                },
+                new Section()
+                {
                     new StyledStringElement("Export Settings", importExportHelper.Export),
                     new StyledStringElement("Import Settings", importExportHelper.Import),
                 },

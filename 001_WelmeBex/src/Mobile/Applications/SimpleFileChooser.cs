@@ -37,6 +37,14 @@ namespace WelmeBex.Mobile.Applications
 			}
 		}
 
+		/// <summary>
+		/// Shows the file names over parent; closed is called when the list closes.
+		/// </summary>
+		public void Show(UIViewController parent, bool animated, ViewClosingEventHandler closed)
+		{
+			ChooserDialogViewController.Show(parent, new RootElement(RS.MapsOverlayView_ChooseLogToDisplay_Title, radioGroup) { section }, animated, closed);
+		}
+
 		void create ()
 		{
 			section = new VersionAwareSection(RS.MapsOverlayView_ChooseLogToDisplay);

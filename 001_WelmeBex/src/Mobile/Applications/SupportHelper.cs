@@ -15,7 +15,7 @@ namespace WelmeBex.Mobile.Applications
 {
 	internal static class SupportHelper
 	{
-		static readonly string EmailAddress = "support@vehicle-diagnostics.example";
+		internal static readonly string EmailAddress = "support@vehicle-diagnostics.example";
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void EmailSupport(string errorMessage = null)

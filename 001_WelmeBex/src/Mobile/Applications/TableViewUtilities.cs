@@ -17,6 +17,22 @@ namespace WelmeBex.Mobile.Applications
         public static readonly UIColor EmptyListColor = new UIColor(red: 1f, green: 1f, blue: 1f, alpha: 0.1f);
 
         /// <summary>
+        /// The text colour of a log's debug messages.
+        /// </summary>
+        public static UIColor GetMessageColor()
+        {
+            return UIColor.Blue;
+        }
+
+        /// <summary>
+        /// The text colour of a log's fatal errors.
+        /// </summary>
+        public static UIColor GetExceptionColor()
+        {
+            return UIColor.Red;
+        }
+
+        /// <summary>
         /// The background of the iPad menu's rows: clear, so the table's colour shows through.
         /// </summary>
         public static readonly UIColor DefaultBackgroundColor = UIColor.FromWhiteAlpha(0f, 0f);

@@ -31,6 +31,19 @@ namespace WelmeBex.Mobile.Applications
 		}
 
 		/// <summary>
+		/// The section's version: its number of rows when it was last marked.
+		/// </summary>
+		internal int Version { get; private set; }
+
+		/// <summary>
+		/// Marks the section's version with its number of rows, once they are added.
+		/// </summary>
+		internal void MarkVersionWithItemCount()
+		{
+			Version = Count;
+		}
+
+		/// <summary>
 		/// The sections the rows are shown in (the section itself), with the reason they would be split
 		/// (null: they are not).
 		/// </summary>

@@ -203,6 +203,14 @@ namespace WelmeBex.Mobile.Resources
 		}
 
 		/// <summary>
+		/// Header of the list of log files to choose from.
+		/// </summary>
+		public static string MapsOverlayView_ChooseLogToDisplay
+		{
+			get { return Localizer.Get(nameof(MapsOverlayView_ChooseLogToDisplay)); }
+		}
+
+		/// <summary>
 		/// Title of the list of logs to show on the map.
 		/// </summary>
 		public static string MapsOverlayView_ChooseLogToDisplay_Title

@@ -22,5 +22,18 @@ namespace WelmeBex.OBD2.Enhanced
 		/// The module's enhanced parameters, as its definition gives them.
 		/// </summary>
 		public IList<PID> AllPIDs { get; } = new List<PID>();
+
+		/// <summary>
+		/// The module's parameters by category: a definition names none, so they are all in one, of the module's
+		/// name (none without parameters).
+		/// </summary>
+		public IEnumerable<EnhancedPIDCategory> Categories
+		{
+			get
+			{
+				if (this.AllPIDs.Count > 0)
+					yield return new EnhancedPIDCategory(this.DisplayTitle, this.AllPIDs);
+			}
+		}
 	}
 }

@@ -1,7 +1,8 @@
 namespace WelmeBex.Utilities.Logging
 {
 	/// <summary>
-	/// The item a CSV data log was written for: its OBD-II mode and PID, as hex text ("01", "0C").
+	/// The item a CSV data log was written for: its OBD-II mode and PID, as hex text ("01", "0C"); a data log of
+	/// several items names each mode and PID once, joined by "-" ("01", "0C-0D").
 	/// </summary>
 	public sealed class CSVLogEntry
 	{

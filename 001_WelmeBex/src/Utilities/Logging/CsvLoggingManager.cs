@@ -25,6 +25,20 @@ namespace WelmeBex.Utilities.Logging
 		public event EventHandler<CsvLogFileCompletedEventArgs> CsvLogFileCompleted;
 
 		#endregion
+
+		#region Internal methods
+
+		/// <summary>
+		/// Tells that the CSV log at the path, of the entry's items, is finished.
+		/// </summary>
+		internal void OnCsvLogFileCompleted(CSVLogEntry logEntry, string logFilePath)
+		{
+			EventHandler<CsvLogFileCompletedEventArgs> handler = this.CsvLogFileCompleted;
+			if (handler != null)
+				handler(this, new CsvLogFileCompletedEventArgs { LogEntry = logEntry, LogFilePath = logFilePath });
+		}
+
+		#endregion
 	}
 
 	/// <summary>
@@ -48,16 +62,17 @@ namespace WelmeBex.Utilities.Logging
 	}
 
 	/// <summary>
-	/// The app's CSV logging manager, once the CSV logging has created it (null until then).
+	/// The app's CSV logging manager.
 	/// </summary>
 	public static class CsvLoggingManagerSupplements
 	{
 		#region Public properties
 
 		/// <summary>
-		/// The CSV logging manager; null until the CSV logging sets it.
+		/// The CSV logging manager: the data logs of the vehicles (<see cref="VehicleManagement.Vehicle.EndCSVLog"/>)
+		/// tell it when they are finished.
 		/// </summary>
-		public static CsvLoggingManager LoggingManager { get; set; }
+		public static CsvLoggingManager LoggingManager { get; set; } = new CsvLoggingManager();
 
 		#endregion
 	}

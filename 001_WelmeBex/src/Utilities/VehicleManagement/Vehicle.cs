@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using WelmeBex.Mobile.Applications;
 using WelmeBex.OBD2;
 using WelmeBex.OBD2.Enhanced;
@@ -299,6 +300,7 @@ namespace WelmeBex.Utilities.VehicleManagement
 				csvLogStart = start;
 				csvLogColumns = null;
 				csvLogFrame.Clear();
+				csvLogColumnPids.Clear();
 				CurrentCSVLogFile = WelmeBex.Utilities.Logging.CSVLogFile.FromPath(path);
 			}
 			DorsaRioSharedDataObject.Instance.NewPIDResponseArrived += handleCSVLogValue;
@@ -306,20 +308,32 @@ namespace WelmeBex.Utilities.VehicleManagement
 		}
 
 		/// <summary>
-		/// Ends the CSV data log being written, if any.
+		/// Ends the CSV data log being written, if any, and tells the CSV logging manager that it is finished (with
+		/// the mode and PID of each of its columns).
 		/// </summary>
 		public static void EndCSVLog()
 		{
 			DorsaRioSharedDataObject.Instance.NewPIDResponseArrived -= handleCSVLogValue;
 			DorsaRioSharedDataObject.Instance.PIDFrameCompleted -= handleCSVLogFrame;
+			WelmeBex.Utilities.Logging.CSVLogFile finished;
+			List<string> codes;
 			lock (csvLogSync)
 			{
+				finished = CurrentCSVLogFile;
 				CurrentCSVLogFile = null;
+				codes = csvLogColumns == null ? new List<string>() : csvLogColumns.Select(column => csvLogColumnPids[column].PidCode).ToList();
 			}
+			if (finished != null)
+				WelmeBex.Utilities.Logging.CsvLoggingManagerSupplements.LoggingManager.OnCsvLogFileCompleted(new WelmeBex.Utilities.Logging.CSVLogEntry
+				{
+					ModeString = string.Join("-", codes.Select(code => code.Substring(0, 2)).Distinct()),
+					PidString = string.Join("-", codes.Select(code => code.Substring(2)))
+				}, finished.CSVFilePath);
 		}
 
 		private static readonly object csvLogSync = new object();
 		private static readonly Dictionary<string, string> csvLogFrame = new Dictionary<string, string>();
+		private static readonly Dictionary<string, PID> csvLogColumnPids = new Dictionary<string, PID>();
 		private static List<string> csvLogColumns;
 		private static DateTime csvLogStart;
 		private static EventHandler<ConnectionStateEventArgs> connectionStateChanged;
@@ -335,15 +349,23 @@ namespace WelmeBex.Utilities.VehicleManagement
 		}
 
 		/// <summary>
-		/// Keeps a numeric value of the frame under its column, "Name (units)".
+		/// Keeps a numeric value of the frame under its column, "Name (units)", when the log records the parameter:
+		/// the items chosen in the logging setup (<see cref="PIDs.LoggedItems"/>), or every one while none is.
 		/// </summary>
 		private static void handleCSVLogValue(object sender, PIDResponseEventArgs e)
 		{
 			PID pid = e.Block.Response.Pid;
 			if (e.Statistics == null || pid == null)
 				return;
+			List<PIDLoggableItem> logged = PIDs.Instance.LoggedItems.OfType<PIDLoggableItem>().ToList();
+			if (logged.Count > 0 && !logged.Any(item => item.PID == pid))
+				return;
+			string column = pid.Units.Length == 0 ? e.Key : e.Key + " (" + pid.Units + ")";
 			lock (csvLogSync)
-				csvLogFrame[pid.Units.Length == 0 ? e.Key : e.Key + " (" + pid.Units + ")"] = e.Statistics.Last.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture);
+			{
+				csvLogFrame[column] = e.Statistics.Last.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture);
+				csvLogColumnPids[column] = pid;
+			}
 		}
 
 		/// <summary>

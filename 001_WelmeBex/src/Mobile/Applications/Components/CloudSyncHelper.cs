@@ -34,7 +34,7 @@ namespace WelmeBex.Mobile.Applications.Components
             Export
         }
 
-        protected abstract bool SyncCsvLogs { get; }
+        protected internal abstract bool SyncCsvLogs { get; }
 
         protected abstract SynchronizationFlags PendingSynchronizationFlags { get; }
 

@@ -4,17 +4,15 @@ using UIKit;
 
 using WelmeBex.OBD2;
 using WelmeBex.Utilities;
-using WelmeBex.Utilities.Exceptions;
 using WelmeBex.Utilities.VehicleManagement;
 using WelmeBex.Utilities.Logging;
-using WelmeBex.Utilities.Calculations;
 
 namespace WelmeBex.Mobile.Applications.Components
 {
     /// <summary>
     /// Cloud sync helper backed by iCloud documents.
     /// </summary>
-    internal class iCloudHelper : CloudSyncHelper
+    internal partial class iCloudHelper : CloudSyncHelper
     {
         /// <summary>
         /// A document type used to move synced content into a local file.

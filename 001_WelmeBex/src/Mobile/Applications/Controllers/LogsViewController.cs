@@ -56,7 +56,7 @@ namespace WelmeBex.Mobile.Applications.Controllers
             Title = "Logs";
             
             messageLogView = new MessageLogView ();
-            dataLogsView = new ManageFileLogsView ();
+            dataLogsView = new DataLogsView ();
             tripMeterView = new TripMeterView ();
             graphingView = new GraphingController ();
 

@@ -28,6 +28,9 @@ namespace WelmeBex.Mobile.Applications.Logs
 			AddMenuButton ();
 
             Title = GetTranslation("message_log_title", "Message Log");
+			Root = new RootElement(Title);
+
+			RefreshData();
 		}
 
 		public override void ViewDidAppear(bool animated)
@@ -103,11 +106,11 @@ namespace WelmeBex.Mobile.Applications.Logs
                 // text colour.
                 if (evt.Type == WelmeBex.Utilities.Logging.LogEvent.Level.DEBUG)
                 {
-                    element.TextColor = Utilities.TableViewUtilities.GetMessageColor();
+                    element.TextColor = TableViewUtilities.GetMessageColor();
                 }
                 else if (evt.Type == WelmeBex.Utilities.Logging.LogEvent.Level.FATAL)
                 {
-                    element.TextColor = Utilities.TableViewUtilities.GetExceptionColor();
+                    element.TextColor = TableViewUtilities.GetExceptionColor();
                 }
 
                 logSection.Add(element);
@@ -117,11 +120,12 @@ namespace WelmeBex.Mobile.Applications.Logs
 			// never look empty.
 			if (logSection.Count == 0)
 			{
-				logSection.Add (new StyledStringElement ("No log events"){ BackgroundColor = Utilities.TableViewUtilities.EmptyListColor, TextAlignment = UITextAlignment.Center, Alignment = UITextAlignment.Center });
+				logSection.Add (new StyledStringElement ("No log events"){ BackgroundColor = TableViewUtilities.EmptyListColor, TextAlignment = UITextAlignment.Center, Alignment = UITextAlignment.Center });
 			}
 
 			StyledStringElement sectionExportElement = new StyledStringElement (GetTranslation("message_log_export", "Export Log"));
 			sectionExportElement.Tapped += delegate {
+				promptAndSendDebugInformation();
 			};
             logSection.Add(sectionExportElement);
 

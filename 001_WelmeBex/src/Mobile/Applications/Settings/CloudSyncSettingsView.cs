@@ -1,9 +1,7 @@
 using System;
 using MonoTouch.Dialog;
-using WelmeBex.Mobile.Applications.Settings;
-using WelmeBex.Mobile.Backup;
 using WelmeBex.Mobile.Applications;
-using WelmeBex.Mobile.Shared.Localization;
+using WelmeBex.Mobile.Applications.Components;
 
 #if __UNIFIED__
 using Foundation;
@@ -13,7 +11,7 @@ using MonoTouch.UIKit;
 using MonoTouch.Foundation;
 #endif
 
-namespace WelmeBex.Mobile.Applications.Settings
+namespace WelmeBex.Mobile.Applications
 {
 	public class CloudSyncSettingsView : BaseDialogViewController
 	{
@@ -22,11 +20,13 @@ namespace WelmeBex.Mobile.Applications.Settings
 			base.ViewDidLoad ();
 
 			Title = "Backup & Restore";
+			Reload ();
 		}
 
 		public override void ViewDidAppear (bool animated)
 		{
 			base.ViewDidAppear (animated);
+			DropboxHelper.Instance.UnlinkAccountStatusChanged += HandleDropboxAccountLinkStatusChanged;
 		}
 
 		public override void ViewWillDisappear (bool animated)
@@ -43,38 +43,59 @@ namespace WelmeBex.Mobile.Applications.Settings
 
 		#region Helper Methods
 
+		/// <summary>
+		/// The rows: whether finished CSV logs go to iCloud; the Dropbox account (Link Dropbox, or Unlink Dropbox
+		/// and whether they go to Dropbox).
+		/// </summary>
+		void Reload ()
+		{
+			StyledBooleanElement synciCloud = new StyledBooleanElement ("Sync CSV Logs", iCloudHelper.Instance.SyncCsvLogs);
+			synciCloud.ValueChanged += HandleSyncCsvLogsiCloudValueChanged;
+			Section dropbox = new Section ("Dropbox");
+			if (DropboxHelper.Instance.IsAvailable) {
+				StyledBooleanElement syncDropbox = new StyledBooleanElement ("Sync CSV Logs", DropboxHelper.Instance.SyncCsvLogs);
+				syncDropbox.ValueChanged += HandleSyncCsvLogsDropboxValueChanged;
+				dropbox.Add (new StyledStringElement ("Unlink Dropbox", () => HandleUnlinkDropboxButtonClicked (this, EventArgs.Empty)));
+				dropbox.Add (syncDropbox);
+			} else {
+				dropbox.Add (new StyledStringElement ("Link Dropbox", () => HandleLinkDropboxButtonClicked (this, EventArgs.Empty)));
+			}
+			Root = new RootElement (Title) { new Section ("iCloud") { synciCloud }, dropbox };
+		}
+
 		void cleanupButtons ()
 		{
-			ViewModel.VehicleLogsManager.UnlinkAccountStatusChanged -= HandleDropboxAccountLinkStatusChanged;
+			DropboxHelper.Instance.UnlinkAccountStatusChanged -= HandleDropboxAccountLinkStatusChanged;
 		}
 
 		void HandleDropboxAccountLinkStatusChanged (object sender, EventArgs e)
 		{
 			InvokeOnMainThread (() => 
 				{
-					ViewModel.AppModel.ExecuteOnMainThread (() => {
-						ViewModel.ShowConfirmationDialog (StringLocalizer.DropboxSignoutTitle, StringLocalizer.DropboxSignoutMessage, Reload);});
+					Reload ();
+					DialogHelper.Instance.ShowNotification ("Dropbox", "Your Dropbox account is unlinked.", "OK");
 				});
 		}
 
 		void HandleSyncCsvLogsDropboxValueChanged(object sender, EventArgs e)
 		{
-			ViewModel.AppModel.SaveSetting(SettingValues.SyncCsvLogsDropbox, ((MySwitch)sender).On);
+			Preferences.Current.Dropbox.SyncCsvLogs = ((BooleanElement)sender).Value;
 		}
 
 		void HandleUnlinkDropboxButtonClicked(object sender, EventArgs e)
 		{
-			ViewModel.VehicleLogsManager.UnlinkDropboxAccount ();
+			DropboxHelper.Instance.UnlinkDropboxAccount ();
 		}
 
 		void HandleLinkDropboxButtonClicked(object sender, EventArgs e)
 		{
-            ViewModel.VehicleLogsManager.LinkDropboxAccount();
+            DropboxHelper.Instance.LinkDropboxAccount();
+			Reload ();
 		}
 
 		void HandleSyncCsvLogsiCloudValueChanged(object sender, EventArgs e)
 		{
-			ViewModel.AppModel.SaveSetting(SettingValues.SyncCsvLogsiCloud, ((MySwitch)sender).On);
+			BasePreferencesView.StorePreference (() => Preferences.Current.General.SyncCsvLogsToiCloud = ((BooleanElement)sender).Value);
 		}
 
 		#endregion
