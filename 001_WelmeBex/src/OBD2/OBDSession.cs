@@ -32,7 +32,23 @@ namespace WelmeBex.OBD2
 	{
 		internal UnitOfWork(SQLiteConnection connection)
 		{
+			this.DataProvider = connection;
 			this.AdvancedUserPidRepository = new AdvancedUserPidRepository(connection);
+		}
+
+		/// <summary>
+		/// The database connection the repositories share.
+		/// </summary>
+		internal SQLiteConnection DataProvider { get; }
+
+		/// <summary>
+		/// Whether an installed enhanced definition covers the vehicle: one for the manufacturer network recorded
+		/// for it.
+		/// </summary>
+		public EnhancedSupportLevel IsVehicleEnhancedSupported(WelmeBex.Utilities.VehicleManagement.Vehicle vehicle)
+		{
+			Enhanced.EnhancedNetwork network = vehicle.EnhancedNetwork;
+			return network != null && ScanTool.Instance.EnhancedDiagnostics.EnhancedNetworks.Contains(network) ? EnhancedSupportLevel.Supported : EnhancedSupportLevel.NotSupported;
 		}
 
 		/// <summary>

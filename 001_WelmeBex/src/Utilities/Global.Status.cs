@@ -9,7 +9,7 @@ namespace WelmeBex.Utilities
 	{
 		#region Private fields
 
-		private static readonly StatusDisplay statusDisplay = new StatusDisplay();
+		private static readonly StatusDisplay statusDisplay = new StatusDisplay(ApplicationPaths.ApplicationDataPath);
 
 		#endregion
 

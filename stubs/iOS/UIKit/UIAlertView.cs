@@ -107,6 +107,19 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Takes the alert off the screen as if the button had closed it (without Clicked): Dismissed.
+		/// </summary>
+		public void DismissWithClickedButtonIndex(nint index, bool animated)
+		{
+			Host.DismissModal(this);
+			EventHandler<UIButtonEventArgs> dismissed = Dismissed;
+			if (dismissed != null)
+			{
+				dismissed(this, new UIButtonEventArgs(index));
+			}
+		}
+
+		/// <summary>
 		/// Does what tapping a button does: Clicked, the alert goes, Dismissed.
 		/// </summary>
 		internal void Tap(nint buttonIndex)

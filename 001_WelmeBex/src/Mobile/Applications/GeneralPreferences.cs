@@ -151,7 +151,7 @@ namespace WelmeBex.Mobile.Applications {
 		/// <summary>
 		/// Preferences key for last date prompted for rating
 		/// </summary>
-		private static readonly string LastDatePromptedForRatingKey;
+		internal static readonly string LastDatePromptedForRatingKey;
 
 		/// <summary>
 		/// Prefenrces key for whether user likes the app
@@ -178,6 +178,7 @@ namespace WelmeBex.Mobile.Applications {
 		}
 
 		internal bool DebugEnabled {
+			get { return ConfigurationManager.Storage.GetValueOrDefault(DebugEnabledKey, false); }
 			// The change event fires only when StoreValue returns true. Listeners are not notified
 			// when StoreValue returns false.
 			set { if (StoreValue(DebugEnabledKey, value.ToString(), i => DebugEnabled = bool.Parse(i))) OnDebugEnabledChanged(new BoolChangedEventArgs(value)); }

@@ -24,6 +24,17 @@ namespace WelmeBex.Mobile.Applications
 
 		#region Public Method
 
+		/// <summary>
+		/// The screen that adds vehicle, offering the possible vehicles it may be; hasMultipleVinMatches tells
+		/// whether several of them have its VIN.
+		/// </summary>
+		public ManuallyAddVehicleView(Vehicle vehicle, List<VehicleWithEnhancedSupportFlag> possibleVehicles, bool hasMultipleVinMatches)
+		{
+			this.Vehicle = vehicle;
+			this.PossibleVehicles = possibleVehicles;
+			this.HasMultipleVinMatches = hasMultipleVinMatches;
+		}
+
 		public override void ViewDidLoad()
 		{
 			base.ViewDidLoad();
@@ -35,8 +46,8 @@ namespace WelmeBex.Mobile.Applications
 			    new Section()
 			    {
 			        new StringElement("Make", Vehicle.Make),
-			        new StringElement("Model", Vehicle.Model),
-			        new StringElement("Year", Vehicle.Year),
+			        new StringElement("Model", Vehicle.BaseModel),
+			        new StringElement("Year", Vehicle.Year.ToString()),
 			    },
 
 				new Section("Select (Ø) if none fit")
@@ -123,6 +134,8 @@ namespace WelmeBex.Mobile.Applications
 		            
 		        service.SetVehicleValue(Vehicle);
 		    }
+		    else
+		        ViewModel.VehicleManager.SetVehicleValue(Vehicle);
 
 		    closeThisViewController();
 		}

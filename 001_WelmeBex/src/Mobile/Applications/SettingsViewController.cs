@@ -41,6 +41,7 @@ namespace WelmeBex.Mobile.Applications
                 new Section()
                 {
                     new StyledStringElement("Preferences", () => NavigationController.PushViewController(new PreferencesView(), true)),
+                    new StyledStringElement("Vehicles", () => NavigationController.PushViewController(new VehicleEditorHelper.VehicleEditorView(), true)),
                 },
                 new Section()
                 {

@@ -144,9 +144,9 @@ namespace WelmeBex.Mobile.Applications
         {
             // The logger follows the preference in both directions; the snapshot below is written
             // only when debugging is switched on.
-            debugLogger.Enabled = e.Value;
+            debugLogger.Enabled = e.NewValue;
 
-            if(e.Value)
+            if(e.NewValue)
             {
                 // Switching debugging on also forces RobustComm on, so the snapshot below already
                 // shows it as true.

@@ -45,5 +45,18 @@ namespace WelmeBex.Mobile.Applications
 		}
 
 		#endregion
+
+		#region Internal methods
+
+		/// <summary>
+		/// Stores the value; without overwrite, only when no value is stored yet.
+		/// </summary>
+		internal void SetValue(T value, bool overwrite)
+		{
+			if (overwrite || Preferences.SharedInstance.GetValueOrDefault<string>(this.key, null) == null)
+				this.Value = value;
+		}
+
+		#endregion
 	}
 }

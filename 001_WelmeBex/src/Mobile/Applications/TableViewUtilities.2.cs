@@ -38,13 +38,13 @@ namespace WelmeBex.Mobile.Applications
             {
                 // Logs a page view under the type name when shown and a null page when hidden,
                 // which brackets the time on screen.
-                WelmeBex.Utilities.Logging.Log.LogPageView(GetType().Name, WelmeBex.Mobile.Applications.Log.PageViewCategory);
+                WelmeBex.Utilities.Logging.Log.LogPageView(GetType().Name, WelmeBex.Utilities.Logging.Log.PageViewCategory);
                 base.ViewDidAppear(animated);
             }
 
             public override void ViewWillDisappear(bool animated)
             {
-                WelmeBex.Utilities.Logging.Log.LogPageView(null, WelmeBex.Mobile.Applications.Log.PageViewCategory);
+                WelmeBex.Utilities.Logging.Log.LogPageView(null, WelmeBex.Utilities.Logging.Log.PageViewCategory);
                 base.ViewWillDisappear(animated);
             }
         }

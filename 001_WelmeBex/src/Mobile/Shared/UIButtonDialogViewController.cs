@@ -22,7 +22,15 @@ namespace WelmeBex.Mobile.Shared
 			this.SecondButton = CreateButton(Localizer.Get("Help"));
 			this.ConnectButton = CreateButton(Localizer.Get("Connect"));
 			this.ConnectButton.Hidden = true;
+			this.buttons.AddSubview(this.CancelButton);
+			this.buttons.AddSubview(this.SecondButton);
+			this.buttons.AddSubview(this.ConnectButton);
 		}
+
+		private readonly UIView buttons = new UIView();
+		private UIButton communicationButton;
+		private UIButton addVehicleButton;
+		private UIButton okButton;
 
 		/// <summary>
 		/// Raised when the screen closes itself, with the index of the button that closed it.
@@ -45,17 +53,45 @@ namespace WelmeBex.Mobile.Shared
 		protected UIButton ConnectButton { get; }
 
 		/// <summary>
+		/// The button that starts communicating; made (and put under the rows) when a screen first uses it.
+		/// </summary>
+		protected UIButton CommunicationButton
+		{
+			get { return this.addButton(ref this.communicationButton, "Communication", false); }
+		}
+
+		/// <summary>
+		/// The button that adds the vehicle shown; made (and put under the rows) when a screen first uses it.
+		/// </summary>
+		protected UIButton AddVehicleButton
+		{
+			get { return this.addButton(ref this.addVehicleButton, "Add Vehicle", false); }
+		}
+
+		/// <summary>
+		/// The button that accepts the choice; made when a screen first uses it, hidden until the screen shows it.
+		/// </summary>
+		protected UIButton OkButton
+		{
+			get { return this.addButton(ref this.okButton, "OK", true); }
+		}
+
+		/// <summary>
+		/// The app's screens, for messages and the app's vehicles.
+		/// </summary>
+		internal ViewModel ViewModel
+		{
+			get { return ViewModel.Instance; }
+		}
+
+		/// <summary>
 		/// Puts the buttons under the rows.
 		/// </summary>
 		public override void ViewDidLoad()
 		{
 			base.ViewDidLoad();
 
-			UIView buttons = new UIView();
-			buttons.AddSubview(this.CancelButton);
-			buttons.AddSubview(this.SecondButton);
-			buttons.AddSubview(this.ConnectButton);
-			this.TableView.TableFooterView = buttons;
+			this.TableView.TableFooterView = this.buttons;
 		}
 
 		/// <summary>
@@ -67,6 +103,17 @@ namespace WelmeBex.Mobile.Shared
 			if (handler != null)
 				handler(this, e);
 			this.DismissViewController(true, null);
+		}
+
+		private UIButton addButton(ref UIButton button, string title, bool hidden)
+		{
+			if (button == null)
+			{
+				button = CreateButton(Localizer.S(title));
+				button.Hidden = hidden;
+				this.buttons.AddSubview(button);
+			}
+			return button;
 		}
 
 		private static UIButton CreateButton(string title)

@@ -38,6 +38,11 @@ namespace WelmeBex.Shared.Localization
 		/// </summary>
 		public const string ReportBugOrRequestEnhancement = "Report a Bug or Request an Enhancement";
 
+		/// <summary>
+		/// Title of the screen that shows the anonymous statistics the app collects.
+		/// </summary>
+		public const string OBD_Fusion_Anonymous_Statistics = "OBD Fusion Anonymous Statistics";
+
 		#endregion
 	}
 }

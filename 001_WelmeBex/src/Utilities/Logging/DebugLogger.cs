@@ -11,7 +11,7 @@ namespace WelmeBex.Utilities.Logging
 	/// folder, so clearing the debug folder's subfolders clears the logs. While disabled, lines
 	/// are dropped.
 	/// </summary>
-	public sealed class DebugLogger : IDisposable
+	public sealed partial class DebugLogger : IDisposable
 	{
 		#region Private constants
 

@@ -13,7 +13,7 @@ namespace WelmeBex.Utilities.Logging
 	/// declined to, is remembered in the app's preferences. The service's web address is the preference
 	/// Registration.ServiceAddress; without it, registration is not available.
 	/// </summary>
-	public sealed class Log
+	public sealed partial class Log
 	{
 		#region Private constants
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using WelmeBex.OBD2;
 
 namespace WelmeBex.Utilities.VehicleManagement
@@ -58,7 +59,8 @@ namespace WelmeBex.Utilities.VehicleManagement
 
 		/// <summary>
 		/// The vehicle of the scan tool's connection, known by the VIN it gave (without a VIN while not
-		/// connected or when the vehicle gives none).
+		/// connected or when the vehicle gives none): the saved vehicle with that VIN, if there is one. A vehicle
+		/// set with the connection's VIN is the one given.
 		/// </summary>
 		public static Vehicle DefaultVehicle
 		{
@@ -68,8 +70,15 @@ namespace WelmeBex.Utilities.VehicleManagement
 				lock (sync)
 				{
 					if (defaultVehicle == null || defaultVehicle.VIN != vin)
-						defaultVehicle = new Vehicle(vin);
+						defaultVehicle = (vin == null ? null : Properties.Settings.Default.PrimaryVehicles.FirstOrDefault(v => v.VIN == vin)) ?? new Vehicle(vin);
 					return defaultVehicle;
+				}
+			}
+			set
+			{
+				lock (sync)
+				{
+					defaultVehicle = value;
 				}
 			}
 		}

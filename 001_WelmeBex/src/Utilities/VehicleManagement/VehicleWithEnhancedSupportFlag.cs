@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using WelmeBex.OBD2.Enhanced;
+using WelmeBex.Resources;
 
 namespace WelmeBex.Utilities.VehicleManagement
 {
@@ -42,6 +43,42 @@ namespace WelmeBex.Utilities.VehicleManagement
 		/// The module the vehicle's data parameters are asked of, as recorded for the vehicle.
 		/// </summary>
 		public VehicleDpid Dpid { get; } = new VehicleDpid();
+
+		/// <summary>
+		/// The vehicle as a list shows it: its model year, maker and model as the VIN records them, and its VIN.
+		/// </summary>
+		public string Label
+		{
+			get
+			{
+				Vehicle vehicle = this.Vehicle;
+				return vehicle.VIN == null ? Localizer.S("Vehicle without VIN") : string.Join(" ", vehicle.Year, vehicle.Make, vehicle.BaseModel, vehicle.VIN);
+			}
+		}
+
+		/// <summary>
+		/// Whether the vehicle has enhanced (manufacturer) data.
+		/// </summary>
+		public bool EnhancedSupport
+		{
+			get { return this.Vehicle.EnhancedSupport; }
+		}
+
+		/// <summary>
+		/// The title of the message that a vehicle has no enhanced data.
+		/// </summary>
+		public static string NoSupportCheckMessageTitle
+		{
+			get { return Localizer.S("Enhanced Data"); }
+		}
+
+		/// <summary>
+		/// The message that a vehicle has no enhanced data.
+		/// </summary>
+		public static string NoSupportCheckMessage
+		{
+			get { return Localizer.S("Enhanced Data is not supported for your vehicle at this time."); }
+		}
 
 		#endregion
 	}

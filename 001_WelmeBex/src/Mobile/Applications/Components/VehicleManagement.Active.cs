@@ -27,13 +27,14 @@ namespace WelmeBex.Mobile.Applications.Components
 		}
 
 		/// <summary>
-		/// The vehicle the scan tool is connected to.
+		/// The vehicle the app works with: the one set (<see cref="VehicleManagementBase.Vehicle"/>), else the
+		/// vehicle the scan tool is connected to.
 		/// </summary>
 		internal Vehicle ActiveVehicle
 		{
 			get
 			{
-				return VehicleManager.DefaultVehicle;
+				return this.Vehicle ?? VehicleManager.DefaultVehicle;
 			}
 		}
 
