@@ -19,15 +19,17 @@ namespace RegistrationService
 		public static int Main(string[] args)
 		{
 			int port = DefaultPort;
-			if (args.Length > 2 || (args.Length > 0 && (!int.TryParse(args[0], NumberStyles.None, CultureInfo.InvariantCulture, out port) || port > 65535)))
+			if (args.Length > 3 || (args.Length > 0 && (!int.TryParse(args[0], NumberStyles.None, CultureInfo.InvariantCulture, out port) || port > 65535)))
 			{
-				Console.Error.WriteLine("usage: RegistrationService [port] [file]   (default port " + DefaultPort + ", 0 picks a free port)");
+				Console.Error.WriteLine("usage: RegistrationService [port] [file] [content folder]   (default port " + DefaultPort + ", 0 picks a free port)");
 				return 2;
 			}
 
 			using (ManualResetEventSlim stop = new ManualResetEventSlim())
-			using (RegistrationServer server = RegistrationServer.Start(port, args.Length > 1 ? args[1] : null, Console.Out))
+			using (RegistrationServer server = RegistrationServer.Start(port, args.Length > 1 && args[1].Length > 0 ? args[1] : null, Console.Out))
 			{
+				if (args.Length > 2)
+					server.ContentDirectory = args[2];
 				Console.CancelKeyPress += (sender, e) =>
 				{
 					e.Cancel = true;
@@ -48,7 +50,7 @@ namespace RegistrationService
 				});
 				input.IsBackground = true;
 				input.Start();
-				Console.WriteLine("RegistrationService: registration service stand-in at " + server.Address + " (PUT " + RegistrationServer.MethodPath + "; Ctrl+C or end of input stops it)");
+				Console.WriteLine("RegistrationService: registration service stand-in at " + server.Address + " (PUT " + RegistrationServer.MethodPath + ", GET " + RegistrationServer.ContentPath + "; Ctrl+C or end of input stops it)");
 				stop.Wait();
 			}
 			return 0;

@@ -19,7 +19,7 @@ namespace RegistrationService
 	/// <see cref="OBDLinkiOSRegistration"/>) to <see cref="MethodPath"/> is kept and answered 200; a body that is
 	/// not such a registration gets 400, another path 404, another method 405. One request per connection.
 	/// </summary>
-	public sealed class RegistrationServer : IDisposable
+	public sealed partial class RegistrationServer : IDisposable
 	{
 		#region Fields
 
@@ -129,6 +129,8 @@ namespace RegistrationService
 					NetworkStream stream = client.GetStream();
 					stream.ReadTimeout = ReadTimeoutMilliseconds;
 					int status = this.Handle(stream);
+					if (status == Answered)
+						return;
 					string reason = status == 200 ? "OK" : status == 400 ? "Bad Request" : status == 404 ? "Not Found" : status == 405 ? "Method Not Allowed" : status == 411 ? "Length Required" : "Payload Too Large";
 					byte[] answer = Encoding.ASCII.GetBytes(string.Format(CultureInfo.InvariantCulture, "HTTP/1.1 {0} {1}\r\nContent-Length: 0\r\nConnection: close\r\n\r\n", status, reason));
 					stream.Write(answer, 0, answer.Length);
@@ -158,6 +160,8 @@ namespace RegistrationService
 					&& !int.TryParse(head[i].Substring(colon + 1).Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out length))
 					return 400;
 			}
+			if (requestLine[1].StartsWith(ContentPath, StringComparison.Ordinal) && requestLine[0] != "PUT")
+				return this.ServeContent(stream, requestLine[0], requestLine[1].Substring(ContentPath.Length));
 			if (requestLine[1] != MethodPath)
 				return 404;
 			if (requestLine[0] != "PUT")

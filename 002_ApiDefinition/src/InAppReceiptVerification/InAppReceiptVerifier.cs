@@ -6,13 +6,13 @@ namespace InAppReceiptVerification {
 	/// Purchase item class.
 	/// </summary>
 	[Register ("InAppPurchaseReceiptItem", true)]
-	public sealed class InAppPurchaseReceiptItem : NSObject {
+	public sealed partial class InAppPurchaseReceiptItem : NSObject {
 	}
 	
 	/// <summary>
 	/// Receipt class responsible for verification and obtaining purchases.
 	/// </summary>
 	[Register ("InAppReceiptVerifierAndParser", true)]
-	public sealed class InAppReceiptVerifierAndParser : NSObject {
+	public sealed partial class InAppReceiptVerifierAndParser : NSObject {
 	}
 }

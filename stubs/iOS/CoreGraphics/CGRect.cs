@@ -36,6 +36,14 @@ namespace CoreGraphics
 		}
 
 		/// <summary>
+		/// The rectangle of a System.Drawing one.
+		/// </summary>
+		public static implicit operator CGRect(System.Drawing.RectangleF rect)
+		{
+			return new CGRect(rect.X, rect.Y, rect.Width, rect.Height);
+		}
+
+		/// <summary>
 		/// The empty rectangle at the origin.
 		/// </summary>
 		public static readonly CGRect Empty = new CGRect(0, 0, 0, 0);
@@ -59,6 +67,22 @@ namespace CoreGraphics
 		/// The height.
 		/// </summary>
 		public nfloat Height { get; set; }
+
+		/// <summary>
+		/// Left edge: X.
+		/// </summary>
+		public nfloat Left
+		{
+			get { return X; }
+		}
+
+		/// <summary>
+		/// Top edge: Y.
+		/// </summary>
+		public nfloat Top
+		{
+			get { return Y; }
+		}
 
 		/// <summary>
 		/// Bottom edge: Y plus Height.

@@ -23,5 +23,15 @@ namespace Foundation
 		/// The error's text for the developer.
 		/// </summary>
 		public string DebugDescription { get { return LocalizedDescription; } }
+
+		/// <summary>
+		/// The error's text.
+		/// </summary>
+		public string Description { get { return LocalizedDescription; } }
+
+		/// <summary>
+		/// What the user may do about the error; none here.
+		/// </summary>
+		public string LocalizedRecoverySuggestion { get { return null; } }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in of iOS's Foundation.NSNotificationCenter (host): holds the observers added by name (nothing posts yet).
+// Stand-in of iOS's Foundation.NSNotificationCenter (host): holds the observers added by name and tells them what is posted.
 using System;
 using System.Collections.Generic;
 
@@ -34,6 +34,23 @@ namespace Foundation
 				observers.Add(observer);
 			}
 			return observer;
+		}
+
+		/// <summary>
+		/// Tells the observers of the name, at once.
+		/// </summary>
+		public void PostNotificationName(string aName, NSObject anObject)
+		{
+			NSString name = new NSString(aName);
+			Observer[] told;
+			lock (gate)
+			{
+				told = observers.FindAll(observer => observer.Name.Equals(name)).ToArray();
+			}
+			foreach (Observer observer in told)
+			{
+				observer.Notify(new NSNotification(null));
+			}
 		}
 
 		/// <summary>

@@ -8,7 +8,7 @@ namespace Foundation
 	{
 		readonly object value;
 
-		NSNumber(object value)
+		internal NSNumber(object value)
 		{
 			this.value = value;
 		}
@@ -19,6 +19,22 @@ namespace Foundation
 		public static NSNumber FromBoolean(bool value)
 		{
 			return new NSNumber(value);
+		}
+
+		/// <summary>
+		/// The number held.
+		/// </summary>
+		internal object Value
+		{
+			get { return value; }
+		}
+
+		/// <summary>
+		/// The number as a double.
+		/// </summary>
+		public double DoubleValue
+		{
+			get { return System.Convert.ToDouble(value, System.Globalization.CultureInfo.InvariantCulture); }
 		}
 
 		public override string ToString()

@@ -2,10 +2,41 @@
 namespace Foundation
 {
 	/// <summary>
-	/// An unordered set of objects (here: the touches of an event).
+	/// An unordered set of objects (here: the touches of an event, or strings).
 	/// </summary>
 	public class NSSet : NSObject
 	{
+		readonly System.Collections.Generic.List<NSObject> objects = new System.Collections.Generic.List<NSObject>();
+
+		/// <summary>
+		/// Creates an empty set.
+		/// </summary>
+		public NSSet()
+		{
+		}
+
+		/// <summary>
+		/// Creates the set of the strings given (as string objects).
+		/// </summary>
+		public NSSet(params string[] strings)
+		{
+			foreach (string text in strings)
+			{
+				NSString item = new NSString(text);
+				if (!objects.Contains(item))
+				{
+					objects.Add(item);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The objects of the set that are of the given type.
+		/// </summary>
+		public T[] ToArray<T>() where T : NSObject
+		{
+			return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OfType<T>(objects));
+		}
 	}
 
 	/// <summary>

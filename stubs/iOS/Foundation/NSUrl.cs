@@ -27,7 +27,7 @@ namespace Foundation
 		/// </summary>
 		public static NSUrl FromFilename(string path)
 		{
-			string fullPath = Path.IsPathRooted(path) ? path : Path.Combine(NSBundle.MainBundle.BundlePath, path);
+			string fullPath = System.IO.Path.IsPathRooted(path) ? path : System.IO.Path.Combine(NSBundle.MainBundle.BundlePath, path);
 			return new NSUrl(new Uri(fullPath).AbsoluteUri);
 		}
 
@@ -45,6 +45,26 @@ namespace Foundation
 		public static implicit operator NSUrl(Uri uri)
 		{
 			return uri == null ? null : new NSUrl(uri.OriginalString);
+		}
+
+		/// <summary>
+		/// The URL's path (of a file URL: the file's path).
+		/// </summary>
+		public string Path
+		{
+			get
+			{
+				Uri uri;
+				return Uri.TryCreate(AbsoluteString, UriKind.Absolute, out uri) ? (uri.IsFile ? uri.LocalPath : uri.AbsolutePath) : AbsoluteString;
+			}
+		}
+
+		/// <summary>
+		/// The last part of the path.
+		/// </summary>
+		public string LastPathComponent
+		{
+			get { return System.IO.Path.GetFileName(Path.TrimEnd('/')); }
 		}
 
 		/// <summary>

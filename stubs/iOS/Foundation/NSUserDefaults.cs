@@ -54,6 +54,18 @@ namespace Foundation
 		}
 
 		/// <summary>
+		/// The value stored under the key (as a string object), or null.
+		/// </summary>
+		public NSObject this[string key]
+		{
+			get
+			{
+				string text = StringForKey(key);
+				return text == null ? null : new NSString(text);
+			}
+		}
+
+		/// <summary>
 		/// The text stored under the key (numbers and flags as text), or null.
 		/// </summary>
 		public string StringForKey(string defaultName)
@@ -85,6 +97,18 @@ namespace Foundation
 		/// Stores a flag under the key.
 		/// </summary>
 		public void SetBool(bool value, string defaultName)
+		{
+			lock (gate)
+			{
+				values[defaultName] = value;
+				save();
+			}
+		}
+
+		/// <summary>
+		/// Stores text under the key.
+		/// </summary>
+		public void SetString(string value, string defaultName)
 		{
 			lock (gate)
 			{

@@ -19,6 +19,14 @@ namespace Foundation
 		}
 
 		/// <summary>
+		/// The identifier's 16 bytes, in the order it is written.
+		/// </summary>
+		public byte[] GetBytes()
+		{
+			return value.ToByteArray(true);
+		}
+
+		/// <summary>
 		/// The identifier as upper-case text with hyphens.
 		/// </summary>
 		public string AsString()

@@ -51,7 +51,7 @@ namespace UIKit
 
 		/// <summary>
 		/// Forgets the running app: its windows, alerts, timers and queued work, the loaded user defaults,
-		/// its notifications and the device (IOS_IDIOM is read again). The main thread is given up.
+		/// its notifications, its App Store payment queue and the device (IOS_IDIOM is read again). The main thread is given up.
 		/// </summary>
 		public static void Reset()
 		{
@@ -61,6 +61,7 @@ namespace UIKit
 			UIDevice.Reset();
 			NSUserDefaults.ResetStandard();
 			UserNotifications.UNUserNotificationCenter.Reset();
+			StoreKit.SKPaymentQueue.Reset();
 			lock (modals)
 			{
 				modals.Clear();

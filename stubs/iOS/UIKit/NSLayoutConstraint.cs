@@ -35,7 +35,7 @@ namespace UIKit
 		/// <summary>
 		/// The distance or size.
 		/// </summary>
-		internal nfloat Constant { get; private set; }
+		public nfloat Constant { get; set; }
 	}
 
 	/// <summary>

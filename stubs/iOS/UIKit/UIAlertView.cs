@@ -64,7 +64,7 @@ namespace UIKit
 		/// <summary>
 		/// The index of the cancel button, or -1.
 		/// </summary>
-		internal nint CancelButtonIndex { get; private set; }
+		public nint CancelButtonIndex { get; private set; }
 
 		/// <summary>
 		/// The index of the first button after the cancel button, or -1.
@@ -104,6 +104,23 @@ namespace UIKit
 		public void Show()
 		{
 			Host.ShowModal(this);
+		}
+
+		/// <summary>
+		/// Takes the alert off the screen as if the button was tapped, without raising Clicked: Dismissed.
+		/// </summary>
+		public void DismissWithClickedButtonIndex(nint index, bool animated)
+		{
+			if (!Host.IsModalShown(this))
+			{
+				return;
+			}
+			Host.DismissModal(this);
+			EventHandler<UIButtonEventArgs> dismissed = Dismissed;
+			if (dismissed != null)
+			{
+				dismissed(this, new UIButtonEventArgs(index));
+			}
 		}
 
 		/// <summary>

@@ -168,5 +168,10 @@ namespace UIKit
 		}
 
 		#endregion
+
+		/// <summary>
+		/// Whether the status bar shows network activity.
+		/// </summary>
+		public bool NetworkActivityIndicatorVisible { get; set; }
 	}
 }

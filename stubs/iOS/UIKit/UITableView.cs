@@ -86,6 +86,11 @@ namespace UIKit
 		public UIView TableFooterView { get; set; }
 
 		/// <summary>
+		/// The view above the rows.
+		/// </summary>
+		public UIView TableHeaderView { get; set; }
+
+		/// <summary>
 		/// Space around the table's content.
 		/// </summary>
 		public UIEdgeInsets ContentInset { get; set; }
@@ -142,6 +147,13 @@ namespace UIKit
 		/// Reloads the rows (the host asks the source afresh each time it shows the table).
 		/// </summary>
 		public void ReloadData()
+		{
+		}
+
+		/// <summary>
+		/// Shows the rows again (the host asks the source afresh each time it shows the table).
+		/// </summary>
+		public void ReloadRows(NSIndexPath[] atIndexPaths, UITableViewRowAnimation withRowAnimation)
 		{
 		}
 

@@ -10,5 +10,10 @@ namespace UIKit
 		/// The defaults set for all text views.
 		/// </summary>
 		public static new UIViewAppearance Appearance { get; } = new UIViewAppearance();
+
+		/// <summary>
+		/// The text.
+		/// </summary>
+		public string Text { get; set; }
 	}
 }

@@ -41,7 +41,7 @@ namespace WelmeBex.Tests.SettingsScreen
 		public void SettingsScreenShowsItsRowsAndTheMenuOffersTheExportAndImport()
 		{
 			open();
-			Assert.Equal(new[] { "1. [title] Settings", "2. [bar] <image Menu>", "3. [row] Preferences", "4. [row] User Defined PIDs", "5. [row] Supported PIDs", "6. [row] Export Settings", "7. [row] Import Settings", "8. [row] Email Support" }, Host.Screen());
+			Assert.Equal(new[] { "1. [title] Settings", "2. [bar] <image Menu>", "3. [row] Preferences", "4. [row] Purchase Extras", "5. [row] User Defined PIDs", "6. [row] Supported PIDs", "7. [row] Export Settings", "8. [row] Import Settings", "9. [row] Email Support" }, Host.Screen());
 
 			Host.Execute("tap Preferences");
 			Assert.Equal("1. [title] Preferences", Host.Screen()[0]);

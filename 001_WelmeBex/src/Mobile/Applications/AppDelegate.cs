@@ -83,6 +83,7 @@ namespace WelmeBex.Mobile.Applications
 			Global.Connection.FirmwareUpdateProgress += Connection_FirmwareUpdateProgress;
 			Global.Connection.AfterConnecting += HandleAfterConnecting;
 			ScanTool.Instance.ConnectionChanged += HandleConnectionChanged;
+			AppWide.Initialize();
 			suscribeToInAppPurchaseEvents();
 			addForceTouchQuickActionShortcuts(application);
 			NotificationHelper.RegisterNotificationTypes();

@@ -148,7 +148,7 @@ namespace WelmeBex.Mobile.Applications
 		/// The text of the string key in the language of the user interface; the translation of the English
 		/// text when no table has the key.
 		/// </summary>
-		protected static string GetTranslation(string key, string text)
+		protected internal static string GetTranslation(string key, string text)
 		{
 			string translation = Localizer.Get(key);
 			return translation == key ? Localizer.S(text) : translation;

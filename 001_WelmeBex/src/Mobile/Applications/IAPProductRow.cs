@@ -6,6 +6,7 @@ using Foundation;
 using UIKit;
 using WelmeBex.Shared.Resources;
 using WelmeBex.Shared.InAppPurchasing;
+using WelmeBex.Utilities;
 
 namespace WelmeBex.Mobile.Applications
 {
@@ -23,9 +24,38 @@ namespace WelmeBex.Mobile.Applications
 
 		public UIButton DownloadActionButton { get; private set; }
 
+		/// <summary>
+		/// The margin of the title and the price from the row's edges.
+		/// </summary>
+		private const float DefaultMargin = 15;
+
+		/// <summary>
+		/// A row built in code (there is no nib): the title, price, download status and supported vehicles labels,
+		/// the purchased image, the download button (which does the download action) and its progress bar.
+		/// </summary>
+		internal IAPProductRow() : base(UITableViewCellStyle.Default, CellReuseIdentifier)
+		{
+			titleLabel = new UILabel();
+			priceLabel = new UILabel();
+			downloadStatusLabel = new UILabel();
+			supportedVehiclesLabel = new UILabel();
+			purchasedImage = new UIImageView();
+			downloadProgressBar = new UIProgressView();
+			DownloadActionButton = downloadActionButton = new UIButton(UIButtonType.System);
+			downloadActionButton.TouchUpInside += (sender, e) => DownloadAction?.Invoke();
+			ContentView.AddSubviews(titleLabel, priceLabel, purchasedImage, downloadStatusLabel, supportedVehiclesLabel, downloadProgressBar, downloadActionButton);
+
+			titleLabelLeadingMargin = titleLabel.LeadingAnchor.ConstraintEqualTo(ContentView.LeadingAnchor, DefaultMargin);
+			priceLabelTrailingMargin = ContentView.TrailingAnchor.ConstraintEqualTo(priceLabel.TrailingAnchor, DefaultMargin);
+			downloadActionButtonWidth = downloadActionButton.HeightAnchor.ConstraintEqualTo(DefaultMargin * 2);
+			titleLabelLeadingMargin.Active = priceLabelTrailingMargin.Active = downloadActionButtonWidth.Active = true;
+
+			setupUIStyles();
+		}
+
 		private void displayActiveDownloadView()
 		{
-			CrossThread.RunOnMainThread(() =>
+			NSThreadHelper.PerformUIThreadNow(() =>
 			{
 				hideAllDownloadElements();
 				hideAllPurchased();
@@ -38,7 +68,7 @@ namespace WelmeBex.Mobile.Applications
 
 		private void displayFailedDownloadView()
 		{
-			CrossThread.RunOnMainThread(() => {
+			NSThreadHelper.PerformUIThreadNow(() => {
 				hideAllDownloadElements();
 				hideAllPurchased();
 				downloadStatusLabel.Hidden = false;
@@ -47,7 +77,7 @@ namespace WelmeBex.Mobile.Applications
 
 		private void displayDownloadPausedView()
 		{
-			CrossThread.RunOnMainThread(() =>
+			NSThreadHelper.PerformUIThreadNow(() =>
 			{
 				hideAllDownloadElements();
 				hideAllPurchased();
@@ -60,7 +90,7 @@ namespace WelmeBex.Mobile.Applications
 
 		private void displayDownloadWaitingView()
 		{
-			CrossThread.RunOnMainThread(() =>
+			NSThreadHelper.PerformUIThreadNow(() =>
 			{
 				hideAllDownloadElements();
 				hideAllPurchased();
@@ -71,7 +101,7 @@ namespace WelmeBex.Mobile.Applications
 
 		private void displayDownloadView()
 		{
-			CrossThread.RunOnMainThread(() => {
+			NSThreadHelper.PerformUIThreadNow(() => {
 				hideAllDownloadElements();
 				hideAllPurchased();
 
@@ -82,7 +112,7 @@ namespace WelmeBex.Mobile.Applications
 
 		private void displayPurchasedView()
 		{
-			CrossThread.RunOnMainThread(() => {
+			NSThreadHelper.PerformUIThreadNow(() => {
 				priceLabel.Hidden = true;
 
 				hideAllDownloadElements();
@@ -95,7 +125,7 @@ namespace WelmeBex.Mobile.Applications
 
 		private void displayNotPurchasedView()
 		{
-			CrossThread.RunOnMainThread(() => {
+			NSThreadHelper.PerformUIThreadNow(() => {
 				hideAllDownloadElements();
 				hideAllPurchased();
 				priceLabel.Hidden = false;
@@ -137,7 +167,7 @@ namespace WelmeBex.Mobile.Applications
 					titleLabel.Text = productViewModel.Title;
 
 				priceLabel.Text = productViewModel.GetFormattedPrice(downloadManager);
-				CrossThread.RunOnMainThread(() => {
+				NSThreadHelper.PerformUIThreadNow(() => {
 					determineDownloadActionFromButtonState();
 					updatePurchaseAndDownloadStatusImageFromState();
 					DownloadAction = getDownloadActionFromState(productViewModel.ButtonState);
@@ -168,6 +198,94 @@ namespace WelmeBex.Mobile.Applications
 			downloadActionButton.Hidden = true;
 			downloadProgressBar.Hidden = true;
 			downloadStatusLabel.Hidden = true;
+		}
+
+		private void hideAllPurchased()
+		{
+			purchasedImage.Hidden = true;
+		}
+
+		private void updateLayoutConstraintsToDefaults()
+		{
+			titleLabelLeadingMargin.Constant = DefaultMargin;
+			priceLabelTrailingMargin.Constant = DefaultMargin;
+		}
+
+		/// <summary>
+		/// Shows the price until the product is purchased, then that it is (with how its content download goes),
+		/// and the download button with what it does now.
+		/// </summary>
+		private void updatePurchaseAndDownloadStatusImageFromState()
+		{
+			bool purchased = productViewModel.HasBeenPurchased;
+			priceLabel.Hidden = purchased;
+			purchasedImage.Hidden = !purchased;
+			if (purchased)
+			{
+				downloadStatusLabel.Hidden = false;
+				downloadStatusLabel.Text = productViewModel.FormattedDownloadStatusString ?? "Purchased";
+			}
+			downloadActionButton.SetTitle(buttonStateAction.ToString(), UIControlState.Normal);
+			downloadActionButton.Hidden = buttonStateAction == ButtonStateAction.None;
+		}
+
+		/// <summary>
+		/// What the download button does in the download's state: for a purchased product with content to
+		/// download, start it (again after a failure or stop); while it runs, stop (or pause) it; resume it when
+		/// paused; nothing once it is done, or while it stops or waits.
+		/// </summary>
+		private System.Action getDownloadActionFromState(DownloadState state)
+		{
+			string productIdentifier = productViewModel.Identifier;
+			bool canDownload = productViewModel.HasBeenPurchased && productViewModel.HasContentVersionToDownload;
+			switch (state)
+			{
+				case DownloadState.Waiting:
+					buttonStateAction = productViewModel.DownloadStatus.SubStatus != DownloadSubStatus.None ? ButtonStateAction.Waiting : canDownload ? ButtonStateAction.Start : ButtonStateAction.None;
+					break;
+				case DownloadState.Canceled:
+					buttonStateAction = canDownload ? ButtonStateAction.Start : ButtonStateAction.None;
+					break;
+				case DownloadState.Failed:
+					buttonStateAction = canDownload ? ButtonStateAction.Retry : ButtonStateAction.None;
+					break;
+				case DownloadState.Active:
+					IDownloadInfo info = downloadManager.GetInfoForIdentifier(productIdentifier);
+					buttonStateAction = info != null && info.SupportsPause ? ButtonStateAction.Pause : ButtonStateAction.Stop;
+					break;
+				case DownloadState.Paused:
+					buttonStateAction = ButtonStateAction.Resume;
+					break;
+				case DownloadState.CancelStarted:
+					buttonStateAction = ButtonStateAction.Waiting;
+					break;
+				default:
+					buttonStateAction = ButtonStateAction.None;
+					break;
+			}
+			switch (buttonStateAction)
+			{
+				case ButtonStateAction.Start:
+				case ButtonStateAction.Retry:
+					return () => downloadManager.StartDownload(productIdentifier);
+				case ButtonStateAction.Stop:
+					return () => downloadManager.StopDownload(productIdentifier);
+				case ButtonStateAction.Pause:
+					return () => downloadManager.PauseDownload(productIdentifier);
+				case ButtonStateAction.Resume:
+					return () => downloadManager.ResumeDownload(productIdentifier);
+				default:
+					return null;
+			}
+		}
+
+		/// <summary>
+		/// Shows how far the download got.
+		/// </summary>
+		private void updateStateFromDownloadInfo(IDownloadInfo info)
+		{
+			downloadProgressBar.Progress = info.DownloadPercentage / 100;
+			downloadStatusLabel.Text = info.FormattedDownloadStatusString;
 		}
 
 		#region IAPProductRow.cs

@@ -2,8 +2,8 @@ using System;
 
 using Foundation;
 using UIKit;
-using WelmeBex.DataStores;
 using WelmeBex.Shared.InAppPurchasing;
+using WelmeBex.Utilities;
 
 namespace WelmeBex.Mobile.Applications
 {
@@ -24,11 +24,72 @@ namespace WelmeBex.Mobile.Applications
 			productViewModel = product;
 		}
 
+		/// <summary>
+		/// The page built in code (the nib is not in the bundle): the product's title, description and download
+		/// size, and the buy button.
+		/// </summary>
+		public override void ViewDidLoad()
+		{
+			base.ViewDidLoad();
+
+			Title = productViewModel.Title;
+			titleLabel = new UILabel { Text = productViewModel.Title };
+			descriptionTextView = new UITextView();
+			downloadSizeLabel = new UILabel { Text = productViewModel.Product.IsDownloadable ? productViewModel.Product.FormattedDownloadSize : null };
+			buyButton = new UIButton(UIButtonType.System);
+			buyButton.TouchUpInside += HandleBuyButtonClicked;
+			View.AddSubviews(titleLabel, descriptionTextView, downloadSizeLabel, buyButton);
+			titleLabelTop = titleLabel.TopAnchor.ConstraintEqualTo(View.TopAnchor, TopOffsetToProductTitle);
+			titleLabelTop.Active = true;
+
+			setupUITheme();
+			determineButtonState();
+			updateUIForButtonState();
+		}
+
+		public override void ViewWillAppear(bool animated)
+		{
+			base.ViewWillAppear(animated);
+
+			productViewModel.Changed += HandleProductChanged;
+			determineButtonState();
+			updateUIForButtonState();
+		}
+
+		public override void ViewWillDisappear(bool animated)
+		{
+			base.ViewWillDisappear(animated);
+
+			productViewModel.Changed -= HandleProductChanged;
+		}
+
 		#region IAPProductsDetailViewController.cs
 		#region Actions
+		/// <summary>
+		/// Buys the product at its price, or downloads its content once purchased.
+		/// </summary>
 		private void HandleBuyButtonClicked(object sender, EventArgs e)
 		{
+			switch (buttonState)
+			{
+				case ButtonState.ShowPrice:
+				case ButtonState.Buy:
+					productViewModel.Purchase();
+					break;
+				case ButtonState.Download:
+				case ButtonState.Update:
+					AppWide.InAppPurchaseHelper.StartDownload(productViewModel.ProductIdentifier);
+					break;
+			}
+		}
 
+		private void HandleProductChanged(object sender, EventArgs e)
+		{
+			GCD.RunOnMainThread(() =>
+			{
+				determineButtonState();
+				updateUIForButtonState();
+			});
 		}
 		#endregion
 
@@ -45,9 +106,26 @@ namespace WelmeBex.Mobile.Applications
 			descriptionTextView.Text = productViewModel.Description;
 		}
 
+		/// <summary>
+		/// Buy (ShowPrice where the device may not pay) until purchased, Purchasing while the App Store has
+		/// the payment; then Download, Update when newer content is out, Downloading while it downloads, and
+		/// Purchased once there is nothing to download.
+		/// </summary>
 		private void determineButtonState()
 		{
-
+			InAppProduct product = productViewModel.Product;
+			if (productViewModel.IsPurchasing)
+				buttonState = ButtonState.Purchasing;
+			else if (!productViewModel.HasBeenPurchased)
+				buttonState = AppWide.InAppPurchaseHelper.CanMakePayments ? ButtonState.Buy : ButtonState.ShowPrice;
+			else if (productViewModel.State == DownloadState.Active)
+				buttonState = ButtonState.Downloading;
+			else if (product.WasPurchasedAndNewContentDownloadIsAvailable)
+				buttonState = ButtonState.Update;
+			else if (productViewModel.HasContentVersionToDownload && !product.WasContentDownloaded)
+				buttonState = ButtonState.Download;
+			else
+				buttonState = ButtonState.Purchased;
 		}
 
 		/// <summary>

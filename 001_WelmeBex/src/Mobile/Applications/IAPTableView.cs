@@ -1,12 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using CoreAnimation;
 using CoreGraphics;
 using Foundation;
 using MonoTouch.Dialog;
 using WelmeBex.Mobile.Applications;
-using WelmeBex.Mobile.Applications.InAppPurchasing;
-using WelmeBex.Mobile.Applications.InAppPurchasing.UserInterface;
 using WelmeBex.Shared.InAppPurchasing;
 using UIKit;
 
@@ -36,7 +35,14 @@ namespace WelmeBex.Mobile.Applications
             {
                 this.productCategoryViewModel = productCategory;
                 this.navigationController = navigationController;
+                Sections = new List<Section> { new Section() };
+                Sections[0].Add(productCategory.ProductViewModels.Select(productViewModel => (Element)new StyledStringElement(productViewModel.Title)));
             }
+
+            /// <summary>
+            /// The rows' sections: section 0 holds an element per product, in order; the restore row follows them.
+            /// </summary>
+            private List<Section> Sections { get; }
 
             /// <summary>
             /// The restore row is the first row after the section's element rows in section 0.
@@ -74,8 +80,65 @@ namespace WelmeBex.Mobile.Applications
                 }
             }
 
+            public override nint NumberOfSections(UITableView tableView)
+            {
+                return Sections.Count;
+            }
+
+            public override nint RowsInSection(UITableView tableview, nint section)
+            {
+                return Sections[0].Elements.Count + 1;
+            }
+
+            /// <summary>
+            /// A product's row (its title, price or purchase, download), and last the restore row.
+            /// </summary>
+            public override UITableViewCell GetCell(UITableView tableView, NSIndexPath indexPath)
+            {
+                if (indexPath.Row == Sections[0].Elements.Count)
+                    return new UITableViewCell(UITableViewCellStyle.Default, "RESTORE") { TextLabel = { Text = enableRestore ? "Restore Purchases" : "Restoring Purchases..." } };
+
+                IAPProductRow row = new IAPProductRow();
+                row.InitializeCell(productCategoryViewModel.ProductViewModels[(int)indexPath.Row], AppWide.InAppPurchaseHelper);
+                return row;
+            }
+
+            /// <summary>
+            /// A product's row opens its page; the restore row asks the App Store for the earlier purchases.
+            /// </summary>
             public override void RowSelected(UITableView tableView, NSIndexPath indexPath)
             {
+                if (indexPath.Row < Sections[0].Elements.Count)
+                {
+                    navigationController.PushViewController(new IAPProductsDetailViewController(productCategoryViewModel.ProductViewModels[(int)indexPath.Row]), true);
+                    return;
+                }
+                if (!enableRestore)
+                    return;
+
+                SetRestoreEnabled(tableView, false);
+                restoreTableView = tableView;
+                AppWide.InAppPurchaseHelper.RestoreCompletedSuccessfully += handleRestoreCompleted;
+                AppWide.InAppPurchaseHelper.RestorePreviousPurchases();
+            }
+
+            private UITableView restoreTableView;
+
+            private void handleRestoreCompleted(object sender, EventArgs e)
+            {
+                EndRestore(restoreTableView, productCategoryViewModel.ProductViewModels.Any(productViewModel => productViewModel.HasBeenPurchased) ? "Your purchases were restored." : "No previous purchases were found.");
+            }
+
+            /// <summary>
+            /// The restore ended: the row can be tapped again, and the message (if any) tells how it went.
+            /// </summary>
+            internal void EndRestore(UITableView tableView, string message)
+            {
+                AppWide.InAppPurchaseHelper.RestoreCompletedSuccessfully -= handleRestoreCompleted;
+                SetRestoreEnabled(tableView, true);
+                tableView.ReloadData();
+                if (message != null)
+                    IOSUtilities.DisplayMessageBox("Restore Purchases", message, false);
             }
         }
         
@@ -92,9 +155,30 @@ namespace WelmeBex.Mobile.Applications
         }
 
         #region Constructors
+        /// <summary>
+        /// The category's products, and the product offered when the category does not have it.
+        /// </summary>
+        internal IAPTableView(InAppProductCategoryViewModel productCategoryViewModel, InAppProductMetadata productMetadata)
+            : this(productCategoryViewModel ?? new InAppProductCategoryViewModel { Name = productMetadata.ProductViewModel.Title })
+        {
+            if (!this.productCategoryViewModel.Contains(productMetadata.ProductViewModel))
+                this.productCategoryViewModel.Add(productMetadata.ProductViewModel);
+        }
+
+        /// <summary>
+        /// Every product of the catalogue, to choose one to purchase.
+        /// </summary>
+        internal IAPTableView()
+            : this(new InAppProductCategoryViewModel(InAppProductCategoryType.AddOn, metadata => metadata.ProductViewModel) { Name = "Add-Ons" })
+        {
+            foreach (var categoryType in new[] { InAppProductCategoryType.ProLogging, InAppProductCategoryType.PDFReport, InAppProductCategoryType.Tip })
+                this.productCategoryViewModel.AddRange(new InAppProductCategoryViewModel(categoryType, metadata => metadata.ProductViewModel));
+        }
+
         internal IAPTableView(InAppProductCategoryViewModel productCategoryViewModel)
         {
             this.productCategoryViewModel = productCategoryViewModel;
+            Title = productCategoryViewModel.Name ?? "Purchase Extras";
 
             // NavigationController is usually still null in the constructor, because the
             // controller is not yet pushed.
@@ -118,7 +202,14 @@ namespace WelmeBex.Mobile.Applications
             productCategoryViewModel.WaitingOnContent += HandleWaitingOnContentDownload;
             productCategoryViewModel.UnableToDownloadContent += HandleUnableToDownloadContent;
 
+            TableView.RowHeight = InAppPurchaseTableSource.ProductRowHeight;
             TableView.Source = new InAppPurchaseTableSource(productCategoryViewModel, NavigationController);
+            tableSource.SetRestoreEnabled(TableView, AppWide.InAppPurchaseHelper.CanMakePayments);
+        }
+
+        private InAppPurchaseTableSource tableSource
+        {
+            get { return (InAppPurchaseTableSource)TableView.Source; }
         }
 
         public override void ViewWillAppear(bool animated)
@@ -159,51 +250,69 @@ namespace WelmeBex.Mobile.Applications
 
         private void updateTableSourceForProductIdentifier(string productIdentifier)
         {
-            
+            tableSource.UpdateProduct(TableView, productIdentifier);
         }
 
         private void HandleWaitingOnContentDownload(object sender, InAppPurchaseWaitingOnContentEventArgs e)
         {
+            updateTableSourceForProductIdentifier(e.ProductIdentifier);
         }
 
         public void HandleProductPurchasedOrRestored(object sender, InAppPurchaseProductIdentifierEventArgs e)
         {
+            updateTableSourceForProductIdentifier(e.ProductIdentifier);
         }
 
         private void HandlePurchaseDeferred(object sender, EventArgs e)
         {
+            TableView.ReloadData();
+            IOSUtilities.DisplayMessageBox("Purchase Deferred", "The purchase waits for approval; it completes once it is approved.", false);
         }
 
         private void HandleContentDownloadUpdated(object sender, InAppPurchaseDownloadEventArgs e)
         {
+            updateTableSourceForProductIdentifier(e.DownloadInfo.ProductIdentifier);
         }
 
         private void HandleContentDownloadRequiresRestoreOfAllProducts(object sender, InAppPurchaseProductEventArgs e)
         {
+            updateTableSourceForProductIdentifier(e.ProductIdentifier);
         }
 
+        /// <summary>
+        /// The product's row shows it for sale again; a failure (not a cancel) is told.
+        /// </summary>
         private void HandlePurchaseFailedOrUserCanceled(object sender, InAppPurchaseFailedOrUserCanceledEventArgs e)
         {
+            TableView.ReloadData();
+            if (!e.WasUserCanceled)
+                IOSUtilities.DisplayMessageBox(e.ErrorTitle, e.ErrorMessage, false);
         }
 
         private void HandleRestoreFailedOrUserCanceled(object sender, InAppPurchaseErrorEventArgs e)
         {
+            tableSource.EndRestore(TableView, e.WasUserCanceled ? null : "The purchases could not be restored: " + e.ErrorDescription);
         }
 
         private void HandleUnableToDownloadContent(object sender, InAppPurchaseProductEventArgs e)
         {
+            updateTableSourceForProductIdentifier(e.ProductIdentifier);
         }
 
         private void HandleUnableToSaveDownloadedContent(object sender, InAppPurchaseProductErrorEventArgs e)
         {
+            updateTableSourceForProductIdentifier(e.ProductIdentifier);
         }
 
         private void HandleRemovedPaymentTransactions(object sender, InAppPurchaseTransactionsEventArgs e)
         {
+            foreach (var transaction in e.Transactions)
+                updateTableSourceForProductIdentifier(transaction.Payment.ProductIdentifier);
         }
 
         private void HandleReceiptVerified(object sender, EventArgs e)
         {
+            TableView.ReloadData();
         }
         private void HandleBackClicked(object sender, EventArgs e)
         {

@@ -28,7 +28,7 @@ namespace WelmeBex.Mobile.Applications
 		{
 			base.ViewWillDisappear (animated);
 
-			ViewModel.AppModel.IAPManager.QueryInventoryFailed -= HandleQueryInventoryFailed;
+			AppWide.InAppPurchaseHelper.QueryInventoryFailed -= HandleQueryInventoryFailed;
 		}
 
 		public override void ViewWillAppear (bool animated)
@@ -36,11 +36,11 @@ namespace WelmeBex.Mobile.Applications
 			base.ViewWillAppear (animated);
 
 			// if we are still querying the store, then let's inform the user
-			if (ViewModel.AppModel.IAPManager.IsQueryInventoryInProgress) {
+			if (AppWide.InAppPurchaseHelper.IsQueryInventoryInProgress) {
 				ShowLoadingView ();
 			}
 
-			ViewModel.AppModel.IAPManager.QueryInventoryFailed += HandleQueryInventoryFailed;
+			AppWide.InAppPurchaseHelper.QueryInventoryFailed += HandleQueryInventoryFailed;
 		}
 
 		public void HandleQueryInventoryFailed (object sender, InAppPurchaseErrorEventArgs e)
@@ -79,6 +79,37 @@ namespace WelmeBex.Mobile.Applications
 		protected virtual void CancelLoading ()
 		{
 		}
+
+		#endregion
+
+		#region Properties
+
+		/// <summary>
+		/// The label that says the add-ons load, below the dialog; created on first use.
+		/// </summary>
+		protected UILabel LoadingLabel
+		{
+			get {
+				if (loadingLabel == null) {
+					loadingLabel = new UILabel { Text = "Please wait while loading AddOns...", Hidden = true };
+					if (TableView.TableFooterView == null)
+						TableView.TableFooterView = new UIView ();
+					TableView.TableFooterView.AddSubview (loadingLabel);
+				}
+				return loadingLabel;
+			}
+		}
+
+		/// <summary>
+		/// The screen's model: the store's loading (its loading view, and the routing to the add-ons).
+		/// </summary>
+		protected QueryInventoryHelper ViewModel
+		{
+			get { return viewModel ?? (viewModel = new QueryInventoryHelper (NavigationController)); }
+		}
+
+		private UILabel loadingLabel;
+		private QueryInventoryHelper viewModel;
 
 		#endregion
 	}

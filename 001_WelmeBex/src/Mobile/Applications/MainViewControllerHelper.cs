@@ -5,13 +5,11 @@ using System.Linq;
 using BigTed;
 using CoreGraphics;
 using Foundation;
-using WelmeBex.Mobile.UtilitiesLibrary.Classes.Reporting;
 using WelmeBex.Resources;
 using WelmeBex.Utilities;
 using WelmeBex.Utilities.Calculations;
 using WelmeBex.Utilities.CalculationsEngine;
 using WelmeBex.Utilities.InApp;
-using WelmeBex.Utilities.Reporting;
 using WelmeBex.Utilities.VehicleManagement;
 using UIKit;
 
@@ -376,7 +374,7 @@ namespace WelmeBex.Mobile.Applications
 
 			// The confirmation window is resized to the number pad frame only when one is
 			// returned; otherwise it keeps its current frame.
-			Frame? numberPadFrame = WelmeBexUIUtilities.Current.RequestNumberPadAttention();
+			CGRect? numberPadFrame = WelmeBexUIUtilities.Current.RequestNumberPadAttention();
 			if (numberPadFrame != null) {
 				WelmeBexUIUtilities.Current.MainViewConfirmationWindow.Frame = new CGRect(numberPadFrame.Value.Left, numberPadFrame.Value.Top, numberPadFrame.Value.Width, numberPadFrame.Value.Height);
 			}

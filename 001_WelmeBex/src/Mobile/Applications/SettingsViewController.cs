@@ -5,6 +5,7 @@ using System.Linq;
 using Foundation;
 using MonoTouch.Dialog;
 using WelmeBex.Mobile.Applications.Components;
+using WelmeBex.Shared.InAppPurchasing;
 using UIKit;
 
 namespace WelmeBex.Mobile.Applications
@@ -25,8 +26,8 @@ namespace WelmeBex.Mobile.Applications
         #region Event Handlers
 
         /// <summary>
-        /// The rows of the settings screens: the preferences, the user-defined and supported PIDs, the export and
-        /// import of the settings, and the support mail; the menu button offers the export and import too.
+        /// The rows of the settings screens: the preferences, the store's extras, the user-defined and supported PIDs,
+        /// the export and import of the settings, and the support mail; the menu button offers the export and import too.
         /// </summary>
         public override void ViewDidLoad()
         {
@@ -41,6 +42,10 @@ namespace WelmeBex.Mobile.Applications
                 new Section()
                 {
                     new StyledStringElement("Preferences", () => NavigationController.PushViewController(new PreferencesView(), true)),
+                },
+                new Section()
+                {
+                    new StyledStringElement("Purchase Extras", () => new QueryInventoryHelper(NavigationController).QueryInventory()),
                 },
                 new Section()
                 {

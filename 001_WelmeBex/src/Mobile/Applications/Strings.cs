@@ -8,6 +8,15 @@ namespace WelmeBex.Mobile.Applications
 	/// </summary>
 	internal static class Strings
 	{
+		#region Internal constants
+
+		/// <summary>
+		/// Key of the display name of the ECOmmand product.
+		/// </summary>
+		internal const string ecommandDisplayNameKey = "ecommandDisplayName";
+
+		#endregion
+
 		#region Internal properties
 
 		/// <summary>

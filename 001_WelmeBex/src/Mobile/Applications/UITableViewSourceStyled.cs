@@ -10,6 +10,11 @@ namespace WelmeBex.Mobile.Applications {
         /// </summary>
         public const string CellKeyStyled = "UITableViewCellStyled";
 
+        /// <summary>
+        /// The height of a styled row.
+        /// </summary>
+        public static readonly nfloat RowHeight = 44;
+
         private readonly List<string> sections = new List<string>();
 
         /// <summary>

@@ -12,17 +12,20 @@ namespace WelmeBex.Shared.InAppPurchasing
 	{
 		IAddOnDownloader downloader;
 
+		/// <summary>
+		/// The add-ons' content comes from the shared database, through its downloader.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal AddOnDownload(IStatusLog statusLog, List<string> productIdentifiers, IHandleDownloadUpdates downloadUpdatesHandler)
 			: base(statusLog, productIdentifiers, downloadUpdatesHandler)
 		{
+			addOnDownloader = SharedDatabaseDownloadHelper.Instance;
 		}
 
 		/// <summary>
 		/// Write-only: the downloader can be replaced but not read back through this property.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		IAddOnDownloader addOnDownloader { set { downloader = value; } }
+		IAddOnDownloader addOnDownloader { [MethodImpl(MethodImplOptions.NoInlining)] set { downloader = value; } }
 
 		/// <summary>
 		/// Takes a single identifier, while the base class is built with a list of them.
@@ -30,6 +33,9 @@ namespace WelmeBex.Shared.InAppPurchasing
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void StartDownload(string productIdentifier)
 		{
+			State = DownloadState.Active;
+			DownloadUpdatesHandler.OnDownloadStarted(this);
+			CancelDownloadAction = downloader.DownloadFeature(productIdentifier, InAppPurchaseFileUtilities.Instance.IntermediateContentPath(productIdentifier), HandleDownloadProgressUpdated, HandleDownloadCompleted);
 		}
 	}
 }

@@ -48,6 +48,12 @@ namespace WelmeBex.Shared.InAppPurchasing
         /// callbacks are keyed by a string, and the returned Action is handed back to the caller.
         /// </summary>
         Action DownloadFeature(string featureIdentifier, string localFileDirectory, Action<string, int, Int64, Int64> progressPercentageUpdater, Action<string, Exception> downloadComplete);
+
+        /// <summary>
+        /// Starts fetching the version of the add-on's content; the callback hears it start, progress, and
+        /// complete or fail.
+        /// </summary>
+        void DownloadAddOn(string productIdentifier, Action<ProgressHandle> progressUpdated, string contentVersion);
     }
 
     /// <summary>
@@ -61,7 +67,7 @@ namespace WelmeBex.Shared.InAppPurchasing
     }
 
 
-    internal interface IDownloadInfo {
+    public interface IDownloadInfo {
         /// <summary>
         /// BytesReceived and TotalBytesToReceive are 64-bit, so files over 2 GB do not overflow.
         /// </summary>
@@ -72,11 +78,15 @@ namespace WelmeBex.Shared.InAppPurchasing
         /// Callers should check this before offering a pause.
         /// </summary>
         bool SupportsPause { get; }
-        DownloadState State { get; }
+        DownloadState State { get; set; }
         /// <summary>
         /// A single download can serve more than one product, so this is a list.
         /// </summary>
         List<string> ProductIdentifiers { get; }
+        /// <summary>
+        /// The first product the download serves.
+        /// </summary>
+        string ProductIdentifier { get; }
         string FormattedDownloadStatusString { get; }
         float DownloadPercentage { get; }
 
@@ -101,6 +111,10 @@ namespace WelmeBex.Shared.InAppPurchasing
         void ResumeDownload(string productIdentifier);
         void PauseDownload(string productIdentifier);
         void StopDownload(string productIdentifier);
+        /// <summary>
+        /// The product's download under way; null when there is none.
+        /// </summary>
+        IDownloadInfo GetInfoForIdentifier(string productIdentifier);
     }
 
     #endregion Custom Delegates

@@ -26,11 +26,12 @@ namespace WelmeBex.Shared.InAppPurchasing
         public float DownloadPercentage { get; }
         public string ErrorMessage
         {
-            // Write-only. The stored message is never read back through this type.
+            get => this.errorMessage;
             set => this.errorMessage = value;
         }
-        public DownloadState State { get; }
+        public DownloadState State { get; set; }
         public List<string> ProductIdentifiers { get; }
+        public string ProductIdentifier => ProductIdentifiers == null ? null : ProductIdentifiers[0];
         public NSUrl ContentUrl { get; }
         public string DownloadContentVersion { get; }
         public string FormattedDownloadStatusString { get; }
@@ -41,6 +42,18 @@ namespace WelmeBex.Shared.InAppPurchasing
         public InAppDownload(SKDownload download)
         {
             Download = download;
+        }
+
+        /// <summary>
+        /// A download of the product's content as far as it got.
+        /// </summary>
+        protected InAppDownload(string productIdentifier, DownloadState state, float downloadPercentage, long bytesReceived, long totalBytesToReceive)
+        {
+            ProductIdentifiers = new List<string> { productIdentifier };
+            State = state;
+            DownloadPercentage = downloadPercentage;
+            BytesReceived = bytesReceived;
+            TotalBytesToReceive = totalBytesToReceive;
         }
 
         /// <summary>

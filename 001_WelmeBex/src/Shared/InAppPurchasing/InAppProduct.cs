@@ -2,7 +2,6 @@ using System;
 using Foundation;
 using StoreKit;
 using System.IO;
-using ZipArchive;
 using WelmeBex.Shared.Utilities;
 
 namespace WelmeBex.Shared.InAppPurchasing
@@ -169,6 +168,100 @@ namespace WelmeBex.Shared.InAppPurchasing
 			{ 
 				return  LicenseController.Instance.IsFeatureLicensed(ProductIdentifier);
 			} 
+		}
+
+		/// <summary>
+		/// The product's name in the App Store.
+		/// </summary>
+		internal string Name { get; set; }
+
+		/// <summary>
+		/// The catalogue's description of the product; null for a product the catalogue does not name.
+		/// </summary>
+		internal InAppProductMetadata ProductMetadata
+		{
+			get { return InAppProductMetadata.Find(ProductIdentifier); }
+		}
+
+		/// <summary>
+		/// The kind of product, as the catalogue has it (an add-on for a product it does not name).
+		/// </summary>
+		internal InAppProductCategoryType ProductType
+		{
+			get { return ProductMetadata == null ? InAppProductCategoryType.AddOn : ProductMetadata.CategoryType; }
+		}
+
+		/// <summary>
+		/// Unavailable when the App Store does not sell it to this app; else purchased or not.
+		/// </summary>
+		internal ProductAvailabilityStatus ProductAvailabilityStatus
+		{
+			get
+			{
+				if (unauthorized)
+					return ProductAvailabilityStatus.Unavailable;
+				return WasPurchased ? ProductAvailabilityStatus.Purchased : ProductAvailabilityStatus.NotPurchased;
+			}
+		}
+
+		/// <summary>
+		/// The purchase the App Store receipt lists for the product; null when it lists none.
+		/// </summary>
+		internal InAppPurchase PurchaseReceipt { get; private set; }
+
+		/// <summary>
+		/// Why the App Store's download of the product's content failed; null when it did not.
+		/// </summary>
+		internal InAppPurchaseDownloadException DownloadError { get; private set; }
+
+		/// <summary>
+		/// The App Store's download of the product's content under way; null when there is none.
+		/// </summary>
+		internal InAppPurchaseDownload DownloadStatus { get; private set; }
+		#endregion
+
+		#region purchase state
+		bool unauthorized;
+
+		/// <summary>
+		/// The App Store does not sell the product to this app.
+		/// </summary>
+		internal void SetProductAsUnauthorized()
+		{
+			unauthorized = true;
+		}
+
+		/// <summary>
+		/// The receipt lists the purchase of the product: its feature is licensed.
+		/// </summary>
+		internal void SetPurchaseReceipt(InAppPurchase purchase)
+		{
+			PurchaseReceipt = purchase;
+			LicenseController.Instance.LicenseFeature(ProductIdentifier);
+		}
+
+		/// <summary>
+		/// The receipt lists no purchase of the product.
+		/// </summary>
+		internal void SetProductAsNotPurchased()
+		{
+			PurchaseReceipt = null;
+		}
+
+		/// <summary>
+		/// The App Store's download of the product's content failed.
+		/// </summary>
+		internal void SetDownloadError(InAppPurchaseDownloadException error)
+		{
+			DownloadError = error;
+		}
+
+		/// <summary>
+		/// The App Store's download of the product's content is under way.
+		/// </summary>
+		internal void SetDownloadStatus(InAppPurchaseDownload download)
+		{
+			DownloadStatus = download;
 		}
 		#endregion
 		

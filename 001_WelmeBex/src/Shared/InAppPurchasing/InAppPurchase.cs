@@ -25,6 +25,14 @@ namespace WelmeBex.Shared.InAppPurchasing
 		public DateTime? PurchaseDate {get;internal set;}
 		public DateTime? OriginalPurchaseDate {get;internal set;}
 		public DateTime? CancellationDate {get;internal set;}
+
+		/// <summary>
+		/// Expired once the App Store cancelled (refunded) the purchase; active before.
+		/// </summary>
+		public InAppProductExpirationPeriod ProductExpirationPeriod
+		{
+			get { return CancellationDate.HasValue && CancellationDate.Value <= DateTime.Now ? InAppProductExpirationPeriod.Expired : InAppProductExpirationPeriod.Active; }
+		}
 		#endregion
 	}
 }

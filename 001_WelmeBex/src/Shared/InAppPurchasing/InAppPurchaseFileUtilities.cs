@@ -1,5 +1,6 @@
+using System.IO;
+using System.Linq;
 using Foundation;
-using ZipArchive;
 using WelmeBex.Shared.Utilities;
 
 namespace WelmeBex.Shared.InAppPurchasing
@@ -23,6 +24,10 @@ namespace WelmeBex.Shared.InAppPurchasing
 		#region exposed properties
 		internal string IntermediateDownloadDirectory
 		{
+			get
+			{
+				return intermediateDownloadDirectory;
+			}
 			set
 			{
 				intermediateDownloadDirectory = value;
@@ -30,6 +35,10 @@ namespace WelmeBex.Shared.InAppPurchasing
 		}
 		internal string PersistedContentDirectory
 		{
+			get
+			{
+				return persistedContentDirectory;
+			}
 			set
 			{
 				persistedContentDirectory = value;
@@ -37,11 +46,51 @@ namespace WelmeBex.Shared.InAppPurchasing
 		}
 
 		/// <summary>
-		/// Get-only auto-property with no setter, so it keeps its default value.
+		/// Whether content was downloaded and not kept yet: the intermediate download directory holds some.
 		/// </summary>
 		internal bool AreIntermediateDownloadsAvailable
 		{
-			get;
+			get
+			{
+				lock (fileDirectorySyncLock)
+				{
+					return Directory.Exists(intermediateDownloadDirectory) && Directory.EnumerateFileSystemEntries(intermediateDownloadDirectory).Any();
+				}
+			}
+		}
+		#endregion
+
+		#region content
+		/// <summary>
+		/// Where the product's content is downloaded to: its folder in the intermediate download directory.
+		/// </summary>
+		internal string IntermediateContentPath(string productIdentifier)
+		{
+			return Path.Combine(intermediateDownloadDirectory, productIdentifier);
+		}
+
+		/// <summary>
+		/// Where the version of the product's content is kept: Product/Version in the persisted content directory.
+		/// </summary>
+		internal string PersistedContentPath(string productIdentifier, string contentVersion)
+		{
+			return Path.Combine(persistedContentDirectory, productIdentifier, contentVersion);
+		}
+
+		/// <summary>
+		/// Keeps the product's downloaded content as that version: its intermediate folder becomes the version's
+		/// folder in the persisted content directory, in place of any there before.
+		/// </summary>
+		internal void MoveToPersistedContentDirectory(string productIdentifier, string contentVersion)
+		{
+			lock (fileDirectorySyncLock)
+			{
+				string target = PersistedContentPath(productIdentifier, contentVersion);
+				if (Directory.Exists(target))
+					Directory.Delete(target, true);
+				Directory.CreateDirectory(Path.GetDirectoryName(target));
+				Directory.Move(IntermediateContentPath(productIdentifier), target);
+			}
 		}
 		#endregion
 		

@@ -9,12 +9,11 @@ using WelmeBex.Utilities.VehicleManagement;
 using WelmeBex.Vehicles.Database;
 using StoreKit;
 using System.IO;
-using WelmeBex.Utilities.VehicleManagement.PreferredVehicleManagement;
-using WelmeBex.Utilities.Services.WebServices;
 using Foundation;
 using UIKit;
 
 using WelmeBex.Mobile.Applications;
+using WelmeBex.Mobile.Applications.Components;
 using WelmeBex.Utilities.Reflection;
 
 namespace WelmeBex.Shared.InAppPurchasing
@@ -76,9 +75,9 @@ namespace WelmeBex.Shared.InAppPurchasing
             // Shared database downloads can finish before their content version is known. On
             // completion the manager is asked to move content that was downloaded too early into
             // the persisted directory, and this runs before the duplicate check below.
-            if (downloadProgress.State == AsyncOperationState.Completed)
+            if (downloadProgress.State == DownloadState.Completed)
             {
-                var sharedDatabaseDownloadProgress = downloadProgress as InAppSharedDatabaseProductDownloadProgress;
+                var sharedDatabaseDownloadProgress = downloadProgress as AddOnDownload;
                 if (null != sharedDatabaseDownloadProgress)
                     manager.MoveContentForProductIdentifierToPersistedContentDirectoryIfDownloadedTooEarly(sharedDatabaseDownloadProgress.ProductIdentifier);
             }
@@ -92,7 +91,7 @@ namespace WelmeBex.Shared.InAppPurchasing
             // models, so two downloads of one product cannot both report progress.
             if(correspondingProductViewModel != null &&  correspondingProductViewModel.BackgroundDownloadProgress != downloadProgress)
             {
-                downloadProgress.State = AsyncOperationState.Failed;
+                downloadProgress.State = DownloadState.Failed;
                 return;
             }
 
@@ -271,6 +270,7 @@ namespace WelmeBex.Shared.InAppPurchasing
             this.statusLog = statusLog;
 
             manager = new InAppPurchaseManager(InAppPurchaseHelper.BundleIdentifier, statusLog, intermediateDownloadDirectory, persistedContentDirectory, this, this);
+            subscribeToManagerEvents();
         }
 
         public void  TransferIntermediateInAppContent()
@@ -320,7 +320,7 @@ namespace WelmeBex.Shared.InAppPurchasing
             
             // Flattens every category's purchasable identifiers into one list. The thread below
             // then adds beta and per-vehicle identifiers to it.
-            var productIdentifiersForPurchase = productCategories.Select(category => category.ForPurchase).SelectMany(productIdentifier => productIdentifier).ToList();
+            var productIdentifiersForPurchase = productCategories.Select(category => category.ProductIdentifiers).SelectMany(productIdentifier => productIdentifier).ToList();
 
             // The thread reassigns productIdentifiersForPurchase, which is captured by the
             // closure. Whatever it has added by the time the verification below reads the list is
@@ -432,6 +432,7 @@ namespace WelmeBex.Shared.InAppPurchasing
                         {
                             SharedDatabaseProductsDownloadContentVersionDictionary.Add(viewModelKV.Key, queryInventoryResponse.ContentVersion);
                         }
+                        viewModelKV.Value.OnContentVersionKnown();
                     }
                     else
                     {
@@ -450,7 +451,7 @@ namespace WelmeBex.Shared.InAppPurchasing
             var productViewModel = getProductViewModelForProductIdentifier(productIdentifier);
 
             // A store download already in progress is not started a second time.
-            if(productViewModel.State != AsyncOperationState.Downloading)
+            if(productViewModel.State != DownloadState.Active)
                 manager.StartDownload(productIdentifier);
         }
 
@@ -487,6 +488,13 @@ namespace WelmeBex.Shared.InAppPurchasing
             // Resets the flag before each attempt, so the flag always describes the most recent
             // attempt for this product.
             memo_productContentDownloadAttemptWasBegunViaDownloadUsingGeneratedReceipt[productViewModel.ProductIdentifier] = false;
+
+            // A purchased shared database add-on comes from our server, as its version there.
+            if (productViewModel.IsASharedDatabaseProduct && productViewModel.HasBeenPurchased)
+            {
+                startDownloadOfAddOnFromOurServer(productViewModel.ProductIdentifier, productViewModel, SharedDatabaseDownloadHelper.Instance);
+                return;
+            }
 
             if (productIsFreeMapData || shouldDownloadSharedDatabaseFromStore || shouldDownloadAddOnFromStore)
             {
@@ -577,7 +585,7 @@ namespace WelmeBex.Shared.InAppPurchasing
 
         public void CompleteTransactionWithoutDownload(StoreKit.SKPaymentTransaction transaction)
         {
-            manager.ManuallyCompleteTransactionWithoutDownload(transaction);
+            manager.CompleteTransactionWithoutDownload(transaction);
         }
 
         public void RestorePreviousPurchasesSkipCellularCheck()
@@ -592,6 +600,7 @@ namespace WelmeBex.Shared.InAppPurchasing
         private void HandleQueryInventoryResponseReceived(object sender, InAppPurchaseQueryInventoryEventArgs e)
         {
             makeProductCategoryViewModels();
+            updateProductViewModels(e.ProductCategories);
 
             OnQueryInventoryResponseReceived(e);
         }
@@ -698,7 +707,7 @@ namespace WelmeBex.Shared.InAppPurchasing
             }
             else
             {
-                var decodeAddOnDownloaded = relevantProductViewModel.ProductIdentifier.Contains(Utilities.VehicleManagement.InAppProductIdentifierCategory.VehicleAdvancedErrorCodesProductParentName);
+                var decodeAddOnDownloaded = relevantProductViewModel.ProductIdentifier.Contains(InAppProductIdentifierCategory.VehicleAdvancedErrorCodesProductParentName);
                 if (decodeAddOnDownloaded)
                 {
                     // The decode table is registered before the notification is posted, so

@@ -19,6 +19,11 @@ namespace WelmeBex.Shared.InAppPurchasing
 
         void OnTransactionCompleted(global::StoreKit.SKPaymentTransaction transaction);
 
+        /// <summary>
+        /// Finishes a transaction that has no content to download.
+        /// </summary>
+        void CompleteTransactionWithoutDownload(global::StoreKit.SKPaymentTransaction transaction);
+
         void OnTransactionFailed(global::StoreKit.SKPaymentTransaction transaction);
 
         void OnTransactionDeferred(global::StoreKit.SKPaymentTransaction transaction);
@@ -82,6 +87,22 @@ namespace WelmeBex.Shared.InAppPurchasing
             this.ErrorMessage = errorMessage;
             this.WasUserCanceled = wasUserCanceled;
         }
+
+        /// <summary>
+        /// A purchase that could not start: the error's message, no product.
+        /// </summary>
+        internal InAppPurchaseFailedOrUserCanceledEventArgs(Exception error)
+            : this(null, error)
+        {
+        }
+
+        /// <summary>
+        /// The product's purchase failed with the error; without one, the user cancelled it.
+        /// </summary>
+        internal InAppPurchaseFailedOrUserCanceledEventArgs(string productIdentifier, Exception error)
+            : this(productIdentifier, "Purchase Failed", error == null ? null : error.Message, error == null)
+        {
+        }
     }
 
     /// <summary>
@@ -116,7 +137,7 @@ namespace WelmeBex.Shared.InAppPurchasing
         {
             this.Transaction = transaction;
             this.IsOnCellular = isOnCellular;
-            this.Product = new InAppProduct(transaction);
+            this.Product = new InAppProduct(transaction.Payment.ProductIdentifier);
 
             setFormattedDownloadSizeFromTransaction();
         }
@@ -160,6 +181,19 @@ namespace WelmeBex.Shared.InAppPurchasing
         {
             this.Product = product;
         }
+
+        /// <summary>
+        /// The product with the identifier (the identifier only).
+        /// </summary>
+        internal InAppPurchaseProductEventArgs(string productIdentifier)
+            : this(new InAppProduct(productIdentifier))
+        {
+        }
+
+        internal string ProductIdentifier
+        {
+            get { return this.Product.ProductIdentifier; }
+        }
     }
 
     internal class InAppPurchaseProductErrorEventArgs : EventArgs
@@ -171,6 +205,19 @@ namespace WelmeBex.Shared.InAppPurchasing
         {
             this.Product = product;
             this.ErrorMessage = errorMessage;
+        }
+
+        internal string ProductIdentifier
+        {
+            get { return this.Product.ProductIdentifier; }
+        }
+
+        /// <summary>
+        /// The error, as an exception with its message.
+        /// </summary>
+        internal Exception Error
+        {
+            get { return new InAppPurchaseException(this.ErrorMessage); }
         }
     }
 
@@ -195,6 +242,14 @@ namespace WelmeBex.Shared.InAppPurchasing
         public InAppPurchaseErrorEventArgs(bool wasUserCanceled)
         {
             this.WasUserCanceled = wasUserCanceled;
+        }
+
+        /// <summary>
+        /// The error's message as its description.
+        /// </summary>
+        public InAppPurchaseErrorEventArgs(Exception error)
+            : this(error.Message, error.InnerException == null ? null : error.InnerException.Message, null)
+        {
         }
     }
 }

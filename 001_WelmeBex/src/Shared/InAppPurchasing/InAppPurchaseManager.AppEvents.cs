@@ -3,8 +3,8 @@ using System;
 namespace WelmeBex.Shared.InAppPurchasing
 {
 	/// <summary>
-	/// The purchase events the app as a whole listens to. The store of this host sells nothing (nothing is
-	/// purchased, no receipt is issued), so none of them is raised here.
+	/// The purchase events the app as a whole listens to (with RestorePreviousPurchasesCalledOnCellular): the
+	/// manager raises them as the receipt is verified and as a purchase waits for its content.
 	/// </summary>
 	public partial class InAppPurchaseManager
 	{
@@ -19,11 +19,6 @@ namespace WelmeBex.Shared.InAppPurchasing
 		/// Raised when a purchase waits for its content to be downloaded.
 		/// </summary>
 		internal static event EventHandler<InAppPurchaseWaitingOnContentEventArgs> WaitingOnContentDownload;
-
-		/// <summary>
-		/// Raised when restoring previous purchases was asked for on a cellular connection.
-		/// </summary>
-		public static event EventHandler RestorePreviousPurchasesCalledOnCellular;
 
 		#endregion
 	}

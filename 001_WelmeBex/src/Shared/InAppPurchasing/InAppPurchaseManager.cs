@@ -15,7 +15,7 @@ namespace WelmeBex.Shared.InAppPurchasing
 	/// As the transaction handler it turns observer callbacks into the events at the end of this
 	/// class.
 	/// </summary>
-	public class InAppPurchaseManager : SKProductsRequestDelegate, IInAppPurchaseTransactionHandler
+	public partial class InAppPurchaseManager : SKProductsRequestDelegate, IInAppPurchaseTransactionHandler
 	{
 		/// <summary>
 		/// StoreKit's user-cancelled payment code as an int, so callers can compare error codes
@@ -85,14 +85,14 @@ namespace WelmeBex.Shared.InAppPurchasing
 		/// </summary>
 		public void RestorePreviousPurchases()
 		{
-			if (NetworkReachabilityChecker.InternetIsReachable == false)
+			if (ConnectivityInfo.HasConnection == false)
 			{
 				OnRestoreFailed(
 					new InAppPurchaseErrorEventArgs(
 						new Exception(InAppPurchaseResources.NeedInternetConnectionError)));
 				return;
 			}
-			if (NetworkReachabilityChecker.InternetIsOverCellular && HasActiveDownloads)
+			if (ConnectivityInfo.IsOverCellular && HasActiveDownloads)
 			{
 				OnRestorePreviousPurchasesCalledOnCellular(EventArgs.Empty);
 				return;
@@ -116,7 +116,7 @@ namespace WelmeBex.Shared.InAppPurchasing
 		/// </summary>
 		public void RestorePreviousPurchasesSkipCellularCheck()
 		{
-			if (NetworkReachabilityChecker.InternetIsReachable == false)
+			if (ConnectivityInfo.HasConnection == false)
 			{
 				OnRestoreFailed(
 					new InAppPurchaseErrorEventArgs(
@@ -176,7 +176,7 @@ namespace WelmeBex.Shared.InAppPurchasing
             var product = availableProductCategories
 				.SelectMany(category => category)
 				.ToList()
-				.Find(foundProduct => foundProduct.AvailableProduct.ProductIdentifier == productIdentifier);
+				.Find(foundProduct => foundProduct.Product.ProductIdentifier == productIdentifier);
 
 			if (product == null)
 			{
@@ -184,7 +184,7 @@ namespace WelmeBex.Shared.InAppPurchasing
 				return;
 			}
 
-            var payment = SKPayment.CreateFrom(product.AvailableProduct);
+            var payment = SKPayment.CreateFrom(product.Product);
             DefaultQueue.AddPayment(payment);
 		}
 
@@ -200,9 +200,9 @@ namespace WelmeBex.Shared.InAppPurchasing
 
 		/// <summary>
 		/// Takes the first download with a matching content identifier across all queued
-		/// transactions. If none matches, the call is only logged.
+		/// transactions, and says whether there was one. If none matches, the call is only logged.
 		/// </summary>
-		public void StartDownload(string productIdentifier)
+		public bool StartDownload(string productIdentifier)
 		{
 			var download = CurrentTransactions
 				.Where(t => t.Downloads.Any(found => found.ContentIdentifier == productIdentifier))
@@ -212,10 +212,11 @@ namespace WelmeBex.Shared.InAppPurchasing
 			if (download == null)
 			{
 				statusLog.AddToLog("Tried to start " + productIdentifier + "without having download found for it.");
-				return;
+				return false;
 			}
 
 			startDownload(download);
+			return true;
 		}
 
 		public void ResumeDownload(string productIdentifier)
@@ -290,17 +291,31 @@ namespace WelmeBex.Shared.InAppPurchasing
 		/// </summary>
 		protected void CheckForInternetAndThrowExceptionIfNone(string inAppPurchaseOperation)
 		{
-			if (NetworkReachabilityChecker.InternetIsReachable == false)
+			if (ConnectivityInfo.HasConnection == false)
 				InAppPurchaseHelper.ThrowInAppPurchaseException(
 					string.Format("You need an internet connection to " + inAppPurchaseOperation + "."));
 		}
 
+		/// <summary>
+		/// The failed transaction leaves the queue, and PurchaseFailedOrUserCanceled tells why (or that the user
+		/// cancelled).
+		/// </summary>
 		public void OnTransactionFailed(SKPaymentTransaction transaction)
 		{
+			finishTransaction(transaction);
+
+			var error = transaction.Error;
+			OnPurchaseFailedOrUserCanceled(new InAppPurchaseFailedOrUserCanceledEventArgs(
+				transaction.Payment.ProductIdentifier, "Purchase Failed", error == null ? null : error.LocalizedDescription, error == null));
 		}
         
+		/// <summary>
+		/// A purchased or restored transaction without content leaves the queue, and ProductPurchasedOrRestored
+		/// tells of it.
+		/// </summary>
 		public void OnTransactionCompleted(SKPaymentTransaction transaction)
 		{
+			CompleteTransactionWithoutDownload(transaction);
 			OnProductPurchasedOrRestored(new InAppPurchaseProductIdentifierEventArgs(transaction.Payment.ProductIdentifier));
 		}
 		
@@ -311,7 +326,7 @@ namespace WelmeBex.Shared.InAppPurchasing
 		public void OnTransactionWaitingOnContent(SKPaymentTransaction transaction, bool isOnCellular)
 		{
 			OnWaitingOnContentDownload(new InAppPurchaseWaitingOnContentEventArgs(
-                transaction.Payment.ProductIdentifier, isOnCellular));
+                transaction, isOnCellular));
 		}
 
 		public void OnTransactionDeferred(SKPaymentTransaction transaction)
@@ -358,6 +373,8 @@ namespace WelmeBex.Shared.InAppPurchasing
 
 		public override void ReceivedResponse(SKProductsRequest request, SKProductsResponse response)
 		{
+			this.availableProductCategories = makeAvailableProductCategories(response.Products);
+
 			// Builds the inventory in the order given to QueryInventory. A category missing from
 			// the available categories is marked unauthorized as a whole. In an authorized
 			// category, an identifier StoreKit reports as invalid marks that product unauthorized.
@@ -389,28 +406,28 @@ namespace WelmeBex.Shared.InAppPurchasing
 
                 foreach (var product in category)
                 {
-                    if (unrecognizedProductIdentifiers.Select(productIdentifier => productIdentifier.ToString()).Contains(product.Identifier))
+                    if (unrecognizedProductIdentifiers.Select(productIdentifier => productIdentifier.ToString()).Contains(product.ProductIdentifier))
                     {
                         product.SetProductAsUnauthorized();
                         continue;
                     }
 
                     var availableProductWithName = availableProduct
-                        .Where(foundProduct => foundProduct.AvailableProduct.ProductIdentifier == product.Identifier);
+                        .Where(foundProduct => foundProduct.Product.ProductIdentifier == product.ProductIdentifier);
                     if (availableProductWithName.Any())
-                        product.Name = availableProductWithName.First().AvailableProduct.LocalizedTitle;
+                        product.Name = availableProductWithName.First().Product.LocalizedTitle;
 
                     // The receipt is matched on the versioned identifier when the map has one. For
                     // example, "X" mapped to "X.v2" counts as owned only if the receipt lists
                     // "X.v2". Downloads below are still looked up by the unversioned identifier.
-                    string purchasedProductIdentifier = product.Identifier;
+                    string purchasedProductIdentifier = product.ProductIdentifier;
                     if (externalProductContentVersionDictionary != null)
                     {
                         // This bit of code handles the mapping of a product identifier that does not include 
                         // the content version as part of the identifier to one that does
-                        if (externalProductContentVersionDictionary.ContainsKey(product.Identifier))
+                        if (externalProductContentVersionDictionary.ContainsKey(product.ProductIdentifier))
                         {
-                            purchasedProductIdentifier = externalProductContentVersionDictionary[product.Identifier];
+                            purchasedProductIdentifier = externalProductContentVersionDictionary[product.ProductIdentifier];
                         }
                     }
 
@@ -419,7 +436,7 @@ namespace WelmeBex.Shared.InAppPurchasing
                     // the product is marked not purchased.
                     ReceiptVerifier.VerifyReceipt();
                     IEnumerable<InAppPurchase> receiptsForPurchasedProduct = ReceiptVerifier.ReceiptPurchases.Where(
-                        foundPurchase => foundPurchase.ProductIdentifier == purchasedProductIdentifier);
+                        foundPurchase => foundPurchase.ProductID == purchasedProductIdentifier);
                     if (receiptsForPurchasedProduct.Any())
                     {
                         // When the receipt holds several purchases of the product, the first one
@@ -433,9 +450,9 @@ namespace WelmeBex.Shared.InAppPurchasing
                     }
 
                     var existingDownload = CurrentTransactions
-                        .Where(t => t.Downloads.Any(found => found.ContentIdentifier == product.Identifier))
+                        .Where(t => t.Downloads.Any(found => found.ContentIdentifier == product.ProductIdentifier))
                         .SelectMany(t => t.Downloads)
-                        .FirstOrDefault(dl => dl.ContentIdentifier == product.Identifier);
+                        .FirstOrDefault(dl => dl.ContentIdentifier == product.ProductIdentifier);
 
                     // A product with no queued download keeps only its purchase state.
                     if (existingDownload == null)
@@ -486,7 +503,7 @@ namespace WelmeBex.Shared.InAppPurchasing
 			// after a restore restarts downloads.
 			restorePurchasesInProgress = false;
 
-			OnQueryInventoryResponseReceived(new InAppPurchaseQueryInventoryEventArgs(this.orderedProductCategories, inventory));
+			OnQueryInventoryResponseReceived(new InAppPurchaseQueryInventoryEventArgs(inventory, unrecognizedProductIdentifiers.ToList()));
 		}
         
 		public override void RequestFailed(SKRequest request, NSError error)
@@ -674,6 +691,10 @@ namespace WelmeBex.Shared.InAppPurchasing
 
 		internal void OnWaitingOnContentDownload(InAppPurchaseWaitingOnContentEventArgs e)
 		{
+			var handler = WaitingOnContentDownload;
+
+			if (handler != null)
+				handler(this, e);
 		}
 
 		public event EventHandler PurchaseDeferred;
@@ -730,7 +751,7 @@ namespace WelmeBex.Shared.InAppPurchasing
 				handler(this, e);
 		}
 
-		public event EventHandler RestorePreviousPurchasesCalledOnCellular;
+		public static event EventHandler RestorePreviousPurchasesCalledOnCellular;
 		protected void OnRestorePreviousPurchasesCalledOnCellular(EventArgs e)
 		{
 			var handler = RestorePreviousPurchasesCalledOnCellular;

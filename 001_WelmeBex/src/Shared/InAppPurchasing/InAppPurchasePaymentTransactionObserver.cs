@@ -156,11 +156,11 @@ namespace WelmeBex.Shared.InAppPurchasing
 		{
 			if (transaction.Downloads == null || transaction.Downloads.Length == 0)
 			{
-				inAppPurchaseManager.CompleteTransactionWithoutDownload(transaction);
+				inAppPurchaseManager.OnTransactionCompleted(transaction);
 				return;
 			}
 
-			inAppPurchaseManager.OnTransactionWaitingOnContent(transaction, NetworkReachabilityChecker.InternetIsOverCellular);
+			inAppPurchaseManager.OnTransactionWaitingOnContent(transaction, ConnectivityInfo.IsOverCellular);
 		}
 		
 		// Restoration logic may be slightly different than original purchase logic
@@ -174,11 +174,11 @@ namespace WelmeBex.Shared.InAppPurchasing
 			// kept open until its content is downloaded.
 			if (transaction.Downloads == null || transaction.Downloads.Length == 0)
 			{
-				inAppPurchaseManager.CompleteTransactionWithoutDownload(transaction);
+				inAppPurchaseManager.OnTransactionCompleted(transaction);
 				return;
 			}
 
-			inAppPurchaseManager.OnTransactionWaitingOnContent(transaction, NetworkReachabilityChecker.InternetIsOverCellular);
+			inAppPurchaseManager.OnTransactionWaitingOnContent(transaction, ConnectivityInfo.IsOverCellular);
 		}
 	}
 }

@@ -57,9 +57,13 @@ namespace WelmeBex.Shared.InAppPurchasing
             ? allReceiptPurchases.Where(foundPurchase => foundPurchase.ProductExpirationPeriod != InAppProductExpirationPeriod.Expired).ToList()
             : new List<InAppPurchase>();
         	
-		protected InAppPurchaseReceiptHelper()
+		/// <summary>
+		/// The app's receipt helper (<see cref="Instance"/>) is the one made last.
+		/// </summary>
+		internal InAppPurchaseReceiptHelper()
 		{
 			allReceiptPurchases = new List<InAppPurchase>();
+			instance = this;
 		}
 
 		/// <summary>
@@ -115,8 +119,7 @@ namespace WelmeBex.Shared.InAppPurchasing
 		public override void RequestFailed(SKRequest request, NSError error)
 		{
             OnReceiptRequestFailed(
-                new ReceiptRequestFailedEventArgs(
-                    NativeError.ConvertToException(error)));
+                new ReceiptRequestFailedEventArgs(error));
         }
 
 

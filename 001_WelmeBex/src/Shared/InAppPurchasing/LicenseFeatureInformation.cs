@@ -4,8 +4,7 @@ using Foundation;
 namespace WelmeBex.Shared.InAppPurchasing
 {
 	/// <summary>
-	/// Setter-only record of one feature's license state: identifier, purchase, download and
-	/// content version.
+	/// Record of one feature's license state: identifier, purchase, download and content version.
 	/// </summary>
 	internal class LicenseFeatureInformation
 	{
@@ -26,16 +25,19 @@ namespace WelmeBex.Shared.InAppPurchasing
 
 		internal bool Purchased
 		{
+			get { return purchased; }
 			set { purchased = value; }
 		}
 
 		internal bool Downloaded
 		{
+			get { return downloaded; }
 			set { downloaded = value; }
 		}
 
 		internal string Version 
 		{ 
+			get { return version; }
 			set{ version = value; } 
 		}
 		#endregion

@@ -1,9 +1,7 @@
 using System;
 using WelmeBex.Utilities.Software;
 using WelmeBex.Utilities;
-using WelmeBex.Utilities.Dispatching;
 using WelmeBex.Mobile.Applications;
-using WelmeBex.Services.Adapters;
 using System.Collections.Generic;
 using System.Linq;
 using UIKit;
@@ -32,7 +30,18 @@ namespace WelmeBex.Shared.InAppPurchasing
         public void QueryInventory()
         {
             showLoadingView();
+            AppWide.InAppPurchaseHelper.QueryInventoryResponseReceived += HandleQueryInventoryResponseReceived;
+            AppWide.InAppPurchaseHelper.QueryInventoryFailed += HandleQueryInventoryFailed;
             InAppPurchaseManager.QueryInventory();
+        }
+
+        /// <summary>
+        /// This helper routes one answer of the inventory query.
+        /// </summary>
+        private void stopListening()
+        {
+            AppWide.InAppPurchaseHelper.QueryInventoryResponseReceived -= HandleQueryInventoryResponseReceived;
+            AppWide.InAppPurchaseHelper.QueryInventoryFailed -= HandleQueryInventoryFailed;
         }
 
         private void showLoadingView()
@@ -52,6 +61,22 @@ namespace WelmeBex.Shared.InAppPurchasing
             activityIndicatorView.StartAnimating();
 
             navigationController.PresentViewController(loadingView, true, null);
+        }
+
+        /// <summary>
+        /// Shows the loading view over the navigation controller.
+        /// </summary>
+        internal void ShowLoadingScreen()
+        {
+            showLoadingView();
+        }
+
+        /// <summary>
+        /// Takes the loading view away.
+        /// </summary>
+        internal void DismissLoadingScreen()
+        {
+            dismissLoadingView();
         }
 
         private void dismissLoadingView()
@@ -83,7 +108,7 @@ namespace WelmeBex.Shared.InAppPurchasing
                     // handles navigation.
                     if (categoryViewModel != null || productMetaData != null)
                     {
-                        ViewController_IAP viewController = new ViewController_IAP(categoryViewModel, productMetaData);
+                        IAPTableView viewController = new IAPTableView(categoryViewModel, productMetaData);
                         navigationController.PushViewController(viewController, true);
                     }
                 }));
@@ -98,20 +123,22 @@ namespace WelmeBex.Shared.InAppPurchasing
             // The flag is set before dismissing and is never reset, so one cancel suppresses
             // transitions for the life of this helper.
             wasLoadingAddOnsCanceled = true;
+            stopListening();
             dismissLoadingView();
         }
 
         protected void HandleQueryInventoryResponseReceived(object sender, InAppPurchaseQueryInventoryEventArgs e)
         {
+            stopListening();
             // The inventory events can be raised off the main thread, and UIKit work must run on
             // it.
-            ThreadingHelper.InvokeOnMainThread(() => 
+            GCD.RunOnMainThread(() => 
             {
                 if (OSInformation.IsUIAccessibilityAvailable)
                 {
                     // First throws when no category matches, so the null check below never sees a
                     // missing category.
-                    InAppProductCategory category = e.ProductCategories.First((c) => c.MatchesPredicate((vm, p) => { return vm.ProductIdentifier == p.ProductIdentifier; }));
+                    InAppProductCategory category = e.ProductCategories.First((c) => c.MatchesPredicate((vm, p) => { return vm.ProductIdentifier == p.Identifier; }));
                     InAppProductCategoryViewModel categoryViewModel = null;
                     InAppProductMetadata productMetaData = null;
                     Predicate<InAppProductViewModel> vmPredicate = (vm) => { return vm.ProductAvailabilityStatus == ProductAvailabilityStatus.NotPurchased; };
@@ -137,7 +164,7 @@ namespace WelmeBex.Shared.InAppPurchasing
                         }
                         else
                         {
-                            productMetaData = category.ProductMetadatas.First((metadata) => { return metadata.ProductIdentifier == productViewModel.ProductIdentifier; });
+                            productMetaData = category.ProductMetadatas.First((metadata) => { return metadata.Identifier == productViewModel.ProductIdentifier; });
                         }
                     }
                     dismissLoadingViewWithTransitionToIAPPage(categoryViewModel, productMetaData);
@@ -179,7 +206,7 @@ namespace WelmeBex.Shared.InAppPurchasing
                             categoryViewModel.Add(proLoggingPM.ProductViewModel);
                             InAppProductMetadata PDFReportPM = InAppPurchaseManager.PDFReportProductCategory.ProductMetadatas[0];
                             categoryViewModel.Add(PDFReportPM.ProductViewModel);
-                            ViewController_IAP viewController = new ViewController_IAP(categoryViewModel);
+                            IAPTableView viewController = new IAPTableView(categoryViewModel);
                             // Null arguments make this dismiss only; the push below happens
                             // immediately, without waiting for the dismiss animation.
                             dismissLoadingViewWithTransitionToIAPPage(null, null);
@@ -193,7 +220,7 @@ namespace WelmeBex.Shared.InAppPurchasing
                     return;
                 }
                 // Nothing is left unpurchased, so the generic choose-purchase page is shown.
-                ViewController_IAP choosePurchaseViewController = new ViewController_IAP();
+                IAPTableView choosePurchaseViewController = new IAPTableView();
                 dismissLoadingView();
                 navigationController.PushViewController(choosePurchaseViewController, true);
             });
@@ -204,10 +231,11 @@ namespace WelmeBex.Shared.InAppPurchasing
         /// </summary>
         protected void HandleQueryInventoryFailed(object sender, InAppPurchaseErrorEventArgs e)
         {
-            ThreadingHelper.InvokeOnMainThread(() => 
+            stopListening();
+            GCD.RunOnMainThread(() => 
             {
                 dismissLoadingView();
-                WelmeBex.Utilities.Logging.GlobalLogger.Instance.LogError("iOS InAppPurchase Query Inventory Error: " + e.ToString());
+                Global.LogHandler.Log(LogLevels.WARNING, "iOS InAppPurchase Query Inventory Error: " + e.ErrorDescription);
             });
         }
     }

@@ -1,8 +1,7 @@
 using System;
-using Linq2Plist;
+using System.Collections.Generic;
 using WelmeBex.Mobile.Applications;
 using WelmeBex.Utilities;
-using DeviceHelpers;
 using StoreKit;
 using Foundation;
 using System.Security.Cryptography.X509Certificates;
@@ -12,20 +11,12 @@ namespace WelmeBex.Shared.InAppPurchasing
 	public interface IReceiptVerifier
 	{
 		void VerifyReceipt();
-	}
 
-    /// <summary>
-    /// Checks a receipt passes through, in the order listed; Sha1HashValid is the last.
-    /// </summary>
-    public enum InAppPurchaseReceiptStatus
-    {
-        Unknown,
-        ReceiptExists,
-        SignatureValid,
-        BundleIdentifierValid,
-        BundleVersionValid,
-        Sha1HashValid
-    }
+		/// <summary>
+		/// The purchases the verified receipt lists; none when it is not verified.
+		/// </summary>
+		List<InAppPurchase> ReceiptPurchases { get; }
+	}
 
     /// <summary>
     /// The comments give each member's numeric value; keep that order if values are stored or

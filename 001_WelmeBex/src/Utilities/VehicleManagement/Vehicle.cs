@@ -9,7 +9,7 @@ namespace WelmeBex.Utilities.VehicleManagement
 	/// <summary>
 	/// A vehicle the scan tool connects to, known by its VIN.
 	/// </summary>
-	public class Vehicle
+	public partial class Vehicle
 	{
 		#region Initialization
 

@@ -1,0 +1,35 @@
+using System;
+
+namespace WelmeBex.Utilities
+{
+	/// <summary>
+	/// Where a part of the app writes what it does (the app's status display).
+	/// </summary>
+	public interface IStatusLog
+	{
+		/// <summary>
+		/// Writes a detail of interest while debugging.
+		/// </summary>
+		void Debug(string message);
+
+		/// <summary>
+		/// Writes what was done.
+		/// </summary>
+		void Info(string message);
+
+		/// <summary>
+		/// Writes what went wrong.
+		/// </summary>
+		void Error(string message);
+
+		/// <summary>
+		/// Writes the message.
+		/// </summary>
+		void AddToLog(string message);
+
+		/// <summary>
+		/// Writes the exception, with its stack.
+		/// </summary>
+		void AddExceptionInfoToLog(Exception exception);
+	}
+}
