@@ -23,14 +23,6 @@ namespace Foundation
 		internal string AbsoluteString { get; private set; }
 
 		/// <summary>
-		/// The path of a file URL.
-		/// </summary>
-		public string Path
-		{
-			get { return new Uri(AbsoluteString).LocalPath; }
-		}
-
-		/// <summary>
 		/// A file URL for the path; a relative path is taken from the app bundle.
 		/// </summary>
 		public static NSUrl FromFilename(string path)
@@ -53,6 +45,26 @@ namespace Foundation
 		public static implicit operator NSUrl(Uri uri)
 		{
 			return uri == null ? null : new NSUrl(uri.OriginalString);
+		}
+
+		/// <summary>
+		/// The URL's path (of a file URL: the file's path).
+		/// </summary>
+		public string Path
+		{
+			get
+			{
+				Uri uri;
+				return Uri.TryCreate(AbsoluteString, UriKind.Absolute, out uri) ? (uri.IsFile ? uri.LocalPath : uri.AbsolutePath) : AbsoluteString;
+			}
+		}
+
+		/// <summary>
+		/// The last part of the path.
+		/// </summary>
+		public string LastPathComponent
+		{
+			get { return System.IO.Path.GetFileName(Path.TrimEnd('/')); }
 		}
 
 		/// <summary>

@@ -1,23 +1,16 @@
-// Stand-in of iOS's StoreKit.SKStoreReviewController (host): the system's prompt to rate the app, which it may or may not show.
+// Stand-in of iOS's StoreKit.SKStoreReviewController (host): asks the user for a review of the app.
 namespace StoreKit
 {
 	/// <summary>
-	/// Asks the system to prompt the user to rate the app; the system decides whether to prompt. Here it never
-	/// prompts: it counts the requests.
+	/// Asks the user to review the app. The system decides whether the request is shown; on the host it never is.
 	/// </summary>
 	public static class SKStoreReviewController
 	{
 		/// <summary>
-		/// How many times the app asked for the prompt.
-		/// </summary>
-		internal static int RequestCount { get; private set; }
-
-		/// <summary>
-		/// Asks for the rating prompt.
+		/// Asks for a review, if the system allows it now.
 		/// </summary>
 		public static void RequestReview()
 		{
-			RequestCount++;
 		}
 	}
 }

@@ -44,7 +44,7 @@ namespace UIKit
 		/// <summary>
 		/// The distance or size.
 		/// </summary>
-		internal nfloat Constant { get; private set; }
+		public nfloat Constant { get; set; }
 	}
 
 	/// <summary>
