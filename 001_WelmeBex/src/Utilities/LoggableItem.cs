@@ -49,7 +49,7 @@ namespace WelmeBex.Utilities
 		/// <summary>
 		/// The units of its values.
 		/// </summary>
-		public string Units { get; }
+		public string Units { get; protected set; }
 
 		/// <summary>
 		/// The lowest value of its range.

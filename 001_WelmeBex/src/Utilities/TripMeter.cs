@@ -19,7 +19,6 @@ namespace WelmeBex.Utilities
 
 		private readonly object sync = new object();
 		private readonly string pidName;
-		private readonly string units;
 		private readonly Func<double, double> ratePerHour;
 		private double rate;
 		private DateTime lastValue = DateTime.MinValue;
@@ -38,7 +37,7 @@ namespace WelmeBex.Utilities
 			: base(name, category)
 		{
 			this.pidName = PID.Find(pidNumber).Name;
-			this.units = units;
+			this.Units = units;
 			this.ratePerHour = ratePerHour;
 		}
 
@@ -63,7 +62,7 @@ namespace WelmeBex.Utilities
 		/// </summary>
 		public string Text
 		{
-			get { return this.Total.ToString("0.00", CultureInfo.CurrentCulture) + " " + this.units; }
+			get { return this.Total.ToString("0.00", CultureInfo.CurrentCulture) + " " + this.Units; }
 		}
 
 		/// <summary>

@@ -2,10 +2,6 @@ using Foundation;
 using UIKit;
 using WatchKit;
 using WelmeBex.Mobile.Applications.iOS.WatchKit;
-using WelmeBex.Mobile.eCall.Applications.vCard.Main.Models;
-using WelmeBex.Mobile.Applications.iOS.NSConversion;
-using WelmeBex.Mobile.eCall.Applications.vCard.Main.ControllerHelpers;
-using WelmeBex.Mobile.BusinessObjects.Base;
 using WelmeBex.Mobile.BusinessObjects.DTC;
 
 namespace WatchExtension
@@ -14,12 +10,9 @@ namespace WatchExtension
     {
         protected void SendCommandToParent(WatchKitRequest commandRequest)
         {
-            // The reply is handed on whether or not an error came back. Each subclass's
-            // HandleParentResponse reads its keys directly from replyInfo.
-            WKInterfaceController.OpenParentApplication(commandRequest.CommandDictionary, (replyInfo, error) =>
-            {
-                HandleParentResponse(replyInfo);
-            });
+            // The phone's reply goes to HandleParentResponse, where each subclass reads its keys
+            // directly from replyInfo; an error to HandleError.
+            WatchSessionManager.Instance.Session.SendMessage(commandRequest.CommandDictionary, HandleParentResponse, HandleError);
         }
     }
 }

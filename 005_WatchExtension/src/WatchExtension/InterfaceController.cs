@@ -11,8 +11,8 @@ namespace WatchExtension
 		{
 			base.Awake (context);
 
-			// Only builds the request; nothing here sends it.
 			var request = new WatchKitRequest (WatchRequestCode.Wakeup);
+			SendCommandToParent (request);
 		}
 
 		protected override void HandleParentResponse (NSDictionary<NSString, NSObject> replyInfo)

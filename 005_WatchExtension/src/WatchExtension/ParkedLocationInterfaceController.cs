@@ -20,12 +20,12 @@ namespace WatchExtension
 			WatchSessionManager.Instance.StartSession ();
 
 			var request = new WatchKitRequest (WatchRequestCode.GetLastParkedInformation);
-			WatchSessionManager.Instance.Session.SendMessage (request.ToDictionary (), HandleParentResponse, HandleError);
+			WatchSessionManager.Instance.Session.SendMessage (request.CommandDictionary, HandleParentResponse, HandleError);
 		}
 
 		protected override void HandleParentResponse (NSDictionary<NSString, NSObject> replyInfo)
 		{
-			// Replies are sent to HandleParentResponse, which throws when the phone reports no
+			// Replies are sent to HandleParentResponse, which says so when the phone reports no
 			// data.
 			var data = LastParkedWatchKitResponse.Parse (replyInfo);
 			if (data.IsAvailable) {
@@ -33,16 +33,15 @@ namespace WatchExtension
 				timeLabel.SetText (data.Time.ToString ("f"));
 				vehicleNameLabel.SetText (data.VehicleName);
 
-				DisplayMap ();
+				DisplayMap (data);
 			} else {
-				throw new Exception ("No data available");
+				timeLabel.SetText ("No data available");
 			}
 		}
 
-		void DisplayMap ()
+		void DisplayMap (LastParkedWatchKitResponse data)
 		{
-			// The pin is placed at fixed coordinates, not at data.Latitude and data.Longitude.
-			mapView.AddAnnotation (new CLLocationCoordinate2D (42.980790, -83.736046), WKInterfaceMapPinColor.Red);
+			mapView.AddAnnotation (new CLLocationCoordinate2D (data.Latitude, data.Longitude), WKInterfaceMapPinColor.Red);
 		}
 		partial void zoomInButton_Activated (WKInterfaceButton sender)
 		{

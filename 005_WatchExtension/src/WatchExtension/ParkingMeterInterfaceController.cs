@@ -9,6 +9,11 @@ namespace WatchExtension
 {
     partial class ParkingMeterInterfaceController :BaseWKInterfaceController
     {
+        /// <summary>
+        /// The title last set on resetMeterButton (a WatchKit button gives no title back).
+        /// </summary>
+        string resetMeterTitle;
+
         public override void Awake(NSObject context)
         {
             base.Awake(context);
@@ -40,12 +45,12 @@ namespace WatchExtension
 
                     if(isActive == -1)
                     {
-                        resetMeterButton.SetAttributedTitle(new NSAttributedString("Zurücksetzen"));
+                        resetMeterButton.SetAttributedTitle(new NSAttributedString(resetMeterTitle = "Zurücksetzen"));
                         timer.SetHidden(true);
                     }
                     else
                     {
-                        resetMeterButton.SetAttributedTitle(new NSAttributedString("Nachfüllen"));
+                        resetMeterButton.SetAttributedTitle(new NSAttributedString(resetMeterTitle = "Nachfüllen"));
                         timer.SetHidden(false);
 
                         // This converts the reply value into seconds left from now. For example, a
@@ -104,9 +109,9 @@ namespace WatchExtension
             dictionary.Add(new NSString(kWatchKitMessageMessage), new NSString(kMessageSpoofOBDII));
             dictionary.Add(new NSString(kWatchKitMessageSpoofType), new NSString(kSpoofTypeParkingMeter));
 
-            // The SpoofID sent to the phone depends on the button's Description matching
+            // The SpoofID sent to the phone depends on the button's title being
             // "Zurücksetzen".
-            if(resetMeterButton.Description == "Zurücksetzen")
+            if(resetMeterTitle == "Zurücksetzen")
             {
                 dictionary.Add(new NSString("SpoofID"), new NSString("FILLPARKINGMETER"));
             }

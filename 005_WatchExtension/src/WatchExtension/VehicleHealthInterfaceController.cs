@@ -1,7 +1,6 @@
 using Foundation;
 using WatchKit;
 using UIKit;
-using WelmeBex.Mobile.eCall.Applications.vCard.Main.Models;
 using WelmeBex.Mobile.BusinessObjects.DTC;
 using System.Linq;
 using WelmeBex.Mobile.Applications.iOS.WatchKit;

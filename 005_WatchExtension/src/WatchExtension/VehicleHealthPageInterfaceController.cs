@@ -1,3 +1,4 @@
+using System.Linq;
 using Foundation;
 using WatchKit;
 using WelmeBex.Mobile.BusinessObjects.DTC;
@@ -9,6 +10,7 @@ namespace WatchExtension
         public override void Awake(NSObject context)
         {
             base.Awake(context);
+            HandleParentResponse(context as NSDictionary);
         }
 
         private void HandleParentResponse(NSDictionary replyInfo)
@@ -19,9 +21,21 @@ namespace WatchExtension
             if(success != null)
             {
                 var dtcResult = replyInfo["DTCResults"] as NSData;
-                // The decoded results stay local to this method.
                 var dtc = new DTCResults(UnArchive(dtcResult));
+
+                // The codes are shown the most serious first.
+                vehicleNameLabel.SetText(dtc.VehicleName);
+                timeLabel.SetText(dtc.Time.ToString("f"));
+                valueNameLabel.SetText(dtc.DTCSummaries.Length == 0 ? "No trouble codes" : string.Join(", ", dtc.DTCSummaries.OrderByDescending(d => d.Level).Select(d => d.Code)));
             }
+        }
+
+        /// <summary>
+        /// The text of the data the phone archived.
+        /// </summary>
+        NSString UnArchive(NSData data)
+        {
+            return NSString.FromData(data, NSStringEncoding.UTF8);
         }
     }
 }

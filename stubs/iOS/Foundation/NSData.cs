@@ -1,4 +1,4 @@
-// Stand-in of iOS's Foundation.NSData (host): bytes read from a file.
+// Stand-in of iOS's Foundation.NSData (host): bytes read from a file or made from text.
 using System.IO;
 
 namespace Foundation
@@ -17,6 +17,14 @@ namespace Foundation
 		/// The bytes.
 		/// </summary>
 		internal byte[] Bytes { get; private set; }
+
+		/// <summary>
+		/// The text's bytes in UTF-8.
+		/// </summary>
+		public static NSData FromString(string s)
+		{
+			return new NSData(System.Text.Encoding.UTF8.GetBytes(s ?? string.Empty));
+		}
 
 		/// <summary>
 		/// The contents of a file (a relative path is taken from the app bundle), or null when it

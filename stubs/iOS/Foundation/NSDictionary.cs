@@ -31,6 +31,14 @@ namespace Foundation
 		}
 
 		/// <summary>
+		/// The value stored under the key text, or null.
+		/// </summary>
+		public NSObject this[string key]
+		{
+			get { return key == null ? null : this[new NSString(key)]; }
+		}
+
+		/// <summary>
 		/// The value stored under the key, or null.
 		/// </summary>
 		public NSObject ValueForKey(NSString key)

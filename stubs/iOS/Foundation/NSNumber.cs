@@ -1,4 +1,7 @@
 // Stand-in of iOS's Foundation.NSNumber (host): a number object.
+using System;
+using System.Globalization;
+
 namespace Foundation
 {
 	/// <summary>
@@ -21,9 +24,49 @@ namespace Foundation
 			return new NSNumber(value);
 		}
 
+		/// <summary>
+		/// A number object holding the number.
+		/// </summary>
+		public static NSNumber FromDouble(double value)
+		{
+			return new NSNumber(value);
+		}
+
+		/// <summary>
+		/// A number object holding the whole number.
+		/// </summary>
+		public static NSNumber FromInt32(int value)
+		{
+			return new NSNumber(value);
+		}
+
+		/// <summary>
+		/// The number (a yes is 1).
+		/// </summary>
+		public double DoubleValue
+		{
+			get { return Convert.ToDouble(value, CultureInfo.InvariantCulture); }
+		}
+
+		/// <summary>
+		/// The number without its fraction.
+		/// </summary>
+		public int Int32Value
+		{
+			get { return (int)DoubleValue; }
+		}
+
+		/// <summary>
+		/// Whether the number is not zero.
+		/// </summary>
+		public bool BoolValue
+		{
+			get { return DoubleValue != 0; }
+		}
+
 		public override string ToString()
 		{
-			return value == null ? string.Empty : value.ToString();
+			return value == null ? string.Empty : Convert.ToString(value, CultureInfo.InvariantCulture);
 		}
 	}
 }

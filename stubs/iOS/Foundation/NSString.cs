@@ -17,6 +17,14 @@ namespace Foundation
 		}
 
 		/// <summary>
+		/// The text the data holds in the encoding (UTF-8 is the one the stand-in reads), or null without data.
+		/// </summary>
+		public static NSString FromData(NSData data, NSStringEncoding encoding)
+		{
+			return data == null ? null : new NSString(System.Text.Encoding.UTF8.GetString(data.Bytes));
+		}
+
+		/// <summary>
 		/// The text.
 		/// </summary>
 		public override string ToString()
@@ -40,5 +48,13 @@ namespace Foundation
 		{
 			return value.GetHashCode();
 		}
+	}
+
+	/// <summary>
+	/// How text is written as bytes.
+	/// </summary>
+	public enum NSStringEncoding : ulong
+	{
+		UTF8 = 4
 	}
 }

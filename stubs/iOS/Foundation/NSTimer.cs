@@ -45,6 +45,15 @@ namespace Foundation
 		}
 
 		/// <summary>
+		/// A timer that runs the action after the interval in seconds, once or (repeats) every interval until
+		/// invalidated.
+		/// </summary>
+		public static NSTimer CreateScheduledTimer(double seconds, bool repeats, Action<NSTimer> action)
+		{
+			return new NSTimer(seconds, repeats, action);
+		}
+
+		/// <summary>
 		/// A timer that runs the action every interval (in seconds) until invalidated.
 		/// </summary>
 		public static NSTimer CreateRepeatingScheduledTimer(double seconds, Action<NSTimer> action)

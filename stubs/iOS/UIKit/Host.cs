@@ -32,7 +32,7 @@ namespace UIKit
 		{
 			Reset();
 			MainThreadQueue.Claim();
-			Type delegateType = findRegisteredType(delegateClassName);
+			Type delegateType = FindRegisteredType(delegateClassName);
 			if (delegateType == null)
 			{
 				throw new InvalidOperationException("No class is registered as \"" + delegateClassName + "\": the app delegate needs [Register (\"" + delegateClassName + "\")].");
@@ -75,7 +75,10 @@ namespace UIKit
 			return MainThreadQueue.RunPending();
 		}
 
-		static Type findRegisteredType(string name)
+		/// <summary>
+		/// The class registered ([Register]) under the name in the loaded assemblies; null when none is.
+		/// </summary>
+		internal static Type FindRegisteredType(string name)
 		{
 			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
 			{

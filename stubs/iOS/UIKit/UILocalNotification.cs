@@ -14,6 +14,16 @@ namespace UIKit
 		public string AlertBody { get; set; }
 
 		/// <summary>
+		/// The title shown above the text.
+		/// </summary>
+		public string AlertTitle { get; set; }
+
+		/// <summary>
+		/// When the notification is delivered (null: at once).
+		/// </summary>
+		public NSDate FireDate { get; set; }
+
+		/// <summary>
 		/// The app's own values sent with the notification.
 		/// </summary>
 		public NSDictionary UserInfo { get; set; }

@@ -75,6 +75,17 @@ namespace UserNotifications
 		}
 
 		/// <summary>
+		/// Withdraws the requests with the identifiers that still wait for their trigger.
+		/// </summary>
+		public void RemovePendingNotificationRequests(string[] identifiers)
+		{
+			lock (pending)
+			{
+				pending.RemoveAll(r => identifiers.Contains(r.Identifier));
+			}
+		}
+
+		/// <summary>
 		/// Gives the requests waiting for their trigger.
 		/// </summary>
 		public void GetPendingNotificationRequests(Action<UNNotificationRequest[]> completionHandler)

@@ -9,9 +9,16 @@ namespace WatchConnectivity
 	public delegate void WCSessionReplyHandler(NSDictionary<NSString, NSObject> replyMessage);
 
 	/// <summary>
+	/// What receives a session's messages.
+	/// </summary>
+	public interface IWCSessionDelegate
+	{
+	}
+
+	/// <summary>
 	/// Receives what the watch sends.
 	/// </summary>
-	public class WCSessionDelegate : NSObject
+	public class WCSessionDelegate : NSObject, IWCSessionDelegate
 	{
 		/// <summary>
 		/// Called with a message that expects a reply.

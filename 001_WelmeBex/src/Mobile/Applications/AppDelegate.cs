@@ -87,6 +87,10 @@ namespace WelmeBex.Mobile.Applications
 			addForceTouchQuickActionShortcuts(application);
 			NotificationHelper.RegisterNotificationTypes();
 
+			// The watch's requests reach the session delegate.
+			watchSessionDelegate = new WatchSessionDelegate();
+			WatchSessionManager.Instance.StartSession(watchSessionDelegate);
+
 			return true;
 		}
 
@@ -532,6 +536,17 @@ namespace WelmeBex.Mobile.Applications
 
                     case WatchRequestCode.UnsubscribeNotifications:
                         notificationManager.ClearAllExtensionFirstNotifications();
+                        break;
+
+                    case WatchRequestCode.GetLastParkedInformation:
+                    case WatchRequestCode.GetLastTripStats:
+                    case WatchRequestCode.SendMessage:
+                        // The watch's screens: answered from what the phone has recorded or reads from the vehicle.
+                        responseTask = Task.Factory.StartNew(() =>
+                        {
+                            foreach (KeyValuePair<NSObject, NSObject> entry in WatchKitRequestsManager.Answer(command, message))
+                                response[entry.Key.ToString()] = entry.Value;
+                        });
                         break;
                 }
 

@@ -1,5 +1,6 @@
 using Foundation;
 using WatchKit;
+using WelmeBex.Mobile.Applications.iOS.WatchKit;
 
 namespace DorsaRio.WatchAppExtension
 {
@@ -8,7 +9,8 @@ namespace DorsaRio.WatchAppExtension
     {
         public override void ApplicationDidFinishLaunching ()
         {
-
+            // The screens ask the phone through the session.
+            WatchSessionManager.Instance.StartSession ();
         }
 
         public override void ApplicationDidBecomeActive ()

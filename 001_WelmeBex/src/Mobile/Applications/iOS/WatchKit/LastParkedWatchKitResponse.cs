@@ -62,5 +62,45 @@ namespace WelmeBex.Mobile.Applications.iOS.WatchKit
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set { isAvailable = value; }
         }
+
+        /// <summary>
+        /// The vehicle of that name was last parked at the place, at the time.
+        /// </summary>
+        public LastParkedWatchKitResponse(DateTime time, double latitude, double longitude, string vehicleName)
+            : base(WatchRequestCode.GetLastParkedInformation)
+        {
+            Time = time;
+            Latitude = latitude;
+            Longitude = longitude;
+            VehicleName = vehicleName;
+            IsAvailable = true;
+        }
+
+        /// <summary>
+        /// No parked place is known.
+        /// </summary>
+        public LastParkedWatchKitResponse() : base(WatchRequestCode.GetLastParkedInformation)
+        {
+        }
+
+        /// <summary>
+        /// The reply: IsAvailable and, when it is true, Time, Latitude, Longitude and VehicleName.
+        /// </summary>
+        public override NSDictionary<NSString, NSObject> GetResponse()
+        {
+            if (!IsAvailable)
+                return Reply("IsAvailable", false);
+            return Reply("IsAvailable", true, "Time", Time, "Latitude", Latitude, "Longitude", Longitude, "VehicleName", VehicleName);
+        }
+
+        /// <summary>
+        /// The response that the phone's reply gives.
+        /// </summary>
+        public static LastParkedWatchKitResponse Parse(NSDictionary<NSString, NSObject> replyInfo)
+        {
+            if (!TextIn(replyInfo, "IsAvailable").ToBool())
+                return new LastParkedWatchKitResponse();
+            return new LastParkedWatchKitResponse(TimeIn(replyInfo, "Time"), NumberIn(replyInfo, "Latitude"), NumberIn(replyInfo, "Longitude"), TextIn(replyInfo, "VehicleName"));
+        }
     }
 }

@@ -40,5 +40,12 @@ namespace WelmeBex.Mobile.Applications.iOS.WatchKit
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set { alertBody = value; }
         }
+
+        /// <summary>
+        /// The request with the code; nothing is set on it.
+        /// </summary>
+        public NotificationWatchKitRequest(WatchRequestCode requestCode) : base(requestCode)
+        {
+        }
     }
 }

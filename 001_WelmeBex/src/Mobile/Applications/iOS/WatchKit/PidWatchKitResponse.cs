@@ -1,5 +1,4 @@
 using Foundation;
-using WelmeBex.Utilities;
 using System.Runtime.CompilerServices;
 
 namespace WelmeBex.Mobile.Applications.iOS.WatchKit
@@ -38,6 +37,21 @@ namespace WelmeBex.Mobile.Applications.iOS.WatchKit
             get { return unitName; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set { unitName = value; }
+        }
+
+        /// <summary>
+        /// The response to the request with the code; nothing is set on it.
+        /// </summary>
+        public PidWatchKitResponse(WatchRequestCode requestCode) : base(requestCode)
+        {
+        }
+
+        /// <summary>
+        /// The reply: Name, Value and UnitName.
+        /// </summary>
+        public override NSDictionary<NSString, NSObject> GetResponse()
+        {
+            return Reply("Name", Name, "Value", Value, "UnitName", UnitName);
         }
     }
 }

@@ -1,9 +1,4 @@
 using Foundation;
-using WelmeBex.OBD2;
-using WelmeBex.Resources;
-using WelmeBex.Utilities;
-using WelmeBex.Utilities.Context;
-using WelmeBex.Utilities.VehicleManagement;
 using System;
 using System.Runtime.CompilerServices;
 
@@ -172,6 +167,57 @@ namespace WelmeBex.Mobile.Applications.iOS.WatchKit
             get { return isAvailable; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set { isAvailable = value; }
+        }
+
+        /// <summary>
+        /// The trip of the vehicle of that name between the times: its distance and the fuel used, in their units;
+        /// the average speed is the distance an hour, the economy the distance a unit of fuel (0 without fuel).
+        /// </summary>
+        public TripStatsWatchKitReponse(string vehicleName, DateTime startTime, DateTime endTime, double distance, string distanceUnits, double fuelConsumed, string fuelUnits)
+            : base(WatchRequestCode.GetLastTripStats)
+        {
+            VehicleName = vehicleName;
+            StartTime = startTime;
+            EndTime = endTime;
+            Distance = distance;
+            DistanceUnits = distanceUnits;
+            FuelConsumed = fuelConsumed;
+            FuelUnits = fuelUnits;
+            AverageSpeed = endTime > startTime ? distance / (endTime - startTime).TotalHours : 0;
+            SpeedUnits = distanceUnits + "/h";
+            FuelEconomy = fuelConsumed > 0 ? distance / fuelConsumed : 0;
+            FuelEconomyUnits = distanceUnits + "/" + fuelUnits;
+            IsAvailable = true;
+        }
+
+        /// <summary>
+        /// No trip is known.
+        /// </summary>
+        public TripStatsWatchKitReponse() : base(WatchRequestCode.GetLastTripStats)
+        {
+        }
+
+        /// <summary>
+        /// The reply: IsAvailable and, when it is true, the vehicle's name, the times, the distance and the fuel with
+        /// their units.
+        /// </summary>
+        public override NSDictionary<NSString, NSObject> GetResponse()
+        {
+            if (!IsAvailable)
+                return Reply("IsAvailable", false);
+            return Reply("IsAvailable", true, "VehicleName", VehicleName, "StartTime", StartTime, "EndTime", EndTime,
+                "Distance", Distance, "DistanceUnits", DistanceUnits, "FuelConsumed", FuelConsumed, "FuelUnits", FuelUnits);
+        }
+
+        /// <summary>
+        /// The response that the phone's reply gives.
+        /// </summary>
+        public static TripStatsWatchKitReponse Parse(NSDictionary<NSString, NSObject> replyInfo)
+        {
+            if (!TextIn(replyInfo, "IsAvailable").ToBool())
+                return new TripStatsWatchKitReponse();
+            return new TripStatsWatchKitReponse(TextIn(replyInfo, "VehicleName"), TimeIn(replyInfo, "StartTime"), TimeIn(replyInfo, "EndTime"),
+                NumberIn(replyInfo, "Distance"), TextIn(replyInfo, "DistanceUnits"), NumberIn(replyInfo, "FuelConsumed"), TextIn(replyInfo, "FuelUnits"));
         }
     }
 }

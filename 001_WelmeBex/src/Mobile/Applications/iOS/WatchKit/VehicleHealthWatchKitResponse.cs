@@ -1,5 +1,4 @@
 using Foundation;
-using WelmeBex.OBD2;
 using System;
 using System.Runtime.CompilerServices;
 
@@ -82,6 +81,22 @@ namespace WelmeBex.Mobile.Applications.iOS.WatchKit
             get { return hybridBatteryRemaining; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set { hybridBatteryRemaining = value; }
+        }
+
+        /// <summary>
+        /// The response to the request with the code; nothing is set on it (it is not available).
+        /// </summary>
+        public VehicleHealthWatchKitResponse(WatchRequestCode requestCode) : base(requestCode)
+        {
+        }
+
+        /// <summary>
+        /// The reply: every value under its property's name.
+        /// </summary>
+        public override NSDictionary<NSString, NSObject> GetResponse()
+        {
+            return Reply("IsAvailable", IsAvailable, "VehicleName", VehicleName, "Time", Time, "IsMILOn", IsMILOn,
+                "NumberOfStoredCodes", (double)NumberOfStoredCodes, "FuelLevelPercentage", FuelLevelPercentage, "HybridBatteryRemaining", HybridBatteryRemaining);
         }
     }
 }

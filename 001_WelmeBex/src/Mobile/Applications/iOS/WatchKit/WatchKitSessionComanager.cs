@@ -74,6 +74,11 @@ namespace WelmeBex.Mobile.Applications.iOS.WatchKit {
         /// Clears the notifications already shown
         /// </summary>
         UnsubscribeNotifications,
+
+        /// <summary>
+        /// Carries a message of a watch screen for the phone to answer (WatchKitMessageKeys)
+        /// </summary>
+        SendMessage,
     }
 #endregion Enumerations
 }
