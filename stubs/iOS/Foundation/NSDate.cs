@@ -8,11 +8,38 @@ namespace Foundation
 	/// </summary>
 	public class NSDate : NSObject
 	{
-		readonly DateTime value;
-
-		internal NSDate(DateTime value)
+		internal NSDate(DateTime utc)
 		{
-			this.value = value;
+			Utc = utc;
+		}
+
+		/// <summary>
+		/// The point in time, in UTC.
+		/// </summary>
+		internal DateTime Utc { get; private set; }
+
+		/// <summary>
+		/// The time the given seconds from now.
+		/// </summary>
+		public static NSDate FromTimeIntervalSinceNow(double secs)
+		{
+			return new NSDate(DateTime.UtcNow.AddSeconds(secs));
+		}
+
+		/// <summary>
+		/// The same point in time (an unspecified kind is taken as local time).
+		/// </summary>
+		public static explicit operator NSDate(DateTime dt)
+		{
+			return new NSDate(dt.ToUniversalTime());
+		}
+
+		/// <summary>
+		/// The point in time, in UTC.
+		/// </summary>
+		public static explicit operator DateTime(NSDate date)
+		{
+			return date.Utc;
 		}
 
 		/// <summary>
@@ -20,7 +47,7 @@ namespace Foundation
 		/// </summary>
 		public override string ToString()
 		{
-			return value.ToString("yyyy-MM-dd HH:mm:ss zzz", System.Globalization.CultureInfo.InvariantCulture);
+			return Utc.ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss zzz", System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 }

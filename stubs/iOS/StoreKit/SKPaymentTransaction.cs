@@ -72,7 +72,7 @@ namespace StoreKit
 		internal void Purchase()
 		{
 			TransactionState = SKPaymentTransactionState.Purchased;
-			TransactionDate = new NSDate(System.DateTime.Now);
+			TransactionDate = new NSDate(System.DateTime.UtcNow);
 		}
 	}
 }
