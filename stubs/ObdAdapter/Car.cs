@@ -390,6 +390,7 @@ namespace ObdAdapter
 			v.Rpm = Math.Max(idleRpm, speed * rpmPerKmh) + 12 * Math.Sin(t * 5.1) + 6 * Math.Sin(t * 13.7);
 			v.LoadPercent = load + 1.5 * Math.Sin(t * 2.3);
 			v.ThrottlePercent = throttle;
+			this.ComputeRun(v, idleRpm);
 			v.MapKpa = Math.Min(BaroKpa, 25 + v.LoadPercent * 0.75);
 			v.MafGramsPerSecond = v.Rpm / 120 * DisplacementLiters * (v.MapKpa / BaroKpa) * 1.2 * 0.85;
 			v.TimingAdvanceDegrees = 8 + v.Rpm / 250 - v.LoadPercent / 8;

@@ -49,9 +49,9 @@ namespace ObdAdapter
 						{
 							try
 							{
-								while (Console.In.ReadLine() != null)
-								{
-								}
+								string line;
+								while ((line = Console.In.ReadLine()) != null)
+									InputCommands.Run(server.Car, line);
 							}
 							catch (IOException)
 							{

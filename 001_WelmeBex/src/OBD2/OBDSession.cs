@@ -33,6 +33,8 @@ namespace WelmeBex.OBD2
 		internal UnitOfWork(SQLiteConnection connection)
 		{
 			this.AdvancedUserPidRepository = new AdvancedUserPidRepository(connection);
+			this.AccelRepository = new AccelRepository(connection);
+			this.PerformanceTestRepository = new PerformanceTestRepository(connection);
 		}
 
 		/// <summary>

@@ -15,5 +15,10 @@ namespace WelmeBex.Resources
 		{
 			get { return ResourcefulImageExtension.UIImageTransparent("sidebar.png"); }
 		}
+
+		/// <summary>
+		/// The name of the image behind the performance results.
+		/// </summary>
+		public const string BackgroundImageName = "background.png";
 	}
 }

@@ -10,6 +10,8 @@ namespace CoreAnimation
 	/// </summary>
 	public class CALayer : NSObject
 	{
+		readonly System.Collections.Generic.List<CALayer> sublayers = new System.Collections.Generic.List<CALayer>();
+
 		/// <summary>
 		/// Colour of the border.
 		/// </summary>
@@ -34,5 +36,46 @@ namespace CoreAnimation
 		/// Whether sublayers are clipped to the layer's bounds.
 		/// </summary>
 		public bool MasksToBounds { get; set; }
+
+		/// <summary>
+		/// Colour of the shadow.
+		/// </summary>
+		public CGColor ShadowColor { get; set; }
+
+		/// <summary>
+		/// Offset of the shadow.
+		/// </summary>
+		public CGSize ShadowOffset { get; set; }
+
+		/// <summary>
+		/// Blur radius of the shadow.
+		/// </summary>
+		public nfloat ShadowRadius { get; set; }
+
+		/// <summary>
+		/// Opacity of the shadow (0 hides it).
+		/// </summary>
+		public float ShadowOpacity { get; set; }
+
+		/// <summary>
+		/// The layer whose opacity masks this one.
+		/// </summary>
+		public CALayer Mask { get; set; }
+
+		/// <summary>
+		/// The layers drawn over this one, in order.
+		/// </summary>
+		public CALayer[] Sublayers
+		{
+			get { return this.sublayers.ToArray(); }
+		}
+
+		/// <summary>
+		/// Adds a layer over the others.
+		/// </summary>
+		public void AddSublayer(CALayer layer)
+		{
+			this.sublayers.Add(layer);
+		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in of iOS's CoreGraphics.CGContext (host): a drawing context; drawing does nothing.
+// Stand-in of iOS's CoreGraphics.CGContext (host): a drawing context; drawing does nothing, stroked lines are counted.
 using System;
 
 namespace CoreGraphics
@@ -8,8 +8,25 @@ namespace CoreGraphics
 	/// </summary>
 	public class CGContext : IDisposable
 	{
+		readonly System.Collections.Generic.HashSet<string> strokeColors = new System.Collections.Generic.HashSet<string>();
+		string strokeColor = string.Empty;
+		int pathLines;
+
 		internal CGContext()
 		{
+		}
+
+		/// <summary>
+		/// How many lines of paths were stroked (the context's one record of what it was asked to draw).
+		/// </summary>
+		internal int StrokedLines { get; private set; }
+
+		/// <summary>
+		/// How many different colours lines were stroked in.
+		/// </summary>
+		internal int StrokeColors
+		{
+			get { return strokeColors.Count; }
 		}
 
 		/// <summary>
@@ -27,10 +44,11 @@ namespace CoreGraphics
 		}
 
 		/// <summary>
-		/// Sets the line colour (does nothing).
+		/// Sets the line colour.
 		/// </summary>
 		public void SetStrokeColor(CGColor color)
 		{
+			strokeColor = string.Join(",", color.Components);
 		}
 
 		/// <summary>
@@ -48,17 +66,24 @@ namespace CoreGraphics
 		}
 
 		/// <summary>
-		/// Adds a line to the path (does nothing).
+		/// Adds a line to the path.
 		/// </summary>
 		public void AddLineToPoint(nfloat x, nfloat y)
 		{
+			pathLines++;
 		}
 
 		/// <summary>
-		/// Draws the path (does nothing).
+		/// Draws the path (counts its lines).
 		/// </summary>
 		public void StrokePath()
 		{
+			if (pathLines > 0)
+			{
+				StrokedLines += pathLines;
+				strokeColors.Add(strokeColor);
+			}
+			pathLines = 0;
 		}
 
 		/// <summary>

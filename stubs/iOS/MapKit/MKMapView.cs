@@ -102,6 +102,11 @@ namespace MapKit
 		public IMKOverlay[] Overlays { get { return overlays.ToArray(); } }
 
 		/// <summary>
+		/// Gives the renderer of each overlay.
+		/// </summary>
+		public MKRendererForOverlayDelegate OverlayRenderer { get; set; }
+
+		/// <summary>
 		/// Raised when a callout's accessory is tapped.
 		/// </summary>
 		public event EventHandler<MKMapViewAccessoryTappedEventArgs> CalloutAccessoryControlTapped;
@@ -165,12 +170,23 @@ namespace MapKit
 		}
 
 		/// <summary>
-		/// The map as the host prints it: its region and how many overlays and annotations it holds.
+		/// The map as the host prints it: its region, how many overlays and annotations it holds, and how many lines in how many
+		/// colours the overlays' renderers draw.
 		/// </summary>
 		public override string ToString()
 		{
-			return string.Format(CultureInfo.InvariantCulture, "map {0:0.0000},{1:0.0000} span {2:0.0000}x{3:0.0000}, {4} overlays, {5} annotations",
+			string map = string.Format(CultureInfo.InvariantCulture, "map {0:0.0000},{1:0.0000} span {2:0.0000}x{3:0.0000}, {4} overlays, {5} annotations",
 				Region.Center.Latitude, Region.Center.Longitude, Region.Span.LatitudeDelta, Region.Span.LongitudeDelta, overlays.Count, annotations.Count);
+			if (OverlayRenderer == null || overlays.Count == 0)
+			{
+				return map;
+			}
+			CGContext context = new CGContext();
+			foreach (IMKOverlay overlay in overlays)
+			{
+				OverlayRenderer(this, overlay).DrawMapRect(MKMapRect.World, 1, context);
+			}
+			return map + string.Format(CultureInfo.InvariantCulture, ", drawn: {0} lines in {1} colours", context.StrokedLines, context.StrokeColors);
 		}
 	}
 

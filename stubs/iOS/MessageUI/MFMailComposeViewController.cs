@@ -40,6 +40,14 @@ namespace MessageUI
 		}
 
 		/// <summary>
+		/// Whether mail can be sent: always, as the stand-in keeps each mail sent in a folder.
+		/// </summary>
+		public static bool CanSendMail
+		{
+			get { return true; }
+		}
+
+		/// <summary>
 		/// The folder sent mails are kept in.
 		/// </summary>
 		public static string SentMailFolder

@@ -18,7 +18,8 @@ namespace UIKit
 	public enum UIButtonType
 	{
 		Custom = 0,
-		RoundedRect = 1
+		RoundedRect = 1,
+		System = 1
 	}
 
 	/// <summary>
@@ -149,6 +150,7 @@ namespace UIKit
 	public enum UILineBreakMode
 	{
 		WordWrap = 0,
+		Clip = 2,
 		TailTruncation = 4
 	}
 

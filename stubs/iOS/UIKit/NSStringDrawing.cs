@@ -24,5 +24,13 @@ namespace UIKit
 		{
 			return new CGSize(text.ToString().Length * attributes.Font.PointSize * 0.6f, attributes.Font.LineHeight);
 		}
+
+		/// <summary>
+		/// The estimated size of the text in the font.
+		/// </summary>
+		public static CGSize StringSize(this string text, UIFont font)
+		{
+			return new CGSize(text.Length * font.PointSize * 0.6f, font.LineHeight);
+		}
 	}
 }

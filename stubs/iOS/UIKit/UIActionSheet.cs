@@ -15,6 +15,13 @@ namespace UIKit
 		readonly Dictionary<nint, Action> handlers = new Dictionary<nint, Action>();
 
 		/// <summary>
+		/// Creates a sheet without a title or buttons.
+		/// </summary>
+		public UIActionSheet() : this((string)null)
+		{
+		}
+
+		/// <summary>
 		/// Creates a sheet with a title and no buttons.
 		/// </summary>
 		public UIActionSheet(string title)
@@ -57,7 +64,7 @@ namespace UIKit
 		/// <summary>
 		/// The index of the cancel button, or -1.
 		/// </summary>
-		internal nint CancelButtonIndex { get; private set; }
+		public nint CancelButtonIndex { get; set; }
 
 		/// <summary>
 		/// The number of buttons.

@@ -103,6 +103,14 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// The title for a state (the normal one when the state has none).
+		/// </summary>
+		public string Title(UIControlState state)
+		{
+			return valueFor(titles, state);
+		}
+
+		/// <summary>
 		/// Sets the title colour for a state.
 		/// </summary>
 		public void SetTitleColor(UIColor color, UIControlState forState)

@@ -126,6 +126,14 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Brown.
+		/// </summary>
+		public static UIColor Brown
+		{
+			get { return new UIColor(0.6f, 0.4f, 0.2f, 1); }
+		}
+
+		/// <summary>
 		/// Green.
 		/// </summary>
 		public static UIColor Green

@@ -54,6 +54,17 @@ namespace UIKit
 		public event EventHandler ValueChanged;
 
 		/// <summary>
+		/// Takes a handler off the events given.
+		/// </summary>
+		public void RemoveTarget(EventHandler handler, UIControlEvent events)
+		{
+			if ((events & UIControlEvent.TouchUpInside) != 0)
+			{
+				TouchUpInside -= handler;
+			}
+		}
+
+		/// <summary>
 		/// Raises TouchUpInside, as a tap would.
 		/// </summary>
 		internal void SendTouchUpInside()
@@ -76,5 +87,17 @@ namespace UIKit
 				handler(this, EventArgs.Empty);
 			}
 		}
+	}
+
+	/// <summary>
+	/// The events of a control.
+	/// </summary>
+	[Flags]
+	public enum UIControlEvent
+	{
+		/// <summary>
+		/// A touch ends inside the control.
+		/// </summary>
+		TouchUpInside = 1 << 6
 	}
 }

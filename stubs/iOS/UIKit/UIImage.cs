@@ -69,6 +69,14 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Draws the image into the rectangle of the image being drawn.
+		/// </summary>
+		public void Draw(CoreGraphics.CGRect rect)
+		{
+			UIGraphics.DrawImage(this);
+		}
+
+		/// <summary>
 		/// The name the image was asked for.
 		/// </summary>
 		public override string ToString()

@@ -59,5 +59,10 @@ namespace UIKit
 		/// Most lines shown; 0 for any number.
 		/// </summary>
 		public nint Lines { get; set; }
+
+		/// <summary>
+		/// Whether the text shrinks to fit the label's width.
+		/// </summary>
+		public bool AdjustsFontSizeToFitWidth { get; set; }
 	}
 }

@@ -36,6 +36,11 @@ namespace UIKit
 		public CGSize ContentSize { get; set; }
 
 		/// <summary>
+		/// How far the scroll indicators keep from the edges.
+		/// </summary>
+		public UIEdgeInsets ScrollIndicatorInsets { get; set; }
+
+		/// <summary>
 		/// The content point shown at the top left; setting it raises Scrolled.
 		/// </summary>
 		public CGPoint ContentOffset

@@ -59,7 +59,7 @@ namespace UIKit
 		/// <summary>
 		/// Position and size in the superview.
 		/// </summary>
-		public CGRect Frame
+		public virtual CGRect Frame
 		{
 			get { return frame; }
 			set { frame = value; }
@@ -96,6 +96,22 @@ namespace UIKit
 		/// Whether the frame is turned into constraints.
 		/// </summary>
 		public bool TranslatesAutoresizingMaskIntoConstraints { get; set; }
+
+		/// <summary>
+		/// The left edge, for constraints (the leading one: the host lays out left to right).
+		/// </summary>
+		public NSLayoutXAxisAnchor LeftAnchor
+		{
+			get { return LeadingAnchor; }
+		}
+
+		/// <summary>
+		/// The right edge, for constraints (the trailing one).
+		/// </summary>
+		public NSLayoutXAxisAnchor RightAnchor
+		{
+			get { return TrailingAnchor; }
+		}
 
 		/// <summary>
 		/// The leading edge, for constraints.
@@ -173,7 +189,7 @@ namespace UIKit
 		/// <summary>
 		/// The background colour.
 		/// </summary>
-		public UIColor BackgroundColor { get; set; }
+		public virtual UIColor BackgroundColor { get; set; }
 
 		/// <summary>
 		/// The tint colour.
@@ -184,6 +200,11 @@ namespace UIKit
 		/// Whether the view, and so its subviews, is hidden.
 		/// </summary>
 		public bool Hidden { get; set; }
+
+		/// <summary>
+		/// Whether subviews are clipped to the view's bounds.
+		/// </summary>
+		public bool ClipsToBounds { get; set; }
 
 		/// <summary>
 		/// Whether the view draws all of its frame (no transparency).

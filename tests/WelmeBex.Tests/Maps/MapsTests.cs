@@ -137,7 +137,7 @@ namespace WelmeBex.Tests.Maps
 			Host.Execute("tap Done");
 
 			// The position without a GPS fix (0,0) is left out; the map shows the whole path.
-			Assert.Equal("3. [map] map 48.1010,11.5015 span 0.0020x0.0030, 1 overlays, 0 annotations", Host.Screen()[2]);
+			Assert.Equal("3. [map] map 48.1010,11.5015 span 0.0020x0.0030, 1 overlays, 0 annotations, drawn: 2 lines in 2 colours", Host.Screen()[2]);
 			PathOverlay path = (PathOverlay)MapView(map).Overlays.Single();
 			Assert.Equal(3, path.Points.Count);
 			Assert.Equal(2500f, path.ValueAtIndex(2));

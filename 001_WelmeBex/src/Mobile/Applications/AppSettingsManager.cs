@@ -19,5 +19,10 @@ namespace WelmeBex.Mobile.Applications
 		/// The name of the gauge template last loaded or saved in a gauge designer.
 		/// </summary>
 		internal string GaugeActiveUserTemplateName { get; set; }
+
+		/// <summary>
+		/// The log of the files the performance results make.
+		/// </summary>
+		internal WelmeBex.Utilities.ApplicationDataEventManager PerformanceResultsEvents { get; } = new WelmeBex.Utilities.ApplicationDataEventManager();
 	}
 }

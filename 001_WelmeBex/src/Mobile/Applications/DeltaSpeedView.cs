@@ -11,7 +11,7 @@ namespace WelmeBex.Mobile.Applications
     /// <summary>
     /// Times how long the car takes to go from one speed to another, using a DeltaSpeedTimer.
     /// </summary>
-    public class DeltaSpeedView : PerformanceFeatureTimerView
+    public partial class DeltaSpeedView : PerformanceFeatureTimerView
     {
         public void Enable() {
             // Each call makes a new timer and subscribes to it; Disable must be called to
@@ -29,6 +29,7 @@ namespace WelmeBex.Mobile.Applications
             TimeSpanTimer.RunCompleted += HandleRunCompleted;
             ((DeltaSpeedTimer)TimeSpanTimer).ThresholdReached += HandleSpeedThresholdReached;
             TimeSpanTimer.TimerUpdated += HandleTimerUpdated;
+            TimeSpanTimer.StatusUpdated += HandlePerformanceTimerStatusUpdated;
         }
 
         void HandleRunCompleted(object sender, RunCompletedEventArgs e) {
@@ -130,6 +131,7 @@ namespace WelmeBex.Mobile.Applications
             TimeSpanTimer.RunCompleted -= HandleRunCompleted;
             ((DeltaSpeedTimer)TimeSpanTimer).ThresholdReached -= HandleSpeedThresholdReached;
             TimeSpanTimer.TimerUpdated -= HandleTimerUpdated;
+            TimeSpanTimer.StatusUpdated -= HandlePerformanceTimerStatusUpdated;
         }
 
         protected void CreateTitleLabel()
@@ -237,6 +239,7 @@ namespace WelmeBex.Mobile.Applications
             updateRowsFontSizes();
 
             StartRunButton.SetTitle(BTN_TITLE_START_RUN, UIControlState.Normal);
+            StartRunButton.Enabled = true;
             // Removes the handler before adding it again so it is attached only once.
             StartRunButton.RemoveTarget(StartRunButton_TouchUpInside, UIControlEvent.TouchUpInside);
             StartRunButton.TouchUpInside += StartRunButton_TouchUpInside;
@@ -282,6 +285,7 @@ namespace WelmeBex.Mobile.Applications
                 timerFastestRecordedTime = RecordedTime.FromDisplayName("DeltaFastestTime", timerLastTime);
                 OBDSession.RecordedTimes.UpdateTime(timerFastestRecordedTime);
                 resultsView2Value1.Text = string.Format("{0:0.00}", timerLastTime);
+                timerFastestTime = timerLastTime;
             }
 
             // A lower time is faster, so last <= fastest replaces the fastest; for example 5.2 <=

@@ -33,6 +33,18 @@ namespace WelmeBex.Mobile.Applications
 		}
 
 		/// <summary>
+		/// The renderer of an overlay of the map: a log's route, or the path (which is kept as the path's renderer).
+		/// </summary>
+		MKOverlayRenderer rendererForOverlay(MKMapView map, IMKOverlay overlay)
+		{
+			PathOverlayFile file = overlay as PathOverlayFile;
+			if (file != null)
+				return new PathOverlayRendererFile(file);
+			this.pathOverlayRenderer = new PathOverlayRenderer((PathOverlay)overlay);
+			return this.pathOverlayRenderer;
+		}
+
+		/// <summary>
 		/// Ends the live trip: the path and its colour bar leave the map.
 		/// </summary>
 		void closeTrip()

@@ -138,6 +138,7 @@ namespace WelmeBex.Mobile.Applications
 			this.mapView.CalloutAccessoryControlTapped += this.MapView_CalloutAccessoryControlTapped;
 			this.mapView.DidAddAnnotationViews += this.MapView_DidAddAnnotationViews;
 			this.mapView.DidUpdateUserLocation += this.HandleDidUpdateUserLocation;
+			this.mapView.OverlayRenderer = this.rendererForOverlay;
 		}
 
 		void removeMapviewDelegates()

@@ -27,6 +27,21 @@ namespace WelmeBex.Mobile.Applications
 		internal UIColor[] DataItemColors => dataItemColors;
 
 		/// <summary>
+		/// The lowest value of the item (the first colour).
+		/// </summary>
+		internal float MinValue { get; private set; }
+
+		/// <summary>
+		/// The highest value of the item (the last colour).
+		/// </summary>
+		internal float MaxValue { get; private set; }
+
+		/// <summary>
+		/// The item's value at the row of the given position.
+		/// </summary>
+		internal float ValueAtIndex(int index) => dataItem.Values[index];
+
+		/// <summary>
 		/// Needs both location points and a data item whose name matched.
 		/// </summary>
 		internal override bool HasData => GeoPoints != null && GeoPoints.Count > 0 && dataItem != null;
@@ -51,6 +66,8 @@ namespace WelmeBex.Mobile.Applications
                     max = datum;
             }
 
+            MinValue = min;
+            MaxValue = max;
             var numColors = 512;
 			// With no data item, min stays float.MaxValue and max float.MinValue, so the range
 			// passed here is inverted.

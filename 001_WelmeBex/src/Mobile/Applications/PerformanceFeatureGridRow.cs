@@ -9,7 +9,7 @@ namespace WelmeBex.Mobile.Applications
     /// One row of a results grid: equal-height labels side by side with 1-point borders between
     /// them.
     /// </summary>
-    public sealed class PerformanceFeatureGridRow : UIView
+    public sealed partial class PerformanceFeatureGridRow : UIView
     {
         #region Public Constructors
         public PerformanceFeatureGridRow()

@@ -98,7 +98,7 @@ namespace WelmeBex.Mobile.Applications
         virtual protected void HandleUnitSystemChanged(object sender, UnitSystemChangedEventArgs e)
         {
             // Imperial shows miles per hour; any other unit system shows kilometres per hour.
-            SpeedUnits = PreferencesHelper.DisplayUnitSystem == UnitSystem.Imperial ? Context.SIBMilesPerHourAbbreviation : Context.SIBKilometresPerHourAbbreviation;
+            SpeedUnits = PreferencesHelper.DisplayUnitSystem == UnitSystem.Standard ? Context.SIBMilesPerHourAbbreviation : Context.SIBKilometresPerHourAbbreviation;
         }
         #endregion
         #endregion
@@ -119,6 +119,7 @@ namespace WelmeBex.Mobile.Applications
         protected static readonly nfloat ButtonSpacing = 5;
         protected static readonly float DefaultTitleLabelFontSize = 24;
         protected static readonly float TitleLabelBottomMargin = 10;
+        protected static readonly float SidePadding = MainView.SidePadding;
         protected string SpeedUnits;
         protected float FontSize;
         protected float ButtonFontSize;
@@ -130,9 +131,9 @@ namespace WelmeBex.Mobile.Applications
         #region Private Members
         private nfloat gapBetweenButtonsAndStatusLabel;
 
-        private float buttonHeight;
+        internal float buttonHeight;
         private float statusLabelHeight;
-        private float gridViewRowHeight;
+        internal float gridViewRowHeight;
         private float titleLabelFontSize;
 
         #endregion

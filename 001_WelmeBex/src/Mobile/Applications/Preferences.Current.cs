@@ -44,7 +44,10 @@ namespace WelmeBex.Mobile.Applications
 			}
 			set
 			{
+				bool changed = value != this.UnitSystem;
 				SharedInstance.Set(UnitSystemKey, UnitSystem.Standard, value);
+				if (changed)
+					PreferencesHelper.OnUnitSystemChanged(new UnitSystemChangedEventArgs(value));
 			}
 		}
 

@@ -14,7 +14,7 @@ namespace WelmeBex.Mobile.Applications
     /// Live quarter-mile screen: a four-row distance grid, the 1/4 mile, results and start buttons,
     /// and the handlers that keep them in step with QuarterMileTimer.
     /// </summary>
-    public sealed class QuarterMileMainView : PerformanceFeatureTimerView
+    public sealed partial class QuarterMileMainView : PerformanceFeatureTimerView
     {
         private static readonly string DeltaSpeedFormatString;
 
@@ -152,18 +152,18 @@ namespace WelmeBex.Mobile.Applications
         private void createButtons()
         {
             // create the buttons
-            startButton = new UIButton(UIButtonType.RoundedRect);
-            startButton.Layer.CornerRadius = 5;
-            startButton.BackgroundColor = Colors.BlueBackground;
-            startButton.SetTitle("Start Run", UIControlState.Normal);
-            startButton.SetTitle("Stop Run", UIControlState.Selected);
-            startButton.Layer.BorderColor = Colors.Border.CGColor;
-            startButton.Layer.BorderWidth = 1;
-            startButton.Layer.CornerRadius = 5;
-            startButton.ClipsToBounds = true;
-            startButton.TouchUpInside += StartRunButton_TouchUpInside;
+            startRunButton = new UIButton(UIButtonType.RoundedRect);
+            startRunButton.Layer.CornerRadius = 5;
+            startRunButton.BackgroundColor = Colors.BlueBackground;
+            startRunButton.SetTitle("Start Run", UIControlState.Normal);
+            startRunButton.SetTitle("Stop Run", UIControlState.Selected);
+            startRunButton.Layer.BorderColor = Colors.Border.CGColor;
+            startRunButton.Layer.BorderWidth = 1;
+            startRunButton.Layer.CornerRadius = 5;
+            startRunButton.ClipsToBounds = true;
+            startRunButton.TouchUpInside += StartRunButton_TouchUpInside;
 
-            AddSubview(startButton);
+            AddSubview(startRunButton);
 
             zeroToSixtyButton = new UIButton(UIButtonType.RoundedRect);
             zeroToSixtyButton.Layer.CornerRadius = 5;
@@ -284,7 +284,7 @@ namespace WelmeBex.Mobile.Applications
 
             topMargin += validButtonHeight * 2;
 
-            startButton.Frame = new CGRect(halfWidth / 3, topMargin, halfWidth / 3, validButtonHeight);
+            startRunButton.Frame = new CGRect(halfWidth / 3, topMargin, halfWidth / 3, validButtonHeight);
 
             statusLabel.Frame = new CGRect((Bounds.Size.Width / 2) - (Bounds.Size.Width / MainView.LabelWidthMultiplier / 2), Bounds.Size.Height - validButtonHeight - (SidePadding / 2),
                 Bounds.Size.Width / MainView.LabelWidthMultiplier, validButtonHeight);
@@ -347,7 +347,7 @@ namespace WelmeBex.Mobile.Applications
             // Takes 20% of the frame height: with fourFifths = 80, H - H*80/100 = 0.2H. For
             // example, H = 600 and a ratio of 1.5 give round(120 / 9) = 13 for the button height
             // and 19.5 for the row.
-            buttonHeight = validFrame.Height - (validFrame.Height * fourFifths / 100);
+            buttonHeight = (float)(validFrame.Height - (validFrame.Height * fourFifths / 100));
             buttonHeight = (float)Math.Round(buttonHeight / (3 + (4 * countMultiplier)));
 
             gridViewRowHeight = buttonHeight * countMultiplier;
@@ -358,7 +358,7 @@ namespace WelmeBex.Mobile.Applications
         private void updateButtonsFontSizes()
         {
             // All three buttons share one font, scaled from the row height over 200.
-            startButton.Font =
+            startRunButton.Font =
             resultsButton.Font = zeroToSixtyButton.Font = Fonts.MainFeatureScaleFactor.UIFontScaleFunction(Fonts.MainFeatureCurrent)(gridViewRowHeight / 200, false);
         }
 
@@ -394,7 +394,7 @@ namespace WelmeBex.Mobile.Applications
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            UIHelper.IsForegroundValueChanged -= QuarterMileTimer.UIHelper_IsForegroundValueChanged;
+            UIHelper.IsInForegroundValueChanged -= QuarterMileTimer.UIHelper_IsForegroundValueChanged;
             QuarterMileTimer.TimerUpdated -= QuarterMileTimer_TimerUpdated;
             QuarterMileTimer.DistanceThresholdReached -= QuarterMileTimer_DistanceThresholdReached;
             QuarterMileTimer.RunStarted -= QuarterMileTimer_RunStarted;
@@ -458,7 +458,7 @@ namespace WelmeBex.Mobile.Applications
             }
 
             // select the button right away instead of waiting for the timer to report the run
-            startButton.Selected = true;
+            startRunButton.Selected = true;
 
             if (QuarterMileTimer != null)
             {
@@ -482,7 +482,7 @@ namespace WelmeBex.Mobile.Applications
                 return;
             }
 
-            zeroToSixtyButton.SetTitle(WelmeBex.Utilities.SolutionAssembly.DistanceMethods.DistanceMethods.GetDistanceUnitsInCurrentUnitSystem(UnitLength.Mile), UIControlState.Normal);
+            zeroToSixtyButton.SetTitle(string.Format(WelmeBex.Utilities.SolutionAssembly.DistanceMethods.DistanceMethods.GetDistanceUnitsInCurrentUnitSystem(UnitLength.Mile), 0.25), UIControlState.Normal);
 
             setDeltaSpeedButtonTitle();
 
@@ -551,7 +551,7 @@ namespace WelmeBex.Mobile.Applications
                 distanceRows[QuarterMileDistance.Feet660].DisableEditing();
                 distanceRows[QuarterMileDistance.Feet1320].DisableEditing();
 
-                startButton.Selected = false;
+                startRunButton.Selected = false;
 
                 isInProgress = false;
 

@@ -14,7 +14,7 @@ namespace WelmeBex.Mobile.Applications
     /// Results page for one quarter-mile run: distance splits on the left half, speed splits on the
     /// right, with a date banner above both.
     /// </summary>
-    public class QuarterMileResultsView : PerformanceFeaturesView
+    public partial class QuarterMileResultsView : PerformanceFeaturesView
     {
         /// <summary>
         /// Column indexes passed to SetColumnText on each distance row; NumberOfColumns is the
@@ -79,7 +79,7 @@ namespace WelmeBex.Mobile.Applications
             yMargin += TitleHeight + SidePadding;
 
             // The distance title is capped at 320 points and centred in the left half.
-            var distanceTitleWidth = Math.Min(320, halfWidth - xMargin);
+            var distanceTitleWidth = (nfloat)Math.Min(320, halfWidth - xMargin);
             var hmargin = (halfWidth - distanceTitleWidth) / 2;
 
             distanceTitleLabel.Frame = new CGRect(hmargin, yMargin, distanceTitleWidth, TitleHeight);
@@ -164,6 +164,8 @@ namespace WelmeBex.Mobile.Applications
         /// </summary>
         public void UpdateResults(QuarterMileResults results)
         {
+            LastQuarterMileResults = results;
+
             reset();
 
             if (results != null)

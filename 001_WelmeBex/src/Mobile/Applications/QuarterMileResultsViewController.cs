@@ -5,6 +5,8 @@ using Foundation;
 using UIKit;
 using CoreGraphics;
 
+using WelmeBex.Mobile.Applications.Components;
+using WelmeBex.Resources;
 using WelmeBex.Utilities;
 
 using MessageUI;
@@ -15,7 +17,7 @@ namespace WelmeBex.Mobile.Applications
     /// Modal page that scrolls a QuarterMileResultsView and offers a close button and a Share menu
     /// that e-mails the results as a zip.
     /// </summary>
-    public class QuarterMileResultsViewController : UIViewController
+    public partial class QuarterMileResultsViewController : UIViewController
     {
         private static readonly float CloseButtonSize;
 
@@ -65,7 +67,7 @@ namespace WelmeBex.Mobile.Applications
             closeButton = new UIButton(UIButtonType.System);
             closeButton.BackgroundColor = Colors.OrangeBackground;
             closeButton.TintColor = Colors.White;
-            closeButton.AccessibilityLabel = StringKeys.CloseLabel.LocalizedValue();
+            closeButton.AccessibilityLabel = Strings.StringKeys.CloseLabel.LocalizedValue();
             closeButton.Layer.BorderColor = Colors.Border.CGColor;
             closeButton.Layer.BorderWidth = 1;
             closeButton.Layer.CornerRadius = 3;
@@ -147,17 +149,17 @@ namespace WelmeBex.Mobile.Applications
             {
                 Settings.AppSettings.PerformanceResultsEvents.Log((int)ApplicationDataEventType.CreateFile, ResultsHistoryManager.PerformanceResultsFileName);
 
-                Logs.LogInfo(Strings.StringKeys.QuarterMileResultsLogResultsExported);
+                Global.LogHandler.Log(LogLevels.INFORMATION, Strings.StringKeys.QuarterMileResultsLogResultsExported);
 
                 if (results.Equals(devicefiles.PerformanceResults.LatestPerformanceResult))
                 {
-                    var messageText = StringKeys.PerformanceResultsEmailSubject.LocalizedValue();
+                    var messageText = Strings.StringKeys.PerformanceResultsEmailSubject.LocalizedValue();
 
                     var dateCompleted = results.DateCompleted;
 
                     var dialog = new EmailShareDialog(this);
 
-                    dialog.SetSubject(string.Format(StringKeys.PerformanceResultsEmailSubjectFormat.LocalizedValue(), string.Format("{0:D}", dateCompleted)));
+                    dialog.SetSubject(string.Format(Strings.StringKeys.PerformanceResultsEmailSubjectFormat.LocalizedValue(), string.Format("{0:D}", dateCompleted)));
 
                     dialog.SetMesageText(messageText);
 
@@ -172,12 +174,12 @@ namespace WelmeBex.Mobile.Applications
                     Action compressAction = () =>
                     {
                         // first clear the existing export directory
-                        Logs.LogInfo(Strings.StringKeys.PerformanceResultsExportDirectoryCleared);
+                        Global.LogHandler.Log(LogLevels.INFORMATION, Strings.StringKeys.PerformanceResultsExportDirectoryCleared);
 
                         // A failed clear is logged but compression still goes ahead.
                         if (!DeviceFileManager.Instance.ClearExportDirectory())
                         {
-                            Logs.LogError(Strings.StringKeys.PerformanceResultsExportDirectoryFailedToClear);
+                            Global.LogHandler.Log(LogLevels.WARNING, Strings.StringKeys.PerformanceResultsExportDirectoryFailedToClear);
                         }
 
                         var filesToCompress = new string[]
@@ -190,26 +192,26 @@ namespace WelmeBex.Mobile.Applications
                                    ApplicationDataEventManager.ApplicationDataEventsFilePath
                         };
 
-                        Logs.LogInfo(string.Format(Strings.StringKeys.PerformanceResultsExportCompressingAndExportingToEmailFormat,
+                        Global.LogHandler.Log(LogLevels.INFORMATION, string.Format(Strings.StringKeys.PerformanceResultsExportCompressingAndExportingToEmailFormat,
                             ResultsHistoryManager.PerformanceResultsExportDirectoryPath,
                             ResultsHistoryManager.QuarterMileResultsExportFilePath));
 
                         if (!DeviceFileManager.CompressFiles(filesToCompress, Path.GetDirectoryName(ResultsHistoryManager.PerformanceResultsFilePath),
                             ResultsHistoryManager.QuarterMileResultsExportFilePath))
                         {
-                            Logs.LogError(Strings.StringKeys.PerformanceResultsExportCompressionFailed);
+                            Global.LogHandler.Log(LogLevels.WARNING, Strings.StringKeys.PerformanceResultsExportCompressionFailed);
 
                             return;
                         }
                     };
 
-                    var messageText = StringKeys.PerformanceResultsLastResultsMessage.LocalizedValue();
+                    var messageText = Strings.StringKeys.PerformanceResultsLastResultsMessage.LocalizedValue();
 
                     var dateCompleted = results.DateCompleted;
 
                     var dialog = new EmailShareDialog(this);
 
-                    dialog.SetSubject(string.Format(StringKeys.PerformanceResultsEmailSubjectFormat.LocalizedValue(), string.Format("{0:D}", dateCompleted)));
+                    dialog.SetSubject(string.Format(Strings.StringKeys.PerformanceResultsEmailSubjectFormat.LocalizedValue(), string.Format("{0:D}", dateCompleted)));
 
                     dialog.SetMesageText(messageText);
 

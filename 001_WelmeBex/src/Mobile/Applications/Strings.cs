@@ -6,7 +6,7 @@ namespace WelmeBex.Mobile.Applications
 	/// Texts and image names of the app's screens, in the language of the user interface. Each is
 	/// looked up under its property's name.
 	/// </summary>
-	internal static class Strings
+	internal static partial class Strings
 	{
 		#region Internal properties
 

@@ -4,8 +4,8 @@ using CoreLocation;
 namespace WelmeBex.Utilities.Locations
 {
 	/// <summary>
-	/// The device's position as location services report it. Where location services are off (as on
-	/// this host) no position arrives: <see cref="LastLocation"/> stays null and
+	/// The device's position as location services report it (it follows their updates from its start). Where
+	/// location services are off no position arrives: <see cref="LastLocation"/> stays null and
 	/// <see cref="LocationChanged"/> is never raised.
 	/// </summary>
 	public sealed class LocationManager
@@ -17,6 +17,8 @@ namespace WelmeBex.Utilities.Locations
 		{
 			if (CLLocationManager.LocationServicesEnabled)
 				this.locationManager.RequestWhenInUseAuthorization();
+			this.locationManager.LocationsUpdated += this.handleLocationsUpdated;
+			this.locationManager.StartUpdatingLocation();
 		}
 
 		/// <summary>
@@ -36,5 +38,14 @@ namespace WelmeBex.Utilities.Locations
 		/// Raised with each new position.
 		/// </summary>
 		public event EventHandler<LocationEventArgs> LocationChanged;
+
+		private void handleLocationsUpdated(object sender, CLLocationsUpdatedEventArgs e)
+		{
+			CLLocationCoordinate2D coordinate = e.Locations[e.Locations.Length - 1].Coordinate;
+			Location location = new Location();
+			location.SetCoordinates(coordinate.Latitude, coordinate.Longitude);
+			this.LastLocation = location;
+			this.LocationChanged?.Invoke(this, new LocationEventArgs(location));
+		}
 	}
 }

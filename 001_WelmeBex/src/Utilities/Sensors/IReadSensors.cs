@@ -11,5 +11,10 @@ namespace WelmeBex.Utilities.Sensors
 		/// Raised when the set of sensors the screen shows has changed.
 		/// </summary>
 		event EventHandler RequiredSensorsChanged;
+
+		/// <summary>
+		/// The sensors the screen shows; a screen that shows none needs none.
+		/// </summary>
+		SensorMeasuringDevice[] RequiredSensors => new SensorMeasuringDevice[0];
 	}
 }

@@ -11,6 +11,11 @@ namespace WelmeBex.Utilities.Sensors
 		Accelerometer,
 
 		/// <summary>
+		/// The accelerometer's reading of gravity (through the device's motion).
+		/// </summary>
+		AccelerometerWithGravity,
+
+		/// <summary>
 		/// The gyroscope.
 		/// </summary>
 		Gyroscope,

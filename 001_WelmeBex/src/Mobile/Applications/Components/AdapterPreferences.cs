@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.Linq;
 using WelmeBex.OBD2;
 using WelmeBex.Utilities;
 
@@ -76,6 +78,20 @@ namespace WelmeBex.Mobile.Applications.Components
 		internal bool AutoConnectWithBluetoothEnabled
 		{
 			get { return this.store.GetValueOrDefault(KeyPrefix + nameof(AutoConnectWithBluetoothEnabled), false); }
+		}
+
+		/// <summary>
+		/// The device's roll, pitch and yaw taken as zero (radians); none (0, 0, 0) until the sensors are zeroed.
+		/// </summary>
+		internal VectorData AttitudeSensorZero
+		{
+			get
+			{
+				double[] axes = this.store.GetValueOrDefault(KeyPrefix + nameof(AttitudeSensorZero), "0;0;0").Split(';')
+					.Select(a => double.Parse(a, CultureInfo.InvariantCulture)).ToArray();
+				return new VectorData(axes[0], axes[1], axes[2]);
+			}
+			set { this.store.Set(KeyPrefix + nameof(AttitudeSensorZero), string.Join(";", new[] { value.X, value.Y, value.Z }.Select(a => a.ToString("R", CultureInfo.InvariantCulture)))); }
 		}
 
 		/// <summary>

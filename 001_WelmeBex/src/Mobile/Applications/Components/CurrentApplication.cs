@@ -30,6 +30,17 @@ namespace WelmeBex.Mobile.Applications.Components
 		}
 
 		/// <summary>
+		/// The device the app runs on, by its interface idiom: an iPad Pro, or an iPhone 6 or later.
+		/// </summary>
+		internal static DeviceType DeviceType
+		{
+			get
+			{
+				return UIKit.UIDevice.CurrentDevice.UserInterfaceIdiom == UIKit.UIUserInterfaceIdiom.Pad ? DeviceType.IpadPro : DeviceType.IphoneSix;
+			}
+		}
+
+		/// <summary>
 		/// The platform this code was built for, from the build's platform symbol.
 		/// </summary>
 		internal static PlatformType Platform

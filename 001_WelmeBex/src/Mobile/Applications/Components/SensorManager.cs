@@ -42,7 +42,7 @@ namespace WelmeBex.Mobile.Applications.Components
 		private List<IReadSensors> registeredSensorReaders;
 
 		private VectorData gravity;
-		private VectorAverageData rollPitchYawOffset;
+		private VectorAverageData rollPitchYawOffset = new VectorAverageData();
 
 		private CMMotionManager motionManager;
 		private NSOperationQueue _operationQueue;
@@ -240,7 +240,6 @@ namespace WelmeBex.Mobile.Applications.Components
 				// If list is still greater than one, then we can remove the corresponding devices...
 				if (registeredSensorReaders.Count > 1)
 				{
-					registeredMeasuringDevices = new HashSet<SensorMeasuringDevice>();
 					SensorMeasuringDevice[] updatedDevices = sensorReader.RequiredSensors;
 					foreach (SensorMeasuringDevice device in updatedDevices)
 						registeredMeasuringDevices.Remove(device);
@@ -407,16 +406,20 @@ namespace WelmeBex.Mobile.Applications.Components
 		// Accelerometer Data
 		private void AccelerometerHandler(CMAccelerometerData data, NSError error)
 		{
+			DispatchAccelerometerData(new VectorData(data.Acceleration.X, data.Acceleration.Y, data.Acceleration.Z));
 		}
 
 		// Gyro, what was RotRate
 		private void GyroHandler(CMGyroData data, NSError error)
 		{
+			DispatchGyroscopeData(new VectorData(data.RotationRate.X, data.RotationRate.Y, data.RotationRate.Z));
 		}
 
 		// Device motion data
 		private void DeviceMotionHandler(CMDeviceMotion data, NSError error)
 		{
+			DispatchAccelerometerWithGravityData(new VectorData(data.Gravity.X, data.Gravity.Y, data.Gravity.Z));
+			DispatchAttitudeData(new VectorData(data.Attitude.Roll, data.Attitude.Pitch, data.Attitude.Yaw));
 		}
 
 		#endregion

@@ -55,6 +55,17 @@ namespace WelmeBex.Mobile.Applications.Components
 			}
 		}
 
+		/// <summary>
+		/// The settings of the app's session.
+		/// </summary>
+		internal static AppSettingsManager AppSettings
+		{
+			get
+			{
+				return AppSettingsManager.Current;
+			}
+		}
+
 		#endregion
 
 		#region Internal properties

@@ -1,0 +1,31 @@
+using WelmeBex.Resources;
+
+namespace WelmeBex.Mobile.Applications
+{
+	internal static partial class Strings
+	{
+		/// <summary>
+		/// The texts of the quarter-mile results, each its own English wording (the key of its translations).
+		/// </summary>
+		internal static class StringKeys
+		{
+			internal const string CloseLabel = "Close";
+			internal const string PerformanceResultsEmailSubject = "Quarter-mile results";
+			internal const string PerformanceResultsEmailSubjectFormat = "Quarter-mile results of {0}";
+			internal const string PerformanceResultsLastResultsMessage = "The results of the quarter-mile runs, with the run shown.";
+			internal const string QuarterMileResultsLogResultsExported = "Quarter-mile results exported";
+			internal const string PerformanceResultsExportDirectoryCleared = "Quarter-mile results: export folder cleared";
+			internal const string PerformanceResultsExportDirectoryFailedToClear = "Quarter-mile results: the export folder could not be cleared";
+			internal const string PerformanceResultsExportCompressingAndExportingToEmailFormat = "Quarter-mile results: compressing {0} into {1} for e-mail";
+			internal const string PerformanceResultsExportCompressionFailed = "Quarter-mile results: the compression failed";
+		}
+
+		/// <summary>
+		/// The text of a key (<see cref="StringKeys"/>) in the language of the user interface.
+		/// </summary>
+		internal static string LocalizedValue(this string key)
+		{
+			return Localizer.Get(key);
+		}
+	}
+}
