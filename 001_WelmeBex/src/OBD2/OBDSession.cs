@@ -34,6 +34,8 @@ namespace WelmeBex.OBD2
 		{
 			this.DataProvider = connection;
 			this.AdvancedUserPidRepository = new AdvancedUserPidRepository(connection);
+			this.AccelRepository = new AccelRepository(connection);
+			this.PerformanceTestRepository = new PerformanceTestRepository(connection);
 		}
 
 		/// <summary>

@@ -40,19 +40,19 @@ namespace MessageUI
 		}
 
 		/// <summary>
+		/// Whether mail can be sent: always, as the stand-in keeps each mail sent in a folder.
+		/// </summary>
+		public static bool CanSendMail
+		{
+			get { return true; }
+		}
+
+		/// <summary>
 		/// The folder sent mails are kept in.
 		/// </summary>
 		public static string SentMailFolder
 		{
 			get { return Path.Combine(HomeFolder.Root, "Mail"); }
-		}
-
-		/// <summary>
-		/// Whether the device can send mail: the stand-in keeps each mail sent, so it always can.
-		/// </summary>
-		public static bool CanSendMail
-		{
-			get { return true; }
 		}
 
 		/// <summary>

@@ -161,6 +161,7 @@ namespace UIKit
 	public enum UILineBreakMode
 	{
 		WordWrap = 0,
+		Clip = 2,
 		TailTruncation = 4
 	}
 
