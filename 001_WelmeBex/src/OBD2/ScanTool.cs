@@ -523,6 +523,8 @@ namespace WelmeBex.OBD2
 			{
 				string text = this.Exchange(current.Link, request, current.CommandTimeout, cancellation, current.LogData);
 				ElmReply reply = ElmReplyParser.Parse(text, request, current.HeadersOn, current.Protocol);
+				if (reply.Error != null && reply.Error != "NO DATA")
+					Interlocked.Increment(ref current.AdapterErrorCount);
 				EcuId selected;
 				lock (this.sync)
 				{
@@ -1147,6 +1149,16 @@ namespace WelmeBex.OBD2
 			/// The ECU whose replies are used; Unknown for every ECU (changed with the scan tool's lock held).
 			/// </summary>
 			internal EcuId SelectedEcu { get; set; }
+
+			/// <summary>
+			/// How many requests the adapter answered with an error line other than NO DATA (counted with Interlocked).
+			/// </summary>
+			internal int AdapterErrorCount;
+
+			/// <summary>
+			/// The milliseconds each parameter of the last frame of live values took to read; 0 before the first.
+			/// </summary>
+			internal double MillisecondsPerPID { get; set; }
 		}
 
 		#endregion

@@ -23,6 +23,14 @@ namespace BigTed
 		}
 
 		/// <summary>
+		/// Shows a message for timeoutMs milliseconds.
+		/// </summary>
+		public static void ShowToast(string message, double timeoutMs = 1000)
+		{
+			ProgressHUD.Shared.ShowToast(message, timeoutMs);
+		}
+
+		/// <summary>
 		/// Hides the status.
 		/// </summary>
 		public static void Dismiss()

@@ -1,4 +1,5 @@
-// Stand-in of the BTProgressHUD library: ProgressHUD, the status view shown over the key window.
+// Stand-in of the BTProgressHUD library: ProgressHUD, the status view (or toast) shown over the key window.
+using Foundation;
 using UIKit;
 
 namespace BigTed
@@ -55,6 +56,19 @@ namespace BigTed
 					window.AddSubview(this);
 				}
 			});
+		}
+
+		/// <summary>
+		/// Shows the message, and takes the view off the window after timeoutMs unless another status replaced it.
+		/// </summary>
+		internal void ShowToast(string message, double timeoutMs)
+		{
+			Show(message, MaskType.None);
+			BeginInvokeOnMainThread(() => NSTimer.CreateScheduledTimer(timeoutMs / 1000, timer =>
+			{
+				if (statusLabel.Text == message)
+					RemoveFromSuperview();
+			}));
 		}
 
 		/// <summary>

@@ -601,6 +601,12 @@ namespace UIKit
 				addAlert(lines, alert);
 				return;
 			}
+			UIActivityViewController share = controller as UIActivityViewController;
+			if (share != null)
+			{
+				addShare(lines, share);
+				return;
+			}
 			UINavigationController navigation = controller as UINavigationController;
 			if (navigation != null)
 			{
@@ -749,6 +755,20 @@ namespace UIKit
 				UIAlertAction tapped = action;
 				lines.Add(new Line("action", flatten(action.Title)) { Tap = () => alert.Tap(tapped) });
 			}
+		}
+
+		/// <summary>
+		/// The share sheet: the names of its items (a file's name), each of the app's actions, and Close.
+		/// </summary>
+		static void addShare(List<Line> lines, UIActivityViewController share)
+		{
+			addText(lines, "share", string.Join(", ", share.ActivityItems.Select(i => i is NSUrl ? Path.GetFileName(((NSUrl)i).Path) : i.ToString())));
+			foreach (UIActivity activity in share.ApplicationActivities)
+			{
+				UIActivity tapped = activity;
+				lines.Add(new Line("action", flatten(activity.Title)) { Tap = () => share.Tap(tapped) });
+			}
+			lines.Add(new Line("action", "Close") { Tap = () => share.DismissViewController(true, null) });
 		}
 
 		static void addModal(List<Line> lines, UIView modal)

@@ -153,6 +153,13 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Reloads the rows (the host asks the source afresh each time it shows the table).
+		/// </summary>
+		public void ReloadRows(Foundation.NSIndexPath[] atIndexPaths, UITableViewRowAnimation withRowAnimation)
+		{
+		}
+
+		/// <summary>
 		/// Takes rows out (the host asks the source afresh each time it shows the table).
 		/// </summary>
 		public void DeleteRows(Foundation.NSIndexPath[] atIndexPaths, UITableViewRowAnimation withRowAnimation)

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using ObdAdapter;
 using UIKit;
+using WelmeBex.Mobile.Applications;
 using WelmeBex.Mobile.Applications.Logs;
 using WelmeBex.OBD2;
 using WelmeBex.Tests.Start;
@@ -16,7 +17,7 @@ namespace WelmeBex.Tests.Logs
 {
 	/// <summary>
 	/// The iPad menu's Data Logs screen, opened on the host with the app connected to the adapter stand-in: recording
-	/// a CSV log of the live values, opening a log (its graph, route and share preview) and deleting one.
+	/// a CSV log of the live values, opening a log (its graph, route and share preview), sharing it and deleting one.
 	/// </summary>
 	[Collection("Host")]
 	public class DataLogsTests : IDisposable
@@ -113,6 +114,31 @@ namespace WelmeBex.Tests.Logs
 			Host.Execute("back");
 			Host.Execute("tap Share log");
 			Assert.NotNull(StartTests.Line(@"\[label\] 2024-05-06 07:08:09 \(3\)"));
+		}
+
+		[Fact]
+		public void SharingALogSavesItToTheLinkedDropboxAndTheToastSaysWhatHappened()
+		{
+			string path = WriteLog();
+			string shared = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".welmebex-dropbox", "Share", Path.GetFileName(path));
+			WelmeBex.Mobile.Applications.Preferences.ShowExportMessage.Value = true;
+			Globals.DropboxManager.LinkDropboxAccount();
+			this.OpenDataLogs();
+			Host.Execute("tap 2024-05-06 07:08:09");
+
+			Host.Execute("tap Share log");
+			Host.Execute("tap " + StartTests.Line(@"\[button\] 2024-05-06 07:08:09").Split('.')[0]);
+			Assert.Equal(new[] { "1. [alert] OBD Fusion", "2. [message] If you are using this data", "3. [action] OK", "4. [action] Do not show again" }, Host.Screen());
+			Host.Execute("tap Do not show again");
+			Assert.Equal(new[] { "1. [share] 2024-05-06_07-08-09.csv", "2. [action] Save to Dropbox", "3. [action] Close" }, Host.Screen());
+			Assert.NotNull(StartTests.OpenTileUntil("Save to Dropbox", @"\[label\] Data has been uploaded to Dropbox"));
+			Assert.Equal(File.ReadAllText(path), File.ReadAllText(shared));
+
+			// Without a linked account the upload fails; the note stays off.
+			WelmeBex.Mobile.Applications.Preferences.Current.Dropbox.UserToken = null;
+			Host.Execute("tap Share log");
+			Host.Execute("tap " + StartTests.Line(@"\[button\] 2024-05-06 07:08:09").Split('.')[0]);
+			Assert.NotNull(StartTests.OpenTileUntil("Save to Dropbox", @"\[label\] There was an error uploading data to Dropbox"));
 		}
 
 		[Fact]

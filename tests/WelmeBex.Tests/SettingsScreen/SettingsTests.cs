@@ -41,7 +41,7 @@ namespace WelmeBex.Tests.SettingsScreen
 		public void SettingsScreenShowsItsRowsAndTheMenuOffersTheExportAndImport()
 		{
 			open();
-			Assert.Equal(new[] { "1. [title] Settings", "2. [bar] <image Menu>", "3. [row] Preferences", "4. [row] Vehicles", "5. [row] User Defined PIDs", "6. [row] Supported PIDs", "7. [row] Logging Setup", "8. [row] Backup & Restore", "9. [row] Export Settings", "10. [row] Import Settings", "11. [row] Email Support" }, Host.Screen());
+			Assert.Equal(new[] { "1. [title] Settings", "2. [bar] <image Menu>", "3. [row] Preferences", "4. [row] Vehicles", "5. [row] User Defined PIDs", "6. [row] Supported PIDs", "7. [row] Logging Setup", "8. [row] Backup & Restore", "9. [row] Export Settings", "10. [row] Import Settings", "11. [row] Email Support", "12. [row] Information" }, Host.Screen());
 
 			Host.Execute("tap Preferences");
 			Assert.Equal("1. [title] Preferences", Host.Screen()[0]);

@@ -6,6 +6,7 @@ using WelmeBex.Mobile.Applications.Purchasing;
 using WelmeBex.Shared.Localization;
 using CoreFoundation;
 using CoreGraphics;
+using BigTed;
 
 namespace WelmeBex.Mobile.Applications
 {
@@ -83,8 +84,12 @@ namespace WelmeBex.Mobile.Applications
             });
         }
 
+        /// <summary>
+        /// Shows the message over the screen for three seconds.
+        /// </summary>
         public static void ShowToast(string message)
         {
+            BTProgressHUD.ShowToast(message, timeoutMs: 3000);
         }
 
         public static void ShowErrorToast(string message)

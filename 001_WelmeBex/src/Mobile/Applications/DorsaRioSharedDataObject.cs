@@ -16,7 +16,8 @@ namespace WelmeBex.Mobile.Applications
 	/// comes up), through the scan tool. Each value the scan tool's response handler hands on
 	/// (<see cref="ScanTool.HandleResponse"/>) comes through <see cref="NewPIDResponseArrived"/> (on the thread that
 	/// handled it) with its statistics since the polling began, and each frame ends with
-	/// <see cref="PIDFrameCompleted"/>. Polling stops when the last handler is removed.
+	/// <see cref="PIDFrameCompleted"/>, after the frame's timing is reported (<see cref="ScanTool.NewPIDTimingAvailable"/>).
+	/// Polling stops when the last handler is removed.
 	/// </summary>
 	internal sealed class DorsaRioSharedDataObject
 	{
@@ -194,8 +195,12 @@ namespace WelmeBex.Mobile.Applications
 							this.statistics.Clear();
 						}
 					}
-					for (int i = 0; i < pids.Count && details == pidsReadFor && this.IsCurrent(thisRun); i++)
-						Read(scanTool, pids[i]);
+					Stopwatch timing = Stopwatch.StartNew();
+					int read = 0;
+					for (; read < pids.Count && details == pidsReadFor && this.IsCurrent(thisRun); read++)
+						Read(scanTool, pids[read]);
+					if (read > 0)
+						scanTool.ReportPIDTiming(timing.Elapsed.TotalMilliseconds / read);
 				}
 				catch (ScanToolException ex)
 				{

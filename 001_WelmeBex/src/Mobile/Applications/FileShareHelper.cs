@@ -6,7 +6,6 @@ using WelmeBex.Utilities;
 using WelmeBex.Shared.Utilities;
 using System.IO;
 using WelmeBex.WebServices.Dtos;
-using WelmeBex.WebServices.Services;
 using WelmeBex.Mobile.Applications.Purchasing;
 using WelmeBex.WebServices;
 using WelmeBex.Shared;
@@ -47,7 +46,7 @@ namespace WelmeBex.Mobile.Applications
                         // success also leads to the error toast.
                         gdrr.ProcessResultNoTrycatch(() =>
                         {
-                            ToastStatusMessageHelper.ShowInformationMessage(LanguageKeys.Data_Has_Been_Uploaded_To_Dropbox);
+                            AlertHelper.ShowToast(LanguageKeys.Data_Has_Been_Uploaded_To_Dropbox);
                             uploaded = true;
                         });
 
@@ -59,7 +58,7 @@ namespace WelmeBex.Mobile.Applications
                     // pool thread.
                     DispatchQueue.MainQueue.DispatchAsync(() =>
                     {
-                        ToastStatusMessageHelper.ShowInformationMessage(LanguageKeys.There_Was_An_Error_Uploading_Data_To_Dropbox);
+                        AlertHelper.ShowToast(LanguageKeys.There_Was_An_Error_Uploading_Data_To_Dropbox);
                     });
                 });
         }
@@ -103,9 +102,9 @@ namespace WelmeBex.Mobile.Applications
                 {
                     // The completion runs once the sheet has been presented, so this notice
                     // appears on top of it.
-                    UIAlertController alertController = UIAlertController.Create("OBD Fusion", LanguageKeys.If_You_Are_Using_This_Data + "".Localize(), UIAlertControllerStyle.Alert);
-                    alertController.AddAction(UIAlertAction.Create("OK".Localize(), UIAlertActionStyle.Default, null));
-                    alertController.AddAction(UIAlertAction.Create(LanguageKeys.Do_Not_Show_Again.Localize(), UIAlertActionStyle.Cancel, (obj) => {
+                    UIAlertController alertController = UIAlertController.Create("OBD Fusion", LanguageKeys.If_You_Are_Using_This_Data + "".Translate(), UIAlertControllerStyle.Alert);
+                    alertController.AddAction(UIAlertAction.Create("OK".Translate(), UIAlertActionStyle.Default, null));
+                    alertController.AddAction(UIAlertAction.Create(LanguageKeys.Do_Not_Show_Again.Translate(), UIAlertActionStyle.Cancel, (obj) => {
                         // Only this button turns the notice off; OK leaves it on for the next
                         // export.
                         Preferences.ShowExportMessage.Value = false;

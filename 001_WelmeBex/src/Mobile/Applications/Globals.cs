@@ -4,7 +4,7 @@ using WelmeBex.Mobile.Applications.Components;
 namespace WelmeBex.Mobile.Applications
 {
 	/// <summary>
-	/// What the app's helpers share: the screen on top.
+	/// What the app's helpers share: the screen on top and the Dropbox account.
 	/// </summary>
 	internal static class Globals
 	{
@@ -16,6 +16,14 @@ namespace WelmeBex.Mobile.Applications
 		internal static UIViewController CurrentController
 		{
 			get { return AIUtilities.VisibleViewController; }
+		}
+
+		/// <summary>
+		/// The app's Dropbox account.
+		/// </summary>
+		internal static DropboxHelper DropboxManager
+		{
+			get { return DropboxHelper.Instance; }
 		}
 
 		#endregion

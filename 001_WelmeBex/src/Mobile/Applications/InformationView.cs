@@ -3,6 +3,7 @@ using CoreGraphics;
 using Foundation;
 using MonoTouch.Dialog;
 using WelmeBex.OBD2;
+using WelmeBex.Resources;
 using WelmeBex.Utilities;
 using UIKit;
 
@@ -96,6 +97,26 @@ namespace WelmeBex.Mobile.Applications
                 this.deviceItems = deviceItems;
                 this.refreshRateRowIndex = refreshRateRowIndex;
                 this.adapterErrorCountRowIndex = adapterErrorCountRowIndex;
+                AddSection(Localizer.S("General"));
+                AddSection(Localizer.S("ECU"));
+            }
+
+            public override nint RowsInSection(UITableView tableview, nint section)
+            {
+                return section == 0 ? generalItems.Count : deviceItems.Count;
+            }
+
+            /// <summary>
+            /// A row shows its name with its value beside it, or under it.
+            /// </summary>
+            public override UITableViewCell GetCell(UITableView tableView, NSIndexPath indexPath)
+            {
+                NameValueRow row = (indexPath.Section == 0 ? generalItems : deviceItems)[(int)indexPath.Row];
+                UITableViewCell cell = new UITableViewCell(row.NameAndValueOnSameLine ? UITableViewCellStyle.Value1 : UITableViewCellStyle.Subtitle, "NameValueRow");
+                cell.TextLabel.Text = row.Name;
+                cell.DetailTextLabel.Text = row.Value;
+                cell.SelectionStyle = UITableViewCellSelectionStyle.None;
+                return cell;
             }
 
             public void UpdateDeviceInformation(UITableView tableView, string refreshRate, string adapterErrorCount)
@@ -103,9 +124,9 @@ namespace WelmeBex.Mobile.Applications
                 deviceItems[refreshRateRowIndex].Value = refreshRate;
                 deviceItems[adapterErrorCountRowIndex].Value = adapterErrorCount;
 
-                // Section 2 is taken to be the device section; only the two changed rows are
-                // reloaded to avoid redrawing the whole table on each timing event.
-                tableView.ReloadRows(new[] { NSIndexPath.FromRowSection(refreshRateRowIndex, 2), NSIndexPath.FromRowSection(adapterErrorCountRowIndex, 2) }, UITableViewRowAnimation.None);
+                // Section 1 is the device section; only the two changed rows are reloaded to
+                // avoid redrawing the whole table on each timing event.
+                tableView.ReloadRows(new[] { NSIndexPath.FromRowSection(refreshRateRowIndex, 1), NSIndexPath.FromRowSection(adapterErrorCountRowIndex, 1) }, UITableViewRowAnimation.None);
             }
         }
 
@@ -133,6 +154,7 @@ namespace WelmeBex.Mobile.Applications
 
             public string Value
             {
+                get { return this.value; }
                 set { this.value = value;}
             }
 

@@ -61,6 +61,7 @@ namespace WelmeBex.Mobile.Applications
                 new Section()
                 {
                     new StyledStringElement("Email Support", () => SupportHelper.EmailSupport()),
+                    new StyledStringElement("Information", () => NavigationController.PushViewController(new InformationView(), true)),
                 },
             };
         }

@@ -43,6 +43,26 @@ namespace WelmeBex.Shared.Localization
 		/// </summary>
 		public const string OBD_Fusion_Anonymous_Statistics = "OBD Fusion Anonymous Statistics";
 
+		/// <summary>
+		/// Message that a shared file was uploaded to Dropbox.
+		/// </summary>
+		public const string Data_Has_Been_Uploaded_To_Dropbox = "Data has been uploaded to Dropbox";
+
+		/// <summary>
+		/// Message that the upload of a shared file to Dropbox failed.
+		/// </summary>
+		public const string There_Was_An_Error_Uploading_Data_To_Dropbox = "There was an error uploading data to Dropbox";
+
+		/// <summary>
+		/// Note shown over the share sheet when data is exported.
+		/// </summary>
+		public const string If_You_Are_Using_This_Data = "If you are using this data";
+
+		/// <summary>
+		/// Title of a button that turns a note off.
+		/// </summary>
+		public const string Do_Not_Show_Again = "Do not show again";
+
 		#endregion
 	}
 }

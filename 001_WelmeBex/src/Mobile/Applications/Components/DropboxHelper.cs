@@ -3,10 +3,13 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Enumeration;
 using System.Linq;
+using System.Threading.Tasks;
 using Dropbox.Api;
 using Dropbox.Api.Files;
 using WelmeBex.Utilities;
 using WelmeBex.Utilities.Logging;
+using WelmeBex.WebServices.Dtos.Common;
+using WelmeBex.WebServices.Dtos.FileStorage;
 
 namespace WelmeBex.Mobile.Applications.Components
 {
@@ -55,6 +58,26 @@ namespace WelmeBex.Mobile.Applications.Components
             EventHandler handler = UnlinkAccountStatusChanged;
             if (handler != null)
                 handler(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Uploads the file to the /Share folder of the linked account, in the background, without asking the user
+        /// to link one: with no account linked the result is empty. A refused upload fails the task.
+        /// </summary>
+        internal Task<GenericResult<UploadFileToDropboxResponse>> UploadFileToDropboxWithoutAuthorization(UploadFile uploadFile)
+        {
+            return Task.Run(() =>
+            {
+                if (!IsAvailable)
+                    return new GenericResult<UploadFileToDropboxResponse>(null);
+
+                using (DropboxClient client = new DropboxClient(Preferences.Current.Dropbox.UserToken))
+                using (MemoryStream body = new MemoryStream(uploadFile.Data))
+                {
+                    string path = remoteFolder(RemoteDirectory.Share, null) + "/" + uploadFile.FileName;
+                    return new GenericResult<UploadFileToDropboxResponse>(new UploadFileToDropboxResponse { Path = client.Files.UploadAsync(path, WriteMode.Overwrite, body).Result.PathDisplay });
+                }
+            });
         }
 
         #region CloudSyncHelper Members

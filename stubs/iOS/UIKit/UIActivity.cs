@@ -1,0 +1,32 @@
+// Stand-in of iOS's UIKit.UIActivity (host): an app's own action of the share sheet.
+namespace UIKit
+{
+	/// <summary>
+	/// An action that the app adds to the share sheet (<see cref="UIActivityViewController"/>).
+	/// </summary>
+	public class UIActivity : Foundation.NSObject
+	{
+		/// <summary>
+		/// The action's name in the sheet.
+		/// </summary>
+		public virtual string Title
+		{
+			get { return null; }
+		}
+
+		/// <summary>
+		/// The action's icon in the sheet.
+		/// </summary>
+		public virtual UIImage Image
+		{
+			get { return null; }
+		}
+
+		/// <summary>
+		/// Does the action (the sheet has closed).
+		/// </summary>
+		public virtual void Perform()
+		{
+		}
+	}
+}
