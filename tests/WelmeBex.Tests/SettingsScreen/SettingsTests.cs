@@ -41,7 +41,7 @@ namespace WelmeBex.Tests.SettingsScreen
 		public void SettingsScreenShowsItsRowsAndTheMenuOffersTheExportAndImport()
 		{
 			open();
-			Assert.Equal(new[] { "1. [title] Settings", "2. [bar] <image Menu>", "3. [row] Preferences", "4. [row] Vehicles", "5. [row] Purchase Extras", "6. [row] User Defined PIDs", "7. [row] Supported PIDs", "8. [row] Logging Setup", "9. [row] Backup & Restore", "10. [row] Export Settings", "11. [row] Import Settings", "12. [row] Email Support" }, Host.Screen());
+			Assert.Equal(new[] { "1. [title] Settings", "2. [bar] <image Menu>", "3. [row] Preferences", "4. [row] Vehicles", "5. [row] Purchase Extras", "6. [row] User Defined PIDs", "7. [row] Supported PIDs", "8. [row] Logging Setup", "9. [row] Backup & Restore", "10. [row] Export Settings", "11. [row] Import Settings", "12. [row] Email Support", "13. [row] Information" }, Host.Screen());
 
 			Host.Execute("tap Preferences");
 			Assert.Equal("1. [title] Preferences", Host.Screen()[0]);
