@@ -36,12 +36,18 @@ namespace MonoTouch.Dialog
 		public event EventHandler ViewClosing;
 
 		/// <summary>
+		/// Raised as the dialog goes off screen, after ViewClosing.
+		/// </summary>
+		public event EventHandler ViewDisappearing;
+
+		/// <summary>
 		/// Tells that the dialog is closing.
 		/// </summary>
 		public override void ViewWillDisappear(bool animated)
 		{
 			base.ViewWillDisappear(animated);
 			ViewClosing?.Invoke(this, EventArgs.Empty);
+			ViewDisappearing?.Invoke(this, EventArgs.Empty);
 		}
 
 		/// <summary>

@@ -31,6 +31,18 @@ namespace MonoTouch.Dialog
 		/// <summary>
 		/// The keyboard the field brings up.
 		/// </summary>
+		/// <summary>
+		/// A row with a text field, its text hidden when it is a password.
+		/// </summary>
+		public EntryElement(string caption, string placeholder, string value, bool isPassword) : this(caption, placeholder, value)
+		{
+			IsPassword = isPassword;
+		}
+
+		public bool IsPassword { get; set; }
+
+		public UITextAlignment TextAlignment { get; set; }
+
 		public UIKeyboardType KeyboardType { get; set; }
 
 		/// <summary>

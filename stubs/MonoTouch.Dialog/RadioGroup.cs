@@ -15,6 +15,16 @@ namespace MonoTouch.Dialog
 		}
 
 		/// <summary>
+		/// The group of the key, with the choice of the index.
+		/// </summary>
+		public RadioGroup(string key, int selected) : this(selected)
+		{
+			Key = key;
+		}
+
+		public string Key { get; set; }
+
+		/// <summary>
 		/// The index of the chosen radio row (counted over the root's sections), or -1.
 		/// </summary>
 		public int Selected { get; set; }

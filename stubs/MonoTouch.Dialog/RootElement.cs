@@ -94,6 +94,18 @@ namespace MonoTouch.Dialog
 		/// <summary>
 		/// Adds sections in order.
 		/// </summary>
+		/// <summary>
+		/// Puts the sections at the index.
+		/// </summary>
+		public void Insert(int idx, params Section[] newSections)
+		{
+			foreach (Section section in newSections)
+			{
+				section.Parent = this;
+				sections.Insert(idx++, section);
+			}
+		}
+
 		public void Add(IEnumerable<Section> newSections)
 		{
 			foreach (Section section in newSections)

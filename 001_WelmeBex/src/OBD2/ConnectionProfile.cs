@@ -5,6 +5,12 @@ namespace WelmeBex.OBD2
 	/// </summary>
 	public sealed class ConnectionProfile
 	{
+		#region Private fields
+
+		private static int profileCount;
+
+		#endregion
+
 		#region Initialization
 
 		internal ConnectionProfile()
@@ -14,6 +20,11 @@ namespace WelmeBex.OBD2
 		#endregion
 
 		#region Public properties
+
+		/// <summary>
+		/// The profile's number: each profile made gets the next one, from 1.
+		/// </summary>
+		public int ProfileId { get; } = System.Threading.Interlocked.Increment(ref profileCount);
 
 		/// <summary>
 		/// CONNECTING from the start of an attempt until the connection sequence is complete, then CONNECTED.

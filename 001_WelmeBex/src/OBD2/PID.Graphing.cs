@@ -24,6 +24,12 @@ namespace WelmeBex.OBD2
 		public static readonly PID GET_CONTINUOUS_DTC = new PID(-1, "Pending trouble codes", 0, d => (d.Length / 2).ToString(CultureInfo.CurrentCulture));
 
 		/// <summary>
+		/// The status of the connection, which the live polling reports first in each frame (under its name):
+		/// no parameter of the vehicle.
+		/// </summary>
+		public static readonly PID ConnectionStatus = new PID(-2, "Connection", string.Empty, 0, 0, null);
+
+		/// <summary>
 		/// The request that reads the parameter: "01" and its number in hex (e.g. "010C"); "07" for the pending
 		/// trouble codes; a user-defined parameter's own request.
 		/// </summary>

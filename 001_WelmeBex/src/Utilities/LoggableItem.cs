@@ -7,7 +7,7 @@ namespace WelmeBex.Utilities
 	/// A value of the vehicle that the app can show, log and plot: its name, (optionally) a category, units
 	/// and range. Items sort by name.
 	/// </summary>
-	public class LoggableItem : System.IComparable<LoggableItem>
+	public partial class LoggableItem : System.IComparable<LoggableItem>
 	{
 		/// <summary>
 		/// Creates the item with its name and category (null: none).

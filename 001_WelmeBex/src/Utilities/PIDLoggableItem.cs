@@ -20,7 +20,7 @@ namespace WelmeBex.Utilities
 		/// <summary>
 		/// The parameter.
 		/// </summary>
-		public PID PID { get; }
+		public override PID PID { get; }
 
 		/// <summary>
 		/// The service the parameter is requested with (the first byte of its request, e.g. 1).

@@ -15,6 +15,14 @@ namespace BigTed
 		}
 
 		/// <summary>
+		/// Shows the status with how far the work is (0 to 1) as a percentage.
+		/// </summary>
+		public static void Show(string status, float progress, ProgressHUD.MaskType maskType = ProgressHUD.MaskType.None)
+		{
+			ProgressHUD.Shared.Show(status + " (" + ((int)System.Math.Round(progress * 100)).ToString(System.Globalization.CultureInfo.InvariantCulture) + "%)", maskType);
+		}
+
+		/// <summary>
 		/// Shows the status with a spinner that turns until it is dismissed.
 		/// </summary>
 		public static void ShowContinuousProgress(string status, ProgressHUD.MaskType maskType = ProgressHUD.MaskType.None)

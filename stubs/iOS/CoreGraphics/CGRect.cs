@@ -117,6 +117,14 @@ namespace CoreGraphics
 		}
 
 		/// <summary>
+		/// The smallest rectangle holding both.
+		/// </summary>
+		public static CGRect Union(CGRect a, CGRect b)
+		{
+			return FromLTRB((nfloat)Math.Min(a.X, b.X), (nfloat)Math.Min(a.Y, b.Y), (nfloat)Math.Max(a.Right, b.Right), (nfloat)Math.Max(a.Y + a.Height, b.Y + b.Height));
+		}
+
+		/// <summary>
 		/// The rectangle grown by x on the left and right and by y on the top and bottom (shrunk when negative).
 		/// </summary>
 		public static CGRect Inflate(CGRect rect, nfloat x, nfloat y)

@@ -36,6 +36,7 @@ namespace UIKit
 	public enum UIBarButtonSystemItem
 	{
 		Done = 0,
+		Cancel = 1,
 		FlexibleSpace = 5,
 		Action = 9,
 		Refresh = 13
@@ -67,7 +68,8 @@ namespace UIKit
 	{
 		Automatic = -2,
 		FullScreen = 0,
-		FormSheet = 2
+		FormSheet = 2,
+		CurrentContext = 3
 	}
 
 	/// <summary>
@@ -196,7 +198,8 @@ namespace UIKit
 	/// </summary>
 	public enum UIPopoverArrowDirection : ulong
 	{
-		Up = 1
+		Up = 1,
+		Down = 2
 	}
 
 	/// <summary>

@@ -190,7 +190,8 @@ namespace UIKit
 		/// Runs one command, then the queued work; returns false for "quit". A command that
 		/// cannot be carried out (no such line, nothing to tap) throws.
 		/// tap N|TEXT: does what a touch on the line would (button, bar button, row, switch,
-		/// alert action); TEXT picks the first line with that text, else the first containing it.
+		/// alert action, page dots: the next page, or the one before on the last); TEXT picks the
+		/// first line with that text, else the first containing it.
 		/// delete N|TEXT: deletes a table row as a swipe-to-delete does (the table source's
 		/// CommitEditingStyle with Delete for that row).
 		/// type N TEXT: sets the text field of line N and raises its editing events (a slider: moves it to the number TEXT).
@@ -835,6 +836,15 @@ namespace UIKit
 			{
 				addTable(lines, table);
 				addView(lines, table.TableFooterView);
+				return;
+			}
+			UIPageControl pageDots = view as UIPageControl;
+			if (pageDots != null)
+			{
+				if (pageDots.NumberOfPages > 1 || (pageDots.NumberOfPages == 1 && !pageDots.HidesForSinglePage))
+				{
+					lines.Add(new Line("pages", "page " + (pageDots.CurrentPage + 1).ToString(CultureInfo.InvariantCulture) + " of " + pageDots.NumberOfPages.ToString(CultureInfo.InvariantCulture)) { Tap = pageDots.Tap, Disabled = !pageDots.Enabled });
+				}
 				return;
 			}
 			if (view.HostText != null)

@@ -1,6 +1,7 @@
 // Stand-in of iOS's UIKit.UIActionSheet (host): an old-style list of choices shown over a view.
 using System;
 using System.Collections.Generic;
+using CoreGraphics;
 using Foundation;
 
 namespace UIKit
@@ -57,7 +58,7 @@ namespace UIKit
 		/// <summary>
 		/// The index of the cancel button, or -1.
 		/// </summary>
-		internal nint CancelButtonIndex { get; private set; }
+		public nint CancelButtonIndex { get; set; }
 
 		/// <summary>
 		/// The number of buttons.
@@ -106,6 +107,14 @@ namespace UIKit
 		/// Puts the sheet over the screen.
 		/// </summary>
 		public void ShowInView(UIView view)
+		{
+			Host.ShowModal(this);
+		}
+
+		/// <summary>
+		/// Shows the sheet from a rectangle of a view (over the screen, as ShowInView).
+		/// </summary>
+		public void ShowFrom(CGRect rect, UIView inView, bool animated)
 		{
 			Host.ShowModal(this);
 		}

@@ -54,7 +54,7 @@ namespace UIKit
 		/// <summary>
 		/// The app's delegate.
 		/// </summary>
-		internal UIApplicationDelegate Delegate { get; set; }
+		public UIApplicationDelegate Delegate { get; internal set; }
 
 		#region Windows
 

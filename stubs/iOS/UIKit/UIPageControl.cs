@@ -1,4 +1,4 @@
-// Stand-in of iOS's UIKit.UIPageControl (host): page dots holding the page count and current page.
+// Stand-in of iOS's UIKit.UIPageControl (host): page dots holding the page count and current page; the host prints them as one line, and a tap moves a page.
 using CoreGraphics;
 
 namespace UIKit
@@ -34,5 +34,18 @@ namespace UIKit
 		/// The colour of the current page's dot.
 		/// </summary>
 		public UIColor CurrentPageIndicatorTintColor { get; set; }
+
+		/// <summary>
+		/// A touch on the dots: it goes to the next page (to the one before from the last page) and raises ValueChanged.
+		/// </summary>
+		internal void Tap()
+		{
+			if (NumberOfPages < 2)
+			{
+				return;
+			}
+			CurrentPage = CurrentPage < NumberOfPages - 1 ? CurrentPage + 1 : CurrentPage - 1;
+			SendValueChanged();
+		}
 	}
 }

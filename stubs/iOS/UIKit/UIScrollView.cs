@@ -96,5 +96,18 @@ namespace UIKit
 		public void FlashScrollIndicators()
 		{
 		}
+
+		/// <summary>
+		/// Scrolls so the rectangle of the content shows: the offset becomes the rectangle's origin.
+		/// </summary>
+		public void ScrollRectToVisible(CGRect rect, bool animated)
+		{
+			ContentOffset = rect.Location;
+		}
+
+		/// <summary>
+		/// Gives the view that zooming scales (null: none).
+		/// </summary>
+		public Func<UIScrollView, UIView> ViewForZoomingInScrollView { get; set; }
 	}
 }

@@ -11,7 +11,7 @@ namespace UIKit
 		/// <summary>
 		/// Creates the toolbar with its frame.
 		/// </summary>
-		internal UIToolbar(CGRect frame) : base(frame)
+		public UIToolbar(CGRect frame) : base(frame)
 		{
 		}
 

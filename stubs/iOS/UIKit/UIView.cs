@@ -66,6 +66,27 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// A rectangle of another view (of the window, when null) in this view's coordinates.
+		/// </summary>
+		public CGRect ConvertRectFromView(CGRect rect, UIView fromView)
+		{
+			CGPoint from = fromView == null ? new CGPoint(0, 0) : fromView.originInWindow();
+			CGPoint to = originInWindow();
+			return new CGRect(rect.X + from.X - to.X, rect.Y + from.Y - to.Y, rect.Width, rect.Height);
+		}
+
+		CGPoint originInWindow()
+		{
+			nfloat x = 0, y = 0;
+			for (UIView view = this; view != null; view = view.Superview)
+			{
+				x += view.frame.X;
+				y += view.frame.Y;
+			}
+			return new CGPoint(x, y);
+		}
+
+		/// <summary>
 		/// The view's own coordinates: its size at the origin. Setting it keeps the centre.
 		/// </summary>
 		public CGRect Bounds

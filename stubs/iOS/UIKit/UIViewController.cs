@@ -287,7 +287,7 @@ namespace UIKit
 		/// <summary>
 		/// The container this controller is a child of.
 		/// </summary>
-		internal UIViewController ParentViewController { get; set; }
+		public UIViewController ParentViewController { get; internal set; }
 
 		/// <summary>
 		/// The nearest tab bar controller this controller is in.
@@ -423,6 +423,16 @@ namespace UIKit
 				presenter.dismissPresented(animated);
 			}
 			BeginInvokeOnMainThread(completionHandler);
+		}
+
+		/// <summary>
+		/// Dismisses as DismissViewController does; the task ends once the dismissal is done.
+		/// </summary>
+		public System.Threading.Tasks.Task DismissViewControllerAsync(bool animated)
+		{
+			System.Threading.Tasks.TaskCompletionSource<bool> done = new System.Threading.Tasks.TaskCompletionSource<bool>();
+			DismissViewController(animated, () => done.SetResult(true));
+			return done.Task;
 		}
 
 		/// <summary>

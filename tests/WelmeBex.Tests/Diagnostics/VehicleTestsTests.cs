@@ -147,17 +147,7 @@ namespace WelmeBex.Tests.Diagnostics
 		/// </summary>
 		private void LaunchPadConnected()
 		{
-			this.adapter = AdapterServer.Start(0);
-			StartTests.PointAt(this.adapter.Port);
-			Environment.SetEnvironmentVariable("IOS_IDIOM", "pad");
-			Host.Launch("AppDelegate");
-			if (Host.Screen()[0].EndsWith("[alert] No Internet Connection"))
-				Host.Execute("tap OK");
-			Host.Execute("tap images/connection.png");
-			Assert.True(StartTests.WaitForUpAndRunning());
-			Host.Execute("wait 0.5");
-			while (Lines()[0].StartsWith("[alert]") || Lines()[0].StartsWith("[sheet]"))
-				Host.Execute(Lines().Contains("[action] Not Now") ? "tap Not Now" : "tap OK");
+			this.adapter = StartTests.LaunchPadConnected();
 		}
 	}
 }

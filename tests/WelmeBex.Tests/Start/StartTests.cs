@@ -65,6 +65,32 @@ namespace WelmeBex.Tests.Start
 		}
 
 		/// <summary>
+		/// Launches the app as on an iPad with an adapter stand-in (returned), connects with the menu's button and
+		/// closes what the connection brings in the next 2 seconds (the registration prompt of the menu's first
+		/// appearance, declined, and the vehicle's messages).
+		/// </summary>
+		internal static AdapterServer LaunchPadConnected()
+		{
+			AdapterServer adapter = AdapterServer.Start(0);
+			PointAt(adapter.Port);
+			Environment.SetEnvironmentVariable("IOS_IDIOM", "pad");
+			Host.Launch("AppDelegate");
+			if (Host.Screen()[0].EndsWith("[alert] No Internet Connection"))
+				Host.Execute("tap OK");
+			Host.Execute("tap images/connection.png");
+			Assert.True(WaitForUpAndRunning());
+			Stopwatch watch = Stopwatch.StartNew();
+			while (watch.Elapsed < TimeSpan.FromSeconds(2))
+			{
+				if (Host.Screen()[0].Contains("[alert]") || Host.Screen()[0].Contains("[sheet]"))
+					Host.Execute(Host.Screen().Any(l => l.EndsWith("[action] Not Now")) ? "tap Not Now" : "tap OK");
+				else
+					Host.Execute("wait 0.1");
+			}
+			return adapter;
+		}
+
+		/// <summary>
 		/// Runs the host's queued work, closing the vehicle sheets a connection brings, until the alert is on top.
 		/// </summary>
 		internal static void WaitForAlert(string title)
@@ -140,11 +166,12 @@ namespace WelmeBex.Tests.Start
 
 		/// <summary>
 		/// Closes the vehicle sheets that a connection brings (home screens of earlier launches in this test
-		/// process are still subscribed to the vehicle events and show them too).
+		/// process are still subscribed to the vehicle events and show them too), and the iPad's message of a vehicle
+		/// connected before.
 		/// </summary>
 		internal static void CloseVehicleSheets()
 		{
-			while (Host.Screen()[0].Contains("[sheet]"))
+			while (Host.Screen()[0].Contains("[sheet]") || Host.Screen()[0].EndsWith("[alert] Scan Tool Connection"))
 				Host.Execute("tap OK");
 		}
 

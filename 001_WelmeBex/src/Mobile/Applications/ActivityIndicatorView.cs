@@ -58,6 +58,32 @@ namespace WelmeBex.Mobile.Applications
 
 		private readonly string message;
 
+		private string status;
+
+		/// <summary>
+		/// A progress display shown by <see cref="ShowStatus"/>.
+		/// </summary>
+		public ProgressHandle()
+		{
+		}
+
+		/// <summary>
+		/// Shows the status in the progress display.
+		/// </summary>
+		public void ShowStatus(string status)
+		{
+			this.status = status;
+			BigTed.BTProgressHUD.Show(status);
+		}
+
+		/// <summary>
+		/// Shows how far the work is (0 to 1) beside the status.
+		/// </summary>
+		public void SetHudPercentage(float progress)
+		{
+			BigTed.BTProgressHUD.Show(this.status, progress);
+		}
+
 		/// <summary>
 		/// A progress display of title and message over view, shown by StartOnMainUIThread.
 		/// </summary>

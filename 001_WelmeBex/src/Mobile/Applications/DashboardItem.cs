@@ -12,7 +12,7 @@ namespace WelmeBex.Mobile.Applications
     /// One gauge on a dashboard. View and ViewSettings are null until Inflate, and the file stores
     /// loggable item, location, type and view data as sibling elements.
     /// </summary>
-    internal abstract class DashboardItem
+    internal abstract partial class DashboardItem
     {
         protected DashboardPageBase parent;
         private LoggableItem loggableItem;
@@ -114,8 +114,8 @@ namespace WelmeBex.Mobile.Applications
             criticalValues[0] = loggableItem.CriticalValueLow;
             criticalValues[1] = loggableItem.CriticalValueHigh;
 
-            ViewSettings.DisplayName = loggableItem.Name;
-            ViewSettings.DataUnits = loggableItem.Units;
+            ViewSettings.Title1 = loggableItem.Name;
+            ViewSettings.Title2 = loggableItem.Units;
             ViewSettings.MinimumValue = minValue;
             ViewSettings.MaximumValue = maxValue;
             // The needle color is the inverse of the page background so it stays visible.

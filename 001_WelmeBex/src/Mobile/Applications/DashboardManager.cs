@@ -55,7 +55,7 @@ namespace WelmeBex.Mobile.Applications
 
 			this.dashboardHelper = new DashboardHelper (databaseDirectory, vehicleManagement);
 
-			vehicleManagement.NewEnhancedDiagnosticLoaded += VehicleManagement_NewEnhancedDiagnosticLoaded;
+			VehicleManagement.NewEnhancedDiagnosticLoaded += VehicleManagement_NewEnhancedDiagnosticLoaded;
 
 			vehicleManagement.ActiveVehicleChanged += this.VehicleManagement_ActiveVehicleChanged;
 
@@ -151,6 +151,7 @@ namespace WelmeBex.Mobile.Applications
 				// AddNewDashboardPage reads ActiveVehicle.VIN, so this throws if no vehicle is
 				// active.
 				AddNewDashboardPage (VehicleManagement.Instance.ActiveVehicle, out dashboardInformation);
+				this.OnDashboardsChanged(new DashboardsChangedEventArgs(0, null) { Dashboards = this.Pages });
 			}
 		}
 
@@ -193,7 +194,7 @@ namespace WelmeBex.Mobile.Applications
 
 			// Raised after both the union and the filter, so handlers only ever see the pruned
 			// list.
-			this.OnDashboardsChanged(new DashboardsChangedEventArgs(lastVisibleIndex, afterDashboardsChangedEventAction));
+			this.OnDashboardsChanged(new DashboardsChangedEventArgs(lastVisibleIndex, afterDashboardsChangedEventAction) { Dashboards = this.Pages });
 		}
 		#endregion
 
@@ -493,6 +494,7 @@ namespace WelmeBex.Mobile.Applications
 				questionPage.DashboardId = int.Parse(addedDashboard.UniqueIdentifier);
 
 				this.ActivePages.Add(questionPage);
+				questionPage.Save();
 				if (VehicleManagement.Instance.ActiveVehicle != null) {
 					var le3 = new LoadEventArgs ();
 
@@ -616,6 +618,11 @@ namespace WelmeBex.Mobile.Applications
 		internal Action CompletionAction {
 			set{ completionAction = value; }
 		}
+
+		/// <summary>
+		/// The dashboards (pages) as they are after the change.
+		/// </summary>
+		internal IList<DashboardPage> Dashboards { get; set; }
 
 		internal DashboardsChangedEventArgs (int activeDashboardPageIndex, Action completionAction)
 		{

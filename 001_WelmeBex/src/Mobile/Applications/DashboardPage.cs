@@ -11,7 +11,7 @@ using WelmeBex.Resources.View;
 
 namespace WelmeBex.Mobile.Applications
 {
-    internal class DashboardPage : DashboardPageBase
+    internal partial class DashboardPage : DashboardPageBase
     {
         private IOnLongClickListener longClickListener;
         private IEditModeListener editModeListener;
@@ -37,7 +37,7 @@ namespace WelmeBex.Mobile.Applications
         {
             AddDashboardItem(context, newItem);
             mainView.AddView(newItem.View);
-            Items.Add(newItem);
+            DashboardItems.Add(newItem);
         }
 
         internal void AddDashboardItem(Components.PlatformContext context, DashboardItem item)
@@ -87,7 +87,7 @@ namespace WelmeBex.Mobile.Applications
                     this.AddSubview(mainView);
 
                     // Now add the items to the view.
-                    foreach (DashboardItem i in Items)
+                    foreach (DashboardItem i in DashboardItems)
                     {
                         layoutDashboardItem(context, i);
 
@@ -160,8 +160,8 @@ namespace WelmeBex.Mobile.Applications
             // Moving the item to the end of Items makes the saved order match its new top Z
             // position.
             mainView.BringChildToFront(item.View);
-            Items.Remove(item);
-            Items.Add(item);
+            DashboardItems.Remove(item);
+            DashboardItems.Add(item);
         }
 
         internal void SentToBack(DashboardItem item)
@@ -169,8 +169,8 @@ namespace WelmeBex.Mobile.Applications
             // Goes through BringChildToFront as well, so the view's ZOrder still rises to the top
             // while Items puts it first.
             mainView.BringChildToFront(item.View);
-            Items.Remove(item);
-            Items.Insert(0, item);
+            DashboardItems.Remove(item);
+            DashboardItems.Insert(0, item);
         }
 
         internal void InvalidateLayout()
@@ -183,7 +183,7 @@ namespace WelmeBex.Mobile.Applications
         private void View_EditModeChanged(object sender, EventArgs e)
         {
             // All items follow the listener's current edit state instead of flipping one by one.
-            foreach (DashboardItem i in Items)
+            foreach (DashboardItem i in DashboardItems)
             {
                 i.SetEnabledInEditMode(editModeListener.EnabledInEditMode);
             }

@@ -76,12 +76,12 @@ namespace WelmeBex.Mobile.Applications
                 IEnumerable<SensorLoggableItem> items = DashboardItems.Select(item => item.LoggableItem as SensorLoggableItem);
                 Predicate<SensorLoggableItem> condition = (SensorLoggableItem sensor) => 
                 { 
-                    return sensor != null && sensor.Sensor != null && sensor.Sensor.IsValid; 
+                    return sensor != null && sensor.MeasuringDevice.IsValid; 
                 };
                 SensorMeasuringDevice[] requiredSensors =
                     items
                     .Where(item => condition(item))
-                    .Select(loggableItem => loggableItem.Sensor)
+                    .Select(loggableItem => loggableItem.MeasuringDevice)
                     .ToArray();
                 return requiredSensors;
             }
@@ -198,6 +198,7 @@ namespace WelmeBex.Mobile.Applications
         private void toXml(XmlWriter writer, CultureInfo cultureInfo)
         {
             writer.WriteStartDocument();
+            writer.WriteStartElement(XmlExtensions.DashboardTag);
             writer.WriteStartElement(XmlExtensions.FileInformationTag);
 
             // Snapshot of the list for the loop below.
@@ -224,13 +225,15 @@ namespace WelmeBex.Mobile.Applications
             writer.WriteValue(AssemblyInformation.Assemblies[0].GetCodename());
             writer.WriteEndElement();
 
-            // Closes only the header; items are written after it as siblings under the document
+            // Closes only the header; each item is written after it as an element of the document
             // root.
             writer.WriteEndElement();
 
             foreach (DashboardItem item in dashboardItems)
             {
+                writer.WriteStartElement(XmlExtensions.DashboardItemTag);
                 item.ToXml(writer, cultureInfo);
+                writer.WriteEndElement();
             }
             writer.WriteEndDocument();
         }
@@ -247,7 +250,7 @@ namespace WelmeBex.Mobile.Applications
                 XmlNode dashboardItemTypeNode = dashboardItemNode.SelectSingleNode(XmlExtensions.XPath_DashboardItemTypeNode);
                 XmlNode dataViewNode = dashboardItemNode.SelectSingleNode(XmlExtensions.XPath_DataViewNode);
 
-                PanelLayoutLocation? location = null;
+                PanelLayoutLocation location = null;
                 DashboardItemType? itemType = null;
                 LoggableItem loggableItem = null;
                 if (loggableItemNode != null) { loggableItem = LoggableItem.FromXml(loggableItemNode, cultureInfo); }
@@ -261,13 +264,13 @@ namespace WelmeBex.Mobile.Applications
                     switch (itemType)
                     {
                         case DashboardItemType.ArcGauge:
-                            item = new ArcGaugeDashboardItem(loggableItem, location.Value, this);
+                            item = new ArcGaugeDashboardItem(loggableItem, location, this);
                             break;
                         case DashboardItemType.DigitalGauge:
-                            item = new DigitalGaugeDashboardItem(loggableItem, location.Value, this);
+                            item = new DigitalGaugeDashboardItem(loggableItem, location, this);
                             break;
                         case DashboardItemType.RadialGauge:
-                            item = new RadialGaugeDashboardItem(loggableItem, location.Value, this);
+                            item = new RadialGaugeDashboardItem(loggableItem, location, this);
                             break;
                         default:
                             // Raising this event throws when nobody subscribes.
@@ -278,7 +281,8 @@ namespace WelmeBex.Mobile.Applications
                     {
                         // View data is applied before defaults, and SetDefaultsFromLoggableItem
                         // then overwrites range and labels. This needs ViewSettings to exist, so
-                        // the item must already be inflated.
+                        // the item is inflated first.
+                        item.Inflate(Components.PlatformContext.SharedContext);
                         item.ViewSettings.FromXml(dataViewNode, cultureInfo);
                         DashboardItems.Add(item);
                         item.SetDefaultsFromLoggableItem();

@@ -7,6 +7,7 @@ using MonoTouch.Dialog;
 using Foundation;
 using UIKit;
 
+using WelmeBex.Mobile.Applications.Components;
 using WelmeBex.Mobile.Applications.Gauges;
 using WelmeBex.OBD2;
 using WelmeBex.Utilities;
@@ -66,7 +67,7 @@ namespace WelmeBex.Mobile.Applications
 		public override void ViewDidLoad()
 		{
 			base.ViewDidLoad();
-						
+			createScrollViewAndPageControl();
 
 			scrollView.ViewForZoomingInScrollView = delegate { return null; };
 			
@@ -77,7 +78,7 @@ namespace WelmeBex.Mobile.Applications
 			NavigationItem.RightBarButtonItem = menuButton;
 						
 						
-			SettingsManager.SettingsScreenClosed += ((object ss, ViewClosingEventArgs ee) => layoutPages (DashboardManager.Instance.Dashboards));
+			SettingsManager.SettingsScreenClosed += ((object ss, EventArgs ee) => layoutPages (DashboardManager.Instance.Dashboards));
 			
 			DashboardManager.Instance.DashboardsChanged += HandleDashboardsChanged;
 			
@@ -99,6 +100,7 @@ namespace WelmeBex.Mobile.Applications
 		public override void ViewWillAppear (bool animated)
 		{
 			base.ViewWillAppear (animated);
+			layoutPages (DashboardManager.Instance.Dashboards);
 		}
 		
 		public override void ViewDidAppear (bool animated)
@@ -106,6 +108,7 @@ namespace WelmeBex.Mobile.Applications
 			base.ViewDidAppear (animated);
 
 			isDashboardViewActive = true;
+			startPidUpdates();
 			
 			if (activeDashboard != null)
 				startDrawingThread ();
@@ -123,7 +126,7 @@ namespace WelmeBex.Mobile.Applications
 		/// </summary>
 		void warnToLoadDefaultDashboardsIfNoDashboards (IList<DashboardPage> dashboardPages)
 		{
-			if (dashboardPages.Count == 0 && Preferences.Instance.DisplayAlertMessageWarningNoDashboards)
+			if (dashboardPages.Count == 0 && Preferences.Current.DisplayAlertMessageWarningNoDashboards)
 			{
 				DefaultPromptDialog dialog = new DefaultPromptDialog ("No dashboards currently exist.\nWould you like to load a few default dashboards?", "Yes", yesAction : promptLoadDefaultDashboards, noButtonText : "No");
 				dialog.Show ();
@@ -134,6 +137,7 @@ namespace WelmeBex.Mobile.Applications
 		{
 			base.ViewWillDisappear (animated);
 			isDashboardViewActive = false;
+			stopPidUpdates();
 			killDrawingThread ();
 		}
 
@@ -194,7 +198,7 @@ namespace WelmeBex.Mobile.Applications
 
 			foreach (DashboardPage page in pages)
 			{
-				if (page.Gauges.Length == 0)
+				if (page.GetDashboardItems().Length == 0)
 				{
 					UIView blankView = new UIView(new CGRect((float)(0f + (page.PageNumber - 1) * scrollView.Bounds.Width), 0f, scrollView.Bounds.Width, PageFrameHeight));
 					blankView.BackgroundColor = UIColor.Black;
@@ -203,6 +207,7 @@ namespace WelmeBex.Mobile.Applications
 					continue;
 				}
 				
+				page.Controller = this;
 				UIView pageView = page.CreatePageUIView();
 				// This frame is overwritten on line 203; only the height it gets here from
 				// PageFrameHeight is carried forward.
@@ -213,18 +218,18 @@ namespace WelmeBex.Mobile.Applications
 
 				scrollView.AddSubview(pageView);
 
-				foreach (PageGauge gauge in page.Gauges)
+				foreach (DashboardItem gauge in page.GetDashboardItems())
 				{
 					// Every gauge that listens for edit mode is registered again on each layout
 					// pass.
 					if (gauge is IEditModeListener)
-						ApplicationState.AddEditModeListener (gauge as IEditModeListener);
+						DashboardManager.Instance.AddEditModeListener (gauge as IEditModeListener);
 
 					// Only gauges on the first page in the list add their PIDs to the monitor
 					// here; other pages get theirs through reconfigureReadersForDashboardChanges
 					// when they become active.
-					if ((gauge.LoggableItem != null) && (gauge.LoggableItem is PID) && (pages.IndexOf(page) == 0))
-					    CommManager.Instance.AddPidToMonitor(gauge.LoggableItem as PID);
+					if ((gauge.LoggableItem != null) && (gauge.LoggableItem.PID != null) && (pages.IndexOf(page) == 0))
+					    CommManager.Instance.AddPidToMonitor(gauge.LoggableItem.PID);
 				}
 			}
 			
@@ -277,7 +282,7 @@ namespace WelmeBex.Mobile.Applications
 				// frame, so gauges placed beyond the screen bounds are still included.
 				foreach (DashboardItem dashboardItem in dashboardItems)
 				{
-					fullRect = CGRect.Union(fullRect, dashboardItem.Gauge.Frame);
+					fullRect = CGRect.Union(fullRect, dashboardItem.View.Frame);
 				}
 
 				// UIKit calls must run on the main thread, so the invalidation is marshalled there
@@ -342,17 +347,17 @@ namespace WelmeBex.Mobile.Applications
 								
 				// Sensors are compared with Contains, which uses the sensors' own equality instead
 				// of matching by name as the PID loops do.
-				DashboardSensor[] sensorsForActivePage = activeDashboard.GetGaugeSensors();
+				SensorMeasuringDevice[] sensorsForActivePage = activeDashboard.GetGaugeSensors();
 
 				// ToArray takes a snapshot, because RemoveSensorToMonitor changes the collection
 				// that is being iterated.
-				foreach (DashboardSensor sensor in CommManager.Instance.SensorsToMonitor.ToArray())
+				foreach (SensorMeasuringDevice sensor in CommManager.Instance.SensorsToMonitor.ToArray())
 				{
 					if (!sensorsForActivePage.Contains(sensor))
 						CommManager.Instance.RemoveSensorToMonitor (sensor);
 				}
 
-				foreach (DashboardSensor sensor in sensorsForActivePage)
+				foreach (SensorMeasuringDevice sensor in sensorsForActivePage)
 				{
 					if (!CommManager.Instance.SensorsToMonitor.Contains(sensor))
 						CommManager.Instance.AddSensorToMonitor(sensor);
@@ -417,7 +422,7 @@ namespace WelmeBex.Mobile.Applications
 
 		void ShowGaugeEditor (DashboardItem dashboardItem, DashboardPage dashboardPage)
 		{
-			UIActionSheet optionSheet = new UIActionSheet("Edit " + dashboardItem.Gauge.GetType().Name);
+			UIActionSheet optionSheet = new UIActionSheet("Edit " + dashboardItem.View.GetType().Name);
 			
 			optionSheet.AddButton("Configuration");
 			optionSheet.AddButton("Location");
@@ -443,7 +448,7 @@ namespace WelmeBex.Mobile.Applications
 
 		void ShowGaugeConfigurationEditor (DashboardItem dashboardItem, DashboardPage dashboardPage)
 		{
-			if (dashboardItem.Gauge is RadialGauge)
+			if (dashboardItem.View is RadialGaugeView)
 			{
 				LoggableItemTableHelper loggableItemHelper;
 
@@ -455,7 +460,7 @@ namespace WelmeBex.Mobile.Applications
 				RadioGroup numDecimalsRadioGroup;
 
 
-				this.setupRadialGaugeDisplayConfigurationScreen(displayConfigurationRoot, out radialGaugeConfiguration, out minText, out maxText, out multiplierRadioGroup);
+				this.setupRadialGaugeDisplayConfigurationScreen(dashboardItem, displayConfigurationRoot, out radialGaugeConfiguration, out minText, out maxText, out multiplierRadioGroup, out numDecimalsRadioGroup);
 
 				loggableItemHelper = new LoggableItemTableHelper(CommManager.Instance.ReadOptions.ConnectionProfile.ProfileId, radialGaugeConfiguration.LoggableItem);
 
@@ -466,13 +471,11 @@ namespace WelmeBex.Mobile.Applications
 						}
 				     });
 
-				numDecimalsRadioGroup = new RadioGroup("Num decimals", radialGaugeConfiguration.NumberOfDecimals);
-
 				DialogViewController displayConfigurationScreen = new DialogViewController(displayConfigurationRoot, true);
 
 				// Runs whenever the screen goes away, Cancel included, so the gauge is always
 				// rebuilt from whatever the fields hold at that moment.
-				displayConfigurationScreen.ViewDisappearing += delegate(object sender, ViewClosingEventArgs e) 
+				displayConfigurationScreen.ViewDisappearing += delegate(object sender, EventArgs e) 
 				{					
 					if (loggableItemHelper.DataItem != null)
 					{						
@@ -481,13 +484,13 @@ namespace WelmeBex.Mobile.Applications
 
 					GaugeConfiguration gaugeConfiguration;
 
-					if (dashboardItem.Gauge is RadialGauge)
+					if (dashboardItem.View is RadialGaugeView)
 					{
 						if (radialGaugeConfiguration.LoggableItem != null)
-							radialGaugeConfiguration.PreferredName = radialGaugeConfiguration.LoggableItem.ShortName;
+							radialGaugeConfiguration.Title1 = radialGaugeConfiguration.LoggableItem.Name;
 
-						radialGaugeConfiguration.Minimum = minText.FetchValue ();
-						radialGaugeConfiguration.Maximum = maxText.FetchValue ();
+						radialGaugeConfiguration.MinimumValue = minText.FetchValue ();
+						radialGaugeConfiguration.MaximumValue = maxText.FetchValue ();
 						// The radio index becomes a power of ten: selection 2 gives a multiplier
 						// of 100, which matches the "100x" row.
 						radialGaugeConfiguration.Multiplier = Math.Pow (10, multiplierRadioGroup.Selected);
@@ -498,12 +501,12 @@ namespace WelmeBex.Mobile.Applications
 					}
 					else
 					{
-						gaugeConfiguration = new GaugeConfiguration();
+						gaugeConfiguration = dashboardItem.ViewSettings.Clone();
 
 						if (loggableItemHelper.DataItem != null)
-							gaugeConfiguration.PreferredName = (loggableItemHelper.DataItem as LoggableItem).ShortName;
+							gaugeConfiguration.Title1 = (loggableItemHelper.DataItem as LoggableItem).Name;
 						else
-							gaugeConfiguration.PreferredName = "";
+							gaugeConfiguration.Title1 = "";
 					}
 
 					DashboardManager.Instance.ChangeDashboardItemGauge(dashboardItem, gaugeConfiguration, dashboardPage);					
@@ -516,7 +519,7 @@ namespace WelmeBex.Mobile.Applications
 				
 				NavigationController.PushViewController (displayConfigurationScreen, true);
 			}
-			else if (dashboardItem.Gauge is DigitalGauge)
+			else if (dashboardItem.View is DigitalGaugeView)
 			{
 				LoggableItemTableHelper loggableItemHelper;
 
@@ -545,18 +548,18 @@ namespace WelmeBex.Mobile.Applications
 					// The selection index covers built-in templates first and then user templates.
 					// Example: with 4 built-ins, selection 5 picks userTemplates[1].
 					if (loadTemplateGroup.Selected < builtInTemplates.Count)
-						dashboardItem.Gauge.Template = builtInTemplates[loadTemplateGroup.Selected];
+						dashboardItem.View.Template = builtInTemplates[loadTemplateGroup.Selected];
 					else
-						dashboardItem.Gauge.Template = userTemplates[loadTemplateGroup.Selected - builtInTemplates.Count];
+						dashboardItem.View.Template = userTemplates[loadTemplateGroup.Selected - builtInTemplates.Count];
 				};
 				
-				setupDigitalGaugeDisplayConfigurationScreen (out displayConfigurationRoot, out digitalGaugeConfiguration, loadTemplateRoot);
+				setupDigitalGaugeDisplayConfigurationScreen (dashboardItem, out displayConfigurationRoot, out digitalGaugeConfiguration, loadTemplateRoot);
 
 				loggableItemHelper = new LoggableItemTableHelper(CommManager.Instance.ReadOptions.ConnectionProfile.ProfileId, digitalGaugeConfiguration.LoggableItem);
 				
 				DialogViewController displayConfigurationScreen = new DialogViewController (displayConfigurationRoot, true);
 				
-				displayConfigurationScreen.ViewDisappearing += delegate(object sender, ViewClosingEventArgs e) 
+				displayConfigurationScreen.ViewDisappearing += delegate(object sender, EventArgs e) 
 				{					
 					if (loggableItemHelper.DataItem != null)
 					{
@@ -564,20 +567,20 @@ namespace WelmeBex.Mobile.Applications
 					}
 
 					GaugeConfiguration gaugeConfiguration;
-					if (dashboardItem.Gauge is DigitalGauge)
+					if (dashboardItem.View is DigitalGaugeView)
 					{
 						if (digitalGaugeConfiguration.LoggableItem != null)
-							digitalGaugeConfiguration.PreferredName = digitalGaugeConfiguration.LoggableItem.ShortName;
+							digitalGaugeConfiguration.Title1 = digitalGaugeConfiguration.LoggableItem.Name;
 						
 						gaugeConfiguration = digitalGaugeConfiguration;
 					}
 					else
 					{
-						gaugeConfiguration = new GaugeConfiguration();
+						gaugeConfiguration = dashboardItem.ViewSettings.Clone();
 						if (loggableItemHelper.DataItem != null)
-							gaugeConfiguration.PreferredName = (loggableItemHelper.DataItem as LoggableItem).ShortName;
+							gaugeConfiguration.Title1 = (loggableItemHelper.DataItem as LoggableItem).Name;
 						else
-							gaugeConfiguration.PreferredName = "";
+							gaugeConfiguration.Title1 = "";
 					}
 					
 					DashboardManager.Instance.ChangeDashboardItemGauge(dashboardItem, gaugeConfiguration, dashboardPage);
@@ -597,11 +600,11 @@ namespace WelmeBex.Mobile.Applications
 			LoggableItemTableHelper loggableItemHelper;
 
 			RootElement displayConfigurationRoot = new RootElement("Display Configuration");
-			GaugeConfiguration gaugeConfiguration = new GaugeConfiguration();
+			GaugeConfiguration gaugeConfiguration = dashboardItem.ViewSettings;
 			
 			Section sensorsAndPids = new Section("Add Display");
 			
-			RadioGroup gaugeTypeRadioGroup = new RadioGroup ("GaugeType", (int)(gaugeConfiguration.Gauge is RadialGauge ? GaugeType.Radial : GaugeType.Digital));			
+			RadioGroup gaugeTypeRadioGroup = new RadioGroup ("GaugeType", (int)(gaugeConfiguration is RadialGaugeConfiguration ? DashboardItemType.RadialGauge : DashboardItemType.DigitalGauge));			
 			
 			loggableItemHelper = new LoggableItemTableHelper (CommManager.Instance.ReadOptions.ConnectionProfile.ProfileId, true);
 			sensorsAndPids.AddAll (loggableItemHelper.SelectableLoggableItemsSections ());
@@ -610,8 +613,8 @@ namespace WelmeBex.Mobile.Applications
 				new RootElement("Gauge Type", gaugeTypeRadioGroup) {
 					
 					new Section() {
-						new StyledStringElement("Radial"),
-						new StyledStringElement("Digital"),
+						new RadioElement("Radial"),
+						new RadioElement("Digital"),
 					}					
 				}
 			});
@@ -656,11 +659,11 @@ namespace WelmeBex.Mobile.Applications
 			RootElement displayConfigurationRoot = new RootElement("Display Configuration");
 			
 			Section sensorsAndPids = new Section("Gauge Type");
-			GaugeConfiguration gaugeConfiguration = new GaugeConfiguration();
+			GaugeConfiguration gaugeConfiguration = dashboardItem.ViewSettings;
 			
 			RadioGroup radioGroup;
 			
-			if (gaugeConfiguration.Gauge is RadialGauge)
+			if (gaugeConfiguration is RadialGaugeConfiguration)
 			{
 				radioGroup = new RadioGroup ("GaugeType", 0);				
 				sensorsAndPids.Add (new StyledStringElement ("Radial"));
@@ -702,7 +705,7 @@ namespace WelmeBex.Mobile.Applications
 
 		private void UIHelper_IsInForegroundValueChanged (object sender, BoolChangedEventArgs e)
 		{
-			if (e.IsInForeground == false)
+			if (e.NewValue == false)
 			{
 				this.pauseDrawingThread = true;
 				this.killDrawingThread ();
@@ -822,29 +825,29 @@ namespace WelmeBex.Mobile.Applications
         /// </summary>
         void addNewDisplayNoDashboardCheck ()
         {
-            DashboardManager.Instance.AddEmptyDashboardPageToDashboardWithId (Preferences.Instance.ActiveDashboardId, delegate(int newDashboardPageId)
+            DashboardManager.Instance.AddEmptyDashboardPageToDashboardWithId (Preferences.Current.ActiveDashboardId, delegate(int newDashboardPageId)
             {
                 setActiveDashboardPage (DashboardManager.Instance.GetDashboardPageById (newDashboardPageId));
-                Preferences.Instance.SetActiveDashboardIdAndDashboardPageId (Preferences.Instance.ActiveDashboardId, newDashboardPageId);
+                Preferences.Current.SetActiveDashboardIdAndDashboardPageId (Preferences.Current.ActiveDashboardId, newDashboardPageId);
 
                 layoutPages(DashboardManager.Instance.Dashboards);
             });
         }
 
-		void setupRadialGaugeDisplayConfigurationScreen (RootElement displayConfigurationRoot, out RadialGaugeConfiguration radialGaugeConfiguration, out EntryElement minText, out EntryElement maxText, out RadioGroup multiplierRadioGroup)
+		void setupRadialGaugeDisplayConfigurationScreen (DashboardItem dashboardItem, RootElement displayConfigurationRoot, out RadialGaugeConfiguration radialGaugeConfiguration, out EntryElement minText, out EntryElement maxText, out RadioGroup multiplierRadioGroup, out RadioGroup numDecimalsRadioGroup)
 		{
-			RadioGroup numDecimalsRadioGroup;
-			radialGaugeConfiguration = new RadialGaugeConfiguration();
+			radialGaugeConfiguration = (RadialGaugeConfiguration)dashboardItem.ViewSettings;
+			radialGaugeConfiguration.LoggableItem = dashboardItem.LoggableItem;
 			// These locals copy the out parameters so the ValueChanged lambda below can capture
 			// them; out parameters cannot be used inside a lambda.
 			RadialGaugeConfiguration configuration = radialGaugeConfiguration;
 			
-			minText = new EntryElement("Custom Minimum", "Minimum", UIHelper.RemoveAndCastToDouble(radialGaugeConfiguration.Minimum).ToString(), false);
+			minText = new EntryElement("Custom Minimum", "Minimum", UIHelper.RemoveAndCastToDouble(radialGaugeConfiguration.MinimumValue).ToString(), false);
 			minText.KeyboardType = UIKeyboardType.DecimalPad;
 			minText.TextAlignment = UITextAlignment.Right;
 			EntryElement minEntry = minText;
 
-			maxText = new EntryElement("Custom Maximum", "Maximum", Convert.ToDouble(radialGaugeConfiguration.Maximum).ToString(), false);
+			maxText = new EntryElement("Custom Maximum", "Maximum", Convert.ToDouble(radialGaugeConfiguration.MaximumValue).ToString(), false);
 			maxText.KeyboardType = UIKeyboardType.DecimalPad;
 			maxText.TextAlignment = UITextAlignment.Right;
 			EntryElement maxEntry = maxText;
@@ -857,20 +860,20 @@ namespace WelmeBex.Mobile.Applications
 										new RootElement("Display Multiplier", multiplierRadioGroup)
 										{
 											new Section("Display Multiplier") {
-												new StyledStringElement("1x"),
-												new StyledStringElement("10x"),
-												new StyledStringElement("100x"),
-												new StyledStringElement("1000x")
+												new RadioElement("1x"),
+												new RadioElement("10x"),
+												new RadioElement("100x"),
+												new RadioElement("1000x")
 											},
 										},
 										new RootElement("Num decimals", numDecimalsRadioGroup = new RadioGroup("Num decimals", radialGaugeConfiguration.NumberOfDecimals))							
 										{
 											new Section("Num decimals") {
-												new StyledStringElement("Automatic"),
-												new StyledStringElement("0"),
-												new StyledStringElement("1"),
-												new StyledStringElement("2"),
-												new StyledStringElement("3")
+												new RadioElement("Automatic"),
+												new RadioElement("0"),
+												new RadioElement("1"),
+												new RadioElement("2"),
+												new RadioElement("3")
 											},
 										},
 									});
@@ -880,8 +883,8 @@ namespace WelmeBex.Mobile.Applications
 			// back any range the user had typed.
 			usePreferredUnitsElement.ValueChanged += delegate
 			{
-				minEntry.Value = UIHelper.RemoveAndCastToDouble(configuration.Minimum).ToString();
-				maxEntry.Value = Convert.ToDouble(configuration.Maximum).ToString();
+				minEntry.Value = UIHelper.RemoveAndCastToDouble(configuration.MinimumValue).ToString();
+				maxEntry.Value = Convert.ToDouble(configuration.MaximumValue).ToString();
 			};
 
 			displayConfigurationRoot.Add(new Section("Basic Gauge Configuration")
@@ -904,7 +907,7 @@ namespace WelmeBex.Mobile.Applications
 			
 			
 			for (int i = 0; i < builtInTemplates.Count; i++)
-				builtInSection.Add(new StyledStringElement(builtInTemplates[i].Description));
+				builtInSection.Add(new RadioElement(builtInTemplates[i].Name));
 		}
 
 		void setupRadialGaugeStyleSelectionScreen (RadioGroup loadTemplateGroup, Section builtInSection, RootElement loadTemplateRoot, out IList<SGaugeTemplate> builtInTemplates, out IList<SGaugeTemplate> userTemplates)
@@ -916,14 +919,14 @@ namespace WelmeBex.Mobile.Applications
 			loadTemplateRoot.Add(builtInSection);
 			
 			for (int i = 0; i < builtInTemplates.Count; i++)
-				builtInSection.Add(new StyledStringElement(builtInTemplates[i].Description));
+				builtInSection.Add(new RadioElement(builtInTemplates[i].Name));
 		}
 
 		void promptRemoveActiveDashboard ()
 		{
 			if (DashboardManager.Instance.DashboardCount != 0)
 			{
-                string dashboardName = DashboardManager.Instance.GetDashboardById(Preferences.Instance.ActiveDashboardId).DashboardName.ToLower();
+                string dashboardName = DashboardManager.Instance.GetDashboardById(Preferences.Current.ActiveDashboardId).Name.ToLower();
                 // Capitalises only the first letter for the prompt: "main street" becomes "Main
                 // street".
                 if (dashboardName.Length > 0)
@@ -944,13 +947,13 @@ namespace WelmeBex.Mobile.Applications
 			DashboardManager.Instance.AddEditModeListener (this);
 
             Section dashboardNameSection = new Section ();
-            string dashboardName = DashboardManager.Instance.GetDashboardById (Preferences.Instance.ActiveDashboardId).DashboardName;
+            string dashboardName = DashboardManager.Instance.GetDashboardById (Preferences.Current.ActiveDashboardId).Name;
             EntryElement dashboardNameEntry = new EntryElement("Dashboard Name", "", dashboardName, false);
             
             dashboardNameEntry.KeyboardType = UIKeyboardType.Default;
             dashboardNameEntry.Changed += (s, e) => {
                 
-                DashboardManager.Instance.RenameDashboardWithId(Preferences.Instance.ActiveDashboardId, dashboardNameEntry.Value);
+                DashboardManager.Instance.RenameDashboardWithId(Preferences.Current.ActiveDashboardId, dashboardNameEntry.Value);
             };
 
             dashboardNameSection.Add (dashboardNameEntry);
@@ -973,7 +976,7 @@ namespace WelmeBex.Mobile.Applications
             // pile up on repeated opens.
             DashboardManager.Instance.DashboardsChanged += delegate
             {
-                activeDashboard = DashboardManager.Instance.GetDashboardById (Preferences.Instance.ActiveDashboardId).PageWithId (Preferences.Instance.ActiveDashboardPageId);
+                activeDashboard = DashboardManager.Instance.GetDashboardById (Preferences.Current.ActiveDashboardId).PageWithId (Preferences.Current.ActiveDashboardPageId);
                 dashboardRoot.Root = new RootElement ("Edit Dashboard") { dashboardNameSection, activeDashboard.CreateSectionAndElements (true) };
 
             };
@@ -990,7 +993,7 @@ namespace WelmeBex.Mobile.Applications
 				layoutPages (DashboardManager.Instance.Dashboards);
 			};
 
-			dialogView.Add (new Section() { new MenuElement("Load Default Dashboards", this.promptLoadDefaultDashboards, AccessoryType.None) });
+			dialogView.Add (new Section() { new MenuElement("Load Default Dashboards", this.promptLoadDefaultDashboards, UITableViewCellAccessory.None) });
 
 			dialogView.NavigationItem.Title = "Edit Dashboard";
 			dialogView.NavigationItem.RightBarButtonItem = doneButton;
@@ -1032,7 +1035,7 @@ namespace WelmeBex.Mobile.Applications
                                                                               { 
                                                                                   // Makes the first loaded dashboard active at page id
                                                                                   // 1.
-                                                                                  Preferences.Instance.SetActiveDashboardIdAndDashboardPageId(dashboardId, 1);
+                                                                                  Preferences.Current.SetActiveDashboardIdAndDashboardPageId(dashboardId, 1);
                                                                               });
 
                     InvokeOnMainThread (delegate
@@ -1089,7 +1092,7 @@ namespace WelmeBex.Mobile.Applications
 				// writes preferences and rebuilds the monitored PID and sensor sets.
 				if (newDashboardPage != activeDashboard)
 				{
-					Preferences.Instance.SetActiveDashboardIdAndDashboardPageId(newDashboardPage.ParentDashboard.DashboardId, newDashboardPage.UniquePageId);
+					Preferences.Current.SetActiveDashboardIdAndDashboardPageId(newDashboardPage.ParentDashboard.DashboardId, newDashboardPage.UniquePageId);
 
 
 					setActiveDashboardPage (newDashboardPage);
@@ -1101,8 +1104,10 @@ namespace WelmeBex.Mobile.Applications
 
 		void PIDMonitor_NewPIDResponseArrived (object sender, PIDResponseEventArgs e)
 		{			
-			if (FindSendingPIDForKey (e.PIDPeriodKey) == null)
+			PID pid = FindSendingPIDForKey (e.Key);
+			if (pid == null)
 				return;			
+			setGaugeValues (pid, e.Block.Response.Value);
         }
 		
 		void HandleConnectionChanged (object sender, EventArgs e)
@@ -1114,7 +1119,7 @@ namespace WelmeBex.Mobile.Applications
 					List<UIView> subViewsToUpdate = new List<UIView>();
 					foreach (UIView view in page.Subviews)
 					{
-						if (view is HudGaugeView)
+						if (view is GaugeView)
 						{
 							subViewsToUpdate.Add(view);
 						}
@@ -1149,7 +1154,7 @@ namespace WelmeBex.Mobile.Applications
 				// Each dashboard is reduced to the page that matches ActiveDashboardId. That value
 				// is a dashboard id being passed as a page id, so the pages laid out depend on the
 				// id numbers lining up.
-				this.layoutPages (e.Dashboards.Select (p => p.PageWithId (Preferences.Instance.ActiveDashboardId)).ToList ());
+				this.layoutPages (e.Dashboards.Select (p => p.PageWithId (Preferences.Current.ActiveDashboardId)).ToList ());
 			});
 		}
 		#endregion		

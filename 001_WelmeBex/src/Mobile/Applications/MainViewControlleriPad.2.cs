@@ -122,6 +122,14 @@ namespace WelmeBex.Mobile.Applications
                         {
                             CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
                         },
+                        new HighlightStyledImageStringElement("Dashboards", "ButtonDashboard", ()=>
+                            {
+                                setActiveController(new UIRootedNavigationController(new
+                                    DashboardViewController()));
+                            })
+                        {
+                            CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
+                        },
                         new HighlightStyledImageStringElement("Trouble Codes", "ButtonTroubleCodes", ()=>
                             {
                                 setActiveController(new UIRootedNavigationController(new

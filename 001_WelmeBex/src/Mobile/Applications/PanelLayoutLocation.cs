@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Xml;
 using Foundation;
 
@@ -39,10 +40,10 @@ namespace WelmeBex.Mobile.Applications
 			this.IsSquare = isSquare;
 		}
 
-		internal float WidthPercentage { set => widthPercentage = value; }
-		internal float HeightPercentage { set => heightPercentage = value; }
-		internal float LeftPercentage { set => leftPercentage = value; }
-		internal float TopPercentage { set => topPercentage = value; }
+		internal float WidthPercentage { get => widthPercentage; set => widthPercentage = value; }
+		internal float HeightPercentage { get => heightPercentage; set => heightPercentage = value; }
+		internal float LeftPercentage { get => leftPercentage; set => leftPercentage = value; }
+		internal float TopPercentage { get => topPercentage; set => topPercentage = value; }
 		internal bool IsSquare { set => isSquare = value; }
 
 		/// <summary>
@@ -54,6 +55,15 @@ namespace WelmeBex.Mobile.Applications
 		/// Whether the panel is on the right: away from the left edge.
 		/// </summary>
 		internal bool IsRight => leftPercentage > 0;
+
+		/// <summary>
+		/// The location as a dashboard file keeps it (see <see cref="LocationExtensions.FromString"/>): width, height,
+		/// left and top percentages and whether the panel is square, separated by ';', in the invariant culture.
+		/// </summary>
+		public override string ToString()
+		{
+			return string.Join(";", new object[] { widthPercentage, heightPercentage, leftPercentage, topPercentage, isSquare }.Select(v => System.Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture)));
+		}
 
 		/// <summary>
 		/// Values are written in the given culture, so the reader must parse them with the same

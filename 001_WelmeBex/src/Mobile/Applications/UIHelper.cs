@@ -11,7 +11,7 @@ using WelmeBex.Mobile.Applications.Components;
 
 namespace WelmeBex.Mobile.Applications
 {
-    public static class UIHelper
+    public static partial class UIHelper
     {
         public static string ActionSheetTitle
         {

@@ -27,6 +27,17 @@ namespace WelmeBex.Utilities.VehicleManagement
 		/// Whether the user is told which vehicle connected: so when it is the vehicle connected last time
 		/// (picked before, not now).
 		/// </summary>
+		/// <summary>
+		/// The vehicle.
+		/// </summary>
+		public Vehicle Vehicle
+		{
+			get
+			{
+				return this.VehicleWithEnhancedSupportFlag.Vehicle;
+			}
+		}
+
 		public bool ShowPriorVehicleConfirmation
 		{
 			get

@@ -17,6 +17,7 @@ namespace WelmeBex.Utilities.VehicleManagement
 		private static readonly VehicleManager instance = new VehicleManager();
 		private static readonly object sync = new object();
 		private static Vehicle defaultVehicle;
+		private string activeVin;
 
 		#endregion
 
@@ -40,6 +41,12 @@ namespace WelmeBex.Utilities.VehicleManagement
 		/// Raised (on a background thread) when another vehicle connects, or one that gives no VIN.
 		/// </summary>
 		public event EventHandler<NeedVehicleSelectionEventArgs> NeedVehicleSelection;
+
+		/// <summary>
+		/// Raised (on a thread of its own) when a connection comes up with another vehicle (VIN) than the one before:
+		/// the <see cref="DefaultVehicle"/> is that vehicle.
+		/// </summary>
+		public event EventHandler<VehicleEventArgs> ActiveVehicleChanged;
 
 		#endregion
 
@@ -100,6 +107,13 @@ namespace WelmeBex.Utilities.VehicleManagement
 
 			string vin = e.ConnectionStatusDetails.Vin;
 			VehicleWithEnhancedSupportFlag vehicle = new VehicleWithEnhancedSupportFlag(DefaultVehicle);
+			EventHandler<VehicleEventArgs> activeVehicleChanged = this.ActiveVehicleChanged;
+			if (vin != null && vin != this.activeVin)
+			{
+				this.activeVin = vin;
+				if (activeVehicleChanged != null)
+					System.Threading.Tasks.Task.Run(() => activeVehicleChanged(this, new VehicleEventArgs(vehicle)));
+			}
 			if (vin != null && vin == PreferenceStore.Shared.GetValueOrDefault<string>(LastVinKey, null))
 			{
 				EventHandler<VehicleEventArgs> handler = this.NewVehicleConnected;

@@ -6,5 +6,9 @@ namespace WelmeBex.Mobile.Applications.Components
 	/// </summary>
 	internal class PlatformContext
 	{
+		/// <summary>
+		/// The context the app's gauge views are made with.
+		/// </summary>
+		internal static PlatformContext SharedContext { get; } = new PlatformContext();
 	}
 }

@@ -38,5 +38,28 @@ namespace WelmeBex.Mobile.Applications.Components
 		}
 
 		#endregion
+
+		#region Internal events
+
+		/// <summary>
+		/// Raised (on a background thread) when a connection comes up with another vehicle than the one before.
+		/// </summary>
+		internal event System.EventHandler<VehicleEventArgs> ActiveVehicleChanged
+		{
+			add { VehicleManager.Instance.ActiveVehicleChanged += value; }
+			remove { VehicleManager.Instance.ActiveVehicleChanged -= value; }
+		}
+
+		/// <summary>
+		/// Raised when a vehicle is added to the app's vehicles.
+		/// </summary>
+		internal event System.EventHandler<VehicleEventArgs> VehicleAdded;
+
+		/// <summary>
+		/// Raised when a vehicle is deleted from the app's vehicles.
+		/// </summary>
+		internal event System.EventHandler<VehicleEventArgs> VehicleDeleted;
+
+		#endregion
 	}
 }

@@ -48,6 +48,11 @@ namespace WelmeBex.Mobile.Applications.Gauges
 			}
 		}
 
+		/// <summary>
+		/// How many ticks divide the scale.
+		/// </summary>
+		internal int DefaultTickDivisions { get; set; } = 5;
+
 		public SGaugeArcStyle Style
 		{
 			get { return this.style; }

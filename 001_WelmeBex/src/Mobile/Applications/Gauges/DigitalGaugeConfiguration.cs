@@ -17,7 +17,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
             this.style = style;
         }
 
-        internal DigitalGaugeConfiguration()
+        internal DigitalGaugeConfiguration() : this(new SGaugeDigitalStyle(SGaugeDigitalBuiltInStyle.Dark))
         {
         }
 

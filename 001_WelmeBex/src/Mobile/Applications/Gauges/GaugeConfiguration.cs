@@ -9,7 +9,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
     /// Titles and decimals shared by all gauge kinds, plus their XML form; subclasses wrap these
     /// fields in their own element.
     /// </summary>
-    abstract class GaugeConfiguration : IXmlWritable
+    abstract partial class GaugeConfiguration : IXmlWritable
     {
         public abstract GaugeConfiguration Clone();
 

@@ -147,6 +147,11 @@ namespace WelmeBex.Mobile.Applications.Gauges {
         /// Receives the view that was long-pressed.
         /// </summary>
         void OnLongClick(UIView view);
+
+        /// <summary>
+        /// Whether long presses are left to the gauges while a page lays itself out.
+        /// </summary>
+        bool ExemptListeners { get; set; }
     }
 
     #endregion Interfaces

@@ -12,7 +12,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
     /// <summary>
     /// Base for dashboard gauges: edit mode, smoothing, long-press dispatch and text drawing.
     /// </summary>
-    abstract class GaugeView : UIView, IPanelLayoutLocation
+    abstract partial class GaugeView : UIView, IPanelLayoutLocation
     {
         float startX;
         float startY;

@@ -20,7 +20,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
             this.style = style;
         }
 
-        internal RadialGaugeConfiguration()
+        internal RadialGaugeConfiguration() : this(new SGaugeRadialStyle(SGaugeRadialBuiltInStyle.Dark))
         {
         }
 
@@ -32,6 +32,19 @@ namespace WelmeBex.Mobile.Applications.Gauges
                 ChangesMade();
             }
         }
+
+        /// <summary>
+        /// The factor the values are shown with (see <see cref="ValueMultiplier"/>).
+        /// </summary>
+        internal double Multiplier
+        {
+            set { ValueMultiplier = (ValueMultiplier)(int)value; }
+        }
+
+        /// <summary>
+        /// Whether the gauge shows its values in the preferred (SI) units.
+        /// </summary>
+        internal bool UsePreferredUnits { get; set; }
 
         internal double MinValue
         {
