@@ -125,6 +125,7 @@ namespace CoreMotion
 		Tuple<NSOperationQueue, CMAccelerometerHandler> accelerometer;
 		Tuple<NSOperationQueue, CMGyroHandler> gyro;
 		Tuple<NSOperationQueue, CMDeviceMotionHandler> deviceMotion;
+		bool deviceMotionPulled;
 
 		/// <summary>
 		/// Creates the manager; the readings of the file ~/.welmebex-ios/Motion.txt (a line each) are fed once.
@@ -219,6 +220,42 @@ namespace CoreMotion
 		}
 
 		/// <summary>
+		/// Whether the device has motion sensors: while readings are fed.
+		/// </summary>
+		public bool DeviceMotionAvailable
+		{
+			get
+			{
+				lock (readings)
+				{
+					return readings.Count > 0;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Starts device-motion updates that the app reads itself (DeviceMotion).
+		/// </summary>
+		public void StartDeviceMotionUpdates()
+		{
+			deviceMotionPulled = true;
+		}
+
+		/// <summary>
+		/// The newest device-motion reading while updates run that the app reads itself; null otherwise.
+		/// </summary>
+		public CMDeviceMotion DeviceMotion
+		{
+			get
+			{
+				lock (readings)
+				{
+					return deviceMotionPulled && readings.Count > 0 ? motionOf(readings[readings.Count - 1]) : null;
+				}
+			}
+		}
+
+		/// <summary>
 		/// Stops accelerometer updates.
 		/// </summary>
 		public void StopAccelerometerUpdates()
@@ -240,6 +277,7 @@ namespace CoreMotion
 		public void StopDeviceMotionUpdates()
 		{
 			deviceMotion = null;
+			deviceMotionPulled = false;
 		}
 
 		/// <summary>
@@ -293,8 +331,18 @@ namespace CoreMotion
 				var g = gyro;
 				g?.Item1.AddOperation(() => g.Item2(new CMGyroData { RotationRate = rotation }, null));
 				var m = deviceMotion;
-				m?.Item1.AddOperation(() => m.Item2(new CMDeviceMotion { Gravity = gravity, Attitude = new CMAttitude { Roll = r[3], Pitch = r[4], Yaw = r[5] }, RotationRate = rotation }, null));
+				m?.Item1.AddOperation(() => m.Item2(motionOf(r), null));
 			}
+		}
+
+		static CMDeviceMotion motionOf(double[] r)
+		{
+			return new CMDeviceMotion
+			{
+				Gravity = new CMAcceleration { X = r[0], Y = r[1], Z = r[2] },
+				Attitude = new CMAttitude { Roll = r[3], Pitch = r[4], Yaw = r[5] },
+				RotationRate = new CMAcceleration { X = r[6], Y = r[7], Z = r[8] }
+			};
 		}
 	}
 }

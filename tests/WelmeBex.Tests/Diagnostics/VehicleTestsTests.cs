@@ -71,7 +71,7 @@ namespace WelmeBex.Tests.Diagnostics
 		[Fact]
 		public void VehicleTestsTabsShowTheMonitorsOxygenSensorsOnBoardTestsAndVehicleInformation()
 		{
-			this.adapter = LaunchPadConnected();
+			this.adapter = StartTests.LaunchPadConnected();
 
 			Host.Execute("tap Vehicle Tests");
 			Assert.True(WaitFor(lines => lines.Contains("[row] Oxygen sensor | Available | Complete")));
@@ -94,7 +94,7 @@ namespace WelmeBex.Tests.Diagnostics
 		[Fact]
 		public void DiagnosticsTabsShowTheCodesFrameAndPidsAndTheReportRunsToItsEndOrIsStopped()
 		{
-			this.adapter = LaunchPadConnected();
+			this.adapter = StartTests.LaunchPadConnected();
 
 			Host.Execute("tap Diagnostics");
 			Assert.True(WaitFor(lines => lines.Contains("[row] P0171")));
@@ -138,27 +138,6 @@ namespace WelmeBex.Tests.Diagnostics
 			Host.Execute("tap Tab 4");
 			Assert.True(WaitFor(lines => lines.Contains("[footer] Stopped")));
 			Assert.Equal(7, Lines().Count(l => l.StartsWith("[row]") && l.EndsWith(" - Stopped")));
-		}
-
-		/// <summary>
-		/// Launches the app as on an iPad with the adapter stand-in, connects with the menu's button and closes
-		/// what the connection brings (the registration prompt of the menu's first appearance, declined, and the
-		/// vehicle's messages).
-		/// </summary>
-		internal static AdapterServer LaunchPadConnected()
-		{
-			AdapterServer adapter = AdapterServer.Start(0);
-			StartTests.PointAt(adapter.Port);
-			Environment.SetEnvironmentVariable("IOS_IDIOM", "pad");
-			Host.Launch("AppDelegate");
-			if (Host.Screen()[0].EndsWith("[alert] No Internet Connection"))
-				Host.Execute("tap OK");
-			Host.Execute("tap images/connection.png");
-			Assert.True(StartTests.WaitForUpAndRunning());
-			Host.Execute("wait 0.5");
-			while (Lines()[0].StartsWith("[alert]") || Lines()[0].StartsWith("[sheet]"))
-				Host.Execute(Lines().Contains("[action] Not Now") ? "tap Not Now" : "tap OK");
-			return adapter;
 		}
 	}
 }

@@ -85,7 +85,7 @@ namespace WelmeBex.Tests.Logs
 		public void LogsRowShowsTheMessageLogDataLogsTripMeterAndGraphingTabs()
 		{
 			// Connected, as the menu's first appearance asks to register the adapter once a connection is up.
-			this.adapter = Diagnostics.VehicleTestsTests.LaunchPadConnected();
+			this.adapter = StartTests.LaunchPadConnected();
 
 			Host.Execute("tap Logs");
 			Assert.NotNull(StartTests.Line(@"\[title\] Message Log"));
