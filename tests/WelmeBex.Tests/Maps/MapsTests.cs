@@ -109,8 +109,9 @@ namespace WelmeBex.Tests.Maps
 			Assert.Equal(new[] { "1. [title] Map", "2. [bar] <image sidebar.png>", "3. [map] map 0.0000,0.0000 span 0.0000x0.0000, 0 overlays, 0 annotations" },
 				Host.Screen().Take(3));
 
-			// The menu button goes back to the menu (the home screen).
+			// The menu button goes back to the menu (the home screen), which connects again as it appears.
 			Host.Execute("tap sidebar.png");
+			StartTests.CloseConnectionFailure();
 			Assert.Contains(Host.Screen(), l => l.EndsWith("[label] Read Fault Codes"));
 		}
 
