@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using WelmeBex.OBD2;
 
 namespace WelmeBex.Utilities
@@ -88,6 +89,24 @@ namespace WelmeBex.Utilities
 		public static IEnumerable<KeyValuePair<PID.Category, IEnumerable<PID>>> OrderedPIDs
 		{
 			get { yield return new KeyValuePair<PID.Category, IEnumerable<PID>>(PID.Category.Standard, AllPIDs); }
+		}
+
+		/// <summary>
+		/// The caption of the category (of <see cref="OrderedPIDs"/>) that lists the item's parameter; the first one for an
+		/// item that is no parameter (or none).
+		/// </summary>
+		public static string GetLoggableItemCategory(LoggableItem item)
+		{
+			PID pid = item == null ? null : item.PID;
+			return OrderedPIDs.Where(category => pid == null || category.Value.Contains(pid)).Select(category => category.Key.GetDisplayName()).FirstOrDefault();
+		}
+
+		/// <summary>
+		/// The standard parameters of the category of that caption.
+		/// </summary>
+		public static IEnumerable<PID> GetLoggableItemsForSelectedCategoryForSAEStandard(string category)
+		{
+			return OrderedPIDs.Where(pids => pids.Key.GetDisplayName() == category).SelectMany(pids => pids.Value);
 		}
 
 		/// <summary>

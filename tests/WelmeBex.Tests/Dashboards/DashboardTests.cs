@@ -114,6 +114,8 @@ namespace WelmeBex.Tests.Dashboards
 			Host.Execute("tap Configuration");
 			Host.Execute("tap Selected Sensor or PID");
 			Host.Execute("tap Throttle position");
+			Assert.NotNull(StartTests.Line(@"\[row\] PID - 0111"));
+			Host.Execute("back");
 			Host.Execute("back");
 			Host.Execute("type " + StartTests.Line(@"\[field\] Custom Maximum: 8000").Split('.')[0] + " 100");
 			Host.Execute("tap Display Calculations");

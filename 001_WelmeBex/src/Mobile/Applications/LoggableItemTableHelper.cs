@@ -6,7 +6,7 @@ using WelmeBex.Utilities;
 using WelmeBex.Mobile.Applications.Screens.iPad;
 using System.Collections.Generic;
 using UIKit;
-using WelmeBex.Domain.Settings;
+using WelmeBex.Mobile.Applications.Components;
 using System.Linq;
 
 namespace WelmeBex.Mobile.Applications
@@ -64,6 +64,28 @@ namespace WelmeBex.Mobile.Applications
                 this.originalSelectedItem = selectedItem;
 
                 this.sections = sections;
+
+                foreach (LoggableItemRadioElement row in sections.SelectMany(section => section.Elements).OfType<LoggableItemRadioElement>())
+                    row.Chosen += dvc => openSubview(row, dvc);
+            }
+
+            /// <summary>
+            /// The sections of the table.
+            /// </summary>
+            public List<Section> Sections {
+                get { return sections; }
+            }
+
+            /// <summary>
+            /// Opens the settings screen of the chosen row's item over the dialog, with a helper of its own whose item
+            /// it is; as that screen closes, the item is handed up to this helper.
+            /// </summary>
+            private void openSubview(LoggableItemRadioElement row, DialogViewController dvc) {
+                var subview = (BaseDialogViewController)Activator.CreateInstance(row.SettingsViewType, row.LoggableItem);
+                var subviewTableHelper = new LoggableItemSubviewTableHelper(subview.Root.ToList(), originalSelectedItem, topLevelViewController, this);
+                subviewTableHelper.SelectedLoggableItem = row.LoggableItem;
+                subview.ViewClosing += subviewTableHelper.HandleSubviewDisappearing;
+                dvc.NavigationController.PushViewController(subview, true);
             }
 
             /// <summary>
@@ -71,7 +93,7 @@ namespace WelmeBex.Mobile.Applications
             /// the controller is shown again.
             /// </summary>
             private void HandleSubviewDisappearing(object ss, ViewClosingEventArgs ee) {
-                (ss as UIViewController).ViewClosing -= HandleSubviewDisappearing;
+                (ss as BaseDialogViewController).ViewClosing -= HandleSubviewDisappearing;
 
                 //user has selected new item (since changed from the original which was selected).
                 if (!object.Equals(SelectedLoggableItem, originalSelectedItem)) {
@@ -98,6 +120,27 @@ namespace WelmeBex.Mobile.Applications
             /// the section clears the others; 0 is the starting index.
             /// </summary>
             public RadioGroup Group { get; } = new RadioGroup(0);
+
+            private readonly Dictionary<string, LoggableItemRadioElement> rows = new Dictionary<string, LoggableItemRadioElement>();
+
+            /// <summary>
+            /// The row of the key: setting it adds the row, or puts it in the place of the row set before under that
+            /// key; a row chosen at first becomes the group's choice.
+            /// </summary>
+            public LoggableItemRadioElement this[string key] {
+                set {
+                    LoggableItemRadioElement previous;
+                    if (rows.TryGetValue(key, out previous)) {
+                        Elements[Elements.IndexOf(previous)] = value;
+                        value.Parent = this;
+                    } else {
+                        Add(value);
+                    }
+                    rows[key] = value;
+                    if (value.Selected)
+                        Group.Selected = Elements.IndexOf(value);
+                }
+            }
         }
         private class VersionAwareSectionWithGroupAndGrouping : VersionAwareSectionWithGroup
         {
@@ -133,10 +176,10 @@ namespace WelmeBex.Mobile.Applications
             {
                 // Keyed by pid.Name, so a second PID with the same name replaces the first instead
                 // of adding a row.
-                pidsItemsSection[pid.Name] = new RadioElement(pid.Description, pidsItemsSection.Group, typeof(PIDSettingsUIViewController)) {
+                pidsItemsSection[pid.Name] = new LoggableItemRadioElement(pid.Description, pidsItemsSection.Group, typeof(PIDSettingsUIViewController)) {
                     DataContext = pid,
                     AccessoryType = UITableViewCellAccessory.DisclosureIndicator,
-                    Selected = object.Equals(pid, selectedItem),
+                    Selected = object.Equals(pid, selectedItem?.PID),
                 };
             }
 
@@ -150,10 +193,10 @@ namespace WelmeBex.Mobile.Applications
                         // Items from every module and category go into one section and one radio
                         // group, so only one enhanced PID can be chosen across all modules, and a
                         // repeated name keeps only the last one.
-                        enhancedPIDsItemsSection[pid.Name] = new RadioElement(pid.Description, enhancedPIDsItemsSection.Group, typeof(PIDSettingsUIViewController)) {
+                        enhancedPIDsItemsSection[pid.Name] = new LoggableItemRadioElement(pid.Description, enhancedPIDsItemsSection.Group, typeof(PIDSettingsUIViewController)) {
                             DataContext = pid,
                             AccessoryType = UITableViewCellAccessory.DisclosureIndicator,
-                            Selected = object.Equals(pid, selectedItem),
+                            Selected = object.Equals(pid, selectedItem?.PID),
                         };
                     }
                 }

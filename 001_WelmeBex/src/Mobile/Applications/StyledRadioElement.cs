@@ -1,4 +1,7 @@
+using System;
+using Foundation;
 using MonoTouch.Dialog;
+using UIKit;
 
 namespace WelmeBex.Mobile.Applications
 {
@@ -12,6 +15,20 @@ namespace WelmeBex.Mobile.Applications
 		/// </summary>
 		public StyledRadioElement() : base(string.Empty)
 		{
+		}
+
+		/// <summary>
+		/// Raised once a tap has chosen the row, with the dialog it is in.
+		/// </summary>
+		public event Action<DialogViewController> Chosen;
+
+		/// <summary>
+		/// Chooses the row, then tells who listens.
+		/// </summary>
+		public override void Selected(DialogViewController dvc, UITableView tableView, NSIndexPath path)
+		{
+			base.Selected(dvc, tableView, path);
+			Chosen?.Invoke(dvc);
 		}
 	}
 }
