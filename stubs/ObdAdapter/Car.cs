@@ -21,6 +21,8 @@ namespace ObdAdapter
 		const double BaroKpa = 101;
 		const double TankLiters = 55;
 		const double DisplacementLiters = 2.0;
+		/// <summary>The engine reference torque (mode 01 PID 63): the torque at 100 % actual engine percent torque.</summary>
+		const double ReferenceTorqueNm = 320;
 
 		/// <summary>Non-continuous monitors the car supports: bit in PID 01 bytes C/D, and driving seconds after a clear before it completes.</summary>
 		static readonly (int Bit, double Seconds)[] monitors =

@@ -12,7 +12,7 @@ namespace ObdAdapter
 		static readonly SortedSet<int> supportedPids = new SortedSet<int>
 		{
 			0x01, 0x03, 0x04, 0x05, 0x06, 0x07, 0x0B, 0x0C, 0x0D, 0x0E, 0x0F, 0x10, 0x11, 0x1C, 0x1F,
-			0x21, 0x2F, 0x30, 0x31, 0x33, 0x42, 0x46, 0x51,
+			0x21, 0x2F, 0x30, 0x31, 0x33, 0x42, 0x46, 0x51, 0x62, 0x63,
 		};
 
 		static readonly SortedSet<int> freezeFramePids = new SortedSet<int>
@@ -294,6 +294,8 @@ namespace ObdAdapter
 				case 0x42: return Word(v.ModuleVoltage * 1000);
 				case 0x46: return new[] { Byte(v.AmbientC + 40) };
 				case 0x51: return new byte[] { 0x01 }; // gasoline
+				case 0x62: return new[] { Byte(v.LoadPercent + 125) }; // actual engine percent torque: the engine's load
+				case 0x63: return Word(ReferenceTorqueNm);
 				default: return null;
 			}
 		}

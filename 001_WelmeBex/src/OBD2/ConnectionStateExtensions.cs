@@ -1,7 +1,7 @@
 namespace WelmeBex.OBD2
 {
 	/// <summary>
-	/// Questions about a connection state.
+	/// Questions about a connection state or status.
 	/// </summary>
 	public static class ConnectionStateExtensions
 	{
@@ -13,6 +13,14 @@ namespace WelmeBex.OBD2
 			return state == ConnectionState.Connected ||
 				state == ConnectionState.PortConnectedDeviceConnectedStandby ||
 				state == ConnectionState.PortConnectedDeviceConnectedActive;
+		}
+
+		/// <summary>
+		/// Whether a connection of the status is ready for reading: up and running.
+		/// </summary>
+		public static bool IsReady(this ConnectionStatus status)
+		{
+			return status == ConnectionStatus.UpAndRunning;
 		}
 	}
 }

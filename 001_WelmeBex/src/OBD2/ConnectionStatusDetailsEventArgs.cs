@@ -27,5 +27,16 @@ namespace WelmeBex.OBD2
 				return this.ConnectionStatusDetails.ConnectionStatus;
 			}
 		}
+
+		/// <summary>
+		/// The status after the change as a readiness: the further the connection has come, the greater.
+		/// </summary>
+		public ConnectionStatus ConnectionReadyState
+		{
+			get
+			{
+				return this.Status;
+			}
+		}
 	}
 }

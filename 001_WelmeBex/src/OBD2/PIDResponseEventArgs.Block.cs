@@ -10,5 +10,13 @@ namespace WelmeBex.OBD2
 		/// parameter's.
 		/// </summary>
 		public PIDBlock Block { get; internal set; } = PIDBlock.None;
+
+		/// <summary>
+		/// The value as a value of the parameter's quantity (<see cref="PIDEquation.Of"/>).
+		/// </summary>
+		public PIDItem PIDItem
+		{
+			get { return new PIDItem(PIDEquation.Of(this.Block.Response.Pid), this.Block.Response.Value); }
+		}
 	}
 }

@@ -63,11 +63,38 @@ namespace CoreAnimation
 		public CALayer Mask { get; set; }
 
 		/// <summary>
+		/// The 3D transform of the layer's drawing (the host draws nothing).
+		/// </summary>
+		public CATransform3D Transform { get; set; }
+
+		/// <summary>
+		/// The point of the layer (in unit coordinates) its transform turns around.
+		/// </summary>
+		public CGPoint AnchorPoint { get; set; }
+
+		/// <summary>
+		/// The depth of the anchor point.
+		/// </summary>
+		public nfloat AnchorPointZ { get; set; }
+
+		/// <summary>
+		/// Where the anchor point is, in the superlayer.
+		/// </summary>
+		public CGPoint Position { get; set; }
+
+		/// <summary>
 		/// The layers drawn over this one, in order.
 		/// </summary>
 		public CALayer[] Sublayers
 		{
 			get { return this.sublayers.ToArray(); }
+		}
+
+		/// <summary>
+		/// Draws the layer into a context (the host draws nothing).
+		/// </summary>
+		public void RenderInContext(CGContext context)
+		{
 		}
 
 		/// <summary>

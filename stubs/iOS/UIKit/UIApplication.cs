@@ -102,6 +102,14 @@ namespace UIKit
 		public UIInterfaceOrientation StatusBarOrientation { get; private set; }
 
 		/// <summary>
+		/// Where the status bar is: the top 20 points of the screen.
+		/// </summary>
+		public CoreGraphics.CGRect StatusBarFrame
+		{
+			get { return new CoreGraphics.CGRect(0, 0, UIScreen.MainScreen.Bounds.Width, 20); }
+		}
+
+		/// <summary>
 		/// The quick actions of the app's icon.
 		/// </summary>
 		public UIApplicationShortcutItem[] ShortcutItems { get; set; }

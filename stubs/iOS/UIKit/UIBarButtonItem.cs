@@ -74,6 +74,11 @@ namespace UIKit
 		public UIBarButtonItemStyle Style { get; set; }
 
 		/// <summary>
+		/// The colour of the title or image.
+		/// </summary>
+		public UIColor TintColor { get; set; }
+
+		/// <summary>
 		/// The custom view shown instead of a title or image.
 		/// </summary>
 		public UIView CustomView { get; set; }

@@ -59,7 +59,7 @@ namespace WelmeBex.Tests.Performance
 		/// <summary>
 		/// Runs the host's queued work until a line matches; false after 30 seconds.
 		/// </summary>
-		private static bool WaitFor(string pattern)
+		internal static bool WaitFor(string pattern)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
 			while (StartTests.Line(pattern) == null && watch.Elapsed < TimeSpan.FromSeconds(30))
@@ -70,7 +70,7 @@ namespace WelmeBex.Tests.Performance
 		/// <summary>
 		/// The text of the line after the one whose text is given.
 		/// </summary>
-		private static string After(string text)
+		internal static string After(string text)
 		{
 			string[] screen = Host.Screen().Select(l => Regex.Replace(l, @"^\d+\. \[\w+\] ", string.Empty)).ToArray();
 			return screen[Array.IndexOf(screen, text) + 1];

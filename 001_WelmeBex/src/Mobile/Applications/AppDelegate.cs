@@ -102,6 +102,8 @@ namespace WelmeBex.Mobile.Applications
 
 		public override void OnActivated (UIApplication application)
 		{
+            UIHelper.IsInForeground = true;
+
             // Skip the activation actions the first time. On the first call we detected instability within Firebase when iOS 11.4.1 was initially launched.
             // Apparently the Firebase Analytics library wasn't completely initialized when the first activation handler was called.
             if (!this.firstActivation)
@@ -278,6 +280,8 @@ namespace WelmeBex.Mobile.Applications
 
 		void HandleApplicationEnteredBackground(object sender, NSNotificationEventArgs e)
 		{
+			UIHelper.IsInForeground = false;
+
 			Global.BackgroundTaskManager.BeginBackgroundTask();
 
 			if (Global.Connection != null)

@@ -41,5 +41,10 @@ namespace WelmeBex.Mobile.Applications
 		/// Text.
 		/// </summary>
 		internal static readonly UIColor White = UIColor.White;
+
+		/// <summary>
+		/// The veil over the performance screen while the connection is not up.
+		/// </summary>
+		internal static readonly UIColor ReconnectBackgroundOverlay = UIColor.FromRGBA(0, 0, 0, 180);
 	}
 }

@@ -204,7 +204,7 @@ namespace WelmeBex.Mobile.Applications
         /// <summary>
         /// Restores the idle layout after a run is stopped.
         /// </summary>
-        protected override void Reset()
+        protected internal override void Reset()
         {
             // Get rid of the run window
             RunWindowCanvas.RemoveFromSuperview();

@@ -4,7 +4,7 @@ using WelmeBex.Utilities;
 
 namespace WelmeBex.Mobile.Applications
 {
-    internal partial class DigitalGaugeDashboardItem : DashboardItem
+    internal partial class DigitalGaugeDashboardItem : WelmeBex.Shared.SensorDashboard.AcceleratedForegroundTextDashboardItem
     {
         private DigitalGaugeView gaugeView = null;
         private DigitalGaugeConfiguration gaugeConfiguration = null;

@@ -120,6 +120,26 @@ namespace WelmeBex.Mobile.Applications
 			this.takeUpSentPids = true;
 		}
 
+		/// <summary>
+		/// Has each dashboard item work its value out from the latest value of each parameter polled (NaN for one
+		/// without a value since its polling began).
+		/// </summary>
+		internal void UpdateCachedValues(DashboardItem[] items)
+		{
+			lock (this.statistics)
+			{
+				foreach (DashboardItem item in items)
+				{
+					item.UpdateCachedValue(number =>
+					{
+						PID pid = PID.Find(number);
+						PIDStatistics pidStatistics;
+						return pid != null && this.statistics.TryGetValue(pid, out pidStatistics) ? pidStatistics.Last : double.NaN;
+					});
+				}
+			}
+		}
+
 		#endregion
 
 		#region Polling

@@ -34,6 +34,16 @@ namespace WelmeBex.Mobile.Applications
 		internal static readonly UIFont MainFeatureResultsDistances = UIFont.SystemFontOfSize(16);
 
 		/// <summary>
+		/// The message of the performance screen while the connection is not up.
+		/// </summary>
+		internal static readonly UIFont MainFeaturePerformanceReconnect = UIFont.BoldSystemFontOfSize(20);
+
+		/// <summary>
+		/// The button of the performance screen while the connection is not up.
+		/// </summary>
+		internal static readonly UIFont MainFeaturePerformanceReconnectButton = UIFont.BoldSystemFontOfSize(18);
+
+		/// <summary>
 		/// How much a button's font grows with the panel (times the scale given).
 		/// </summary>
 		internal static readonly float MainFeatureScaleFactor = 10;

@@ -130,6 +130,14 @@ namespace WelmeBex.Mobile.Applications
                         {
                             CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
                         },
+                        new HighlightStyledImageStringElement("Performance", "ButtonPerformance", ()=>
+                            {
+                                setActiveController(new UIRootedNavigationController(new
+                                    PerformanceViewController()));
+                            })
+                        {
+                            CellBackgroundColor = TableViewUtilities.DefaultBackgroundColor,
+                        },
                         new HighlightStyledImageStringElement("Trouble Codes", "ButtonTroubleCodes", ()=>
                             {
                                 setActiveController(new UIRootedNavigationController(new

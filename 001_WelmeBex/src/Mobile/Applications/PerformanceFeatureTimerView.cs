@@ -19,7 +19,7 @@ namespace WelmeBex.Mobile.Applications
         #endregion
 
         #region Abstract Methods
-        protected abstract void Reset();
+        protected internal abstract void Reset();
         #endregion
 
         #region Events

@@ -17,7 +17,7 @@ namespace WelmeBex.Mobile.Applications
     /// Performance screen with four gauges in one half and the quarter-mile or speed-change timer
     /// panel in the other half; which half holds which depends on orientation.
     /// </summary>
-    class PerformanceMainView : UIView
+    partial class PerformanceMainView : UIView
     {
         #region Private Member Variables
         private UIImageView backgroundImage;
@@ -70,7 +70,7 @@ namespace WelmeBex.Mobile.Applications
 
             // Must come after the four gauge fields are assigned, because the setter writes to
             // each of them and a null gauge would throw.
-            DashboardGaugesSmoothing = new DashboardGaugeSmoothing(dashboardFrame.Width > PreferencesHelper.DashboardSmoothingWidthThreshold);
+            DashboardGaugesSmoothing = dashboardFrame.Width > PreferencesHelper.DashboardSmoothingWidthThreshold ? DashboardGaugeSmoothing.Low : DashboardGaugeSmoothing.None;
             
             updateAllFrames(dashboardFrame, nonDashboardFrame);
         }
@@ -136,7 +136,7 @@ namespace WelmeBex.Mobile.Applications
         /// <summary>
         /// Resets every gauge through OnReset; frames and subviews stay as they are.
         /// </summary>
-        internal void Deflate()
+        internal void Reset()
         {
             foreach (var item in DashboardItems) item.OnReset();
         }
@@ -179,14 +179,12 @@ namespace WelmeBex.Mobile.Applications
             quarterMileMainView = new QuarterMileMainView(frame) { BackgroundColor = UIColor.FromRGBA(50, 50, 50, 210) };
             quarterMileMainView.ShowResults += QuarterMileMainView_ShowResults;
             quarterMileMainView.ShowDeltaSpeedView += QuarterMileMainView_ShowDeltaSpeedView;
-            // FirstOrDefault returns null when no UIDashboardItemView child exists, and the
-            // property set then throws.
-            quarterMileMainView.Subviews.FirstOrDefault(v => v is UIDashboardItemView).BackgroundColor = UIColor.FromRGBA(50, 50, 25, 175);
+            quarterMileMainView.Subviews.FirstOrDefault(v => v is UIDashboardItemView)?.BackgroundColor = UIColor.FromRGBA(50, 50, 25, 175);
             AddSubview(quarterMileMainView);
         }
         private void createDeltaSpeedView(CGRect frame)
         {
-            var deltaSpeedTimerViewController = new DeltaSpeedTimerViewController(frame, navigationController);
+            var deltaSpeedTimerViewController = new DeltaSpeedView(frame, navigationController);
 
             deltaSpeedTimerViewController.ShowQuarterMileView += HandleShowQuarterMileView;
 
@@ -301,7 +299,7 @@ namespace WelmeBex.Mobile.Applications
 
                 dashboardItems = value;
 
-	            RequiredPIDs = DashboardItems.Where(i => i.RequiresPID).Select(i => i.PID).ToArray();
+	            RequiredPIDs = DashboardItems.Where(i => i.RequiresPID).ToArray();
             }
         }
 
@@ -313,7 +311,7 @@ namespace WelmeBex.Mobile.Applications
             set { speedGauge.Smoothing = rpmGauge.Smoothing = hpGauge.Smoothing = torqueGauge.Smoothing = value; }
         }
 
-        internal PID[] RequiredPIDs { get; private set; }
+        internal DashboardItem[] RequiredPIDs { get; private set; }
         public bool Transpose { get; private set; }
         #endregion
     }

@@ -7,6 +7,7 @@ using UIKit;
 using CoreGraphics;
 using CoreAnimation;
 
+using WelmeBex.Mobile.Applications.Components;
 using WelmeBex.OBD2;
 using WelmeBex.Resources;
 using WelmeBex.Utilities;
@@ -56,14 +57,14 @@ namespace WelmeBex.Mobile.Applications
 
             View.BackgroundColor = Colors.MainBackground;
 
-            mainView = new PerformanceMainView();
+            mainView = new PerformanceMainView(View.Bounds, NavigationController);
 
             // add the "page layout" view
             View.AddSubview(mainView);
 
             lastConnectionId = WelmeBex.Utilities.SolutionAssembly.OBD2Methods.OBD2Methods.CurentConnectionId;
 
-            UIHelper.IsForegroundValueChanged += UIHelper_IsInForegroundValueChanged;
+            UIHelper.IsInForegroundValueChanged += UIHelper_IsInForegroundValueChanged;
             WelmeBex.Utilities.SolutionAssembly.OBD2Methods.OBD2Methods.ConnectionChanged += HandleConnectionChanged;
             WelmeBex.Utilities.SolutionAssembly.OBD2Methods.OBD2Methods.ConnectionStatusDetailsChanged += HandleConnectionStatusDetailsChanged;
         }
@@ -81,6 +82,8 @@ namespace WelmeBex.Mobile.Applications
 
             setDefaultNavigationBarColors();
 
+            displayWarning = !NSUserDefaults.StandardUserDefaults.BoolForKey(AppDelegate.Warning_DontDisplayNextTime);
+
             startDrawingThread();
         }
 
@@ -94,6 +97,8 @@ namespace WelmeBex.Mobile.Applications
             base.ViewWillDisappear(animated);
 
             killDrawingThread();
+
+            displayWarning = false;
 
             hideReconnectOverlay();
         }
@@ -145,6 +150,8 @@ namespace WelmeBex.Mobile.Applications
             stopDrawingThread = false;
 
             gaugeDrawingThread.Start();
+
+            WelmeBex.Utilities.SolutionAssembly.OBD2Methods.OBD2Methods.PIDMonitor.NewPIDResponseArrived += PIDMonitor_NewPIDResponseArrived;
         }
 
         /// <summary>
@@ -155,6 +162,8 @@ namespace WelmeBex.Mobile.Applications
         {
             // kill the old thread if there is one
             stopDrawingThread = true;
+
+            WelmeBex.Utilities.SolutionAssembly.OBD2Methods.OBD2Methods.PIDMonitor.NewPIDResponseArrived -= PIDMonitor_NewPIDResponseArrived;
 
             // wait for it to stop, giving up after 500 ms
             if (gaugeDrawingThread != null)
@@ -300,10 +309,10 @@ namespace WelmeBex.Mobile.Applications
         private void UIHelper_IsInForegroundValueChanged(object sender, BoolChangedEventArgs e)
         {
             // Drawing pauses while the app is in the background.
-            pauseDrawingThread = !e.Value;
+            pauseDrawingThread = !e.NewValue;
 
             // if were dashboard mode and going to the background, clear min maxes
-            if (isDashboardViewActive && !e.Value)
+            if (isDashboardViewActive && !e.NewValue)
             {
                 resetAllDashboardMinMaxGaugeIndicators();
             }
@@ -374,9 +383,9 @@ namespace WelmeBex.Mobile.Applications
 
                 var tupleTexts = new Tuple<string, string>[]
                     {
-                        Tuple.Create(String.Format(StringKeys.PerformanceReceivedTemplateText.LocalizedValue(), minValue.Response,
+                        Tuple.Create(String.Format(Strings.StringKeys.PerformanceReceivedTemplateText.LocalizedValue(), minValue.Response,
                         minValue.Equation.UnitAbbreviation), minValue.Equation.Description),
-                        Tuple.Create(String.Format(StringKeys.PerformanceReceivedTemplateText.LocalizedValue(), maxValue.Response,
+                        Tuple.Create(String.Format(Strings.StringKeys.PerformanceReceivedTemplateText.LocalizedValue(), maxValue.Response,
                         maxValue.Equation.UnitAbbreviation), maxValue.Equation.Description)
                     };
 
@@ -441,6 +450,8 @@ namespace WelmeBex.Mobile.Applications
 
             // start over
             WelmeBex.Utilities.SolutionAssembly.OBD2Methods.OBD2Methods.PIDMonitor.NewPIDResponseArrived -= PIDMonitor_NewPIDResponseArrived;
+            if (gaugeDrawingThread != null)
+                WelmeBex.Utilities.SolutionAssembly.OBD2Methods.OBD2Methods.PIDMonitor.NewPIDResponseArrived += PIDMonitor_NewPIDResponseArrived;
 
             // An unknown connection state clears the gauges on the active page; the heat gauges
             // are reset off the main thread, the rest on it.

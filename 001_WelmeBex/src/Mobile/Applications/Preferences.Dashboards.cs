@@ -1,3 +1,7 @@
+using WelmeBex.Shared.SensorDashboard;
+using WelmeBex.Utilities;
+using WelmeBex.Utilities.SolutionAssembly.OBD2Methods;
+
 namespace WelmeBex.Mobile.Applications
 {
 	internal partial class Preferences
@@ -45,6 +49,21 @@ namespace WelmeBex.Mobile.Applications
 		{
 			SharedInstance.Set("SensorLevelPitch", pitch);
 			SharedInstance.Set("SensorLevelRoll", roll);
+		}
+
+		/// <summary>
+		/// The dial of the performance screen's speed gauge: five labels, whole numbers, a sweep of 270 degrees, and
+		/// as its band of optimal values the delta-speed timer's run, from its start to its end speed (in the units
+		/// of the current unit system).
+		/// </summary>
+		internal DialDashboardProperties AccelerationDashboardProperties
+		{
+			get
+			{
+				TimerConfiguration run = TimerConfiguration.Get(DeltaSpeedTimer.ConfigurationKey);
+				return new DialDashboardProperties { LabelDivisions = 5, LabelPrecision = 0, SweepAngle = 270,
+					OptimalMin = OBD2Methods.GetSpeedInCurrentUnitSystem(run.StartSpeed), OptimalMax = OBD2Methods.GetSpeedInCurrentUnitSystem(run.EndSpeed) };
+			}
 		}
 
 		#endregion

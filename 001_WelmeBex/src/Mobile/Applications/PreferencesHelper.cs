@@ -22,6 +22,19 @@ namespace WelmeBex.Mobile.Applications
 		}
 
 		/// <summary>
+		/// The width above which the performance screen's gauges smooth their values.
+		/// </summary>
+		internal const float DashboardSmoothingWidthThreshold = 300;
+
+		/// <summary>
+		/// The app's preferences (<see cref="Preferences.Current"/>).
+		/// </summary>
+		internal static Preferences Default
+		{
+			get { return Preferences.Current; }
+		}
+
+		/// <summary>
 		/// Raises <see cref="UnitSystemChanged"/>.
 		/// </summary>
 		internal static void OnUnitSystemChanged(UnitSystemChangedEventArgs e)

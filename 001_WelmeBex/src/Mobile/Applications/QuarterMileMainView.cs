@@ -244,7 +244,7 @@ namespace WelmeBex.Mobile.Applications
         /// Passing DistanceTimeReset shows that value in every row whose distance has no recorded
         /// time.
         /// </summary>
-        protected override void Reset()
+        protected internal override void Reset()
         {
             // sets any distance times that are "old"
             updateDistanceAndTimeRow(QuarterMileDistance.Feet60, QuarterMileConstants.DistanceTimeReset);

@@ -14,6 +14,14 @@ namespace WelmeBex.Mobile.Applications
 		}
 
 		/// <summary>
+		/// Shows the network activity indicator of the status bar, or hides it.
+		/// </summary>
+		public static void SetNetworkActivityIndicatorVisibleOrHidden(bool visible)
+		{
+			UIApplication.SharedApplication.NetworkActivityIndicatorVisible = visible;
+		}
+
+		/// <summary>
 		/// Gives the view a soft shadow on every side, or takes it away.
 		/// </summary>
 		public static void SetAllShadows(UIView view, bool on)

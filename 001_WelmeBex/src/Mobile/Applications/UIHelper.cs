@@ -72,6 +72,7 @@ namespace WelmeBex.Mobile.Applications
 
         internal static bool IsInForeground
         {
+            get { return isInForeground; }
             set
             {
                 // Raises the event only on a real change, so repeated identical values do not

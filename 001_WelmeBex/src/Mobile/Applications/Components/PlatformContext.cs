@@ -10,5 +10,10 @@ namespace WelmeBex.Mobile.Applications.Components
 		/// The context the app's gauge views are made with.
 		/// </summary>
 		internal static PlatformContext SharedContext { get; } = new PlatformContext();
+
+		/// <summary>
+		/// The screen the gauges are shown on.
+		/// </summary>
+		internal UIKit.UIViewController ViewController { get; set; }
 	}
 }

@@ -66,6 +66,29 @@ namespace WelmeBex.Mobile.Applications.Components
 			}
 		}
 
+		/// <summary>
+		/// Whether connections go through the Bluetooth assist (which reconnects the last device): when the scan
+		/// tool can connect over Bluetooth.
+		/// </summary>
+		internal static bool BluetoothAssist
+		{
+			get
+			{
+				return !Instance.AssumeWifiConnection;
+			}
+		}
+
+		/// <summary>
+		/// How fuel economy is worked out (the app preference "MPGType"; Standard by default).
+		/// </summary>
+		internal static MPGEquationType MPGType
+		{
+			get
+			{
+				return WelmeBex.Utilities.PreferenceStore.Shared.GetValueOrDefault("MPGType", MPGEquationType.Standard);
+			}
+		}
+
 		#endregion
 
 		#region Internal properties
