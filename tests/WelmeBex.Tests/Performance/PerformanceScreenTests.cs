@@ -49,9 +49,18 @@ namespace WelmeBex.Tests.Performance
 			// torque times its speed.
 			Assert.True(PerformanceTests.WaitFor(@"\[view\] Torque 224 lb-ft"));
 			Assert.True(PerformanceTests.WaitFor(@"\[view\] Speed [1-9]\d*mph .*"));
-			var screen = Host.Screen();
-			double rpm = gauge(screen, "Engine RPM");
-			Assert.InRange(gauge(screen, "Horsepower"), 304 * 0.7375621 * rpm / 5252.1 - 1.5, 304 * 0.7375621 * rpm / 5252.1 + 1);
+			// The gauges smooth their values, so the power follows the engine's speed a little behind: the two agree
+			// once that speed holds still.
+			Stopwatch watch = Stopwatch.StartNew();
+			Func<bool> agree = () =>
+			{
+				var screen = Host.Screen();
+				double expected = 304 * 0.7375621 * gauge(screen, "Engine RPM") / 5252.1;
+				return Math.Abs(gauge(screen, "Horsepower") - expected) < 1.5;
+			};
+			while (!agree() && watch.Elapsed < TimeSpan.FromSeconds(10))
+				Host.Execute("wait 0.1");
+			Assert.True(agree(), string.Join(" ", Host.Screen().Where(l => l.Contains("[view]"))));
 		}
 
 		[Fact]

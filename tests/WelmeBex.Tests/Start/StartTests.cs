@@ -79,6 +79,16 @@ namespace WelmeBex.Tests.Start
 				Host.Execute("tap OK");
 			Host.Execute("tap images/connection.png");
 			Assert.True(WaitForUpAndRunning());
+			ClosePrompts();
+			return adapter;
+		}
+
+		/// <summary>
+		/// Runs the host's queued work for two seconds, closing what a connection brings: the registration prompt
+		/// (asked on the iPad menu's first appearance in the process), the vehicle sheets and alerts.
+		/// </summary>
+		internal static void ClosePrompts()
+		{
 			Stopwatch watch = Stopwatch.StartNew();
 			while (watch.Elapsed < TimeSpan.FromSeconds(2))
 			{
@@ -87,7 +97,6 @@ namespace WelmeBex.Tests.Start
 				else
 					Host.Execute("wait 0.1");
 			}
-			return adapter;
 		}
 
 		/// <summary>

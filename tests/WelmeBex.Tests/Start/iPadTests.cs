@@ -44,13 +44,10 @@ namespace WelmeBex.Tests.Start
 			Assert.Equal(new[] { "1. [title] OBD Fusion", "2. [bar] <image images/connection.png>", "3. [label] Disconnected", "4. [row] Home Screen" }, Host.Screen().Take(4));
 			Assert.EndsWith("[label] Choose a screen from the menu.", Host.Screen().Last());
 
-			// The menu's connect button; once connected, the menu's first appearance asks to register the adapter.
+			// The menu's connect button.
 			Host.Execute("tap images/connection.png");
 			Assert.True(StartTests.WaitForUpAndRunning());
-			StartTests.WaitForAlert("Adapter Registration");
-			Host.Execute("tap Not Now");
-			while (Host.Screen()[0].Contains("[alert]") || Host.Screen()[0].Contains("[sheet]"))
-				Host.Execute("tap OK");
+			StartTests.ClosePrompts();
 			Assert.Equal(new[] { "2. [bar] <image images/connection_connected.png>", "3. [label] Connected" }, Host.Screen().Skip(1).Take(2));
 
 			Host.Execute("tap Trouble Codes");
