@@ -78,11 +78,10 @@ namespace WelmeBex.OBD2
 			return standard.Decode(data);
 		}
 
-		#endregion
-
-		#region Private methods
-
-		private static double ToEnglishUnits(double value, ref string unit)
+		/// <summary>
+		/// A value in the metric unit given in the app's English unit, the unit set to it; other units as they are.
+		/// </summary>
+		internal static double ToEnglishUnits(double value, ref string unit)
 		{
 			switch (unit)
 			{

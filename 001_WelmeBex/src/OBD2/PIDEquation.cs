@@ -140,25 +140,14 @@ namespace WelmeBex.OBD2
 		public string Abbreviation { get; }
 
 		/// <summary>
-		/// A value in these units in the units of the unit system: standard units take speeds and distances in miles,
-		/// temperatures in °F and torques in lb-ft.
+		/// A value in these units in the units of the unit system: standard units take the app's English units
+		/// (<see cref="GenericPIDResponse.ToEnglishUnits"/>) and torques in lb-ft.
 		/// </summary>
 		public double ValueIn(double value, UnitSystem unitSystem)
 		{
-			if (unitSystem == UnitSystem.Metric)
-				return value;
-			switch (this.UnitType)
-			{
-				case UnitType.Speed:
-				case UnitType.Length:
-					return value.KPHtoMPH();
-				case UnitType.Temperature:
-					return value * 9 / 5 + 32;
-				case UnitType.Force:
-					return value * 0.7375621;
-				default:
-					return value;
-			}
+			string abbreviation = this.Abbreviation;
+			return unitSystem == UnitSystem.Metric ? value : this.UnitType == UnitType.Force ? value * 0.7375621 :
+				GenericPIDResponse.ToEnglishUnits(value, ref abbreviation);
 		}
 
 		/// <summary>
@@ -166,21 +155,14 @@ namespace WelmeBex.OBD2
 		/// </summary>
 		public string AbbreviationIn(UnitSystem unitSystem)
 		{
-			if (unitSystem == UnitSystem.Metric)
-				return this.Abbreviation;
-			switch (this.UnitType)
+			string abbreviation = this.Abbreviation;
+			if (unitSystem != UnitSystem.Metric)
 			{
-				case UnitType.Speed:
-					return "mph";
-				case UnitType.Length:
-					return "mi";
-				case UnitType.Temperature:
-					return "°F";
-				case UnitType.Force:
+				if (this.UnitType == UnitType.Force)
 					return "lb-ft";
-				default:
-					return this.Abbreviation;
+				GenericPIDResponse.ToEnglishUnits(0, ref abbreviation);
 			}
+			return abbreviation;
 		}
 	}
 }
