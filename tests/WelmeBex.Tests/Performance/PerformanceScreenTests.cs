@@ -90,6 +90,8 @@ namespace WelmeBex.Tests.Performance
 			// During a quarter-mile run the "1/4 mi" button leads to the delta-speed timer.
 			Host.Execute("tap Start Run");
 			Host.Execute("tap 0.25 mi");
+			// The fastest time is kept across runs of the app: an earlier one may hold it (0.00: none yet).
+			double before = double.Parse(PerformanceTests.After("Fastest Time:"), CultureInfo.CurrentCulture);
 			double[] last = new double[2];
 			double[] fastest = new double[2];
 			double[] zeroTo100 = { 2, 4 };
@@ -105,8 +107,8 @@ namespace WelmeBex.Tests.Performance
 			}
 
 			Assert.True(last[1] > last[0], last[0] + " " + last[1]);
-			Assert.Equal(last[0], fastest[0]);
-			Assert.Equal(last[0], fastest[1]);
+			Assert.Equal(before == 0 ? last[0] : Math.Min(before, last[0]), fastest[0]);
+			Assert.Equal(fastest[0], fastest[1]);
 			Host.Execute("tap 1/4 Mile");
 			Assert.NotNull(StartTests.Line(@"\[label\] 1320 ft"));
 		}
