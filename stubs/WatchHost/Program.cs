@@ -20,6 +20,7 @@ namespace WatchHost
 			Host.Launch("AppDelegate");
 			WKExtension.Launch("ExtensionDelegate", "Interface");
 			Host.Run(Console.In, Console.Out);
+			Environment.Exit(0);
 		}
 	}
 }

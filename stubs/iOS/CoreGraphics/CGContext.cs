@@ -59,6 +59,13 @@ namespace CoreGraphics
 		}
 
 		/// <summary>
+		/// Sets how lines end (does nothing).
+		/// </summary>
+		public void SetLineCap(CGLineCap cap)
+		{
+		}
+
+		/// <summary>
 		/// Starts a path at a point (does nothing).
 		/// </summary>
 		public void MoveTo(nfloat x, nfloat y)

@@ -108,4 +108,14 @@ namespace CoreGraphics
 		FillStroke,
 		EOFillStroke
 	}
+
+	/// <summary>
+	/// How the ends of stroked lines are drawn.
+	/// </summary>
+	public enum CGLineCap
+	{
+		Butt,
+		Round,
+		Square
+	}
 }

@@ -18,6 +18,13 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Draws the text in rect (does nothing).
+		/// </summary>
+		public static void DrawString(this string text, CGRect rect, UIStringAttributes attributes)
+		{
+		}
+
+		/// <summary>
 		/// The estimated size of the string in the attributes' font.
 		/// </summary>
 		public static CGSize GetSizeUsingAttributes(this NSString text, UIStringAttributes attributes)

@@ -27,12 +27,14 @@ namespace UIKit
 		/// <summary>
 		/// Starts the app: creates the delegate class registered under delegateClassName, calls
 		/// FinishedLaunching and OnActivated, then runs the main loop on standard input and
-		/// output (see Host). The principal class is always UIApplication.
+		/// output (see Host); when the loop ends, the app's process ends with it, whatever threads it still
+		/// runs. The principal class is always UIApplication.
 		/// </summary>
 		public static void Main(string[] args, string principalClassName, string delegateClassName)
 		{
 			Host.Launch(delegateClassName);
 			Host.Run(Console.In, Console.Out);
+			Environment.Exit(0);
 		}
 
 		/// <summary>

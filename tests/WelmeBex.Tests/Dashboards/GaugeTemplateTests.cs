@@ -37,7 +37,7 @@ namespace WelmeBex.Tests.Dashboards
 		}
 
 		[Fact]
-		public void ARadialTemplateLoadedAndSavedAgainKeepsItsTicksLabelsAndNeedle()
+		public void ARadialTemplateLoadedAndSavedAgainKeepsItsTicksLabelsAndNeedleWithItsKnob()
 		{
 			string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 			var style = new SGaugeRadialStyle(SGaugeRadialBuiltInStyle.Plain);
@@ -48,7 +48,7 @@ namespace WelmeBex.Tests.Dashboards
 				TickLabels = new SGaugeAxisTickLabelStyle { Visible = true, FontScale = 0.8f },
 				Baseline = new SGaugeAxisBaselineStyle { Position = 0.9f, Width = 3 },
 			};
-			style.Needle = new SGaugeRadialNeedleStyle { KnobRadius = 7, KnobBorderWidth = 1.5f };
+			style.Needle = new SGaugeRadialNeedleStyle { Visible = true, Length = 0.8f, Width = 4, StartingLength = 0.1f, BorderWidth = 1, KnobRadius = 7, KnobBorderWidth = 1.5f };
 			style.UseBoldFont = true;
 
 			SGaugeStyleTemplateHelper.SaveRadialTemplate(folder, "First", style);
@@ -58,6 +58,8 @@ namespace WelmeBex.Tests.Dashboards
 
 			string first = File.ReadAllText(Path.Combine(folder, SGaugeRadialStyle.TEMPLATE_PATH + "First" + SGaugeRadialStyle.TEMPLATE_SUFFIX));
 			Assert.Contains("<Ticks Width=\"2.5\" Length=\"12\" />", first);
+			Assert.True(loaded.Needle.Visible);
+			Assert.Equal(new[] { 0.8f, 4, 0.1f, 1, 7 }, new[] { loaded.Needle.Length, loaded.Needle.Width, loaded.Needle.StartingLength, loaded.Needle.BorderWidth, loaded.Needle.KnobRadius });
 			Assert.Equal(first, File.ReadAllText(Path.Combine(folder, SGaugeRadialStyle.TEMPLATE_PATH + "Second" + SGaugeRadialStyle.TEMPLATE_SUFFIX)));
 			Directory.Delete(folder, true);
 		}

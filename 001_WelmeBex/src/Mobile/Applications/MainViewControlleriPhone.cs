@@ -446,7 +446,7 @@ namespace WelmeBex.Mobile.Applications
 				connectDisconnectBarButton.Enabled = false;
 				connectDisconnectBarButton.SetTitle(Localizer.S("Working"));
 			}
-			else if (connectionStatus == ConnectionStatus.Connected)
+			else if (connectionStatus == ConnectionStatus.Connected || connectionStatus == ConnectionStatus.UpAndRunning)
 			{
 				connectDisconnectBarButton.Enabled = true;
 				connectDisconnectBarButton.SetTitle(Localizer.S("Disconnect"));

@@ -45,13 +45,16 @@ namespace WelmeBex.OBD2.Connection
 		}
 
 		/// <summary>
-		/// Raised each time the scan tool connection's status changes (mostly on a background thread).
+		/// Raised each time the scan tool connection's status changes (mostly on a background thread); a new
+		/// subscriber is first told the status as it stands, which <see cref="ConnectToSavedScanTool"/> leaves
+		/// unchanged while connected or connecting.
 		/// </summary>
 		public event EventHandler<ConnectionStatusDetailsEventArgs> ConnectionStatusDetailsChanged
 		{
 			add
 			{
 				ScanTool.Instance.ConnectionDetailsChanged += value;
+				value(ScanTool.Instance, new ConnectionStatusDetailsEventArgs(ScanTool.Instance.ConnectionDetails));
 			}
 			remove
 			{
@@ -182,7 +185,8 @@ namespace WelmeBex.OBD2.Connection
 
 		/// <summary>
 		/// Reads the oxygen sensor test results, one module per sensor, in the unit system of the preferences: on CAN
-		/// from the oxygen sensor monitors of service 06 (SAE J1979 offers no service 05 there), else from service 05.
+		/// from the oxygen sensor monitors of service 06 (SAE J1979 offers no service 05 there), else from service 05;
+		/// a test that gave no value (not completed) is left out.
 		/// Throws a <see cref="ScanToolException"/> when the scan tool is not connected or the read fails.
 		/// </summary>
 		public Service05Results GetOxygenSensors()
@@ -190,6 +194,7 @@ namespace WelmeBex.OBD2.Connection
 			ScanTool scanTool = ScanTool.Instance;
 			bool can = scanTool.ConnectedProtocol.IsCan();
 			IEnumerable<TestResult> results = can ? scanTool.ReadOnBoardTests(mid => mid <= 0x10).SelectMany(module => module) : scanTool.ReadOxygenSensorTests();
+			results = results.Where(result => result.ResultMinMaxTestValue != TestResult.NoResult);
 			return new Service05Results(can, results.GroupBy(result => result.Component).Select(sensor => new TestModuleResult(sensor.Key, sensor)).ToList(),
 				Preferences.Current.UnitSystem == UnitSystem.Metric ? UIConstants.MetricUnits : UIConstants.USUnits);
 		}

@@ -12,7 +12,7 @@ using System.Runtime.CompilerServices;
 namespace WelmeBex.Mobile.Applications.Gauges
 {
 	/// <summary>
-	/// Base needle style. The radial subclass overrides ToXml and FromXml.
+	/// Base needle style. The radial subclass adds its knob to ToXml and FromXml.
 	/// </summary>
 	internal class SGaugeNeedleStyle
 	{
@@ -85,6 +85,15 @@ namespace WelmeBex.Mobile.Applications.Gauges
 		internal virtual void ToXml(XmlWriter writer, CultureInfo cultureInfo)
 		{
 			writer.WriteStartElement("Needle");
+			this.WriteNeedleAttributes(writer, cultureInfo);
+			writer.WriteEndElement();
+		}
+
+		/// <summary>
+		/// Writes the needle's values as attributes of the Needle element begun.
+		/// </summary>
+		protected void WriteNeedleAttributes(XmlWriter writer, CultureInfo cultureInfo)
+		{
 			// The booleans are lowercased to match the label style's format.
 			writer.WriteAttributeString("Visible", this.visible.ToString().ToLower());
 			writer.WriteAttributeString("StartingLength", this.startingLength.ToString(cultureInfo));
@@ -93,8 +102,6 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
 			// Color and BorderColor are not written. Only the sizes and visibility reach the file.
 			writer.WriteAttributeString("BorderWidth", this.borderWidth.ToString(cultureInfo));
-
-			writer.WriteEndElement();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -60,9 +60,9 @@ namespace WelmeBex.Mobile.Applications.Gauges
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal override void ToXml(XmlWriter writer, CultureInfo cultureInfo)
 		{
-			// Writes its own Needle element in place of the base one, so the base attributes such
-			// as Length and Width do not appear.
+			// The base needle's attributes, then the knob's, in one Needle element.
 			writer.WriteStartElement("Needle");
+			this.WriteNeedleAttributes(writer, cultureInfo);
 			writer.WriteAttributeString("KnobRadius", knobRadius.ToString(cultureInfo));
 			writer.WriteAttributeString("KnobBorderWidth", knobBorderWidth.ToString(cultureInfo));
 
@@ -72,6 +72,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal override void FromXml(XmlNode xmlNode, CultureInfo cultureInfo)
 		{
+			base.FromXml(xmlNode, cultureInfo);
 			XmlNode node = xmlNode.SelectSingleNode("descendant-or-self::Needle");
 			this.knobRadius = (float)GeneralUtilities.GetXmlAttributeDoubleValue(node, "KnobRadius", cultureInfo);
 			this.knobBorderWidth = (float)GeneralUtilities.GetXmlAttributeDoubleValue(node, "KnobBorderWidth", cultureInfo);
