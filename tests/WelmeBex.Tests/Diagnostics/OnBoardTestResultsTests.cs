@@ -57,7 +57,8 @@ namespace WelmeBex.Tests.Diagnostics
 
 				Assert.True(oxygenSensors.IsCANVehicle);
 				Assert.Equal("Oxygen sensor bank 1 sensor 1", oxygenSensors.TestModuleResults.Single().ResultName);
-				Assert.Equal(new[] { "Rich to lean sensor threshold voltage", "Rich to lean sensor switch time" }, oxygenSensors.TestModuleResults.Single().Select(t => t.ResultName));
+				// The switch time gave no value: it does not reach the oxygen sensor rows.
+				Assert.Equal(new[] { "Rich to lean sensor threshold voltage" }, oxygenSensors.TestModuleResults.Single().Select(t => t.ResultName));
 			}
 		}
 	}

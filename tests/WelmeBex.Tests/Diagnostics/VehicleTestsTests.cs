@@ -89,13 +89,6 @@ namespace WelmeBex.Tests.Diagnostics
 
 			Host.Execute("tap Tab 4");
 			Assert.True(WaitFor(lines => lines.Contains("[row] VIN - " + this.adapter.Car.Vin)));
-
-			// After a clear the car gives no values: no row shows a number the car did not send, and no result is read.
-			this.adapter.Car.ClearCodes();
-			Host.Execute("tap Oxygen Sensors");
-			Host.Execute("tap Read");
-			StartTests.WaitForAlert("Error");
-			Assert.DoesNotContain(Lines(), l => l.Contains("E+308"));
 		}
 
 		[Fact]

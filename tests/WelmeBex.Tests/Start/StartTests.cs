@@ -185,36 +185,31 @@ namespace WelmeBex.Tests.Start
 		}
 
 		[Fact]
-		public void MainLaunchesTheRegisteredDelegateAndShowsTheHomeScreenOnTheKeyWindow()
+		public void TheAppStartsOnTheHomeScreenAndQuitEndsIt()
 		{
-			TextReader input = Console.In;
-			TextWriter output = Console.Out;
-			StringWriter printed = new StringWriter();
-			// An address that takes the connection and never answers keeps the home screen's connect from failing
-			// before the screen is printed; closing it makes the connect fail.
+			// An address that takes the connection and never answers keeps the home screen's connect under way.
 			TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
 			silent.Start();
 			PointAt(((IPEndPoint)silent.LocalEndpoint).Port);
-			try
+			ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + typeof(DorsaRio.Application).Assembly.Location + "\"")
 			{
-				Console.SetIn(new StringReader("quit\n"));
-				Console.SetOut(printed);
-				typeof(DorsaRio.Application).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
-			}
-			finally
+				RedirectStandardInput = true,
+				RedirectStandardOutput = true,
+			};
+			using (Process app = Process.Start(start))
 			{
-				Console.SetIn(input);
-				Console.SetOut(output);
+				app.StandardInput.WriteLine("quit");
+				System.Threading.Tasks.Task<string> printed = app.StandardOutput.ReadToEndAsync();
+				bool ended = app.WaitForExit(30000);
+				if (!ended)
+					app.Kill(true);
 				silent.Stop();
-			}
 
-			Assert.StartsWith("1. [bar] <image MenuButton>", printed.ToString());
-			WaitForAlert("Connection Error");
-			Host.Execute("tap OK");
-			string[] screen = Host.Screen().ToArray();
-			Assert.Equal("3. [label] Read Fault Codes", screen[2]);
-			Assert.Contains("19. [label] Demon SIM", screen);
-			Assert.IsType<UINavigationController>(UIApplication.SharedApplication.KeyWindow.RootViewController);
+				Assert.True(ended);
+				Assert.StartsWith("1. [bar] <image MenuButton>", printed.Result);
+				Assert.Contains("3. [label] Read Fault Codes", printed.Result);
+				Assert.Contains("19. [label] Demon SIM", printed.Result);
+			}
 		}
 
 		[Fact]

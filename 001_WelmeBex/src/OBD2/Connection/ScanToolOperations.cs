@@ -45,16 +45,18 @@ namespace WelmeBex.OBD2.Connection
 		}
 
 		/// <summary>
-		/// Raised each time the scan tool connection's status changes (mostly on a background thread); a new
-		/// subscriber is first told the status as it stands, which <see cref="ConnectToSavedScanTool"/> leaves
-		/// unchanged while connected or connecting.
+		/// Raised each time the scan tool connection's status changes (mostly on a background thread); while
+		/// connected or connecting, which <see cref="ConnectToSavedScanTool"/> leaves as it is, a new subscriber is
+		/// first told the status as it stands.
 		/// </summary>
 		public event EventHandler<ConnectionStatusDetailsEventArgs> ConnectionStatusDetailsChanged
 		{
 			add
 			{
 				ScanTool.Instance.ConnectionDetailsChanged += value;
-				value(ScanTool.Instance, new ConnectionStatusDetailsEventArgs(ScanTool.Instance.ConnectionDetails));
+				ConnectionStatusDetails details = ScanTool.Instance.ConnectionDetails;
+				if (details.ConnectionStatus != ConnectionStatus.Disconnected)
+					value(ScanTool.Instance, new ConnectionStatusDetailsEventArgs(details));
 			}
 			remove
 			{
