@@ -1,11 +1,14 @@
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using UIKit;
 using WelmeBex.Mobile.Applications;
+using WelmeBex.Mobile.Applications.Components;
 using WelmeBex.OBD2;
 using WelmeBex.Tests.Start;
 using WelmeBex.Utilities;
+using WelmeBex.Utilities.DashboardManagement.Repository;
 using Xunit;
 
 namespace WelmeBex.Tests.SettingsScreen
@@ -108,6 +111,41 @@ namespace WelmeBex.Tests.SettingsScreen
 
 			File.Delete(zip);
 			File.Delete(graphs);
+		}
+
+		[Fact]
+		public void EachCategoryChosenTakesItsFilesIntoTheZipOnceAndTheImportBringsThemBackIntoAFreshHome()
+		{
+			string documents = FileSystemService.UserDocumentsFolderPath;
+			string home = Environment.GetEnvironmentVariable("HOME");
+			string freshHome = Directory.CreateTempSubdirectory().FullName;
+			DashboardDatabase dashboards = new DashboardDatabase(documents);
+			int id = dashboards.InsertDashboard("Exported", "Exported.vdk").Item.Id;
+			new DashboardPage("Exported.vdk").Save();
+			PIDs.Instance.LoggedItems.SaveRequired = true;
+			PIDs.Instance.LoggedItems.Save();
+			// The app's database (user-defined PIDs and saved vehicles) is made as first used.
+			OBDSession.UnitOfWork.AdvancedUserPidRepository.GetAllAdvancedUserPids();
+			// As the settings screen exports and imports with every switch but Preferences on.
+			SettingsManager.Settings chosen = SettingsManager.Settings.All & ~SettingsManager.Settings.Preferences;
+			string zip = SettingsManager.ExportSettings(chosen);
+			try
+			{
+				using (ZipArchive archive = ZipFile.OpenRead(zip))
+					Assert.Single(archive.Entries, e => e.FullName == "WelmeBex.db");
+				Environment.SetEnvironmentVariable("HOME", freshHome);
+				SettingsManager.ImportSettings(zip, new SettingsImportOptions { SettingsToImport = chosen });
+				foreach (string name in new[] { "WelmeBex.db", "PidValuesConfiguration.xml", "Dashboards.db", "Exported.vdk" })
+					Assert.Equal(File.ReadAllBytes(Path.Combine(documents, name)), File.ReadAllBytes(Path.Combine(ApplicationPaths.ApplicationDataPath, name)));
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("HOME", home);
+				dashboards.DeleteDashboard(id);
+				File.Delete(Path.Combine(documents, "Exported.vdk"));
+				File.Delete(zip);
+				Directory.Delete(freshHome, true);
+			}
 		}
 
 		[Fact]

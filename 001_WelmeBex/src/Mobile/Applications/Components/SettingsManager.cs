@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.IO.Compression;
+using System.IO.Enumeration;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using UIKit;
@@ -82,9 +83,8 @@ namespace WelmeBex.Mobile.Applications.Components
                     entries.Add(new ZipFileEntry { FilePath = preferencesPath, EntryName = PreferencesExportFileName });
                 }
 
-                foreach (Settings setting in Categories.Where(c => (itemsToExport & c) != 0))
-                    foreach (string file in existingFilesOf(setting))
-                        entries.Add(new ZipFileEntry { FilePath = file, EntryName = Path.GetRelativePath(ApplicationPaths.ApplicationDataPath, file).Replace('\\', '/') });
+                foreach (string file in Categories.Where(c => (itemsToExport & c) != 0).SelectMany(existingFilesOf).Distinct())
+                    entries.Add(new ZipFileEntry { FilePath = file, EntryName = Path.GetRelativePath(ApplicationPaths.ApplicationDataPath, file).Replace('\\', '/') });
 
                 Directory.CreateDirectory(SettingsDirectory);
                 using (ZipArchive archive = ZipFile.Open(zipPath, ZipArchiveMode.Create))
@@ -150,8 +150,9 @@ namespace WelmeBex.Mobile.Applications.Components
         }
 
         /// <summary>
-        /// The files and folders of a category other than the preferences, relative to the documents: the graph
-        /// layout and graphed items, and the trip logs. The other categories keep no files in the app's documents.
+        /// The files (or file patterns) and folders of a category other than the preferences, relative to the documents:
+        /// the graph layout and graphed items, the logged items, the database of the user-defined PIDs and the saved
+        /// vehicles (one file for both), the trip logs, and the dashboards' files with their database.
         /// </summary>
         private static string[] pathsOf(Settings setting)
         {
@@ -159,6 +160,13 @@ namespace WelmeBex.Mobile.Applications.Components
             {
                 case Settings.Graphing:
                     return new[] { "GraphSettings.xml", "GraphConfiguration.xml" };
+                case Settings.Logging:
+                    return new[] { FileProvider.ExtractFilenameFrom(typeof(PidValuesConfiguration)) };
+                case Settings.UserDefinedPids:
+                case Settings.VehicleDatabase:
+                    return new[] { "WelmeBex.db" };
+                case Settings.Dashboards:
+                    return new[] { FileUtilities.DashboardFileMatchPattern, "Dashboards.db" };
                 case Settings.TripStatistics:
                     return new[] { "Trips.log", "Trips" };
                 default:
@@ -171,20 +179,21 @@ namespace WelmeBex.Mobile.Applications.Components
             foreach (string relativePath in pathsOf(setting))
             {
                 string path = Path.Combine(ApplicationPaths.ApplicationDataPath, relativePath);
-                if (File.Exists(path))
-                    yield return path;
-                else if (Directory.Exists(path))
+                if (Directory.Exists(path))
                     foreach (string file in Directory.GetFiles(path, "*", SearchOption.AllDirectories))
+                        yield return file;
+                else if (Directory.Exists(ApplicationPaths.ApplicationDataPath))
+                    foreach (string file in Directory.GetFiles(ApplicationPaths.ApplicationDataPath, relativePath))
                         yield return file;
             }
         }
 
         /// <summary>
-        /// Whether the zip entry is one of the category's files, or in one of its folders.
+        /// Whether the zip entry is one of the category's files (or matches one of its patterns), or in one of its folders.
         /// </summary>
         private static bool belongsTo(string entryName, Settings setting)
         {
-            return !entryName.Contains("..") && pathsOf(setting).Any(p => entryName == p || entryName.StartsWith(p + "/", StringComparison.Ordinal));
+            return !entryName.Contains("..") && pathsOf(setting).Any(p => FileSystemName.MatchesSimpleExpression(p, entryName, false) || entryName.StartsWith(p + "/", StringComparison.Ordinal));
         }
 
         /// <summary>
