@@ -11,6 +11,10 @@ namespace WatchExtension
 	[Register ("ParkedLocationInterfaceController")]
 	internal partial class ParkedLocationInterfaceController : BaseWKInterfaceController
 	{
+		// The parked place the map shows (null until the phone tells it) and the span shown around it, in degrees.
+		CLLocationCoordinate2D? parkedLocation;
+		double span = 0.01;
+
 		public override void Awake (NSObject context)
 		{
 			base.Awake (context);
@@ -41,14 +45,30 @@ namespace WatchExtension
 
 		void DisplayMap (LastParkedWatchKitResponse data)
 		{
-			mapView.AddAnnotation (new CLLocationCoordinate2D (data.Latitude, data.Longitude), WKInterfaceMapPinColor.Red);
+			parkedLocation = new CLLocationCoordinate2D (data.Latitude, data.Longitude);
+			mapView.AddAnnotation (parkedLocation.Value, WKInterfaceMapPinColor.Red);
+			Zoom (1);
 		}
+
+		/// <summary>
+		/// Shows the region around the parked pin with its span times the factor; nothing without a parked place.
+		/// </summary>
+		void Zoom (double factor)
+		{
+			if (parkedLocation == null)
+				return;
+			span *= factor;
+			mapView.SetRegion (new MKCoordinateRegion (parkedLocation.Value, new MKCoordinateSpan (span, span)));
+		}
+
 		partial void zoomInButton_Activated (WKInterfaceButton sender)
 		{
+			Zoom (0.5);
 		}
 
 		partial void zoomOutButton_Activated (WKInterfaceButton sender)
 		{
+			Zoom (2);
 		}
 	}
 }

@@ -1,13 +1,17 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
+using CoreLocation;
 using ObdAdapter;
 using UIKit;
 using WelmeBex.OBD2;
 using WelmeBex.Tests.Start;
+using WelmeBex.Utilities.Locations;
+using WelmeBex.Utilities.TripManagement;
 using Xunit;
 
 namespace WelmeBex.Tests.Logs
@@ -43,14 +47,22 @@ namespace WelmeBex.Tests.Logs
 			return int.Parse(Regex.Match(line, @"\((\d+) points\)").Groups[1].Value);
 		}
 
-		[Fact]
-		public void PlotControlGraphsLiveValuesUntilBack()
+		/// <summary>
+		/// Launches the app connected to an adapter stand-in.
+		/// </summary>
+		private void LaunchConnected()
 		{
 			this.adapter = AdapterServer.Start(0);
 			StartTests.PointAt(this.adapter.Port);
 			Host.Launch("AppDelegate");
 			Assert.True(StartTests.WaitForUpAndRunning());
 			StartTests.CloseVehicleSheets();
+		}
+
+		[Fact]
+		public void PlotControlGraphsLiveValuesUntilBack()
+		{
+			this.LaunchConnected();
 
 			string rpm = OpenPlotControlUntil(@"\[view\] Engine speed \(rpm\): \d+(\.\d+)? \(\d+ points\)");
 			Assert.NotNull(rpm);
@@ -75,6 +87,25 @@ namespace WelmeBex.Tests.Logs
 		private static string HostText(UIView view)
 		{
 			return (string)typeof(UIView).GetProperty("HostText", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view);
+		}
+
+		[Fact]
+		public void StoppingTheGraphsAddsTheTripFromWhereItStartedToWhereItStoppedToTheVehiclesTrips()
+		{
+			this.LaunchConnected();
+			// The app follows the positions from here on.
+			GC.KeepAlive(LocationManager.Instance);
+			CLLocationManager.Feed(48.1, 11.5);
+			Host.Execute("wait 0.1");
+
+			Assert.NotNull(OpenPlotControlUntil(@"\[bar\] Stop"));
+			CLLocationManager.Feed(48.2, 11.6);
+			Host.Execute("wait 0.1");
+			Host.Execute("tap Stop");
+
+			Trip trip = TripLogManager.Shared.QueryTripLog(this.adapter.Car.Vin, 1, 1).TripStatistics[0];
+			Assert.Equal(new[] { 48.1, 11.5, 48.2, 11.6 }, new[] { trip.StartLocation.Latitude, trip.StartLocation.Longitude, trip.EndLocation.Latitude, trip.EndLocation.Longitude });
+			Assert.InRange(DateTime.Now - DateTime.Parse(trip.DateString, CultureInfo.InvariantCulture), TimeSpan.Zero, TimeSpan.FromMinutes(2));
 		}
 
 		[Fact]

@@ -24,6 +24,9 @@ namespace WelmeBex.Tests.Maps
 	[Collection("Host")]
 	public class MapsTests : IDisposable
 	{
+		private const string LastVinKey = "VehicleManager.LastVin";
+
+		private readonly string lastVin = PreferenceStore.Shared.GetValueOrDefault<string>(LastVinKey, null);
 		private AdapterServer adapter;
 
 		/// <summary>
@@ -38,7 +41,8 @@ namespace WelmeBex.Tests.Maps
 		}
 
 		/// <summary>
-		/// Leaves the map screen first, so that it stops following the connection and location events.
+		/// Leaves the map screen first, so that it stops following the connection and location events; the VIN
+		/// connected last is restored.
 		/// </summary>
 		public void Dispose()
 		{
@@ -47,6 +51,7 @@ namespace WelmeBex.Tests.Maps
 				navigation.PopToRootViewController(false);
 			ScanTool.Instance.Disconnect();
 			Host.Reset();
+			PreferenceStore.Shared.Set(LastVinKey, this.lastVin);
 			if (this.adapter != null)
 				this.adapter.Dispose();
 		}
@@ -100,6 +105,7 @@ namespace WelmeBex.Tests.Maps
 		[Fact]
 		public void OpeningTheMapWithoutAVehicleWarnsThatNoGpsIsLoggedAndThatThereAreNoLogs()
 		{
+			PreferenceStore.Shared.Set<string>(LastVinKey, null);
 			Host.Launch("AppDelegate");
 			StartTests.CloseConnectionFailure();
 			OpenMap();
@@ -119,6 +125,7 @@ namespace WelmeBex.Tests.Maps
 		public void ChoosingALogAndAnItemPlotsTheLoggedPositionsOnTheMap()
 		{
 			string folder = Path.Combine(ApplicationPaths.ApplicationDataPath, "Logs", LaunchConnected());
+			File.Delete(Path.Combine(ApplicationPaths.ApplicationDataPath, "Trips", Path.GetFileName(folder) + ".csv"));
 			WriteFile(folder, "2026-12-12_09-00-00.csv", "DT,Latitude,Longitude,Altitude,Time (s),Engine speed (rpm)", "09:00:00,47.0,11.0,500,0,900");
 			WriteFile(folder, "2026-12-13_10-00-00.csv",
 				"DT,Latitude,Longitude,Altitude,Time (s),Engine speed (rpm),Vehicle speed (km/h)",
@@ -145,12 +152,13 @@ namespace WelmeBex.Tests.Maps
 		}
 
 		[Fact]
-		public void TheParkedVehiclePinStandsWhereTheNewestTripEnded()
+		public void TheParkedVehiclePinStandsWhereTheNewestTripOfTheLastVehicleEnded()
 		{
 			string vin = LaunchConnected();
 			WriteFile(Path.Combine(ApplicationPaths.ApplicationDataPath, "Trips"), vin + ".csv",
 				"2026-12-12,48.0,11.0,48.2,11.2",
 				"2026-12-13,48.2,11.2,48.3,11.4");
+			ScanTool.Instance.Disconnect();
 			MapsOverlayView map = OpenMap();
 			Host.Execute("wait 0.5");
 

@@ -96,7 +96,7 @@ namespace WelmeBex.Tests.Watch
 		}
 
 		[Fact]
-		public void ParkedLocationShowsWhereTheNewestTripEndedOrSaysThereIsNone()
+		public void ParkedLocationShowsWhereTheNewestTripEndedAndZoomsAroundItOrSaysThereIsNone()
 		{
 			this.Launch();
 			string trips = Path.Combine(ApplicationPaths.ApplicationDataPath, "Trips", this.adapter.Car.Vin + ".csv");
@@ -104,13 +104,22 @@ namespace WelmeBex.Tests.Watch
 			File.Delete(trips);
 			Host.Execute("tap Parked location");
 			Assert.Equal("No data available", WaitFor(@"\[label\] No data.*"));
+			Host.Execute("tap +");
+			Assert.NotNull(StartTests.Line(@"\[view\] map"));
 
+			// The phone, no longer connected, answers with the vehicle it was connected to last.
 			File.WriteAllLines(trips, new[] { "2026-04-30 18:00,48.0,11.4,48.05,11.45", "2026-05-01 08:30,48.1,11.5,48.101,11.5015" });
+			ScanTool.Instance.Disconnect();
 			Host.Execute("back");
 			Host.Execute("tap Parked location");
-			Assert.Equal("map: red pin 48.10100,11.50150", WaitFor(@"\[view\] map: .*"));
+			Assert.Equal("map: red pin 48.10100,11.50150, region 48.10100,11.50150 span 0.01000x0.01000", WaitFor(@"\[view\] map: .*"));
 			Assert.Equal(new DateTime(2026, 5, 1, 8, 30, 0).ToString("f"), Host.Screen()[2].Substring("3. [label] ".Length));
 			Assert.Equal("4. [label] " + this.adapter.Car.Vin, Host.Screen()[3]);
+			Host.Execute("tap +");
+			Assert.NotNull(StartTests.Line(@"\[view\] map: .* span 0\.00500x0\.00500"));
+			Host.Execute("tap -");
+			Host.Execute("tap -");
+			Assert.NotNull(StartTests.Line(@"\[view\] map: .* span 0\.02000x0\.02000"));
 		}
 
 		[Fact]

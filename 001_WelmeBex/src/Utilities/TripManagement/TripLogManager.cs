@@ -39,10 +39,30 @@ namespace WelmeBex.Utilities.TripManagement
 			return trips.Length == 0 ? null : new TripLog { TripStatistics = trips };
 		}
 
+		/// <summary>
+		/// Adds the trip to the named vehicle's trips, as its newest.
+		/// </summary>
+		public void AddTrip(string vehicleName, Trip trip)
+		{
+			string path = tripsPath(vehicleName);
+			Directory.CreateDirectory(Path.GetDirectoryName(path));
+			File.AppendAllLines(path, new[] { trip.DateString + "," + coordinates(trip.StartLocation) + "," + coordinates(trip.EndLocation) });
+		}
+
+		private static string tripsPath(string vehicleName)
+		{
+			return Path.Combine(ApplicationPaths.ApplicationDataPath, "Trips", vehicleName + ".csv");
+		}
+
 		private static string[] readLines(string vehicleName)
 		{
-			string path = Path.Combine(ApplicationPaths.ApplicationDataPath, "Trips", vehicleName + ".csv");
+			string path = tripsPath(vehicleName);
 			return File.Exists(path) ? File.ReadAllLines(path).Where(l => l.Trim().Length > 0).ToArray() : new string[0];
+		}
+
+		private static string coordinates(Location location)
+		{
+			return location.Latitude.ToString(CultureInfo.InvariantCulture) + "," + location.Longitude.ToString(CultureInfo.InvariantCulture);
 		}
 
 		private static Trip parse(string line)

@@ -203,11 +203,12 @@ namespace WelmeBex.Utilities.VehicleManagement
 		}
 
 		/// <summary>
-		/// The vehicle last connected to: the vehicle of the scan tool's connection.
+		/// The vehicle last connected to: the vehicle of the scan tool's connection while it is up and running,
+		/// else the one the app was connected to last time (<see cref="VehicleManager.LastVehicle"/>).
 		/// </summary>
 		public static Vehicle LoadLastActiveVehicleFromDB()
 		{
-			return VehicleManager.DefaultVehicle;
+			return ScanTool.Instance.ConnectionDetails.ConnectionStatus == ConnectionStatus.UpAndRunning ? VehicleManager.DefaultVehicle : VehicleManager.LastVehicle;
 		}
 
 		/// <summary>

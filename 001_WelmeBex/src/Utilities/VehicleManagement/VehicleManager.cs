@@ -77,7 +77,7 @@ namespace WelmeBex.Utilities.VehicleManagement
 				lock (sync)
 				{
 					if (defaultVehicle == null || defaultVehicle.VIN != vin)
-						defaultVehicle = (vin == null ? null : Properties.Settings.Default.PrimaryVehicles.FirstOrDefault(v => v.VIN == vin)) ?? new Vehicle(vin);
+						defaultVehicle = vehicleWithVin(vin);
 					return defaultVehicle;
 				}
 			}
@@ -88,6 +88,15 @@ namespace WelmeBex.Utilities.VehicleManagement
 					defaultVehicle = value;
 				}
 			}
+		}
+
+		/// <summary>
+		/// The vehicle the app was connected to last time, known by the VIN kept in the preferences: the saved
+		/// vehicle with that VIN, if there is one (without a VIN before any vehicle gave one).
+		/// </summary>
+		public static Vehicle LastVehicle
+		{
+			get { return vehicleWithVin(PreferenceStore.Shared.GetValueOrDefault<string>(LastVinKey, null)); }
 		}
 
 		#endregion
@@ -108,6 +117,11 @@ namespace WelmeBex.Utilities.VehicleManagement
 		#endregion
 
 		#region Private methods
+
+		private static Vehicle vehicleWithVin(string vin)
+		{
+			return (vin == null ? null : Properties.Settings.Default.PrimaryVehicles.FirstOrDefault(v => v.VIN == vin)) ?? new Vehicle(vin);
+		}
 
 		private void handleConnectionDetailsChanged(object sender, ConnectionStatusDetailsEventArgs e)
 		{

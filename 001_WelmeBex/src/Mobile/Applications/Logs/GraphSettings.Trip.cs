@@ -20,10 +20,16 @@ namespace WelmeBex.Mobile.Applications.Logs
 		/// </summary>
 		internal bool CollectLogsDataInBackground { get; set; }
 
+		static readonly Trip currentTrip = new Trip();
+
 		/// <summary>
-		/// The trip graphing runs.
+		/// The trip graphing runs: one for all the settings read, so that a trip started before the
+		/// settings are read again is the one that stops.
 		/// </summary>
-		internal Trip CurrentTrip { get; } = new Trip();
+		internal Trip CurrentTrip
+		{
+			get { return currentTrip; }
+		}
 
 		/// <summary>
 		/// Reads the settings that <see cref="Save"/> wrote (the layout); a missing file gives the settings of

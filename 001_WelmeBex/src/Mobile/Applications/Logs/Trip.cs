@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using WelmeBex.Utilities;
+using WelmeBex.Utilities.Locations;
+using WelmeBex.Utilities.TripManagement;
+using WelmeBex.Utilities.VehicleManagement;
 
 namespace WelmeBex.Mobile.Applications.Logs
 {
@@ -30,11 +33,13 @@ namespace WelmeBex.Mobile.Applications.Logs
 
 	/// <summary>
 	/// A trip: runs from its start to its stop, and logs both (with the time and the cause) in
-	/// Documents/Trips.log.
+	/// Documents/Trips.log. When it stops, it is added to the trips of the vehicle last connected to, from
+	/// the position at its start (else the first one reported while it runs) to the position at its stop.
 	/// </summary>
 	class Trip
 	{
 		readonly List<string> log = new List<string>();
+		Location startLocation;
 
 		/// <summary>
 		/// Whether the trip is running.
@@ -55,6 +60,8 @@ namespace WelmeBex.Mobile.Applications.Logs
 		internal void StartTrip(TripStartVariable cause)
 		{
 			this.Enabled = true;
+			this.startLocation = LocationManager.Instance.LastLocation;
+			LocationManager.Instance.LocationChanged += this.handleLocationChanged;
 			this.log.Add(DateTime.Now.ToString("s", CultureInfo.InvariantCulture) + " started (" + cause + ")");
 		}
 
@@ -64,7 +71,27 @@ namespace WelmeBex.Mobile.Applications.Logs
 		internal void StopTrip(TripStopVariable cause)
 		{
 			this.Enabled = false;
-			this.log.Add(DateTime.Now.ToString("s", CultureInfo.InvariantCulture) + " stopped (" + cause + ")");
+			LocationManager.Instance.LocationChanged -= this.handleLocationChanged;
+			DateTime now = DateTime.Now;
+			this.log.Add(now.ToString("s", CultureInfo.InvariantCulture) + " stopped (" + cause + ")");
+			Vehicle vehicle = Vehicle.LoadLastActiveVehicleFromDB();
+			if (!string.IsNullOrEmpty(vehicle.Name))
+			{
+				TripLogManager.Shared.AddTrip(vehicle.Name, new WelmeBex.Utilities.TripManagement.Trip
+				{
+					DateString = now.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture),
+					StartLocation = this.startLocation ?? new Location(),
+					EndLocation = LocationManager.Instance.LastLocation ?? new Location()
+				});
+			}
+		}
+
+		void handleLocationChanged(object sender, LocationEventArgs e)
+		{
+			if (this.startLocation == null)
+			{
+				this.startLocation = e.Location;
+			}
 		}
 
 		/// <summary>
