@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using ObdAdapter;
@@ -8,6 +9,7 @@ using WelmeBex.Mobile.Applications;
 using WelmeBex.OBD2;
 using WelmeBex.Tests.OBD2;
 using WelmeBex.Tests.Start;
+using WelmeBex.Utilities;
 using Xunit;
 using static WelmeBex.Tests.Diagnostics.DiagnosticsTilesTests;
 
@@ -105,7 +107,7 @@ namespace WelmeBex.Tests.Diagnostics
 
 			Host.Execute("tap Tab 4");
 			Assert.True(WaitFor(lines => lines.Contains("[footer] Report complete")));
-			Assert.Equal(7, Lines().Count(l => l.StartsWith("[row]") && l.EndsWith(" - Available")));
+			Assert.Contains("[row] Freeze Frame - P0301 >", Lines());
 
 			Host.Execute("tap Menu");
 			Host.Execute("tap New Report");
@@ -117,12 +119,109 @@ namespace WelmeBex.Tests.Diagnostics
 		}
 
 		[Fact]
-		public void WithoutAnAdapterTheTestsSaySoAndTheReportStops()
+		public void TheReportsRowsShowWhatEachItemReadAndOpenIt()
+		{
+			this.adapter = OpenReport();
+
+			List<string> rows = Lines().SkipWhile(l => l != "[header] Diagnostic Report").Skip(1).Take(7).ToList();
+			Assert.Matches(@"^\[row\] Monitor Status - \d of 7 monitors complete >$", rows[0]);
+			Assert.Equal(new[] { "[row] Trouble Codes - P0301, P0420, P0171 >", "[row] Freeze Frame - P0301 >", "[row] Oxygen Sensors - Test results: 1 >",
+				"[row] On Board Tests - Test results: 2 >", "[row] Vehicle Information - " + this.adapter.Car.Vin }, rows.Skip(1).Take(5));
+
+			Host.Execute("tap Freeze Frame - P0301");
+			Assert.True(WaitFor(lines => lines.Contains("[row] Engine coolant temperature - 88 °C")));
+			Assert.Contains("[back] Diagnostic Report", Lines());
+			Host.Execute("back");
+			Assert.True(WaitFor(lines => lines.Contains("[footer] Report complete")));
+			Host.Execute("tap Trouble Codes - P0301");
+			Assert.Equal(new[] { "[back] Diagnostic Report", "[bar] Menu", "[header] Confirmed Trouble Codes", "[row] P0301", "[row] P0420" },
+				Lines().SkipWhile(l => l != "[back] Diagnostic Report").Take(5));
+		}
+
+		[Fact]
+		public void AfterTheCodesAreClearedTheReportAndTheFreezeFrameSayNoFrameIsStored()
+		{
+			this.adapter = StartTests.LaunchPadConnected();
+			Host.Execute("tap Diagnostics");
+			Host.Execute("tap Tab 2");
+			Assert.True(WaitFor(lines => lines.Contains("[row] P0301")));
+
+			this.adapter.Car.ClearCodes();
+			Host.Execute("tap Refresh");
+
+			Assert.True(WaitFor(lines => lines.Contains("[row] No freeze frame stored")));
+			Host.Execute("tap Tab 4");
+			Assert.True(WaitFor(lines => lines.Contains("[footer] Report complete")));
+			Assert.Contains("[row] Freeze Frame - No freeze frame stored", Lines());
+		}
+
+		[Fact]
+		public void AReportIsStoredSharedAndAfterARestartOpenedAndDeleted()
+		{
+			this.adapter = OpenReport();
+			string vin = this.adapter.Car.Vin;
+			Host.Execute("tap Menu");
+			Host.Execute("tap Store Report");
+			// The export note is left out: its alert, once tapped, holds the app's alert queue for the rest of the process.
+			WelmeBex.Mobile.Applications.Preferences.ShowExportMessage.Value = false;
+			Host.Execute("tap Menu");
+			Host.Execute("tap Share Report");
+			Assert.Matches(@"^\[share\] " + vin + @"_[-_0-9]+\.txt$", Lines()[0]);
+			Host.Execute("tap Close");
+
+			// Started again (with no adapter), the app lists the stored reports.
+			Dispose();
+			this.adapter = null;
+			OpenReportWithoutAdapter();
+			Host.Execute("tap Menu");
+			Host.Execute("tap Stored Reports");
+			int stored = Lines().Count(l => l.StartsWith("[row] " + vin + " "));
+			Host.Execute("tap " + vin);
+			Assert.Contains("[row] Freeze Frame: P0301", Lines());
+			Assert.Contains("[row] Trouble Codes: P0301, P0420, P0171", Lines());
+			Host.Execute("back");
+			Host.Execute("delete " + vin);
+			Assert.Equal(stored - 1, Lines().Count(l => l.StartsWith("[row] " + vin + " ")));
+			Assert.Equal(stored - 1, Directory.GetFiles(Path.Combine(ApplicationPaths.ApplicationDataPath, "DiagnosticReports")).Length);
+		}
+
+		/// <summary>
+		/// Launches the iPad app with the adapter stand-in (returned) and opens the diagnostic report, read to its end.
+		/// </summary>
+		private static AdapterServer OpenReport()
+		{
+			AdapterServer adapter = StartTests.LaunchPadConnected();
+			Host.Execute("tap Diagnostics");
+			Host.Execute("tap Tab 4");
+			Assert.True(WaitFor(lines => lines.Contains("[footer] Report complete")));
+			return adapter;
+		}
+
+		/// <summary>
+		/// Launches the iPad app with no adapter listening and opens the diagnostic report, which stops.
+		/// </summary>
+		private static void OpenReportWithoutAdapter()
 		{
 			Environment.SetEnvironmentVariable("IOS_IDIOM", "pad");
 			Host.Launch("AppDelegate");
 			if (Host.Screen()[0].EndsWith("[alert] No Internet Connection"))
 				Host.Execute("tap OK");
+			Host.Execute("tap Diagnostics");
+			Host.Execute("tap OK");
+			Host.Execute("tap Tab 4");
+			Assert.True(WaitFor(lines => lines.Contains("[footer] Stopped")));
+			Host.Execute("wait 0.1");
+		}
+
+		[Fact]
+		public void WithoutAnAdapterTheTestsSaySoAndTheReportStops()
+		{
+			OpenReportWithoutAdapter();
+			Assert.Equal(7, Lines().Count(l => l.StartsWith("[row]") && l.EndsWith(" - Stopped")));
+			// No report read, the menu offers none to store or share.
+			Host.Execute("tap Menu");
+			Assert.Equal(new[] { "[sheet] Diagnostic Report", "[action] New Report", "[action] Stored Reports", "[action] Cancel" }, Lines());
+			Host.Execute("tap Cancel");
 
 			Host.Execute("tap Vehicle Tests");
 			Host.Execute("wait 0.5");
@@ -132,12 +231,6 @@ namespace WelmeBex.Tests.Diagnostics
 			StartTests.WaitForAlert("Error");
 			Assert.Equal("[message] An error occurred while retrieving Oxygen Sensor Monitor Results.", Lines()[1]);
 			Host.Execute("tap OK");
-
-			Host.Execute("tap Diagnostics");
-			Host.Execute("tap OK");
-			Host.Execute("tap Tab 4");
-			Assert.True(WaitFor(lines => lines.Contains("[footer] Stopped")));
-			Assert.Equal(7, Lines().Count(l => l.StartsWith("[row]") && l.EndsWith(" - Stopped")));
 		}
 	}
 }

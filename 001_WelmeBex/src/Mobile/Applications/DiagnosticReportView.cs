@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 
@@ -26,6 +28,15 @@ namespace WelmeBex.Mobile.Applications
     {
         private class StoredVehicleDataItemRadioElement : StyledRadioElement, IDeletable
         {
+            /// <summary>
+            /// The row of the stored item: its VIN and capture time.
+            /// </summary>
+            public StoredVehicleDataItemRadioElement(StoredVehicleDataItem vehicleDataItem)
+            {
+                VehicleDataItem = vehicleDataItem;
+                updateCaption();
+            }
+
             public StoredVehicleDataItem VehicleDataItem
             {
                 get;
@@ -124,13 +135,43 @@ namespace WelmeBex.Mobile.Applications
             NavigationItem.RightBarButtonItem.Enabled = ((Root.Last() as StyledSection).First() as DiagnosticReportElement).State != DiagnosticItemState.Waiting;
         }
 
+        /// <summary>
+        /// The stored reports, newest first: choosing one opens it, a swipe deletes one.
+        /// </summary>
         private void showSelectReportDialog()
         {
+            Section reports = new Section();
+            foreach (StoredVehicleDataItem item in StoredVehicleDataItem.FetchAll(reportsFolder))
+            {
+                StoredVehicleDataItemRadioElement row = new StoredVehicleDataItemRadioElement(item);
+                row.Chosen += dvc => showStoredReport(item);
+                reports.Add(row);
+            }
+            NavigationController.PushViewController(new DeletableDialogViewController { Root = new RootElement(Localizer.S("Stored Reports"), new RadioGroup(-1)) { reports } }, true);
+        }
+
+        /// <summary>
+        /// The stored report's rows, as the report showed them.
+        /// </summary>
+        private void showStoredReport(StoredVehicleDataItem item)
+        {
+            Section rows = new Section(string.Format("{0} {1}", item.VIN, item.CapturedAt));
+            rows.AddAll(File.ReadAllLines(item.FilePath).Select(line => new StyledStringElement(line)));
+            NavigationController.PushViewController(new BaseDialogViewController(new RootElement(Title) { rows }), true);
+        }
+
+        /// <summary>
+        /// The folder of the stored reports, in the app's documents.
+        /// </summary>
+        private static string reportsFolder
+        {
+            get { return Path.Combine(FileSystemService.UserDocumentsFolderPath, "DiagnosticReports"); }
         }
                 
         private class DiagnosticReportElement : CellStyledStringElement, IPanelLayoutLocation
         {
             private DiagnosticItemState _state;
+            private Func<UIViewController> openItem;
 
             /// <summary>
             /// The row of the item, at the location in the report, showing what the item read.
@@ -140,6 +181,7 @@ namespace WelmeBex.Mobile.Applications
                 Item = item;
                 Location = location;
                 Caption = item.Name;
+                Tapped += HandleAccessoryTapped;
                 SetItem(item.Data, item.Data != null ? DiagnosticItemState.Available : DiagnosticItemState.Waiting);
             }
 
@@ -166,33 +208,105 @@ namespace WelmeBex.Mobile.Applications
                 }
             }
 
+            /// <summary>
+            /// Opens what the item read in the app's screen for it.
+            /// </summary>
             private void HandleAccessoryTapped()
             {
+                if (openItem != null)
+                    GetActiveNavigationController().PushViewController(openItem(), true);
             }
 
             /// <summary>
-            /// The item's state, with what it read (which the row's <see cref="Item"/> keeps).
+            /// The item's state, with what it read (which the row's <see cref="Item"/> keeps): the row shows it, and
+            /// opens it when the item is available and the app has a screen for it.
             /// </summary>
             public void SetItem(object item, DiagnosticItemState state)
             {
                 State = state;
+                Value = ItemText(item) ?? Value;
+                openItem = state == DiagnosticItemState.Available ? screenOf(item) : null;
+                Accessory = openItem != null ? UITableViewCellAccessory.DisclosureIndicator : UITableViewCellAccessory.None;
             }
 
             /// <summary>
-            /// The row shows the item's state in words.
+            /// The row shows the item's state in words, and opens nothing.
             /// </summary>
             private void updateState()
             {
                 Value = StateText(_state);
+                openItem = null;
+                Accessory = UITableViewCellAccessory.None;
+            }
+
+            /// <summary>
+            /// The screen that shows what an item read; null when the app has none for it.
+            /// </summary>
+            private static Func<UIViewController> screenOf(object item)
+            {
+                switch (item)
+                {
+                    case MonitorStatusInfo monitors:
+                        return () => new MonitorTests(monitors);
+                    case TroubleCodeGroup codes:
+                        return () => new TroubleCodesView(codes);
+                    case FreezeFrame frame:
+                        return () => new FreezeFrameView(frame);
+                    case Service05Results oxygenSensors:
+                        return () => new OxygenSensorsView(oxygenSensors);
+                    case Service06Results onBoardTests:
+                        return () => new OnBoardTestsView(onBoardTests);
+                    default:
+                        return null;
+                }
             }
         }
 
+        /// <summary>
+        /// Stores the report and hands its file to the share sheet.
+        /// </summary>
         private void shareDiagnosticReport(DiagnosticReport report)
         {
+            FileShareHelper.Share(this, storeDiagnosticReport(report).FilePath);
         }
 
-        private void storeDiagnosticReport(DiagnosticReport report)
+        /// <summary>
+        /// Stores what the report's rows show, one row a line, in a file named after the vehicle's VIN and the time.
+        /// </summary>
+        private StoredVehicleDataItem storeDiagnosticReport(DiagnosticReport report)
         {
+            Service09Results information = report.First(item => item.Kind == DiagnosticItemKind.Service09).Data as Service09Results;
+            StoredVehicleDataItem stored = StoredVehicleDataItem.Create(reportsFolder, information == null ? string.Empty : information.VIN, DateTime.Now);
+            File.WriteAllLines(stored.FilePath, report.Select(item => item.Name + ": " + (ItemText(item.Data) ?? StateText(DiagnosticItemState.NotAvailable))));
+            return stored;
+        }
+
+        /// <summary>
+        /// What an item read, in words; null when it read nothing.
+        /// </summary>
+        private static string ItemText(object item)
+        {
+            switch (item)
+            {
+                case MonitorStatusInfo monitors:
+                    List<TestStatus> supported = monitors.TestStatuses.Where(status => status.StatusWhenAvailable == AvailabilityStatus.Available).ToList();
+                    return Localizer.S("{0} of {1} monitors complete", supported.Count(status => status.ReportedComplete), supported.Count);
+                case TroubleCodeGroup codes:
+                    string[] found = codes.GetAllExistingCodes().Select(code => code.Code).Distinct().ToArray();
+                    return found.Length == 0 ? Localizer.S("No codes detected") : string.Join(", ", found);
+                case FreezeFrame frame:
+                    return frame.TroubleCode ?? Localizer.S("No freeze frame stored");
+                case Service05Results oxygenSensors:
+                    return Localizer.S("Test results: {0}", oxygenSensors.TestModuleResults.Sum(module => module.Count));
+                case Service06Results onBoardTests:
+                    return Localizer.S("Test results: {0}", onBoardTests.TestModuleResults.Sum(module => module.Count));
+                case Service09Results information:
+                    return information.VIN;
+                case ICollection<GenericPIDResponse> values:
+                    return Localizer.S("{0} values", values.Count);
+                default:
+                    return null;
+            }
         }
 
         /// <summary>
@@ -207,6 +321,13 @@ namespace WelmeBex.Mobile.Applications
                 menu.AddAction(UIAlertAction.Create(Localizer.S("Stop Report"), UIAlertActionStyle.Destructive, action => sequencer.CancelAsync()));
             else
                 menu.AddAction(UIAlertAction.Create(Localizer.S("New Report"), UIAlertActionStyle.Default, action => ReadData()));
+            DiagnosticReport completed = DiagnosticReportSequencer.StoredDiagnosticReport;
+            if (!isReading && completed != null)
+            {
+                menu.AddAction(UIAlertAction.Create(Localizer.S("Store Report"), UIAlertActionStyle.Default, action => storeDiagnosticReport(completed)));
+                menu.AddAction(UIAlertAction.Create(Localizer.S("Share Report"), UIAlertActionStyle.Default, action => shareDiagnosticReport(completed)));
+            }
+            menu.AddAction(UIAlertAction.Create(Localizer.S("Stored Reports"), UIAlertActionStyle.Default, action => showSelectReportDialog()));
             menu.AddAction(UIAlertAction.Create(Localizer.S("Cancel"), UIAlertActionStyle.Cancel, null));
             PresentViewController(menu, true, null);
         }

@@ -101,27 +101,24 @@ namespace WelmeBex.Mobile.Applications
 				// description order.
 				freezeFrame.Responses.Sort(ConcretePIDRetrievalEventComparer.DESCRIPTION_INSTANCE);
 				
-				// The source is only built once; a later refresh with the source already present
-				// leaves the table as it is.
-				if (!(DataSource is FreezeFrameTableSource)) {
-					// The section count is read here, off the main thread, so the closure below
-					// does not touch the snapshot again.
-					var sectionCount = freezeFrame.GetTableSectionCount();
-					DataSource = new FreezeFrameTableSource(freezeFrame);
-					InvokeOnMainThread(() => {
-						TableView.Source = DataSource;
-						if (sectionCount == 1) {
-							TableView.ReloadData();
-						} else {
-							// With more than one section only section 1 is animated in; section 0
-							// is assumed to exist already.
-							TableView.ReloadSections(NSIndexSet.FromIndex(1), UITableViewRowAnimation.Fade);
-						}
-						if (tabBarController != null) {
-							tabBarController.TabBar.Hidden = false;
-						}
-					});
-				}
+				// Each read builds the source again, so a refresh shows the frame just read.
+				// The section count is read here, off the main thread, so the closure below
+				// does not touch the snapshot again.
+				var sectionCount = freezeFrame.GetTableSectionCount();
+				DataSource = new FreezeFrameTableSource(freezeFrame);
+				InvokeOnMainThread(() => {
+					TableView.Source = DataSource;
+					if (sectionCount == 1) {
+						TableView.ReloadData();
+					} else {
+						// With more than one section only section 1 is animated in; section 0
+						// is assumed to exist already.
+						TableView.ReloadSections(NSIndexSet.FromIndex(1), UITableViewRowAnimation.Fade);
+					}
+					if (tabBarController != null) {
+						tabBarController.TabBar.Hidden = false;
+					}
+				});
 			}
 			else {
 				// A failed read (null) clears the table and drops the source, so the next

@@ -394,6 +394,8 @@ namespace WelmeBex.Mobile.Applications
 			// until the view is actually on screen.
 			if (troubleCodesFromReport == null)
 				readDataOnViewDidAppear = true;
+			else
+				displayTroubleCodes(troubleCodesFromReport);
 			
 			WhenOBDIIConnectionCreated(SetupScanToolCommandsForConnectionCreated);
 		}

@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 
 namespace WelmeBex.Utilities.VehicleManagement
 {
@@ -9,6 +11,8 @@ namespace WelmeBex.Utilities.VehicleManagement
 	/// </summary>
 	public sealed class StoredVehicleDataItem
 	{
+		private const string TimeStampFormat = "yyyy-MM-dd_HH-mm-ss";
+
 		/// <summary>
 		/// The data of the vehicle with the VIN, captured at the time, stored in the file.
 		/// </summary>
@@ -33,6 +37,30 @@ namespace WelmeBex.Utilities.VehicleManagement
 		/// The file the data is stored in.
 		/// </summary>
 		public string FilePath { get; }
+
+		/// <summary>
+		/// The data of the vehicle with the VIN captured at the time, to be stored in the folder, in a file named after
+		/// both (VIN_yyyy-MM-dd_HH-mm-ss.txt).
+		/// </summary>
+		public static StoredVehicleDataItem Create(string folder, string vin, DateTime capturedAt)
+		{
+			string name = vin + "_" + capturedAt.ToString(TimeStampFormat, CultureInfo.InvariantCulture) + ".txt";
+			return new StoredVehicleDataItem(vin, capturedAt, Path.Combine(Directory.CreateDirectory(folder).FullName, name));
+		}
+
+		/// <summary>
+		/// The items stored in the folder, newest first.
+		/// </summary>
+		public static StoredVehicleDataItem[] FetchAll(string folder)
+		{
+			return Directory.CreateDirectory(folder).GetFiles("*.txt").Select(file =>
+			{
+				string name = Path.GetFileNameWithoutExtension(file.Name);
+				int split = name.IndexOf('_');
+				DateTime capturedAt = DateTime.ParseExact(name.Substring(split + 1), TimeStampFormat, CultureInfo.InvariantCulture);
+				return new StoredVehicleDataItem(name.Substring(0, split), capturedAt, file.FullName);
+			}).OrderByDescending(item => item.CapturedAt).ToArray();
+		}
 
 		/// <summary>
 		/// Deletes the stored file; whether there was one.

@@ -65,7 +65,7 @@ namespace WelmeBex.Mobile.Applications.Diagnostics
         /// What the vehicle gave: a <see cref="MonitorStatusInfo"/>, <see cref="TroubleCodeGroup"/>,
         /// <see cref="FreezeFrame"/>, <see cref="Service05Results"/>, <see cref="Service06Results"/>,
         /// <see cref="Service09Results"/> or the list of <see cref="GenericPIDResponse"/>; null until it is read, or
-        /// when the vehicle gave none.
+        /// when the vehicle gave none; a freeze frame without a code is the vehicle's answer that it has none stored.
         /// </summary>
         internal object Data { get; private set; }
 
@@ -109,7 +109,8 @@ namespace WelmeBex.Mobile.Applications.Diagnostics
         }
 
         /// <summary>
-        /// Reads the item from the vehicle through the scan tool; whether the vehicle gave it.
+        /// Reads the item from the vehicle through the scan tool; whether the vehicle gave it (a stored freeze frame,
+        /// for the freeze frame).
         /// </summary>
         internal bool Read()
         {
@@ -126,8 +127,9 @@ namespace WelmeBex.Mobile.Applications.Diagnostics
                         break;
                     case DiagnosticItemKind.FreezeFrame:
                         int errorCode;
-                        Data = scanTool.ReadFreezeFrame(out errorCode);
-                        break;
+                        FreezeFrame frame = scanTool.ReadFreezeFrame(out errorCode);
+                        Data = frame;
+                        return frame != null && frame.TroubleCode != null;
                     case DiagnosticItemKind.Service05:
                         Service05Results oxygenSensors = ScanToolOperations.Instance.GetOxygenSensors();
                         Data = oxygenSensors.Success ? oxygenSensors : null;
