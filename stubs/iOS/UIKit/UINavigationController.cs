@@ -161,6 +161,17 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Takes the controllers above the given one off the stack and returns them.
+		/// </summary>
+		public UIViewController[] PopToViewController(UIViewController viewController, bool animated)
+		{
+			int index = stack.IndexOf(viewController);
+			UIViewController[] popped = stack.Skip(index + 1).ToArray();
+			SetViewControllers(stack.Take(index + 1).ToArray(), animated);
+			return popped;
+		}
+
+		/// <summary>
 		/// Takes every controller but the root off the stack and returns them.
 		/// </summary>
 		public UIViewController[] PopToRootViewController(bool animated)

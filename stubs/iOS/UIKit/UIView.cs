@@ -508,6 +508,27 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Moves a subview in front of the others.
+		/// </summary>
+		public void BringSubviewToFront(UIView view)
+		{
+			if (subviews.Remove(view))
+			{
+				subviews.Add(view);
+			}
+		}
+
+		/// <summary>
+		/// Adds a view just in front of a sibling.
+		/// </summary>
+		public void InsertSubviewAbove(UIView view, UIView siblingSubview)
+		{
+			view.RemoveFromSuperview();
+			subviews.Insert(subviews.IndexOf(siblingSubview) + 1, view);
+			view.Superview = this;
+		}
+
+		/// <summary>
 		/// Runs LayoutSubviews on this view and then on its subviews.
 		/// </summary>
 		internal void LayoutTree()
