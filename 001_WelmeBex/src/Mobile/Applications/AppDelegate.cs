@@ -527,7 +527,8 @@ namespace WelmeBex.Mobile.Applications
 
                     case WatchRequestCode.Update:
                         if (BLEPeripheralVPW1Monitor.SharedInstance.DailyInfo.Results != null)
-                            response[WatchKitRequest.UpdateKey] = ((NSDictionary)BLEPeripheralVPW1Monitor.SharedInstance.DailyInfo.Results).ToDictionary(
+                        {
+                            var dailyResults = ((NSDictionary)BLEPeripheralVPW1Monitor.SharedInstance.DailyInfo.Results).ToDictionary(
                                 r => new NSString(((NSString)r.Key).ToString()),
                                 r =>
                                 {
@@ -538,6 +539,9 @@ namespace WelmeBex.Mobile.Applications
                                     else
                                         return new NSString("Unsupported");
                                 });
+                            response[WatchKitRequest.UpdateKey] = NSDictionary<NSString, NSObject>.FromObjectsAndKeys(dailyResults.Values.ToArray(), dailyResults.Keys.ToArray(), dailyResults.Count);
+                        }
+                        responseTask = Task.FromResult(true);
                         break;
 
                     case WatchRequestCode.SubscribeNotifications:
