@@ -136,13 +136,16 @@ namespace WelmeBex.Mobile.Applications.Components
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void Dismiss (DialogId dialogId)
         {
-            // This check reads the dictionary on the calling thread, before the main-thread hop;
-            // the entry may be gone by the time the block runs.
-            if (activeDialogs.ContainsKey (dialogId))
+            // The dictionary is read only inside the main-thread block, so the entry is
+            // checked at the moment it is used.
             {
                 InvokeOnMainThread (() =>
                     {
-                        var uiAlertController = activeDialogs[dialogId];
+                        UIAlertController uiAlertController;
+                        if (!activeDialogs.TryGetValue (dialogId, out uiAlertController))
+                        {
+                            return;
+                        }
                         uiAlertController.DismissViewController (false, () =>
                             {
                                 uiAlertController.Dispose ();
