@@ -134,7 +134,7 @@ namespace WelmeBex.Mobile.Applications.Components
 							WelmeBex.OBD2.Enhanced.EnhancedNetwork enhancedNetwork;
 
 							// Read previously recorded enhanced network for this vehicle.
-							if ((vehicle != null) && (vehicle.EnhancedNetwork != null) && (diagnostic.EnhancedNetworks.Count > 0))
+							if ((vehicle != null) && (vehicle.EnhancedNetwork != null) && (diagnostic != null) && (diagnostic.EnhancedNetworks.Count > 0))
 							{
 								WelmeBex.OBD2.Enhanced.IIdentification identification = vehicle.EnhancedNetwork.Normalize(diagnostic.Devices, diagnostic.EnhancedNetworks);
 
