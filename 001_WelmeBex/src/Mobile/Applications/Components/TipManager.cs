@@ -187,16 +187,15 @@ namespace WelmeBex.Mobile.Applications.Components
                         /// OK, do nothing.
                     }));
 
-            // Choosing No sets TipsEnabled to true, which clears every stored shown flag. Those
-            // tips come back on a later launch, but not this session, because the in-memory flags
-            // stay set.
+            // Choosing No sets TipsEnabled to false, which marks every stored shown flag as set, so
+            // no tip appears again this session or on a later launch.
             alert.AddAction (
                 UIKit.UIAlertAction.Create (
                     "No", 
                     UIKit.UIAlertActionStyle.Destructive, 
                     (action) => 
                     {
-                        TipsEnabled = true;
+                        TipsEnabled = false;
                     }));
 
             // The tip is presented on the visible controller; the caller must already be on the
