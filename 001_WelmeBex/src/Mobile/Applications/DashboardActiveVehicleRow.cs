@@ -27,6 +27,7 @@ namespace WelmeBex.Mobile.Applications
         private Vehicle activeVehicle;
         private IReloadDashboards dashboardTableView;
         private DashboardPage dashboardPage;
+        private EventHandler attachSubtableHandler;
 
         static DashboardActiveVehicleRow()
         {
@@ -43,6 +44,7 @@ namespace WelmeBex.Mobile.Applications
 
         public override void LayoutSubviews()
         {
+            base.LayoutSubviews();
             if (TableView.Editing)
             {
                 // In editing mode the content is shifted 43 points and the separator inset is
@@ -81,9 +83,15 @@ namespace WelmeBex.Mobile.Applications
                     vehicles += $"\n• {vehicle}";
                 }
 
-                // The text is built once at setup; each call adds another handler, so a reused
-                // cell can show the alert more than once.
-                attachSubtableButton.TouchUpInside += (s, e) => { MessageBoxes.ShowAlert(this, vehicles, dashboardInformation.Dashboard.Name); };
+                // The text is built once at setup; the previous handler is replaced, so a reused
+                // cell shows the alert once.
+                if (attachSubtableHandler != null)
+                {
+                    attachSubtableButton.TouchUpInside -= attachSubtableHandler;
+                }
+
+                attachSubtableHandler = (s, e) => { MessageBoxes.ShowAlert(this, vehicles, dashboardInformation.Dashboard.Name); };
+                attachSubtableButton.TouchUpInside += attachSubtableHandler;
                 attachSubtableButton.SetImage(UIImage.FromBundle("Dashboard.png"), UIControlState.Normal);
                 attachSubtableButton.ContentMode = UIViewContentMode.ScaleAspectFit;
                 // Page index must be within Pages, or the indexer throws.
