@@ -217,7 +217,7 @@ namespace WelmeBex.Mobile.Applications
                 // Animates only when entering add mode; isAdding is never reset here.
                 TableView.SetEditing(isAdding, isAdding);
                 TableView.AllowsSelection = true;
-                addButton.Enabled = true;
+                addButton.Enabled = activeVehicle != null;
             }
         }
 
@@ -232,7 +232,7 @@ namespace WelmeBex.Mobile.Applications
         {
             // Each return to the foreground scrolls the table back to the top through a tracked
             // task.
-            var position = new Action(() => TableView.ContentOffset = new CGPoint(0, 0));
+            var position = new Action(() => InvokeOnMainThread(() => TableView.ContentOffset = new CGPoint(0, 0)));
             var task = CommonUtilities.NewTaskTrackedOnFirebaseAndInGC(position);
             task.Start();
         }
