@@ -24,11 +24,16 @@ namespace WelmeBex.Mobile.Applications
         {
         }
 
+        private EventHandler helpButtonHandler;
+
         public void InitializeCell(string headerText, Action helpButtonClicked)
         {
             headerRowLabel.Text = headerText;
             helpButton.SetImage(UIImage.FromBundle("help_button.png"), UIControlState.Normal);
-            helpButton.TouchUpInside += (o, e) => helpButtonClicked();
+            if (helpButtonHandler != null)
+                helpButton.TouchUpInside -= helpButtonHandler;
+            helpButtonHandler = (o, e) => helpButtonClicked();
+            helpButton.TouchUpInside += helpButtonHandler;
         }
 
         [Outlet]
