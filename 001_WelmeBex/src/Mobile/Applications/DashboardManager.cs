@@ -368,8 +368,8 @@ namespace WelmeBex.Mobile.Applications
 
 			var metricDashboard = allDashboards.FirstOrDefault(d=>d.Filename == "default_metric_imperial_dashboard");
 
-			// Both lookups use the same filename, so when it exists the same dashboard is copied
-			// twice.
+			// Both lookups use the same filename, so when it exists the same dashboard is found
+			// twice and copied only once.
 			var imperialDashboard = allDashboards.FirstOrDefault(d=>d.Filename == "default_metric_imperial_dashboard");
 
 			if (metricDashboard != null)
@@ -377,7 +377,7 @@ namespace WelmeBex.Mobile.Applications
 				this.CopyDashboardForVehicle(vehicle, metricDashboard);
 			}
 
-			if (imperialDashboard != null)
+			if (imperialDashboard != null && imperialDashboard != metricDashboard)
 			{
 				this.CopyDashboardForVehicle(vehicle, imperialDashboard);
 			}
@@ -453,6 +453,9 @@ namespace WelmeBex.Mobile.Applications
 		{
 			var newId = this.DashboardDatabase.InsertDashboard (dashboardInformation.Name, dashboardInformation.Filename, false);
 
+			if (newId == null)
+				return;
+
 			var page = dashboardInformation as DashboardPage;
 
 			// The new id is parsed as an integer, so a non-numeric UniqueIdentifier throws a
@@ -478,9 +481,12 @@ namespace WelmeBex.Mobile.Applications
 		internal void AddNewDashboardPage(Vehicle activeVehicle, out DashboardInformation dashboardInformation)
 		{
 			var questionPage = DashboardPage.DashboardPageWithTripInformationAndVDK("UntitledDashboard.vdk");
-			// The filename suffix is the page count before adding, e.g. 3 pages gives "VIN_3.vdk";
-			// this can repeat a name once a page has been deleted.
-			questionPage.Filename = activeVehicle.VIN + "_" + (this.ActivePages.Count).ToString() + ".vdk";
+			// The filename suffix starts at the page count before adding, e.g. 3 pages gives "VIN_3.vdk";
+			// it is raised until no active page already uses that name.
+			int suffix = this.ActivePages.Count;
+			while (this.ActivePages.Any (p => p != null && p.Filename == activeVehicle.VIN + "_" + suffix.ToString() + ".vdk"))
+				suffix++;
+			questionPage.Filename = activeVehicle.VIN + "_" + suffix.ToString() + ".vdk";
 
 			dashboardInformation = questionPage as DashboardInformation;
 
@@ -520,8 +526,12 @@ namespace WelmeBex.Mobile.Applications
 			out DashboardInformation dashboardInformationForActiveVehicle)
 		{
 			var questionPage = DashboardPage.DashboardPageWithTripInformationAndVDK("UntitledDashboard.vdk");
-			// Unlike AddNewDashboardPage, the suffix here comes from the AllPages count.
-			questionPage.Filename = activeVehicle.VIN + "_" + (this.AllPages.Count).ToString() + ".vdk";
+			// Unlike AddNewDashboardPage, the suffix here starts at the AllPages count; it is raised
+			// until no page already uses that name.
+			int suffix = this.AllPages.Count;
+			while (this.AllPages.Any (p => p != null && p.Filename == activeVehicle.VIN + "_" + suffix.ToString() + ".vdk"))
+				suffix++;
+			questionPage.Filename = activeVehicle.VIN + "_" + suffix.ToString() + ".vdk";
 
 			dashboardInformationForActiveVehicle = questionPage as DashboardInformation;
 
@@ -606,16 +616,18 @@ namespace WelmeBex.Mobile.Applications
 	}
 
 	/// <summary>
-	/// Both values are write-only from outside this class.
+	/// Both values can be read by handlers of the event.
 	/// </summary>
 	class DashboardsChangedEventArgs {
 
 		private int activeDashboardPageIndex;
 		internal int ActiveDashboardPageIndex {
+			get{ return activeDashboardPageIndex; }
 			set{ activeDashboardPageIndex = value;}
 		}
 		private Action completionAction;
 		internal Action CompletionAction {
+			get{ return completionAction; }
 			set{ completionAction = value; }
 		}
 
