@@ -66,8 +66,8 @@ namespace WelmeBex.Mobile.Applications
         }
 
         /// <summary>
-        /// The lock keeps two loads from building mainView at once, but the view itself is built
-        /// and added off the main thread.
+        /// The lock keeps two loads from building mainView at once, and the view itself is built
+        /// and added on the main thread.
         /// </summary>
         internal void LoadInBackgroundThenInflate(CGRect frame)
         {
@@ -77,6 +77,8 @@ namespace WelmeBex.Mobile.Applications
             {
                 lock(loadingLock)
                 {
+                    this.pageView.InvokeOnMainThread(() =>
+                    {
                     Components.PlatformContext context = Components.PlatformContext.SharedContext;
                     mainView = new PanelLayoutView(frame);
                     // The empty-page prompt appears only on pages that are not the user's own and
@@ -141,6 +143,7 @@ namespace WelmeBex.Mobile.Applications
                     }
 
                     mainView.AddGestureRecognizer(tapRecognizer);
+                    });
                 }
 
                 // Now arrange the layout in case the items need a larger layout (or smaller one)
