@@ -256,6 +256,8 @@ namespace WelmeBex.Mobile.Applications {
                 copiedOrLinkedButton.BackgroundColor = linkedColor;
 			} else
 			{
+				copiedOrLinkedButton.SetTitle(String.Empty, UIControlState.Normal);
+
 				UIImage regularImage = WelmeBexUIUtilities.Current.ApplyColorAndSaturationImageProcessingToUIImage(UIImage.FromBundle("Checkmark_Icon.png"), 0.0f, new CoreImage.CIColor(UIColor.White), 0.8f);
 				UIColor regularColor = WelmeBexUIUtilities.Current.ConvertHexToiOSColor(WelmeBexUIUtilities.GrayButtonBackgroundColor);
 
