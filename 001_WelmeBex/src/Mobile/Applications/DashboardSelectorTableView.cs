@@ -32,8 +32,8 @@ namespace WelmeBex.Mobile.Applications
 		}
 
 		/// <summary>
-		/// Equality uses DashboardId only, but the hash comes from the whole object, so two entries
-		/// with the same id can hash differently in hashed collections.
+		/// Equality and the hash both use DashboardId only, so entries with the same id are
+		/// treated as the same dashboard in hashed collections.
 		/// </summary>
 		internal class SameDashboardEqualityComparer : IEqualityComparer<DashboardInformation>
 		{
@@ -44,7 +44,7 @@ namespace WelmeBex.Mobile.Applications
 
 			public int GetHashCode(DashboardInformation dashboardInformation)
 			{
-				return dashboardInformation.GetHashCode();
+				return dashboardInformation.DashboardId.GetHashCode();
 			}
 		}
 
