@@ -22,6 +22,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
         CGLayer backgroundLayer;
         const int NumberOfMinorTicks = 4;
         double lastDrawnValue;
+        double layerValue;
 
         SinglePoleIIRFilter filter;
 
@@ -83,11 +84,24 @@ namespace WelmeBex.Mobile.Applications.Gauges
             }
         }
 
+        bool fillBandsDiffer(double a, double b)
+        {
+            SGaugeRangeStyle range = Configuration.Style.Range;
+            for (int i = 0; i < range.Ranges.Count; i++)
+            {
+                SGaugeRange r = (SGaugeRange)range.Ranges[i];
+                if (((a >= r.MinValue) && (a <= r.MaxValue)) != ((b >= r.MinValue) && (b <= r.MaxValue)))
+                    return true;
+            }
+            return false;
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         void SetAccessibilityLabel()
         {
             // The format is positional, with symbol, value and units as the three arguments.
             string vehicleSpeedAccessibilityLabel = NSBundle.MainBundle.LocalizedString("%1$s gauge. Current value is: %2$.2f %3$s", "Vehicle speed accessibility label");
+            vehicleSpeedAccessibilityLabel = vehicleSpeedAccessibilityLabel.Replace("%1$s", "{0}").Replace("%2$.2f", "{1:F2}").Replace("%3$s", "{2}");
             AccessibilityLabel = string.Format(vehicleSpeedAccessibilityLabel, Configuration.Symbol, CurrentValue, Configuration.Units);
         }
 
@@ -270,9 +284,9 @@ namespace WelmeBex.Mobile.Applications.Gauges
             // 4 minor ticks, a tick falls every 4 units and every fifth one is major.
             float minorTickInterval = majorTickInterval / (minorTicksPerMajor + 1);
 
-            // The centre X is measured from the face's own radius, not faceRect's midpoint, so
+            // The centre X is measured from the face's left edge plus its own radius, so
             // ticks line up with the face drawn in the layer.
-            CGPoint arcCenterWithOffset = new CGPoint(scaleRadius + ArcGaugeConstants.FaceInset / 2, arcCenter.Y);
+            CGPoint arcCenterWithOffset = new CGPoint(faceRect.GetMinX() + scaleRadius + ArcGaugeConstants.FaceInset / 2, arcCenter.Y);
 
             int index = 0;
 
@@ -449,8 +463,11 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
                 // The background is only rebuilt when no layer is cached. A bounds change does not
                 // clear it, so size changes need a configuration change or Deflate.
+                if (backgroundLayer != null && Configuration.Style.Range.FillEnabled && fillBandsDiffer(layerValue, CurrentValue))
+                    cleanupResources();
                 if (backgroundLayer == null)
                 {
+                    layerValue = CurrentValue;
                     backgroundLayer = CGLayer.Create(context, this.Bounds.Size);
 
                     using (CGContext backgroundLayerContext = backgroundLayer.Context)
