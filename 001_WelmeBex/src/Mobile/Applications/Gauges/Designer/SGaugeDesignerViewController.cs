@@ -277,8 +277,6 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 
 			var nav = new UINavigationController(dvc);
 			PresentViewController(nav, true, null);
-			nav.Dispose();
-			dvc.Dispose();
 		}
 
 		/// <summary>
