@@ -93,11 +93,13 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 		{
 			base.ViewWillLayoutSubviews();
 
+			var selectedSegment = propertySelector != null ? propertySelector.SelectedSegment : 2;
+
 			if (propertySelector != null)
 				propertySelector.RemoveFromSuperview();
 
-			// A fresh control is built on every layout pass, so the selection resets to segment 2
-			// (needle) and the needle table is shown again each time.
+			// A fresh control is built on every layout pass; it keeps the previous selection,
+			// starting at segment 2 (needle) the first time.
 			propertySelector = new UISegmentedControl(new string[]
 				{
 					Strings.FrameConfigurationString,
@@ -109,7 +111,7 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 				// The selector is centred over the properties table horizontally and inset 6
 				// points from the top and bottom of the controls view.
 				Frame = new CGRect(new CGPoint((bottomView.Bounds.Width - propertiesTableView.Bounds.Width) / 2.0f + propertiesTableView.Frame.X, 6), new CGSize(propertiesTableView.Bounds.Size.Width, bottomView.Bounds.Size.Height - 12)),
-				SelectedSegment = 2,
+				SelectedSegment = selectedSegment,
 				TintColor = new UIColor(red: 0.2f, green: 0.55f, blue: 0.85f, alpha: 1),
 				ApportionsSegmentWidthsByContent = true,
 			};
