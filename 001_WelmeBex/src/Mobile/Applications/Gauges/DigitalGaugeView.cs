@@ -121,7 +121,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
             float borderWidth = configuration.Style == SGaugeDigitalStyle.SGaugeDigitalStyle_Retro ? 0 : 10;
 
             // inner rect depends on location, must take into account the fat grid border
-            CGRect frontRect = new CGRect(borderWidth, borderWidth, width, height);
+            CGRect frontRect = new CGRect(borderWidth, borderWidth, width - 2 * borderWidth, height - 2 * borderWidth);
             CGRect innerRect;
             switch (panelLayoutLocation)
             {
@@ -276,9 +276,9 @@ namespace WelmeBex.Mobile.Applications.Gauges
             if (configuration.Title1.Length > 0)
             {
 
-                // Centring assumes 8 points per character; both the title and the footer are drawn
-                // at Bounds.Height minus 100.
-                CGPoint point = new CGPoint((Bounds.Width - (double)(configuration.Title1.Length * 8)) / 2, Bounds.Height - 100);
+                // Centring assumes 8 points per character; the title is drawn at the top, above the
+                // value, and the footer at Bounds.Height minus 100.
+                CGPoint point = new CGPoint((Bounds.Width - (double)(configuration.Title1.Length * 8)) / 2, 0);
 
                 drawText(context, configuration.Title1, textAttributes, point);
             }
