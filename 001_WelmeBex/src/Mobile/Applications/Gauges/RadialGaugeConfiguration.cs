@@ -103,7 +103,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
             writer.WriteStartElement("MinValue");
             // Written with WriteValue, which uses XML number formatting and not the culture passed
-            // in; it is read back with Double.Parse using that culture.
+            // in; it is read back with XmlConvert using the same formatting.
             writer.WriteValue(minValue);
             writer.WriteEndElement();
 
@@ -125,8 +125,8 @@ namespace WelmeBex.Mobile.Applications.Gauges
 
             valueMultiplier = (ValueMultiplier)Int32.Parse(xmlNode.SelectSingleNode("ValueMultiplier").InnerText, cultureInfo);
 
-            minValue = Double.Parse(xmlNode.SelectSingleNode("MinValue").InnerText, cultureInfo);
-            maxValue = Double.Parse(xmlNode.SelectSingleNode("MaxValue").InnerText, cultureInfo);
+            minValue = XmlConvert.ToDouble(xmlNode.SelectSingleNode("MinValue").InnerText);
+            maxValue = XmlConvert.ToDouble(xmlNode.SelectSingleNode("MaxValue").InnerText);
 
             base.FromXml(xmlNode, cultureInfo);
         }
