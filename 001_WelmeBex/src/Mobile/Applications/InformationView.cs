@@ -29,19 +29,19 @@ namespace WelmeBex.Mobile.Applications
 			})};
 
 			populateList ();
-
-            // Subscribed once in ViewDidLoad and not removed in the code shown, so events keep
-            // coming while the view is off screen.
-            ScanTool.NewPIDTimingAvailable += HandleNewPIDTimingAvailable;
         }
 
         public override void ViewDidAppear(bool animated)
         {
             base.ViewDidAppear(animated);
+
+            // Subscribed while the view is on screen and removed again when it disappears.
+            ScanTool.NewPIDTimingAvailable += HandleNewPIDTimingAvailable;
         }
 
         public override void ViewWillDisappear(bool animated)
         {
+            ScanTool.NewPIDTimingAvailable -= HandleNewPIDTimingAvailable;
             base.ViewWillDisappear(animated);
         }
 
