@@ -62,6 +62,7 @@ namespace WelmeBex.Mobile.Applications
                 this.topLevelViewController = topLevelViewController;
 
                 this.originalSelectedItem = selectedItem;
+                this.selectedLoggableItem = selectedItem;
 
                 this.sections = sections;
 
