@@ -36,12 +36,8 @@ namespace WelmeBex.Mobile.Applications.Logs
 
 		public override void ViewDidAppear(bool animated)
 		{
-			// A new lambda is attached on every appearance and is never detached in this class, so
-			// handlers accumulate across appearances.
-			Vehicle.ConnectionStateChanged += (a, b) =>
-			{
-				refreshView();
-			};
+			// The handler is attached on every appearance and detached when the view disappears.
+			Vehicle.ConnectionStateChanged += onConnectionStateChanged;
 
             subscribePullToRefresh();
             base.ViewDidAppear(animated);
@@ -49,6 +45,7 @@ namespace WelmeBex.Mobile.Applications.Logs
 
 		public override void ViewWillDisappear(bool animated)
 		{
+            Vehicle.ConnectionStateChanged -= onConnectionStateChanged;
             WelmeBex.Mobile.Applications.DataRefreshManager.Unsubscribe(this);
             base.ViewWillDisappear(animated);
 		}
@@ -58,6 +55,11 @@ namespace WelmeBex.Mobile.Applications.Logs
         #endregion
 
         #region View updating
+        private void onConnectionStateChanged(object sender, EventArgs e)
+        {
+            refreshView();
+        }
+
         private void subscribePullToRefresh()
         {
             WelmeBex.Mobile.Applications.DataRefreshManager.Subscribe(delegate
