@@ -36,15 +36,17 @@ namespace WelmeBex.Mobile.Applications.Logs
         public override void ViewDidAppear(bool animated)
         {
             // The frame handler is attached only while the view is visible and removed in
-            // ViewWillDisappear, so each appearance adds exactly one subscription.
-            Vehicle.PIDFrameCompleted += HandlePIDFrameCompleted;
+            // ViewWillDisappear, so each appearance adds at most one subscription.
+            if (Vehicle != null)
+                Vehicle.PIDFrameCompleted += HandlePIDFrameCompleted;
 
             base.ViewDidAppear(animated);
         }
 
         public override void ViewWillDisappear(bool animated)
         {
-            Vehicle.PIDFrameCompleted -= HandlePIDFrameCompleted;
+            if (Vehicle != null)
+                Vehicle.PIDFrameCompleted -= HandlePIDFrameCompleted;
 
             base.ViewWillDisappear(animated);
         }
