@@ -85,7 +85,7 @@ namespace WelmeBex.Mobile.Applications
 						//If no items are available then, for now, we will return and not do anything. The assumption here is that the user already has the additional features they need
 						if (stringBuilder != null) {
 							// An empty text means nothing is left to buy, so the HUD is dismissed
-							// and no prompt is shown. A null builder returns without dismissing
+							// and no prompt is shown. A null builder also dismisses
 							// the HUD.
 							if (stringBuilder.Length == 0) {
 								BTProgressHUD.Dismiss();
@@ -131,6 +131,8 @@ namespace WelmeBex.Mobile.Applications
 							// overlap.
 							BTProgressHUD.Dismiss();
 							promptUpApp.Show();
+						} else {
+							BTProgressHUD.Dismiss();
 						}
 					});
 				};
@@ -224,7 +226,7 @@ namespace WelmeBex.Mobile.Applications
 						//If no items are available then, for now, we will return and not do anything. The assumption here is that the user already has the additional features they need
 						if (stringBuilder != null) {
 							// As in the MAF flow, empty text means nothing to buy; a null builder
-							// leaves the HUD showing.
+							// also dismisses the HUD.
 							if (stringBuilder.Length == 0) {
 								BTProgressHUD.Dismiss();
 								return;
@@ -255,6 +257,8 @@ namespace WelmeBex.Mobile.Applications
 
 							BTProgressHUD.Dismiss();
 							promptUpApp.Show();
+						} else {
+							BTProgressHUD.Dismiss();
 						}
 					});
 				};
