@@ -90,8 +90,8 @@ namespace WelmeBex.Mobile.Applications
             Settings.Instance.ScanTool.SelectECU += HandleSelectECU;
 
             #region USBcheck for Bluetooth
-            // The Bluetooth availability check runs only when the connection manager reports USB.
-            if (Settings.Instance.ScanTool.BTConnectionManager.IsUsb) Settings.Instance.ScanTool.BTConnectionManager.CheckIfBluetoothIsAvailable();
+            // The Bluetooth availability check runs only when the connection manager does not report USB.
+            if (!Settings.Instance.ScanTool.BTConnectionManager.IsUsb) Settings.Instance.ScanTool.BTConnectionManager.CheckIfBluetoothIsAvailable();
             #endregion
         }
         /// <summary>
