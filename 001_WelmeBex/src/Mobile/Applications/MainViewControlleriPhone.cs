@@ -226,6 +226,7 @@ namespace WelmeBex.Mobile.Applications
 				// Scrolls back to the remembered page at the new width without animation, e.g.
 				// page 1 at width 480 moves to offset 480.
 				scrollView.SetContentOffset(new CGPoint(scrollView.Frame.Width * numberOfPagesBefore, scrollView.ContentOffset.Y), false);
+				pageControl.Frame = new CGRect(0, scrollView.Frame.Bottom, View.Bounds.Width, 30);
 
 				for (int pageNum = 0; pageNum < NumberOfPages; ++pageNum)
 				{
@@ -272,8 +273,12 @@ namespace WelmeBex.Mobile.Applications
 			// Cleared first so later layout passes resize normally again.
 			isRotating = false;
 
+			int numberOfPagesBefore = (int)scrollView.ContentOffset.X / (int)scrollView.Frame.Width;
+
 			scrollView.Frame = new CGRect(0, TopLayoutGuide.Length, View.Bounds.Width, PageFrameHeight);
 			scrollView.ContentSize = new CGSize(scrollView.Frame.Width * NumberOfPages, PageFrameHeight);
+			scrollView.SetContentOffset(new CGPoint(scrollView.Frame.Width * numberOfPagesBefore, scrollView.ContentOffset.Y), false);
+			pageControl.Frame = new CGRect(0, scrollView.Frame.Bottom, View.Bounds.Width, 30);
 
 			for (int pageNum = 0; pageNum < NumberOfPages; ++pageNum)
 			{
