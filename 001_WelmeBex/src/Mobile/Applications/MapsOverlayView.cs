@@ -188,14 +188,15 @@ namespace WelmeBex.Mobile.Applications
 		void findAndShowLastVehicleParkedLocation()
 		{
 			ProgressHandle progressDialog = new ProgressHandle (this.View, RS.Generic_PleaseWait, RS.Generic_FindingParkingLocation);
-			// Every early return below leaves this progress dialog running; only the main-thread
-			// block stops it.
+			// Every early return below stops this progress dialog, as does the main-thread
+			// block.
 			progressDialog.StartOnMainUIThread ();
 
 			Action doWorkAction = () => {
 				Vehicle vehicle = Vehicle.LoadLastActiveVehicleFromDB();
 
 				if(vehicle == null || string.IsNullOrEmpty(vehicle.Name)) {
+					progressDialog.Stop ();
 					return;
 				}
 
@@ -205,12 +206,14 @@ namespace WelmeBex.Mobile.Applications
 				TripLog tripLog = TripLogManager.Shared.QueryTripLog(vehicle.Name, 1, tripCount);
 
 				if (tripLog == null) {
+					progressDialog.Stop ();
 					return;
 				}
 
 				Trip tripStat = tripLog.TripStatistics.Length <= 0 ? null : tripLog.TripStatistics [0];
 
 				if (tripStat == null) {
+					progressDialog.Stop ();
 					return;
 				}
 
@@ -308,7 +311,7 @@ namespace WelmeBex.Mobile.Applications
 			this.colorBarOverlay.SetNeedsDisplay ();
 
 			//Gradients can obscure overlays, make sure the overlay is always on top
-			this.View.SendSubviewToBack (this.colorBarOverlay);
+			this.View.BringSubviewToFront (this.colorBarOverlay);
 
 			this.setColorBarOverlayFrame ();
 
@@ -541,10 +544,10 @@ namespace WelmeBex.Mobile.Applications
 
 					CSVLogFile fileToUse = currentTrip;
 
-					// Picks the first log whose display string differs from the current trip; if
-					// every one matches, the current trip stays in use.
+					// Picks the first log whose display string matches the current trip; if
+					// none matches, the current trip stays in use.
 					foreach(var f in this.activeCSVLog.GetCSVLogFiles()) {
-						if(f.DisplayString != currentTrip.DisplayString) {
+						if(f.DisplayString == currentTrip.DisplayString) {
 							fileToUse = f;
 							break;
 						}
@@ -571,10 +574,11 @@ namespace WelmeBex.Mobile.Applications
 				return;
 			}
 
-			// An empty item list only triggers the GPS warning; the dialog is still built
-			// afterwards.
-			if (this.activeCSVLog.GetCSVLogFiles().GetDisplayItems().Items.Count <= 0) {
+			// A list without the five leading columns only triggers the GPS warning; no dialog
+			// is built.
+			if (this.activeCSVLog.GetCSVLogFiles().GetDisplayItems().Items.Count < 5) {
 				warnUserIfNotLoggingGPSCoordindates ();
+				return;
 			}
 
 			ProgressHandle progressDialog = new ProgressHandle (this.View, RS.Generic_PleaseWait, RS.Generic_FindingLoggableItems);
@@ -699,7 +703,7 @@ namespace WelmeBex.Mobile.Applications
 			this.colorBarOverlay.SetNeedsDisplay ();
 
 			//Gradients can obscure overlays, make sure the overlay is always on top
-			this.View.SendSubviewToBack (this.colorBarOverlay);
+			this.View.BringSubviewToFront (this.colorBarOverlay);
 
 			this.setColorBarOverlayFrame ();
 
@@ -820,6 +824,10 @@ namespace WelmeBex.Mobile.Applications
 			a.AddAction (UIAlertAction.Create (RS.Generic_NoButtonTitle, UIAlertActionStyle.Default, (s) => {
 
 			}));
+
+			InvokeOnMainThread (() => {
+				this.PresentViewController (a, true, null);
+			});
 		}
 
 		CLPlacemark mark;
