@@ -149,8 +149,14 @@ namespace WelmeBex.Mobile.Applications
 
 		private void pushViewController(UIViewController viewController, bool animated)
 		{
-			// Appends to the existing stack rather than pushing, so the same cached controller can
-			// be added while already in the stack.
+			// Appends to the existing stack rather than pushing; a cached controller already in
+			// the stack is returned to instead of being added again.
+			if (navigationController.ViewControllers != null && Array.IndexOf(navigationController.ViewControllers, viewController) >= 0)
+			{
+				navigationController.PopToViewController(viewController, animated);
+				return;
+			}
+
 			int index = navigationController.ViewControllers == null ? 0 : navigationController.ViewControllers.Length;
 
 			UIViewController[] newViewControllers = new UIViewController[index + 1];
