@@ -65,7 +65,9 @@ namespace WelmeBex.Mobile.Applications
 
 			if (!Canceled)
 			{	
-				if (true == NavigationController.ViewControllers [NavigationController.ViewControllers.Length-1].GetType ().Equals (typeof(NextDialogViewController))) 
+				if (NextViewController != null && NavigationController.TopViewController == NextViewController) {
+					// moving forward to the next dialog; keep the stack as it is
+				} else if (true == NavigationController.ViewControllers [NavigationController.ViewControllers.Length-1].GetType ().Equals (typeof(NextDialogViewController))) 
 					{
 					NavigationController.PopViewController (true);
 					}
