@@ -584,7 +584,7 @@ namespace WelmeBex.Mobile.Applications
                                     // IDs with no known component name get no placeholder row.
                                     if (forComponent.Component != null)
                                     {
-                                        listOfResults.Add(forComponent);
+                                        groups[module.ResultName].Add(forComponent);
                                     }
                                 }
                             }
