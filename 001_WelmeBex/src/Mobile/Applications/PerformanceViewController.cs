@@ -355,29 +355,29 @@ namespace WelmeBex.Mobile.Applications
 
                 if (maxValue == null)
                 {
-                    maxValue = e.PIDItem;
+                    maxValue = adjusted;
                 }
                 else
                 {
-                    var newMax = e.PIDItem.Response > maxValue.Response;
+                    var newMax = adjusted.Response > maxValue.Response;
 
                     if (newMax)
                     {
-                        maxValue = e.PIDItem;
+                        maxValue = adjusted;
                     }
                 }
 
                 if (minValue == null)
                 {
-                    minValue = e.PIDItem;
+                    minValue = adjusted;
                 }
                 else
                 {
-                    var newMin = e.PIDItem.Response < minValue.Response;
+                    var newMin = adjusted.Response < minValue.Response;
 
                     if (newMin)
                     {
-                        minValue = e.PIDItem;
+                        minValue = adjusted;
                     }
                 }
 
