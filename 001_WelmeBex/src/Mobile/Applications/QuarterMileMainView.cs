@@ -316,7 +316,7 @@ namespace WelmeBex.Mobile.Applications
 
             // The offset is derived from the spare height, the row height and the row-to-300
             // ratio; changing nFourths moves where the grid starts.
-            emptySpaceHeight = (float)Math.Round(emptySpaceHeight - (((emptySpaceHeight - (emptySpaceHeight * nFourths / 4)) / rowHeight) * (evenRowHeight / countMultiplier)));
+            emptySpaceHeight = (float)Math.Round(emptySpaceHeight - (((emptySpaceHeight - (emptySpaceHeight * nFourths / 100)) / rowHeight) * (evenRowHeight / countMultiplier)));
 
             var rowFrame = new CGRect(MainView.SidePadding, emptySpaceHeight, validFrame.Size.Width - (MainView.SidePadding * 2), evenRowHeight);
 
