@@ -89,10 +89,9 @@ namespace WelmeBex.Mobile.Applications
 
             speedTitleLabel.Frame = new CGRect(hmargin, yMargin, speedTitleWidth, TitleHeight);
 
-            // Height is two title bands, three paddings and the distance grid, sized by how many
-            // data rows the 330 ft entry holds. distanceRows must already hold Feet330 or this
-            // lookup throws.
-            Height = (TitleHeight * 2) + (SidePadding * 3) + (((float)distanceRows[QuarterMileDistance.Feet330].DataRows.Count * gridViewRowHeight) + GridViewInset);
+            // Height is two title bands, three paddings and the taller of the two grids, sized by
+            // how many rows are stacked in it at the row height in points.
+            Height = (TitleHeight * 2) + (SidePadding * 3) + ((float)(Math.Max(distanceRows.Count, speedRows.Count) * (gridViewRowHeight / UIHelper.ScreenScale)) + GridViewInset);
 
             yMargin += TitleHeight + (SidePadding / 2);
 
