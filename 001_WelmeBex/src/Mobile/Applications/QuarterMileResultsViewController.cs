@@ -92,6 +92,18 @@ namespace WelmeBex.Mobile.Applications
         {
             base.ViewWillAppear(animated);
 
+            if (mainView == null)
+            {
+                mainView = new QuarterMileResultsView();
+                mainView.gridViewRowHeight = gridViewRowHeight;
+                scrollView.Add(mainView);
+            }
+
+            if (scrollView.Superview == null)
+            {
+                View.InsertSubviewAbove(scrollView, backgroundImage);
+            }
+
             // Content height leaves four side paddings and one button height, in points, for the
             // buttons below.
             var height = View.Bounds.Height - (MainView.SidePadding * 4) - buttonHeight / UIHelper.ScreenScale;
@@ -109,7 +121,8 @@ namespace WelmeBex.Mobile.Applications
 
             scrollView.RemoveFromSuperview();
 
-            // The results view is dropped on disappear; it is created again only in ViewDidLoad.
+            // The results view is dropped on disappear; it is created again in ViewWillAppear.
+            mainView.RemoveFromSuperview();
             mainView = null;
         }
 
@@ -124,8 +137,11 @@ namespace WelmeBex.Mobile.Applications
             var height = View.Bounds.Height - (MainView.SidePadding * 4) - buttonHeight / UIHelper.ScreenScale;
             var width = View.Bounds.Width;
 
-            mainView.Frame = new CGRect(View.Bounds.Location, new CGSize(width, height));
-            scrollView.ContentSize = mainView.Frame.Size;
+            if (mainView != null)
+            {
+                mainView.Frame = new CGRect(View.Bounds.Location, new CGSize(width, height));
+                scrollView.ContentSize = mainView.Frame.Size;
+            }
 
             closeButton.Frame = new CGRect((View.Bounds.Width / 2) - (CloseButtonSize / 2),
                 View.Bounds.Height - (8 * MainView.SidePadding / 8) - CloseButtonSize, CloseButtonSize,
