@@ -1099,7 +1099,7 @@ namespace WelmeBex.Mobile.Applications
 						  if (text.Contains("CLEARED"))
 							  AppReviewManager.CodesCleared();
 
-						  if (text.Equals(HEXReply.CLEARED) || text.Contains(ScanToolOutputConstants.CLEARED_WITH_ERRORS))
+						  if (text.Equals(HEXReply.CLEARED))
 						  {
 							  var scanToolCommands = PersistentStorageManager.LoadScanToolCommands() == null ? new List<ScanToolCommand>() : PersistentStorageManager.LoadScanToolCommands();
 							  scanToolCommands.Add(new ScanToolCommand("03", ""));
