@@ -10,10 +10,12 @@ namespace WelmeBex.Mobile.Applications
     public class UIButtonEventWrapper
     {
         readonly UIButton button;
+        readonly EventHandler touchUpInsideEventHandler;
 
         UIButtonEventWrapper(UIButton button, EventHandler touchUpInsideEventHandler)
         {
             this.button = button;
+            this.touchUpInsideEventHandler = touchUpInsideEventHandler;
             // The button keeps this wrapper alive through the handler until the handler is
             // removed.
             button.TouchUpInside += Button_TouchUpInside;
@@ -22,6 +24,7 @@ namespace WelmeBex.Mobile.Applications
         void Button_TouchUpInside(object sender, EventArgs e)
         {
             UnsubscribeEvent();
+            touchUpInsideEventHandler?.Invoke(sender, e);
         }
 
         public void UnsubscribeEvent()
