@@ -95,9 +95,9 @@ namespace WatchExtension
                     return;
             }
 
-            // "a.m." is chosen whenever the current two-digit hour contains a 1. For example, "10"
-            // and "21" give "a.m.", while "09" and "23" give "p.m.".
-            PresentableDictionary["Header6"] = (DateTime.Now.ToString("HH").IndexOf("1") >= 0) ? "a.m." : "p.m.";
+            // "a.m." is chosen whenever the current hour is before noon. For example, "09"
+            // and "10" give "a.m.", while "21" and "23" give "p.m.".
+            PresentableDictionary["Header6"] = (DateTime.Now.Hour < 12) ? "a.m." : "p.m.";
         }
 
         private void addNumber(int value)
