@@ -9,6 +9,7 @@ namespace WatchExtension
 {
     partial class VehicleHealthInterfaceController :BaseWKInterfaceController
     {
+        private NSTimer loadingTimer;
         public override void Awake(NSObject context)
         {
             base.Awake(context);
@@ -22,7 +23,8 @@ namespace WatchExtension
 
             // This ticks every 0.1 s through the six image names. Setting the count to -1 and then
             // incrementing gives 0, so the animation wraps back to "one".
-            NSTimer.CreateScheduledTimer(0.1, true, (t) =>
+            loadingTimer?.Invalidate();
+            loadingTimer = NSTimer.CreateScheduledTimer(0.1, true, (t) =>
             {
                if(loadingImageCount < loadingImareNames.Length)
                {
@@ -39,6 +41,13 @@ namespace WatchExtension
             // The request is sent on every activation, so returning to this screen asks the phone
             // again.
             SendCommandToParent(new WatchKitRequest(kCommandSendMessage, VehicleHealthDictionary));
+        }
+
+        public override void DidDeactivate()
+        {
+            loadingTimer?.Invalidate();
+            loadingTimer = null;
+            base.DidDeactivate();
         }
 
         protected override void HandleParentResponse(NSDictionary<NSString, NSObject> replyInfo)
