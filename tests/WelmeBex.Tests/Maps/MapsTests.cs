@@ -152,6 +152,42 @@ namespace WelmeBex.Tests.Maps
 		}
 
 		[Fact]
+		public void TheColourBarOfTheChosenItemLiesOverTheMap()
+		{
+			WriteFile(Path.Combine(ApplicationPaths.ApplicationDataPath, "Logs", LaunchConnected()), "2026-12-11_08-00-00.csv",
+				"DT,Latitude,Longitude,Altitude,Time (s),Engine speed (rpm)", "08:00:00,48.1,11.5,500,0,900", "08:00:01,48.102,11.503,500,1,1800");
+			MapsOverlayView map = OpenMap();
+			Host.Execute("tap 2026-12-11 08:00:00");
+			Host.Execute("tap Done");
+			WaitFor("1. [title] Choose Item to Display");
+			Host.Execute("tap Engine speed");
+			Host.Execute("tap Done");
+
+			// The bar is the screen's front view, over the full-size map.
+			Assert.Equal("Engine speed", Assert.IsType<ColorBarOverlayView>(map.View.Subviews.Last()).MiddleValueText);
+		}
+
+		[Fact]
+		public void ALogWithoutValuesOnlyWarnsThatNoGpsIsLoggedAndLeavesTheMapUsable()
+		{
+			WriteFile(Path.Combine(ApplicationPaths.ApplicationDataPath, "Logs", LaunchConnected()), "2026-12-10_08-00-00.csv");
+			OpenMap();
+			Host.Execute("tap 2026-12-10 08:00:00");
+			Host.Execute("tap Done");
+			for (int i = 0; i < 50 && Host.Screen().Any(l => l.EndsWith("Loading log file...")); i++)
+				Host.Execute("wait 0.1");
+
+			// No item list follows, and nothing fails in the background; the warning shows while location services are
+			// off (once a test has fed a position they stay on).
+			if (!CoreLocation.CLLocationManager.LocationServicesEnabled)
+			{
+				Assert.Equal("1. [alert] GPS Coordinates Not Logged", Host.Screen()[0]);
+				Host.Execute("tap OK");
+			}
+			Assert.Equal(new[] { "1. [title] Map", "2. [bar] <image sidebar.png>" }, Host.Screen().Take(2));
+		}
+
+		[Fact]
 		public void TheParkedVehiclePinStandsWhereTheNewestTripOfTheLastVehicleEnded()
 		{
 			string vin = LaunchConnected();
