@@ -96,6 +96,19 @@ namespace WelmeBex.Tests.Dashboards
 		}
 
 		[Fact]
+		public void TheRadialDesignerKeepsTheChosenPropertyTabAcrossALayoutPass()
+		{
+			openGaugeDesigner(this.folder);
+			Host.Execute("tap New Radial Template");
+			Host.Execute("tap Range");
+			var designer = ((UINavigationController)UIApplication.SharedApplication.KeyWindow.RootViewController.PresentedViewController).TopViewController;
+			designer.InvokeOnMainThread(designer.ViewWillLayoutSubviews);
+
+			Assert.Contains(Host.Screen(), l => l.EndsWith("[segment] Range (selected)"));
+			Assert.Contains(Host.Screen(), l => l.EndsWith("[button] Add Range"));
+		}
+
+		[Fact]
 		public void AGaugeShowsAPidsValueWithItsDecimalsAndTheRadialNeedleFollowsItsFilter()
 		{
 			PID engineSpeed = PID.Find(0x0C);
@@ -133,6 +146,29 @@ namespace WelmeBex.Tests.Dashboards
 
 			Assert.Equal((int)SGaugeRadialBuiltInStyle.Plain, (int)loaded.Style);
 			Assert.Equal(new object[] { "Speed", "km/h", -20.0, 240.5, "0.00" }, new object[] { loaded.Title1, loaded.Title2, loaded.MinimumValue, loaded.MaximumValue, loaded.ValueDecimalPlaceFormat });
+		}
+
+		[Fact]
+		public void AGaugesFractionalRangeLoadsBackFromTheDashboardFileUnderACommaDecimalCulture()
+		{
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				var configuration = new RadialGaugeConfiguration(new SGaugeRadialStyle(SGaugeRadialBuiltInStyle.Plain)) { MinimumValue = -20.25, MaximumValue = 240.5 };
+				var document = new XmlDocument();
+				using (XmlWriter writer = document.CreateNavigator().AppendChild())
+					configuration.ToXml(writer, CultureInfo.CurrentCulture);
+
+				var loaded = new RadialGaugeConfiguration();
+				loaded.FromXml(document.DocumentElement, CultureInfo.CurrentCulture);
+
+				Assert.Equal(new[] { -20.25, 240.5 }, new[] { loaded.MinimumValue, loaded.MaximumValue });
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 		}
 	}
 }
