@@ -102,6 +102,23 @@ namespace WelmeBex.Tests.Logs
 		}
 
 		[Fact]
+		public void TappingNoOnTheGraphingTipTurnsEveryTipOffForLaterLaunches()
+		{
+			StartTests.PointAtAFreePort();
+			Host.Launch("AppDelegate");
+			StartTests.CloseConnectionFailure();
+			// As on the first start of the app: the graphing tip not yet shown.
+			typeof(WelmeBex.Mobile.Applications.Components.TipManager).GetField("graphingTipsShown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(WelmeBex.Mobile.Applications.Components.TipManager.Instance, false);
+			WelmeBex.Mobile.Applications.Preferences.Current.Tips.GraphingTipsShown = false;
+			push(new GraphingController());
+			Assert.Equal("1. [alert] Tip", Host.Screen()[0]);
+			Host.Execute("tap No");
+			// What a new process of the app reads: the preferences file as written.
+			PreferenceStore stored = new PreferenceStore(PreferenceStore.Shared.FilePath);
+			Assert.All(new[] { "DashboardTipsShown", "MapTipsShown", "MonitorTestsTipsShown", "GraphingTipsShown" }, key => Assert.True(stored.GetValueOrDefault(key, false), key));
+		}
+
+		[Fact]
 		public void MessageLogListsCopiesDeletesAndMailsTheAppsLogEvents()
 		{
 			Global.LogHandler.Log(LogLevels.WARNING, "Message log test:\nits detail");

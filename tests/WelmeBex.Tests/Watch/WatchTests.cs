@@ -178,15 +178,28 @@ namespace WelmeBex.Tests.Watch
 		public void TheTimeKeypadBuildsUpToSixDigitsWithTheirHalfOfTheDay()
 		{
 			this.Launch(false);
-			Host.Execute("tap Parking meter");
-			Host.Execute("tap Set time");
-			Assert.Equal("1. [title] Set time", Host.Screen()[0]);
-			Host.Execute("tap 4");
-			Assert.Matches(@"^3\. \[label\] 1 [ap]\.m\.$", Host.Screen()[2]);
-			// The keys are lines 4 to 13 (1 to 9, then 0); a seventh digit is refused.
-			foreach (int line in new[] { 5, 6, 13, 7, 8, 9 })
-				Host.Execute("tap " + line);
-			Assert.Matches(@"^3\. \[label\] 123045 [ap]\.m\.$", Host.Screen()[2]);
+			// The local time zone is one where it is now 9 in the morning (Etc/GMT-N is N hours east of UTC).
+			string zone = Environment.GetEnvironmentVariable("TZ");
+			int east = (9 - DateTime.UtcNow.Hour + 24) % 24;
+			Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (east > 14 ? "+" + (24 - east) : "-" + east));
+			TimeZoneInfo.ClearCachedData();
+			try
+			{
+				Host.Execute("tap Parking meter");
+				Host.Execute("tap Set time");
+				Assert.Equal("1. [title] Set time", Host.Screen()[0]);
+				Host.Execute("tap 4");
+				Assert.Equal("3. [label] 1 a.m.", Host.Screen()[2]);
+				// The keys are lines 4 to 13 (1 to 9, then 0); a seventh digit is refused.
+				foreach (int line in new[] { 5, 6, 13, 7, 8, 9 })
+					Host.Execute("tap " + line);
+				Assert.Equal("3. [label] 123045 a.m.", Host.Screen()[2]);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("TZ", zone);
+				TimeZoneInfo.ClearCachedData();
+			}
 		}
 	}
 }
