@@ -34,17 +34,17 @@ namespace WelmeBex.Mobile.Applications
             // Reads the whole file into memory; a missing file throws before the upload starts.
             UploadFile uploadFile = new UploadFile(Path.GetFileName(fileToSharePath), File.ReadAllBytes(fileToSharePath));
             Globals.DropboxManager.UploadFileToDropboxWithoutAuthorization(uploadFile)
-                .ContinueWith((uftdmrTask) =>
+                .ContinueWith((uploadTask) =>
                 {
                     // A faulted task skips this block and falls through to the error toast.
-                    if(uftdmrTask.Exception == null)
+                    if(uploadTask.Exception == null)
                     {
-                        GenericResult<UploadFileToDropboxResponse> gdrr = uftdmrTask.Result;
+                        GenericResult<UploadFileToDropboxResponse> uploadResult = uploadTask.Result;
                         bool uploaded = false;
 
                         // uploaded is set only in the success callback, so a result that is not a
                         // success also leads to the error toast.
-                        gdrr.ProcessResultNoTrycatch(() =>
+                        uploadResult.ProcessResultNoTrycatch(() =>
                         {
                             AlertHelper.ShowToast(LanguageKeys.Data_Has_Been_Uploaded_To_Dropbox);
                             uploaded = true;
