@@ -167,11 +167,11 @@ namespace WelmeBex.Mobile.Applications.Logs
             // coordinates.
             if (recognizer.State == UIGestureRecognizerState.Ended)
             {
-                GraphViewEventArgs gsea = new GraphViewEventArgs();
+                GraphViewEventArgs args = new GraphViewEventArgs();
                 CGPoint point = recognizer.LocationInView(recognizer.View);
-                gsea.X = point.X;
-                gsea.Y = point.Y;
-                OnTapped(gsea);
+                args.X = point.X;
+                args.Y = point.Y;
+                OnTapped(args);
             }
         }
 
@@ -181,11 +181,11 @@ namespace WelmeBex.Mobile.Applications.Logs
             // press.
             if (recognizer.State == UIGestureRecognizerState.Began)
             {
-                GraphViewEventArgs gsea = new GraphViewEventArgs();
+                GraphViewEventArgs args = new GraphViewEventArgs();
                 CGPoint point = recognizer.LocationInView(recognizer.View);
-                gsea.X = point.X;
-                gsea.Y = point.Y;
-                OnLongPress(gsea);
+                args.X = point.X;
+                args.Y = point.Y;
+                OnLongPress(args);
             }
         }
     }
