@@ -502,16 +502,16 @@ namespace WelmeBex.Mobile.Applications
 				this.ActivePages.Add(questionPage);
 				questionPage.Save();
 				if (VehicleManagement.Instance.ActiveVehicle != null) {
-					var le3 = new LoadEventArgs ();
+					var loadEventArgs = new LoadEventArgs ();
 
-					le3.Vehicle = VehicleManagement.Instance.ActiveVehicle;
+					loadEventArgs.Vehicle = VehicleManagement.Instance.ActiveVehicle;
 
-					le3.Result = activeVehicle;
+					loadEventArgs.Result = activeVehicle;
 
-					le3.Scope = TransactionScope.Dashboards;
+					loadEventArgs.Scope = TransactionScope.Dashboards;
 
 					//Forward to VDM
-					VehicleDashboardManager.PageLoadedHandler ( this, le3);
+					VehicleDashboardManager.PageLoadedHandler ( this, loadEventArgs);
 				}
 			}
 		}
@@ -544,16 +544,16 @@ namespace WelmeBex.Mobile.Applications
 
 				this.AllPages.Add(questionPage);
 				if (VehicleManagement.Instance.ActiveVehicle != null) {
-					var le3 = new LoadEventArgs ();
+					var loadEventArgs = new LoadEventArgs ();
 
-					le3.Vehicle = VehicleManagement.Instance.ActiveVehicle;
+					loadEventArgs.Vehicle = VehicleManagement.Instance.ActiveVehicle;
 
-					le3.Result = activeVehicle;
+					loadEventArgs.Result = activeVehicle;
 
-					le3.Scope = TransactionScope.Dashboards;
+					loadEventArgs.Scope = TransactionScope.Dashboards;
 
 					//Forward to VDM
-					VehicleDashboardManager.PageLoadedHandler ( this, le3);
+					VehicleDashboardManager.PageLoadedHandler ( this, loadEventArgs);
 				}
 			}
 
