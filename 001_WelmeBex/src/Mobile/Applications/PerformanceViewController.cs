@@ -224,15 +224,15 @@ namespace WelmeBex.Mobile.Applications
                             Performance.PIDMonitor.UpdateCachedValues(itemsToRefresh);
                             // Items whose value cannot be read in the current units (a null Item1)
                             // are skipped this frame.
-                            var refreshDashboardItems = (from fba in itemsToRefresh
-                                                         let value = ((DashboardItem)fba).GetPIDItemValueInCurrentUnits()
+                            var refreshDashboardItems = (from item in itemsToRefresh
+                                                         let value = ((DashboardItem)item).GetPIDItemValueInCurrentUnits()
                                                          where value.Item1 != null
-                                                         select new { FBA = fba, PIDItem = value.Item1 }
+                                                         select new { Item = item, PIDItem = value.Item1 }
                                 );
 
                             refreshDashboardItems.ForEach((item) =>
                             {
-                                mainView.SetDrawValue(item.FBA, item.PIDItem);
+                                mainView.SetDrawValue(item.Item, item.PIDItem);
                             });
                         });
                             
@@ -509,7 +509,7 @@ namespace WelmeBex.Mobile.Applications
         {
             get
             {
-                return mainView != null && mainView.RequiredPIDs != null ? mainView.RequiredPIDs.Select((fba) => fba.PID).ToArray() : new PID[] { };
+                return mainView != null && mainView.RequiredPIDs != null ? mainView.RequiredPIDs.Select((item) => item.PID).ToArray() : new PID[] { };
             }
         }
 
