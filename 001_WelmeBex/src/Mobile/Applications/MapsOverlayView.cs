@@ -357,18 +357,18 @@ namespace WelmeBex.Mobile.Applications
 			}
 
 			//share just the days trip
-			EventHandler shareme = null;
+			EventHandler pushReviewHandler = null;
 
 			// Pushes a second review screen from the first one's button and detaches itself so one
 			// tap pushes at most once.
-			shareme = delegate(object sender, EventArgs ev) {
+			pushReviewHandler = delegate(object sender, EventArgs ev) {
 				if (sender is UIButton) {
 					CSVExportReviewViewController ce = new CSVExportReviewViewController ();
 					ce.Title = RS.LogsViewController_ExportFileName_PlotFileExport;
 
 					ce.ReviewFile = exportFile;
 
-					ce.ReviewControllerFinished += delegate(object senderd, EventArgs ef) {
+					ce.ReviewControllerFinished += delegate(object finishedSender, EventArgs ef) {
 						// Clears the handler so the finished callback cannot pop the navigation
 						// stack a second time.
 						ce.ReviewControllerFinished = null;
@@ -376,20 +376,20 @@ namespace WelmeBex.Mobile.Applications
 						this.NavigationController.PopViewController(true);
 					};
 
-					ce.InternalActionButton.TouchUpInside -= shareme;
+					ce.InternalActionButton.TouchUpInside -= pushReviewHandler;
 
 					this.NavigationController.PushViewController(ce, true);
 				}
 			};
 
-			CSVExportReviewViewController ex = new CSVExportReviewViewController ();
-			ex.Title = RS.LogsViewController_ExportFileName_PlotFileExport;
+			CSVExportReviewViewController reviewController = new CSVExportReviewViewController ();
+			reviewController.Title = RS.LogsViewController_ExportFileName_PlotFileExport;
 
-			ex.ReviewFile = exportFile;
+			reviewController.ReviewFile = exportFile;
 
-			ex.InternalActionButton.TouchUpInside += shareme;
+			reviewController.InternalActionButton.TouchUpInside += pushReviewHandler;
 
-			this.NavigationController.PushViewController (ex, true);
+			this.NavigationController.PushViewController (reviewController, true);
 		}
 
 		/// <summary>
@@ -905,8 +905,8 @@ namespace WelmeBex.Mobile.Applications
 
 											InvokeOnMainThread (() => {
 												UIAlertView alert = new UIAlertView (RS.MapView_DirectionsToVehicle_Title, string.Format (RS.MapView_DirectionsToVehicle_Prompt, String.Format ("{0:0.0}", route.Distance * 0.000621371192), route.AdvisoryNotices.Length > 0 ? route.AdvisoryNotices [0] : RS.MapsOverlayView_GA17aMessage), null, RS.Generic_YesButtonTitle, RS.Generic_NoButtonTitle);
-												alert.Clicked += (object ssa, UIButtonEventArgs evb) => {
-													if (evb.ButtonIndex == alert.FirstOtherButtonIndex) {
+												alert.Clicked += (object alertSender, UIButtonEventArgs buttonArgs) => {
+													if (buttonArgs.ButtonIndex == alert.FirstOtherButtonIndex) {
 														Console.WriteLine ("First button");
 
 														MKLaunchOptions launchOptions = new MKLaunchOptions ();
