@@ -144,9 +144,7 @@ namespace WelmeBex.Mobile.Applications
             TableView.LayoutMargins = UIEdgeInsets.Zero;
 
             // The root starts empty; sub-screens are reached only through the action sheet menu.
-            var etvc = new BaseRootElement(Strings.PreferencesViewControllerTitle);
-
-            Root = etvc;
+            Root = new BaseRootElement(Strings.PreferencesViewControllerTitle);
         }
             
         protected override void Dispose(bool disposing)
