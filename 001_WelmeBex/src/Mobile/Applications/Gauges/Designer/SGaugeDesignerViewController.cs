@@ -245,20 +245,20 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 			var builtInTemplates = GetBuiltInTemplates();
 			var userTemplates = GetUserTemplates();
 
-			var bts = new Section();
+			var builtInSection = new Section();
 			foreach (var template in builtInTemplates)
-				bts.Add(new RadioElement(template.Name) { Group = group });
+				builtInSection.Add(new RadioElement(template.Name) { Group = group });
 
-			var uts = new Section();
+			var userSection = new Section();
 			foreach (var template in userTemplates)
-				uts.Add(new RadioElement(template.Name) { Group = group });
+				userSection.Add(new RadioElement(template.Name) { Group = group });
 
-			root.Add(bts);
-			root.Add(uts);
+			root.Add(builtInSection);
+			root.Add(userSection);
 			var dvc = new DialogViewController(root, true) { View = { BackgroundColor = backgroundColor } };
 
-			SGaugeTemplateManager dtm = new SGaugeTemplateManager(dvc);
-			dvc.NavigationItem.RightBarButtonItem = dtm.CreateEditButton();
+			SGaugeTemplateManager templateManager = new SGaugeTemplateManager(dvc);
+			dvc.NavigationItem.RightBarButtonItem = templateManager.CreateEditButton();
 
 			// Whatever the selection is when the list closes gets applied; with nothing changed,
 			// index 0 is the first built-in template and is applied anyway.
