@@ -623,11 +623,11 @@ ScanTool.Instance.CommunicationSettings.Protocol = obd2Protocol;
 				(currProtocol == CommunicationProtocol.SAEJ1850VPWOBDII)) 
 			{
 				// Check Vehicle Speed to avoid any sudden movement while loading scanner
-				Signal vspd = ScanTool.Instance.VehicleMonitor.CurrentSignals.Find(OBDModuleId.Engine, ParameterIdentification.Speed.PID);
-				VehicleMonitor.FetchSpeed(vspd);
-				if (vspd != null)
+				Signal speedSignal = ScanTool.Instance.VehicleMonitor.CurrentSignals.Find(OBDModuleId.Engine, ParameterIdentification.Speed.PID);
+				VehicleMonitor.FetchSpeed(speedSignal);
+				if (speedSignal != null)
 				{
-					if (vspd.NumericValue > 0)
+					if (speedSignal.NumericValue > 0)
 					{
 						CommonUITasks.DisplayIndeterminateProgress(
 							CrossPlatformEventManager.CurrentApplicationForegroundView, Localizations.Current.DocScanInPrg);
@@ -651,8 +651,8 @@ ScanTool.Instance.CommunicationSettings.Protocol = obd2Protocol;
 			string message = e.Message.Message;
 
 			CrossPlatformEventManager.CallOnMainThread ( () => {
-				UserMessageEventArgs ume = new UserMessageEventArgs(WelmeBex.OBD2.Logging.MessageLog.ScanTool.Category, message);
-				DisplayUserMessage(ume);
+				UserMessageEventArgs messageArgs = new UserMessageEventArgs(WelmeBex.OBD2.Logging.MessageLog.ScanTool.Category, message);
+				DisplayUserMessage(messageArgs);
 			});
 		}
 
