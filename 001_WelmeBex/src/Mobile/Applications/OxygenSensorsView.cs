@@ -340,7 +340,7 @@ namespace WelmeBex.Mobile.Applications
         {
             // The J8150 check and the Hyundai name check must both pass before the warning dialog
             // is shown.
-            bool isJ8150 = ScanToolOperations.Instance.IslnitDeviceJ8150();
+            bool isJ8150 = ScanToolOperations.Instance.IsInitDeviceJ8150();
 
             // In case of Hyundai- show warning that making sure that engine is off.
             // For J1850-AN the legacy warning should be thrown.

@@ -214,7 +214,7 @@ namespace WelmeBex.OBD2.Connection
 		/// Whether the connection reaches the modules through a J8150 gateway (see
 		/// <see cref="OBDIIECUConnection.SupportsClearingHistoricalJ8150Codes"/>).
 		/// </summary>
-		public bool IslnitDeviceJ8150()
+		public bool IsInitDeviceJ8150()
 		{
 			return ScanToolConnectionManager.GetOBD2Connection().SupportsClearingHistoricalJ8150Codes();
 		}
