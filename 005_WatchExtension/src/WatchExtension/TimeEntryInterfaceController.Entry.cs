@@ -7,7 +7,7 @@ namespace WatchExtension
         /// <summary>
         /// The digits typed so far (six at the most).
         /// </summary>
-        string my_string = string.Empty;
+        string typedDigits = string.Empty;
 
         /// <summary>
         /// The typed time as shown: its digits in Header1 to Header5, and a.m. or p.m. in Header6.

@@ -13,7 +13,7 @@ namespace WatchExtension
 
             var dictionary = context as NSDictionary;
             // A missing context or a missing "time" key gives an empty entry rather than null.
-            my_string = dictionary?["time"]?.ToString() ?? string.Empty;
+            typedDigits = dictionary?["time"]?.ToString() ?? string.Empty;
 
             updateTimeLabel();
         }
@@ -22,9 +22,9 @@ namespace WatchExtension
         {
             // This must run before the label is built, because it sets Header6, which the label
             // text reads.
-            setDictionaryValuesFromTimeString(my_string);
+            setDictionaryValuesFromTimeString(typedDigits);
 
-            timeLabel.SetText(string.Format("{0} {1}",my_string,PresentableDictionary["Header6"]));
+            timeLabel.SetText(string.Format("{0} {1}",typedDigits,PresentableDictionary["Header6"]));
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace WatchExtension
                     PresentableDictionary["Header6"] = "â_";
                     timeLabel.SetText("â_");
 
-                    my_string = "";
+                    typedDigits = "";
 
                     return;
             }
@@ -104,9 +104,9 @@ namespace WatchExtension
         {
             // Input is capped at 6 digits, so keypad presses never push the entry past the longest
             // case handled above.
-            if(my_string.Length < 6)
+            if(typedDigits.Length < 6)
             {
-                my_string += value.ToString();
+                typedDigits += value.ToString();
                 updateTimeLabel();
             }
         }

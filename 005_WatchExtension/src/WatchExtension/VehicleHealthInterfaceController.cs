@@ -19,16 +19,16 @@ namespace WatchExtension
         {
             base.WillActivate();
 
-            var loadingImareNames = new string[]{"one", "two", "three", "four", "five", "six"};
+            var loadingImageNames = new string[]{"one", "two", "three", "four", "five", "six"};
 
             // This ticks every 0.1 s through the six image names. Setting the count to -1 and then
             // incrementing gives 0, so the animation wraps back to "one".
             loadingTimer?.Invalidate();
             loadingTimer = NSTimer.CreateScheduledTimer(0.1, true, (t) =>
             {
-               if(loadingImageCount < loadingImareNames.Length)
+               if(loadingImageCount < loadingImageNames.Length)
                {
-                   loadingImage.SetImageNamed(loadingImareNames[loadingImageCount]);
+                   loadingImage.SetImageNamed(loadingImageNames[loadingImageCount]);
                 }
                 else
                 {
