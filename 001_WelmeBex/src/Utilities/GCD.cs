@@ -21,7 +21,7 @@ namespace WelmeBex.Utilities
 		/// Runs the action on the main thread after the delay in milliseconds; it is given the timer that
 		/// ran it.
 		/// </summary>
-		public static void PreformActionAfterDelay(int milliseconds, Action<NSTimer> action)
+		public static void PerformActionAfterDelay(int milliseconds, Action<NSTimer> action)
 		{
 			NSTimer.CreateScheduledTimer(milliseconds / 1000.0, action);
 		}

@@ -52,7 +52,7 @@ namespace WelmeBex.Mobile.Applications
         [MethodImpl(MethodImplOptions.NoInlining)]
         void present()
 		{
-			GCD.PreformActionAfterDelay(100, delgate => presentingController.PresentViewController(controllerToPreset, animated, null));
+			GCD.PerformActionAfterDelay(100, delgate => presentingController.PresentViewController(controllerToPreset, animated, null));
 		}
 	}
 }

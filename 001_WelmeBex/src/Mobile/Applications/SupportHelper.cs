@@ -20,7 +20,7 @@ namespace WelmeBex.Mobile.Applications
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void EmailSupport(string errorMessage = null)
         {
-            GCD.PreformActionAfterDelay(500, gcd =>
+            GCD.PerformActionAfterDelay(500, gcd =>
              {
                  var mail = new EmailViewController();
 
@@ -28,7 +28,7 @@ namespace WelmeBex.Mobile.Applications
                      {
                          composer.SendResult += (sender, e) =>
                          {
-                             GCD.PreformActionAfterDelay(500, delay =>
+                             GCD.PerformActionAfterDelay(500, delay =>
                              {
                                  switch (e.Result)
                                  {
