@@ -48,7 +48,7 @@ namespace WelmeBex.Mobile.Applications
         static void OnReportBugClicked(object sender, EventArgs e)
         {
             Globals.CurrentController.DismissViewController(true, null);
-            OpenEmailFeedbacklient();
+            OpenEmailFeedbackClient();
         }
     }
 }

@@ -225,11 +225,11 @@ namespace WelmeBex.Mobile.Applications
         static void HandleUserDoesntLikeThisApp()
         {
             ShowOkDialog("Thank you for your feedback", "Please use the next dialog (if available) to send some feedback on OBD Fusion so that we can improve the application!", () => {
-                OpenEmailFeedbacklient();
+                OpenEmailFeedbackClient();
             });
         }
 
-        internal static void OpenEmailFeedbacklient()
+        internal static void OpenEmailFeedbackClient()
         {
             DeviceInformationHelper.OpenEmailFeedback(Globals.CurrentController, Preferences.DebugEnabled.Value);
         }
