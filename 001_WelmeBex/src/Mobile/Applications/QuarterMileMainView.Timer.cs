@@ -18,7 +18,7 @@ namespace WelmeBex.Mobile.Applications
 		/// <summary>
 		/// Taken while the timer's events are handed to the main thread, one at a time.
 		/// </summary>
-		private static readonly SemaphoreSlim guageDrawingThreadSemaphore = new SemaphoreSlim(1, 1);
+		private static readonly SemaphoreSlim gaugeDrawingThreadSemaphore = new SemaphoreSlim(1, 1);
 
 		private bool isActive;
 		private bool isInProgress;

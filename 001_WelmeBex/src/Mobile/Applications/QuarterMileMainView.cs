@@ -515,7 +515,7 @@ namespace WelmeBex.Mobile.Applications
         /// </summary>
         private void QuarterMileTimer_TimerUpdated(object sender, ElapsedTimeEventArgs e)
         {
-            guageDrawingThreadSemaphore.Wait();
+            gaugeDrawingThreadSemaphore.Wait();
 
             InvokeOnMainThread(() =>
             {
@@ -534,12 +534,12 @@ namespace WelmeBex.Mobile.Applications
                 updateTime(elapsedTime);
             });
 
-            guageDrawingThreadSemaphore.Release();
+            gaugeDrawingThreadSemaphore.Release();
         }
 
         private void QuarterMileTimer_QuarterMileRunCompleted(object sender, QuarterMileRunCompletedEventArgs e)
         {
-            guageDrawingThreadSemaphore.Wait();
+            gaugeDrawingThreadSemaphore.Wait();
 
             InvokeOnMainThread(() =>
             {
@@ -558,12 +558,12 @@ namespace WelmeBex.Mobile.Applications
                 checkForQuarterMileResultsAndEnableResultsButtonIfAvailable();
             });
 
-            guageDrawingThreadSemaphore.Release();
+            gaugeDrawingThreadSemaphore.Release();
         }
 
         private void QuarterMileTimer_RunStarted(object sender, EventArgs e)
         {
-            guageDrawingThreadSemaphore.Wait();
+            gaugeDrawingThreadSemaphore.Wait();
 
             InvokeOnMainThread(() =>
             {
@@ -575,7 +575,7 @@ namespace WelmeBex.Mobile.Applications
                 StartAccelerationTimer();
             });
 
-            guageDrawingThreadSemaphore.Release();
+            gaugeDrawingThreadSemaphore.Release();
         }
 
         /// <summary>
@@ -584,7 +584,7 @@ namespace WelmeBex.Mobile.Applications
         /// </summary>
         private void QuarterMileTimer_DistanceThresholdReached(object sender, ThresholdReachedEventArgs e)
         {
-            guageDrawingThreadSemaphore.Wait();
+            gaugeDrawingThreadSemaphore.Wait();
 
             InvokeOnMainThread(() =>
             {
@@ -608,7 +608,7 @@ namespace WelmeBex.Mobile.Applications
                 updateDistanceAndTimeRow(currentDistance, e.ElapsedSeconds);
             });
 
-            guageDrawingThreadSemaphore.Release();
+            gaugeDrawingThreadSemaphore.Release();
         }
         #endregion Event handlers
 
