@@ -20,7 +20,7 @@ namespace ApiDefinition
 
         [DllImport("/usr/lib/libobjc.dylib", EntryPoint = "objc_msgSend")]
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
-        public static extern nint objc_msgSend(nint receiever, nint selector);
+        public static extern nint objc_msgSend(nint receiver, nint selector);
 
         /// <summary>
         /// The bool return reads only the low byte of the native result, so use this only for
