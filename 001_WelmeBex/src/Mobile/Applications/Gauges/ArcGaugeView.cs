@@ -89,7 +89,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
             SGaugeRangeStyle range = Configuration.Style.Range;
             for (int i = 0; i < range.Ranges.Count; i++)
             {
-                SGaugeRange r = (SGaugeRange)range.Ranges[i];
+                SGaugeRange r = range.Ranges[i];
                 if (((a >= r.MinValue) && (a <= r.MaxValue)) != ((b >= r.MinValue) && (b <= r.MaxValue)))
                     return true;
             }
@@ -209,7 +209,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
             {
                 context.SaveState();
 
-                SGaugeRange r = (SGaugeRange)range.Ranges[i];
+                SGaugeRange r = range.Ranges[i];
 
                 CGPoint outPt;
                 CGPoint inPt;
