@@ -329,7 +329,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
 					}
 
 					var textRect = new CGRect(textPoint.X, textPoint.Y, this.configuration.TextWidth / scaleDivisor, this.configuration.TextHeight / scaleDivisor);
-					var drawFont = UIFont.SystemFontOfSize(this.configuration.TextSize / (nfloat)scaleDivisor);
+					var drawFont = UIFont.SystemFontOfSize(this.configuration.TextSize / scaleDivisor);
 					context.SetFillColor(this.configuration.TextColor);
 
 					using (var drawFormat = new NSAttributedString(i.ToString(this.configuration.ValueDecimalPlaceFormat),
@@ -472,10 +472,10 @@ namespace WelmeBex.Mobile.Applications.Gauges
 			double currentAngle = this.needleAngle;
 
 			// Draw the value as text
-			context.SetFillColor(((RadialNeedle) this.configuration.Needle).Color);
+			context.SetFillColor(this.configuration.Needle.Color);
 			CGRect valueRectangle = CGRect.Inflate(faceRect, -(this.configuration.FaceMargin + this.configuration.ValueOffset / scaleDivisor), -(this.configuration.FaceMargin + this.configuration.ValueOffset / scaleDivisor));
-			var valueRect = new CGRect(valueRectangle.Left + ((valueRectangle.Width / 2) - (((RadialNeedle) this.configuration.Needle).ValueWidth / scaleDivisor / 2)), valueRectangle.Top + ((valueRectangle.Height / 2) - (((RadialNeedle) this.configuration.Needle).ValueHeight / scaleDivisor)),
-					((RadialNeedle) this.configuration.Needle).ValueWidth / scaleDivisor, ((RadialNeedle) this.configuration.Needle).ValueHeight / scaleDivisor);
+			var valueRect = new CGRect(valueRectangle.Left + ((valueRectangle.Width / 2) - (this.configuration.Needle.ValueWidth / scaleDivisor / 2)), valueRectangle.Top + ((valueRectangle.Height / 2) - (this.configuration.Needle.ValueHeight / scaleDivisor)),
+					this.configuration.Needle.ValueWidth / scaleDivisor, this.configuration.Needle.ValueHeight / scaleDivisor);
 
 			// Values in the first half of the sweep move the text up. Values in the other half
 			// move it down, clear of the needle.
@@ -484,10 +484,10 @@ namespace WelmeBex.Mobile.Applications.Gauges
 			else  // on the bottom of the gauge make it a little lower so it does not hit the needle
 				valueRect.Offset(0, 5);
 
-			using (var drawFont = UIFont.SystemFontOfSize(((RadialNeedle)this.configuration.Needle).ValueSize / (nfloat)scaleDivisor,
-				((RadialNeedle)this.configuration.Needle).ValueAsBold ? UIFontWeight.Bold : UIFontWeight.Regular)) {
+			using (var drawFont = UIFont.SystemFontOfSize(this.configuration.Needle.ValueSize / scaleDivisor,
+				this.configuration.Needle.ValueAsBold ? UIFontWeight.Bold : UIFontWeight.Regular)) {
 				using (var drawFormat = new NSAttributedString(this.valueText,
-					new UIStringAttributes { Font = drawFont, ForegroundColor = ((RadialNeedle) this.configuration.Needle).Color.ToUIColor() })) {
+					new UIStringAttributes { Font = drawFont, ForegroundColor = this.configuration.Needle.Color.ToUIColor() })) {
 					drawFormat.DrawString(valueRect);
 				}
 			}
@@ -501,7 +501,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
 			context.RotateCTM((float)(currentAngle * (Math.PI / 180)));
 			context.TranslateCTM(-centerPoint.X, -centerPoint.Y);
 
-			((RadialNeedle)this.configuration.Needle).Draw(context, needleRectangle, this.configuration.AxisRange, this.configuration.AngleStart, this.configuration.AngleRange, centerPoint, currentValue, scaleDivisor);
+			this.configuration.Needle.Draw(context, needleRectangle, this.configuration.AxisRange, this.configuration.AngleStart, this.configuration.AngleRange, centerPoint, currentValue, scaleDivisor);
 			context.RestoreState();
 		}
 
@@ -539,13 +539,13 @@ namespace WelmeBex.Mobile.Applications.Gauges
 		private void drawMinAndMaxIndicators(CGContext context, CGRect faceRect, nfloat scaleDivisor)
 		{
 			// A MinMaxWidth of zero or less turns the min/max marks off.
-			if (((RadialNeedle)this.configuration.Needle).MinMaxWidth > 0)
+			if (this.configuration.Needle.MinMaxWidth > 0)
 			{
 				CGRect needleRect = CGRect.Inflate(faceRect, -(this.configuration.FaceMargin + this.configuration.NeedleOffset / scaleDivisor),
 						-(this.configuration.FaceMargin + this.configuration.NeedleOffset / scaleDivisor));
 
-				this.drawSingleMinMaxIndicator(context, needleRect, this.minDrawnValue, ((RadialNeedle)this.configuration.Needle).MinColor, scaleDivisor);
-				this.drawSingleMinMaxIndicator(context, needleRect, this.maxDrawnValue, ((RadialNeedle)this.configuration.Needle).MaxColor, scaleDivisor);
+				this.drawSingleMinMaxIndicator(context, needleRect, this.minDrawnValue, this.configuration.Needle.MinColor, scaleDivisor);
+				this.drawSingleMinMaxIndicator(context, needleRect, this.maxDrawnValue, this.configuration.Needle.MaxColor, scaleDivisor);
 			}
 		}
 
@@ -561,7 +561,7 @@ namespace WelmeBex.Mobile.Applications.Gauges
 				path.MoveToPoint(baselineRect.Left + (baselineRect.Width / 2), baselineRect.Top + (baselineRect.Height / 2));
 				// The mark reaches 0.93 of the needle length. The end is lifted by the knob
 				// radius, making a thin wedge from the centre.
-				path.AddLineToPoint(baselineRect.Left + (baselineRect.Width / 2) + 0.93f * (((RadialNeedle)this.configuration.Needle).Length / scaleDivisor), baselineRect.Top + (baselineRect.Height / 2) - (((RadialNeedle)this.configuration.Needle).KnobRadius / scaleDivisor) + 0.5f);
+				path.AddLineToPoint(baselineRect.Left + (baselineRect.Width / 2) + 0.93f * (this.configuration.Needle.Length / scaleDivisor), baselineRect.Top + (baselineRect.Height / 2) - (this.configuration.Needle.KnobRadius / scaleDivisor) + 0.5f);
 				context.TranslateCTM(baselineRect.Left + (baselineRect.Width / 2), baselineRect.Top + (baselineRect.Height / 2));
 				context.RotateCTM((float)(currentAngle * (Math.PI / 180)));
 				context.TranslateCTM(-(baselineRect.Left + (baselineRect.Width / 2)), -(baselineRect.Top + (baselineRect.Height / 2)));
