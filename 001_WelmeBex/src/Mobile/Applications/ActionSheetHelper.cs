@@ -36,10 +36,9 @@ namespace WelmeBex.Mobile.Applications {
             {
                 // The cancel callback is optional, so the handler does nothing when none was
                 // given.
-                Action cancelAction2 = cancelAction;
                 alert.AddAction(UIAlertAction.Create(cancelButtonTitle, UIAlertActionStyle.Cancel, new Action<UIAlertAction>((UIAlertAction a) => {
-                    if (cancelAction2 != null) {
-                        cancelAction2();
+                    if (cancelAction != null) {
+                        cancelAction();
                         return;
                     }
                 })));
