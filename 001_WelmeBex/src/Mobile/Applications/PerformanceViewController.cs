@@ -62,7 +62,7 @@ namespace WelmeBex.Mobile.Applications
             // add the "page layout" view
             View.AddSubview(mainView);
 
-            lastConnectionId = WelmeBex.Utilities.SolutionAssembly.OBD2Methods.OBD2Methods.CurentConnectionId;
+            lastConnectionId = WelmeBex.Utilities.SolutionAssembly.OBD2Methods.OBD2Methods.CurrentConnectionId;
 
             UIHelper.IsInForegroundValueChanged += UIHelper_IsInForegroundValueChanged;
             WelmeBex.Utilities.SolutionAssembly.OBD2Methods.OBD2Methods.ConnectionChanged += HandleConnectionChanged;
@@ -413,9 +413,9 @@ namespace WelmeBex.Mobile.Applications
 
             // Min and max readings are cleared only when the connection id changes, not on every
             // connection event.
-            if (lastConnectionId != WelmeBex.Utilities.SolutionAssembly.OBD2Methods.OBD2Methods.CurentConnectionId)
+            if (lastConnectionId != WelmeBex.Utilities.SolutionAssembly.OBD2Methods.OBD2Methods.CurrentConnectionId)
             {
-                lastConnectionId = WelmeBex.Utilities.SolutionAssembly.OBD2Methods.OBD2Methods.CurentConnectionId;
+                lastConnectionId = WelmeBex.Utilities.SolutionAssembly.OBD2Methods.OBD2Methods.CurrentConnectionId;
 
                 resetAllDashboardMinMaxGaugeIndicators();
             }
@@ -485,7 +485,7 @@ namespace WelmeBex.Mobile.Applications
             {
                 if (e.ConnectionReadyState < WelmeBex.Utilities.SolutionAssembly.OBD2Methods.OBD2Methods.BelowMinimumConnectionReadyState)
                 {
-                    lastConnectionId = WelmeBex.Utilities.SolutionAssembly.OBD2Methods.OBD2Methods.CurentConnectionId;
+                    lastConnectionId = WelmeBex.Utilities.SolutionAssembly.OBD2Methods.OBD2Methods.CurrentConnectionId;
 
                     BTERMManager.Instance.AttemptReconnectLastDevice(true);
                 }

@@ -46,7 +46,7 @@ namespace WelmeBex.Utilities.SolutionAssembly.OBD2Methods
 		/// <summary>
 		/// The number of the current connection (of its attempt): a new connection has a new number.
 		/// </summary>
-		public static int CurentConnectionId
+		public static int CurrentConnectionId
 		{
 			get { return ScanTool.Instance.ConnectionAttempt; }
 		}
