@@ -264,13 +264,13 @@ namespace WelmeBex.Mobile.Applications.Gauges.Designer
 			// index 0 is the first built-in template and is applied anyway.
 			dvc.ViewClosing += (ss, ee) =>
 			{
-				var index = (int)group.Selected;
+				var index = group.Selected;
 				SGaugeTemplate template;
 
 				if (index < builtInTemplates.Count)
-					template = builtInTemplates[(int)group.Selected];
+					template = builtInTemplates[group.Selected];
 				else
-					template = userTemplates[(int)group.Selected - builtInTemplates.Count];
+					template = userTemplates[group.Selected - builtInTemplates.Count];
 
 				LoadTemplate(template);
 			};
