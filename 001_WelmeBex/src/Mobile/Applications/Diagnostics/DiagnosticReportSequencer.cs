@@ -332,7 +332,7 @@ namespace WelmeBex.Mobile.Applications.Diagnostics
     /// </summary>
     class AveragingStopwatch
     {
-        double totalMillseconds;
+        double totalMilliseconds;
         int counter;
         bool started;
         string name;
@@ -360,7 +360,7 @@ namespace WelmeBex.Mobile.Applications.Diagnostics
                 started = false;
                 stopwatch.Stop();
 
-                totalMillseconds += (double)stopwatch.Elapsed.TotalMilliseconds;
+                totalMilliseconds += (double)stopwatch.Elapsed.TotalMilliseconds;
                 counter++;
             }
         }
@@ -384,7 +384,7 @@ namespace WelmeBex.Mobile.Applications.Diagnostics
                 {
                     return 0.0;
                 }
-                return totalMillseconds / (double)counter;
+                return totalMilliseconds / (double)counter;
             }
         }
 
