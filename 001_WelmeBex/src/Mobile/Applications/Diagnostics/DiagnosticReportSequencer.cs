@@ -360,7 +360,7 @@ namespace WelmeBex.Mobile.Applications.Diagnostics
                 started = false;
                 stopwatch.Stop();
 
-                totalMilliseconds += (double)stopwatch.Elapsed.TotalMilliseconds;
+                totalMilliseconds += stopwatch.Elapsed.TotalMilliseconds;
                 counter++;
             }
         }
