@@ -211,7 +211,7 @@ namespace WelmeBex.Mobile.Applications.Diagnostics
 
                                 // 0x7DF is the OBD-II functional broadcast request address. With
                                 // 20 items the scan stops once more than 10 module starts have failed.
-                                if (item.ModePid.TxCanId == 0x7DF)
+                                if (item.ModePid.TxCanId == ModePid.FunctionalRequestId)
                                 {
                                     if (module.CommunicationStartState.ReadErrors > 0.5 * numberOfItems)
                                     {
