@@ -474,6 +474,18 @@ namespace WelmeBex.Mobile.Applications
 		}
 
 		/// <summary>
+		/// The page file name "VIN_N.vdk": N starts at the number of pages and is raised until none of them uses
+		/// that name.
+		/// </summary>
+		private static string unusedPageFilename(IList<DashboardPage> pages, string vin)
+		{
+			int suffix = pages.Count;
+			while (pages.Any (p => p != null && p.Filename == vin + "_" + suffix.ToString() + ".vdk"))
+				suffix++;
+			return vin + "_" + suffix.ToString() + ".vdk";
+		}
+
+		/// <summary>
 		/// Adds the new dashboard page.
 		/// </summary>
 		/// <param name="activeVehicle">Active vehicle.</param>
@@ -481,12 +493,8 @@ namespace WelmeBex.Mobile.Applications
 		internal void AddNewDashboardPage(Vehicle activeVehicle, out DashboardInformation dashboardInformation)
 		{
 			var questionPage = DashboardPage.DashboardPageWithTripInformationAndVDK("UntitledDashboard.vdk");
-			// The filename suffix starts at the page count before adding, e.g. 3 pages gives "VIN_3.vdk";
-			// it is raised until no active page already uses that name.
-			int suffix = this.ActivePages.Count;
-			while (this.ActivePages.Any (p => p != null && p.Filename == activeVehicle.VIN + "_" + suffix.ToString() + ".vdk"))
-				suffix++;
-			questionPage.Filename = activeVehicle.VIN + "_" + suffix.ToString() + ".vdk";
+			// The filename suffix starts at the page count before adding, e.g. 3 pages gives "VIN_3.vdk".
+			questionPage.Filename = unusedPageFilename(this.ActivePages, activeVehicle.VIN);
 
 			dashboardInformation = questionPage as DashboardInformation;
 
@@ -526,12 +534,8 @@ namespace WelmeBex.Mobile.Applications
 			out DashboardInformation dashboardInformationForActiveVehicle)
 		{
 			var questionPage = DashboardPage.DashboardPageWithTripInformationAndVDK("UntitledDashboard.vdk");
-			// Unlike AddNewDashboardPage, the suffix here starts at the AllPages count; it is raised
-			// until no page already uses that name.
-			int suffix = this.AllPages.Count;
-			while (this.AllPages.Any (p => p != null && p.Filename == activeVehicle.VIN + "_" + suffix.ToString() + ".vdk"))
-				suffix++;
-			questionPage.Filename = activeVehicle.VIN + "_" + suffix.ToString() + ".vdk";
+			// Unlike AddNewDashboardPage, the suffix here starts at the AllPages count.
+			questionPage.Filename = unusedPageFilename(this.AllPages, activeVehicle.VIN);
 
 			dashboardInformationForActiveVehicle = questionPage as DashboardInformation;
 
