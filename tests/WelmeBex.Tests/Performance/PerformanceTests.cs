@@ -143,6 +143,29 @@ namespace WelmeBex.Tests.Performance
 			public SensorMeasuringDevice[] RequiredSensors => new[] { SensorMeasuringDevice.AccelerometerWithGravity };
 		}
 
+		private sealed class SensorReader : IReadSensors
+		{
+			public SensorReader(SensorMeasuringDevice sensor)
+			{
+				this.RequiredSensors = new[] { sensor };
+			}
+
+			public event EventHandler RequiredSensorsChanged;
+
+			public SensorMeasuringDevice[] RequiredSensors { get; }
+		}
+
+		[Fact]
+		public void ASecondSensorReaderKeepsTheSensorsAnEarlierReaderNeedsRunning()
+		{
+			SensorManager.Instance.RegisterSensorReader(new SensorReader(SensorMeasuringDevice.Gyroscope));
+			SensorManager.Instance.RegisterSensorReader(new SensorReader(SensorMeasuringDevice.Accelerometer));
+
+			var motion = (CMMotionManager)typeof(SensorManager).GetField("motionManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(SensorManager.Instance);
+			Assert.True(motion.GyroActive);
+			Assert.True(motion.AccelerometerActive);
+		}
+
 		[Fact]
 		public void ZeroingTheMotionSensorsTakesTheRollAndPitchOfTheGravityRead()
 		{

@@ -217,9 +217,9 @@ namespace WelmeBex.Mobile.Applications.Components
 
 			registeredSensorReaders.Add(sensorReader);
 			
-			// The device set is rebuilt from this reader alone, so sensors needed only by earlier
-			// readers are dropped from it.
-			registeredMeasuringDevices = new HashSet<SensorMeasuringDevice>();
+			// The device set keeps the sensors of earlier readers and gains this reader's.
+			if (registeredMeasuringDevices == null)
+				registeredMeasuringDevices = new HashSet<SensorMeasuringDevice>();
 			SensorMeasuringDevice[] updatedDevices = sensorReader.RequiredSensors;
 			foreach (SensorMeasuringDevice device in updatedDevices)
 				registeredMeasuringDevices.Add(device);
