@@ -133,6 +133,21 @@ namespace WelmeBex.Tests.Dashboards
 		}
 
 		[Fact]
+		public void ARadialGaugesMinAndMaxMarksTakeTheLowestAndHighestReadings()
+		{
+			var radial = new RadialGaugeView(null, new RadialGaugeConfiguration(new SGaugeRadialStyle(SGaugeRadialBuiltInStyle.Dark)) { MaximumValue = 8000 }, new PanelLayoutLocation());
+			radial.ResetMinMax();
+			foreach (double reading in new[] { 2000, 3000, 1000, 2500 })
+			{
+				radial.CurrentValue = reading;
+				radial.Invalidate();
+			}
+			radial.CurrentValue = 2500;
+
+			Assert.EndsWith("Minimum: 1000 Maximum: 3000", radial.AccessibilityLabel);
+		}
+
+		[Fact]
 		public void AGaugeConfigurationKeepsItsBuiltInStyleRangeTitlesAndDecimalsInTheDashboardFile()
 		{
 			var configuration = new RadialGaugeConfiguration(new SGaugeRadialStyle(SGaugeRadialBuiltInStyle.Plain))

@@ -205,8 +205,10 @@ namespace WelmeBex.Mobile.Applications.Gauges
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				// Stores the raw value. Invalidate smooths it on later passes.
+				// Stores the raw value, also as the input of the min/max marks. Invalidate smooths
+				// them on later passes.
 				this.currentValue = value;
+				this.minValue = this.maxValue = value;
 				this.SetAccessibilityLabel();
 			}
 		}
