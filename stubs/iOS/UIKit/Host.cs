@@ -769,12 +769,12 @@ namespace UIKit
 		}
 
 		/// <summary>
-		/// The share sheet: the names of its items (a file's name), each of the app's actions, and Close.
+		/// The share sheet: the names of its items (a file's name), each of the app's actions that can act on them, and Close.
 		/// </summary>
 		static void addShare(List<Line> lines, UIActivityViewController share)
 		{
 			addText(lines, "share", string.Join(", ", share.ActivityItems.Select(i => i is NSUrl ? Path.GetFileName(((NSUrl)i).Path) : i.ToString())));
-			foreach (UIActivity activity in share.ApplicationActivities)
+			foreach (UIActivity activity in share.ApplicationActivities.Where(a => a.CanPerform(share.ActivityItems)))
 			{
 				UIActivity tapped = activity;
 				lines.Add(new Line("action", flatten(activity.Title)) { Tap = () => share.Tap(tapped) });

@@ -23,6 +23,14 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Whether the action can act on the items; the sheet lists only those that can (by default none).
+		/// </summary>
+		public virtual bool CanPerform(Foundation.NSObject[] activityItems)
+		{
+			return false;
+		}
+
+		/// <summary>
 		/// Does the action (the sheet has closed).
 		/// </summary>
 		public virtual void Perform()

@@ -148,6 +148,11 @@ namespace WelmeBex.Mobile.Applications
                 get { return null; }
             }
 
+            public override bool CanPerform(NSObject[] activityItems)
+            {
+                return true;
+            }
+
             public override void Perform()
             {
                 // Runs the Dropbox upload; the upload result is reported by toast, not to the
