@@ -46,7 +46,7 @@ namespace WelmeBex.Mobile.Applications
                         // success also leads to the error toast.
                         uploadResult.ProcessResultNoTrycatch(() =>
                         {
-                            AlertHelper.ShowToast(LanguageKeys.Data_Has_Been_Uploaded_To_Dropbox);
+                            DispatchQueue.MainQueue.DispatchAsync(() => AlertHelper.ShowToast(LanguageKeys.Data_Has_Been_Uploaded_To_Dropbox));
                             uploaded = true;
                         });
 
