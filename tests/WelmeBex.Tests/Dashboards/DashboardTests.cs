@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using CoreGraphics;
 using ObdAdapter;
 using UIKit;
 using WelmeBex.Mobile.Applications;
@@ -101,6 +102,17 @@ namespace WelmeBex.Tests.Dashboards
 			Assert.Equal(4, gauges().Length);
 			Host.Execute("tap page 2 of 2");
 			Assert.Equal("[pages] page 1 of 2", gauges()[3]);
+		}
+
+		[Fact]
+		public void BouncingThePagesPastTheirLeftEdgeKeepsTheFirstPageShown()
+		{
+			open();
+			UIViewController dashboard = ((UINavigationController)UIApplication.SharedApplication.KeyWindow.RootViewController).TopViewController;
+			UIScrollView pages = dashboard.View.Subviews.OfType<UIScrollView>().First();
+			pages.ContentOffset = new CGPoint(-pages.Bounds.Width, 0);
+			Host.Execute("wait 0.5");
+			Assert.StartsWith("[view] Engine speed ", gauges()[0]);
 		}
 
 		[Fact]

@@ -1084,7 +1084,7 @@ namespace WelmeBex.Mobile.Applications
 						
 			// Only a page index inside DashboardCount is used, so scrolling onto a page past the
 			// last dashboard does not change the active page.
-			if (page + 1 <= DashboardManager.Instance.DashboardCount)
+			if (page >= 0 && page + 1 <= DashboardManager.Instance.DashboardCount)
 			{
 				DashboardPage newDashboardPage = DashboardManager.Instance.Dashboards[(int)page];
 				
