@@ -38,9 +38,11 @@ namespace WelmeBex.Mobile.Applications
             private set => activeVehicle = value;
         }
 
-        internal DashboardInformationAndSelectedState(DashboardInformation dashboardInformation, Vehicle activeVehicle)
+        internal DashboardInformationAndSelectedState(DashboardInformation dashboardInformation, DashboardSelectorSelectionStates selectedState, Vehicle activeVehicle)
         {
             DashboardInformation = dashboardInformation;
+            InitialSelectedState = selectedState;
+            SelectedState = selectedState;
             ActiveVehicle = activeVehicle;
         }
     }
