@@ -71,7 +71,7 @@ namespace WelmeBex.Mobile.Applications {
 		[Action("linkButton_TouchUpInside:")]
 		private void linkButton_TouchUpInside(NSObject sender) 
 		{
-            CellTouchedAction();
+            CellTouchedAction(DashboardSelectorSelectionStates.Linked);
 		}
 		#endregion
 
@@ -171,7 +171,7 @@ namespace WelmeBex.Mobile.Applications {
 			}
 		}
 
-        internal void CellTouchedAction()
+        internal void CellTouchedAction(DashboardSelectorSelectionStates requestedState = DashboardSelectorSelectionStates.Copied)
         {
             WelmeBexUIUtilities.Current.PlaySound(WelmeBexUIUtilities.SoundBleepUpTone, 1020);
 
@@ -198,10 +198,10 @@ namespace WelmeBex.Mobile.Applications {
 			// method.
 			DashboardSelectorSelectionStates initialDashboardState = dashboardInformationAndSelectedState.State;
 
-            // XOR toggles the Copied flag. From NotCopiedOrLinked this requests Copied; from
-            // Copied it requests the state with the flag removed, and setSelectedState accepts
-            // only NotCopiedOrLinked.
-            setSelectedState(dashboardInformationAndSelectedState.State ^ DashboardSelectorSelectionStates.Copied);
+            // XOR toggles the requested flag (Copied, or Linked from the link button). From
+            // NotCopiedOrLinked this requests that state; from it, the state with the flag
+            // removed, and setSelectedState accepts only NotCopiedOrLinked.
+            setSelectedState(dashboardInformationAndSelectedState.State ^ requestedState);
             if (dashboardInformationAndSelectedState.State != initialDashboardState)
             {
 				updateViewForState();
