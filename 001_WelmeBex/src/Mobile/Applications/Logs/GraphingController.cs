@@ -36,6 +36,8 @@ namespace WelmeBex.Mobile.Applications.Logs
                 yFilter = new FIRFilterSingle ();
             }
 
+            private const int MaxCount = 500;
+
             private Queue <DataPoint> dataPoints;
 
             private FIRFilterSingle yFilter;
@@ -111,7 +113,7 @@ namespace WelmeBex.Mobile.Applications.Logs
                 dataPoints.Enqueue (dataPoint);
 
                 // If we hit our max count, remove oldest data point.
-                if (dataPoints.Count > Count)
+                if (dataPoints.Count > MaxCount)
                 {
                     var removedPoint = dataPoints.Dequeue ();
 
