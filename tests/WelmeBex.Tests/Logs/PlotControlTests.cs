@@ -6,8 +6,11 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using CoreLocation;
+using Foundation;
 using ObdAdapter;
+using OxyPlot.Axes;
 using UIKit;
+using WelmeBex.Graphing;
 using WelmeBex.OBD2;
 using WelmeBex.Tests.Start;
 using WelmeBex.Utilities.Locations;
@@ -79,6 +82,40 @@ namespace WelmeBex.Tests.Logs
 			string shown = HostText(graph);
 			Host.Execute("wait 1");
 			Assert.Equal(shown, HostText(graph));
+		}
+
+		[Fact]
+		public void TouchingAGraphOpensNoGraphSettings()
+		{
+			this.LaunchConnected();
+			Assert.NotNull(OpenPlotControlUntil(@"\[bar\] Stop"));
+			UINavigationController navigation = (UINavigationController)UIApplication.SharedApplication.KeyWindow.RootViewController;
+			WelmeBex.Mobile.Applications.Logs.GraphView graph = navigation.ViewControllers.Last().View.Subviews.OfType<WelmeBex.Mobile.Applications.Logs.GraphView>().First();
+
+			graph.TouchesBegan(new NSSet(), new UIEvent());
+			graph.TouchesMoved(new NSSet(), new UIEvent());
+			graph.TouchesEnded(new NSSet(), new UIEvent());
+			Host.RunPending();
+
+			Assert.IsType<WelmeBex.Mobile.Applications.Logs.GraphingController>(navigation.ViewControllers.Last());
+			// A long press comes from the graph's long-press recognizer.
+			Assert.Single(graph.GestureRecognizers.OfType<UILongPressGestureRecognizer>());
+		}
+
+		[Fact]
+		public void AGraphKeepsItsNewestPointsAndTheirRange()
+		{
+			GraphDataSource points = (GraphDataSource)Activator.CreateInstance(typeof(WelmeBex.Mobile.Applications.Logs.GraphingController).GetNestedType("OxyGraphDataSource", System.Reflection.BindingFlags.NonPublic));
+			LinearAxis axis = new LinearAxis();
+			points.GetType().GetProperty("YAxis").SetValue(points, axis);
+
+			points.AddValue(1000);
+			for (int i = 0; i < 500; i++)
+				points.AddValue(1);
+
+			Assert.Equal(500, points.Count);
+			// The highest point has left the graph, so the axis no longer reaches it.
+			Assert.Equal(1, axis.Maximum);
 		}
 
 		/// <summary>

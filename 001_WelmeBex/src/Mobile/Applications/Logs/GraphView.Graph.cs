@@ -24,6 +24,7 @@ namespace WelmeBex.Mobile.Applications.Logs
 		{
 			this.graphTypes = graphTypes;
 			this.Model = new GraphItemPlotModel(++graphCount);
+			this.AddGestureRecognizer(new UILongPressGestureRecognizer(this.LongPressHandler));
 		}
 
 		/// <summary>

@@ -117,30 +117,26 @@ namespace WelmeBex.Mobile.Applications.Logs
         }
 
         /// <summary>
-        /// Every touch phase raises LongPressOccurred with empty arguments, so X and Y stay at
-        /// their defaults; handlers cannot tell these from a real long press by event type alone.
+        /// Touches pass on to the plot; a long press is raised only by the long-press recognizer
+        /// (see LongPressHandler).
         /// </summary>
         public override void TouchesCancelled(NSSet touches, UIEvent evt)
         {
-            OnLongPress(new GraphViewEventArgs());
             base.TouchesCancelled(touches, evt);
         }
 
         public override void TouchesEnded(NSSet touches, UIEvent evt)
         {
-            OnLongPress(new GraphViewEventArgs());
             base.TouchesEnded(touches, evt);
         }
 
         public override void TouchesMoved(NSSet touches, UIEvent evt)
         {
-            OnLongPress(new GraphViewEventArgs());
             base.TouchesMoved(touches, evt);
         }
 
         public override void TouchesBegan(NSSet touches, UIEvent evt)
         {
-            OnLongPress(new GraphViewEventArgs());
             base.TouchesBegan(touches, evt);
         }
 
