@@ -96,6 +96,8 @@ namespace WelmeBex.Tests.Logs
 
 			Host.Execute("tap 2024-05-06 07:08:09");
 			Assert.Equal("1. [title] Log Details", Host.Screen()[0]);
+			// The details name the logged items.
+			Assert.NotNull(StartTests.Line(@"\[row\] Engine speed \(rpm\) Vehicle speed \(km/h\)"));
 			Host.Execute("tap View CSV");
 			Assert.NotNull(StartTests.Line(@"\[row\] Distance units - km"));
 			Assert.NotNull(StartTests.Line(@"\[row\] Time units - s"));

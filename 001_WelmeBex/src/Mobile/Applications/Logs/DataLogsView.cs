@@ -223,6 +223,7 @@ namespace WelmeBex.Mobile.Applications.Logs
 
             private void HandleTapped()
             {
+                Details = string.Join("\n", CSVLogFile.DataLogDimensions.Select(dimension => dimension.Key));
                 DataLogsDetailView view = new DataLogsDetailView(CSVLogFile, Details);
 
                 // While a row is in delete mode the active controller is used instead of the
