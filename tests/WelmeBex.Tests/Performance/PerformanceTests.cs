@@ -136,6 +136,34 @@ namespace WelmeBex.Tests.Performance
 			Assert.Equal(last[1], OBDSession.RecordedTimes.GetRecord(DeltaSpeedTimer.LastTimeName).SecondsRecorded, 2);
 		}
 
+		[Fact]
+		public void TheDeltaSpeedEndSpeedGoesBackToMphWhenTheUnitsGoBackToStandard()
+		{
+			Show(navigation => new DeltaSpeedView(new CGRect(0, 0, 400, 600), navigation));
+			Host.Execute("tap Start Run");
+			Host.Execute("tap Stop");
+			Assert.NotNull(StartTests.Line(@"\[label\] 60"));
+
+			// 60 mph shows as 96.56 km/h, and as 60 mph again.
+			WelmeBex.Mobile.Applications.Preferences.Current.UnitSystem = UnitSystem.Metric;
+			string metric = StartTests.Line(@"\[label\] 96\.56");
+			WelmeBex.Mobile.Applications.Preferences.Current.UnitSystem = UnitSystem.Standard;
+			Assert.NotNull(metric);
+			Assert.NotNull(StartTests.Line(@"\[label\] 60"));
+		}
+
+		[Fact]
+		public void TheDeltaSpeedPanelKeepsAFastestTimeStoredWithoutALastTime()
+		{
+			// The times of a new start of the app, but for a fastest time.
+			((System.Collections.Generic.List<RecordedTime>)typeof(RecordedTimes).GetField("times", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(OBDSession.RecordedTimes)).Clear();
+			OBDSession.RecordedTimes.UpdateTime(RecordedTime.FromDisplayName("DeltaFastestTime", 9.5));
+
+			Show(navigation => new DeltaSpeedView(new CGRect(0, 0, 400, 600), navigation));
+			Assert.Equal("9.50", After("Fastest Time:"));
+			Assert.Equal(9.5, OBDSession.RecordedTimes.GetRecord("DeltaFastestTime").SecondsRecorded);
+		}
+
 		private sealed class GravityReader : IReadSensors
 		{
 			public event EventHandler RequiredSensorsChanged;

@@ -277,8 +277,8 @@ namespace WelmeBex.Mobile.Applications
                 resultsView2Value1.Text = string.Format("{0:0.00}", timerFastestTime);
             }
 
-            // With both times at zero nothing is stored.
-            if (timerLastTime == 0 && timerFastestTime == 0)
+            // Without a last time nothing is stored.
+            if (timerLastTime == 0)
                 return;
 
             if (timerFastestRecordedTime == null) {
@@ -500,7 +500,7 @@ namespace WelmeBex.Mobile.Applications
             }
             else
             {
-                endSpeedText = String.IsNullOrEmpty(resultsView2Key1.Text) ? "0" : resultsView2Key1.Text;
+                endSpeedText = String.Format("{0:0.##}", Utility.Convert(resultsView2Key1.Text).KPHtoMPH());
             }
 
             resultsView2Key1.Text = endSpeedText;
