@@ -83,6 +83,19 @@ namespace WelmeBex.Tests.Start
 		}
 
 		[Fact]
+		public void TheStatusLabelAndImageSitInsideTheBarBelowTheStatusBar()
+		{
+			StatusUINavigationController master = new StatusUINavigationController();
+			Assert.NotNull(master.View);
+			master.ViewWillLayoutSubviews();
+
+			// The bar's own coordinates: the 44-point bar starts 20 points down the screen, its views at its top.
+			Assert.Equal(20, master.NavigationBar.Frame.Y);
+			Assert.Equal(0, master.NavigationBar.Subviews.OfType<UILabel>().Single().Frame.Y);
+			Assert.Equal(22, master.NavigationBar.Subviews.OfType<UIImageView>().Single().Center.Y);
+		}
+
+		[Fact]
 		public void LoadingTheSettingsHandsTheSavedAdapterAddressToTheScanTool()
 		{
 			StartTests.PointAt(35123);

@@ -26,8 +26,8 @@ namespace WelmeBex.Mobile.Applications {
 		
 		private void createViews(UIFont labelFont) {
 			var height = 44; //standard button height, we can center-align so centerY is all that matters
-			var frame = this.NavigationBar.Frame;
-			// Vertical centre of the bar; for example Y 20 and height 44 gives 42.
+			var frame = this.NavigationBar.Bounds;
+			// Vertical centre of the bar in its own coordinates; for example height 44 gives 22.
 			var yCenter = (nfloat) (frame.Height / 2 + frame.Y);
 			var labelFontSize = labelFont.PointSize;
 
@@ -45,9 +45,9 @@ namespace WelmeBex.Mobile.Applications {
 
 		private void layoutStatusLabel() {
 			var height = 44; //standard button height, we can center-align so center is all that matters
-			var frame = this.NavigationBar.Frame;
-			// Centres the 44-point label vertically; for example a bar at Y 20 with height 44
-			// gives Y 20.
+			var frame = this.NavigationBar.Bounds;
+			// Centres the 44-point label vertically in the bar; for example a bar of height 44
+			// gives Y 0.
 			connectionStatusLabel.Frame = new CGRect(frame.X, frame.Y + (frame.Height - height) / 2, frame.Width, height);
 		}
 		
