@@ -81,6 +81,41 @@ namespace WelmeBex.Tests.SettingsScreen
 		}
 
 		[Fact]
+		public void AddingAVehicleOfSeveralMatchesTellsOfNoEnhancedSupportOnceAndNotOnLaterChanges()
+		{
+			StartTests.PointAt(this.adapter.Port);
+			openVehicles();
+			string vin = ScanTool.Instance.ConnectionDetails.Vin;
+			VehicleManagement.Instance.SetVehicleValue(new Vehicle(vin));
+			VehicleManagement.Instance.SetVehicleValue(new Vehicle(vin));
+			// An enhanced definition covers the connected vehicle.
+			WelmeBex.OBD2.Enhanced.EnhancedNetwork network = new WelmeBex.OBD2.Enhanced.EnhancedNetwork();
+			ScanTool.Instance.EnhancedDiagnostics.EnhancedNetworks.Add(network);
+			VehicleManager.DefaultVehicle.EnhancedNetwork = network;
+			try
+			{
+				Host.Execute("tap Add Vehicle");
+				Host.Execute("tap " + StartTests.Line(@"\[button\] Add Vehicle").Split('.')[0]);
+				Assert.EndsWith("[alert] Enhanced Data", Host.Screen()[0]);
+				Host.Execute("tap OK");
+				// The detection that follows asks which of the VIN's vehicles it is.
+				for (int wait = 0; wait < 50 && Host.Screen()[0] != "1. [title] " + vin; wait++)
+					Host.Execute("wait 0.1");
+				Host.Execute("tap Cancel");
+
+				// A later change of the vehicle tells nothing.
+				VehicleManagement.Instance.SetVehicleValue(VehicleManagement.Instance.Vehicles[0]);
+				Host.RunPending();
+				Assert.DoesNotContain(Host.Screen(), l => l.EndsWith("[alert] Enhanced Data"));
+			}
+			finally
+			{
+				ScanTool.Instance.EnhancedDiagnostics.EnhancedNetworks.Remove(network);
+				VehicleManager.DefaultVehicle.EnhancedNetwork = null;
+			}
+		}
+
+		[Fact]
 		public void TheVehicleChosenAmongTheSavedOnesIsTheOneTheAppWorksWith()
 		{
 			Vehicle other = new Vehicle("1HGCM82633A004352");

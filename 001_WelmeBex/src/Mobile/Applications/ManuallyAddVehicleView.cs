@@ -118,7 +118,7 @@ namespace WelmeBex.Mobile.Applications
 		    if (PossibleVehicles.Count > 1 && ViewModel.AppModel.DatabaseManager.IsVehicleEnhancedSupported(Vehicle) == EnhancedSupportLevel.Supported)
 		    {
 		        var service = ViewModel.VehicleManager;
-		        service.VehicleValueChanged += (o, ed) => 
+		        EventHandler vehicleValueChanged = (o, ed) => 
 			       {
 		               ViewModel.AppModel.ExecuteOnMainThread(() => 
 				      {
@@ -132,7 +132,9 @@ namespace WelmeBex.Mobile.Applications
 				      });
 		           };
 		            
+		        service.VehicleValueChanged += vehicleValueChanged;
 		        service.SetVehicleValue(Vehicle);
+		        service.VehicleValueChanged -= vehicleValueChanged;
 		    }
 		    else
 		        ViewModel.VehicleManager.SetVehicleValue(Vehicle);
