@@ -353,10 +353,12 @@ namespace WelmeBex.Mobile.Applications
                 {
                     if (e.ButtonIndex == 1)
                     {
+                        ApplicationData.Instance.PluggableCommunicationMethod = ScanToolCommunicationsMethod.Bluetooth;
                         vehicle.AttemptConnection();
                     }
                     else if (e.ButtonIndex == 2)
                     {
+                        ApplicationData.Instance.PluggableCommunicationMethod = ScanToolCommunicationsMethod.WiFi;
                         vehicle.AttemptConnection();
                     }
                     else
