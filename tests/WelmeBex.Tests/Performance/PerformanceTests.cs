@@ -117,6 +117,7 @@ namespace WelmeBex.Tests.Performance
 			double[] last = new double[2];
 			double[] fastest = new double[2];
 			double[] zeroTo100 = { 2, 4 };
+			int accelTimes = OBDSession.UnitOfWork.AccelRepository.GetAccelTimes().Count;
 			for (int run = 0; run < 2; run++)
 			{
 				Host.Execute("tap Start Run");
@@ -134,6 +135,8 @@ namespace WelmeBex.Tests.Performance
 			Assert.Equal(last[0], fastest[0]);
 			Assert.Equal(last[0], fastest[1]);
 			Assert.Equal(last[1], OBDSession.RecordedTimes.GetRecord(DeltaSpeedTimer.LastTimeName).SecondsRecorded, 2);
+			// Each run, the second after a stop too, is kept among the acceleration times.
+			Assert.Equal(accelTimes + 2, OBDSession.UnitOfWork.AccelRepository.GetAccelTimes().Count);
 		}
 
 		[Fact]

@@ -407,6 +407,11 @@ namespace WelmeBex.Mobile.Applications
         	if(iOSSettings != null) {
         		CALayer animation = createRunWindowAnimationLayer();
 	            CALayer animationMask = createVerticalGradientMask(animation);
+	            // A stop detached these; removing first keeps each attached only once.
+	            TimeSpanTimer.RunCompleted -= HandleRunCompleted;
+	            TimeSpanTimer.RunCompleted += HandleRunCompleted;
+	            TimeSpanTimer.TimerUpdated -= HandleTimerUpdated;
+	            TimeSpanTimer.TimerUpdated += HandleTimerUpdated;
 	            // The timer starts before the UI changes, so early events may reach controls that
 	            // are not yet updated.
 	            TimeSpanTimer.Start();
