@@ -167,13 +167,6 @@ namespace WelmeBex.Tests.Performance
 			Assert.Equal(9.5, OBDSession.RecordedTimes.GetRecord("DeltaFastestTime").SecondsRecorded);
 		}
 
-		private sealed class GravityReader : IReadSensors
-		{
-			public event EventHandler RequiredSensorsChanged;
-
-			public SensorMeasuringDevice[] RequiredSensors => new[] { SensorMeasuringDevice.AccelerometerWithGravity };
-		}
-
 		private sealed class SensorReader : IReadSensors
 		{
 			public SensorReader(SensorMeasuringDevice sensor)
@@ -201,7 +194,7 @@ namespace WelmeBex.Tests.Performance
 		public void ZeroingTheMotionSensorsTakesTheRollAndPitchOfTheGravityRead()
 		{
 			Settings.BlueDriver.AttitudeSensorZero = new VectorData();
-			SensorManager.Instance.RegisterSensorReader(new GravityReader());
+			SensorManager.Instance.RegisterSensorReader(new SensorReader(SensorMeasuringDevice.AccelerometerWithGravity));
 			// Tilted 30 degrees about the y axis: gravity along -z and -x.
 			CMMotionManager.Feed("-0.5 0 -0.8660254 0 0 0 0 0 0");
 			Stopwatch watch = Stopwatch.StartNew();
