@@ -98,10 +98,12 @@ namespace WelmeBex.Tests.SettingsScreen
 				Host.Execute("tap " + StartTests.Line(@"\[button\] Add Vehicle").Split('.')[0]);
 				Assert.EndsWith("[alert] Enhanced Data", Host.Screen()[0]);
 				Host.Execute("tap OK");
-				// The detection that follows asks which of the VIN's vehicles it is.
+				// The detection that follows may ask which of the VIN's vehicles it is (after an earlier test of
+				// this class it does not).
 				for (int wait = 0; wait < 50 && Host.Screen()[0] != "1. [title] " + vin; wait++)
 					Host.Execute("wait 0.1");
-				Host.Execute("tap Cancel");
+				if (Host.Screen()[0] == "1. [title] " + vin)
+					Host.Execute("tap Cancel");
 
 				// A later change of the vehicle tells nothing.
 				VehicleManagement.Instance.SetVehicleValue(VehicleManagement.Instance.Vehicles[0]);
