@@ -154,6 +154,96 @@ namespace WelmeBex.Tests.Dashboards
 		}
 
 		[Fact]
+		public void AnUnreadableDashboardFileIsKeptWhenTheEditorCloses()
+		{
+			open();
+			string file = Directory.GetFiles(ApplicationPaths.ApplicationDataPath, "*.vdk").Single();
+			string text = File.ReadAllText(file);
+			string cut = text.Substring(0, text.Length / 2);
+			File.WriteAllText(file, cut, System.Text.Encoding.Unicode);
+
+			ScanTool.Instance.Disconnect();
+			Host.Reset();
+			open();
+			Assert.Equal(new[] { "[pages] page 1 of 1" }, gauges());
+			Host.Execute("tap Menu");
+			Host.Execute("tap Current Displays");
+			Host.Execute("tap Done");
+			Host.Execute("wait 0.5");
+			Assert.Equal(cut, File.ReadAllText(file));
+		}
+
+		[Fact]
+		public void DoneAndCancelCloseTheGaugeEditorsScreens()
+		{
+			open();
+			foreach (string[] steps in new[] { new[] { "Engine speed - RadialGauge", "Configuration", "Done" }, new[] { "Engine coolant temperature - DigitalGauge", "Configuration", "Cancel" }, new[] { "Vehicle speed - RadialGauge", "Location", "Done" }, new[] { "Vehicle speed - RadialGauge", "Replace Gauge", "Cancel" } })
+			{
+				Host.Execute("tap Menu");
+				Host.Execute("tap Current Displays");
+				Host.Execute("tap " + steps[0]);
+				Host.Execute("tap " + steps[1]);
+				Assert.NotNull(StartTests.Line(@"\[bar\] " + steps[2]));
+				Host.Execute("tap " + steps[2]);
+				Host.Execute("wait 0.5");
+				Assert.Null(StartTests.Line(@"\[bar\] " + steps[2]));
+				Assert.NotNull(StartTests.Line(@"\[bar\] Menu"));
+			}
+			Assert.Equal(4, gauges().Length);
+		}
+
+		[Fact]
+		public void LeavingReplaceGaugeWithoutAParameterKeepsTheGauge()
+		{
+			open();
+			DashboardPage page = DashboardManager.Instance.Dashboards[0];
+			DashboardManager.Instance.ChangeDashboardItemGauge(page.GetDashboardItems()[0], new WelmeBex.Mobile.Applications.Gauges.ArcGaugeConfiguration(), page);
+			Host.Execute("wait 0.5");
+			Host.Execute("tap Menu");
+			Host.Execute("tap Current Displays");
+			Assert.NotNull(StartTests.Line(@"\[row\] Engine speed - ArcGauge"));
+			Host.Execute("tap Engine speed - ArcGauge");
+			Host.Execute("tap Replace Gauge");
+			Host.Execute("back");
+			Host.Execute("wait 0.5");
+			Host.Execute("tap Menu");
+			Host.Execute("tap Current Displays");
+			Assert.Null(StartTests.Line(@"\[row\] Engine speed - DigitalGauge"));
+			Assert.NotNull(StartTests.Line(@"\[row\] Engine speed - ArcGauge"));
+		}
+
+		[Fact]
+		public void AGaugeSentToTheBackIsShownBehindTheOthersAsItIsSaved()
+		{
+			open();
+			DashboardPage page = DashboardManager.Instance.Dashboards[0];
+			page.SentToBack(page.GetDashboardItems()[2]);
+			page.Save();
+			Host.Execute("wait 0.5");
+			Assert.StartsWith("[view] Engine coolant temperature ", gauges()[0]);
+
+			ScanTool.Instance.Disconnect();
+			Host.Reset();
+			open();
+			Assert.StartsWith("[view] Engine coolant temperature ", gauges()[0]);
+		}
+
+		[Fact]
+		public void ThePageShownCanBeDeletedAfterTheEditorWasClosed()
+		{
+			open();
+			Host.Execute("tap Menu");
+			Host.Execute("tap Current Displays");
+			Host.Execute("tap Done");
+			Host.Execute("tap Menu");
+			Host.Execute("tap Delete Current Page");
+			Host.Execute("tap Yes");
+			Host.Execute("wait 0.5");
+			Assert.Equal(0, DashboardManager.Instance.DashboardCount);
+			Assert.NotNull(StartTests.Line(@"\[bar\] Menu"));
+		}
+
+		[Fact]
 		public void TheListAddsSavesACopyUnderANameRefusingAnEmptyOneAndDeletesADashboard()
 		{
 			open();

@@ -169,9 +169,9 @@ namespace WelmeBex.Mobile.Applications
 
         internal void SentToBack(DashboardItem item)
         {
-            // Goes through BringChildToFront as well, so the view's ZOrder still rises to the top
-            // while Items puts it first.
-            mainView.BringChildToFront(item.View);
+            // Moving the item to the start of Items makes the saved order match its new place
+            // behind the others.
+            mainView.SendSubviewToBack(item.View);
             DashboardItems.Remove(item);
             DashboardItems.Insert(0, item);
         }

@@ -184,14 +184,14 @@ namespace WelmeBex.Mobile.Applications
                             fromXml(doc, CultureInfo.CurrentCulture);
                         }
                     }
+                    // Set only when parsing succeeded, so SaveAsync never overwrites an unreadable
+                    // file.
+                    isLoaded = true;
                 }
                 catch (Exception ex)
                 {
                     
                 }
-                // Set even when parsing failed, which later allows SaveAsync to overwrite the
-                // unreadable file.
-                isLoaded = true;
             }
         }
 
@@ -291,7 +291,7 @@ namespace WelmeBex.Mobile.Applications
             }
         }
         /// <summary>
-        /// Runs synchronously despite its name. It never saves before a load has happened, so an
+        /// Runs synchronously despite its name. It never saves before a load has succeeded, so an
         /// empty page cannot overwrite the stored file.
         /// </summary>
         internal void SaveAsync()

@@ -512,8 +512,8 @@ namespace WelmeBex.Mobile.Applications
 					DashboardManager.Instance.ChangeDashboardItemGauge(dashboardItem, gaugeConfiguration, dashboardPage);					
 				};
 			
-				displayConfigurationScreen.NavigationItem.RightBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Done, delegate { displayConfigurationScreen.DismissViewControllerAsync(true); });
-				displayConfigurationScreen.NavigationItem.LeftBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Cancel, delegate { displayConfigurationScreen.DismissViewControllerAsync (true); });
+				displayConfigurationScreen.NavigationItem.RightBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Done, delegate { NavigationController.PopViewController (true); });
+				displayConfigurationScreen.NavigationItem.LeftBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Cancel, delegate { NavigationController.PopViewController (true); });
 				displayConfigurationScreen.NavigationItem.Title = "Configure Gauge";
 				displayConfigurationScreen.NavigationItem.Prompt = "*To configure this gauge's range, uncheck Preferred Units";
 				
@@ -586,8 +586,8 @@ namespace WelmeBex.Mobile.Applications
 					DashboardManager.Instance.ChangeDashboardItemGauge(dashboardItem, gaugeConfiguration, dashboardPage);
 				};
 				
-				displayConfigurationScreen.NavigationItem.RightBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Done, delegate { displayConfigurationScreen.DismissViewControllerAsync(true); });
-				displayConfigurationScreen.NavigationItem.LeftBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Cancel, delegate { displayConfigurationScreen.DismissViewControllerAsync (true); });
+				displayConfigurationScreen.NavigationItem.RightBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Done, delegate { NavigationController.PopViewController (true); });
+				displayConfigurationScreen.NavigationItem.LeftBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Cancel, delegate { NavigationController.PopViewController (true); });
 				displayConfigurationScreen.NavigationItem.Title = "Configure Gauge";
 				displayConfigurationScreen.NavigationItem.Prompt = "*To configure this gauge's range, uncheck Preferred Units";
 				
@@ -645,8 +645,8 @@ namespace WelmeBex.Mobile.Applications
 			};
 			
 			
-			displayConfigurationScreen.NavigationItem.RightBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Done, delegate { displayConfigurationScreen.DismissViewControllerAsync(true); });
-			displayConfigurationScreen.NavigationItem.LeftBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Cancel, delegate { displayConfigurationScreen.DismissViewControllerAsync (true); });
+			displayConfigurationScreen.NavigationItem.RightBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Done, delegate { NavigationController.PopViewController (true); });
+			displayConfigurationScreen.NavigationItem.LeftBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Cancel, delegate { NavigationController.PopViewController (true); });
 			displayConfigurationScreen.NavigationItem.Title = "Configure Gauge";
 			
 			NavigationController.PushViewController (displayConfigurationScreen, true);
@@ -683,20 +683,23 @@ namespace WelmeBex.Mobile.Applications
 			
 			displayConfigurationScreen.ViewDisappearing += delegate
 			{
+				// As in the location editor, a replacement is only built when a sensor or PID was
+				// picked; closing the screen without a pick leaves the gauge unchanged.
+				if (loggableItemHelper.DataItem == null)
+					return;
+
 				GaugeConfiguration newGaugeConfiguration;
 				if (radioGroup.Selected == 0)
 					newGaugeConfiguration = new RadialGaugeConfiguration();
 				else
 					newGaugeConfiguration = new DigitalGaugeConfiguration();
 								
-				// Unlike the location editor, this runs even when nothing is picked, so the new
-				// configuration can get a null LoggableItem.
 				newGaugeConfiguration.LoggableItem = loggableItemHelper.DataItem as LoggableItem;
 				DashboardManager.Instance.ChangeDashboardItemGauge(dashboardItem, newGaugeConfiguration, dashboardPage);
 			};
 			
-			displayConfigurationScreen.NavigationItem.RightBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Done, delegate { displayConfigurationScreen.DismissViewControllerAsync(true); });
-			displayConfigurationScreen.NavigationItem.LeftBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Cancel, delegate { displayConfigurationScreen.DismissViewControllerAsync (true); });
+			displayConfigurationScreen.NavigationItem.RightBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Done, delegate { NavigationController.PopViewController (true); });
+			displayConfigurationScreen.NavigationItem.LeftBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Cancel, delegate { NavigationController.PopViewController (true); });
 			displayConfigurationScreen.NavigationItem.Title = "Replace Gauge";
 			
 			NavigationController.PushViewController (displayConfigurationScreen, true);
@@ -712,7 +715,7 @@ namespace WelmeBex.Mobile.Applications
 			}
             else
             {
-                if (isDashboardViewActive)
+                if (isDashboardViewActive && activeDashboard != null)
                 {
                     this.pauseDrawingThread = false;
                     this.startDrawingThread ();                        
@@ -972,14 +975,14 @@ namespace WelmeBex.Mobile.Applications
             UINavigationController navController = new UINavigationController (dialogView);
 
 
-            // This handler is added every time the editor opens and is never removed, so handlers
-            // pile up on repeated opens.
-            DashboardManager.Instance.DashboardsChanged += delegate
+            // This handler is added every time the editor opens and is removed when it closes.
+            EventHandler<DashboardsChangedEventArgs> dashboardsChanged = delegate
             {
                 activeDashboard = DashboardManager.Instance.GetDashboardById (Preferences.Current.ActiveDashboardId).PageWithId (Preferences.Current.ActiveDashboardPageId);
                 dashboardRoot.Root = new RootElement ("Edit Dashboard") { dashboardNameSection, activeDashboard.CreateSectionAndElements (true) };
 
             };
+            DashboardManager.Instance.DashboardsChanged += dashboardsChanged;
 
 			navController.ModalPresentationStyle = UIModalPresentationStyle.CurrentContext;
 			
@@ -987,6 +990,7 @@ namespace WelmeBex.Mobile.Applications
 			// order, so the layout shows the saved state.
 			dialogView.ViewDisappearing += (ss, ee) =>
 			{
+				DashboardManager.Instance.DashboardsChanged -= dashboardsChanged;
 				DashboardManager.Instance.RemoveEditModeListener (this);
 				DashboardManager.Instance.SaveDashboardChanges ();
 
