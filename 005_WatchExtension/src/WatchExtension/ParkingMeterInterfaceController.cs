@@ -67,8 +67,8 @@ namespace WatchExtension
         }
 
         /// <summary>
-        /// Only the title "Parkuhr" is set. clearNotifications relies on that title to find these
-        /// reminders.
+        /// The title "Parkuhr" marks these reminders: clearNotifications relies on it to find them.
+        /// The body is the alert shown.
         /// </summary>
         private void scheduleLocalNotification(double secondsFromNow)
         {
@@ -79,6 +79,7 @@ namespace WatchExtension
 
             // set notification properties
             notification.AlertTitle = "Parkuhr";
+            notification.AlertBody = "Die Parkzeit ist abgelaufen.";
 
             notification.ApplicationIconBadgeNumber = 0;
             // finally schedule the notification

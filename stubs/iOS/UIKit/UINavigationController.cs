@@ -55,6 +55,12 @@ namespace UIKit
 		}
 
 		/// <summary>
+		/// Whether the toolbar is hidden; true until set, as on iOS. The host prints the top controller's toolbar
+		/// items whatever it says.
+		/// </summary>
+		public bool ToolbarHidden { get; set; } = true;
+
+		/// <summary>
 		/// Whether the navigation bar is hidden.
 		/// </summary>
 		internal bool NavigationBarHidden { get; private set; }

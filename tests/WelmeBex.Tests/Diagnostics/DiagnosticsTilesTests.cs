@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using ObdAdapter;
 using UIKit;
 using WelmeBex.Mobile.Applications;
@@ -35,6 +36,7 @@ namespace WelmeBex.Tests.Diagnostics
 
 		public void Dispose()
 		{
+			OBD2Main.ScanToolFunctionDelegate = null;
 			ScanTool.Instance.Disconnect();
 			Host.Reset();
 			if (this.adapter != null)
@@ -50,6 +52,29 @@ namespace WelmeBex.Tests.Diagnostics
 
 			Assert.True(WaitFor(screen => screen.Contains("[row] P0171")));
 			Assert.Equal(new[] { "[title] Trouble Codes", "[back] Back", "[bar] Menu", "[header] Confirmed Trouble Codes", "[row] P0301", "[row] P0420", "[header] Pending Trouble Codes", "[row] P0171" }, Lines().Take(8));
+		}
+
+		[Fact]
+		public void ThePermanentCodesChosenInTheCodeTypeDialogAreRead()
+		{
+			this.adapter = LaunchConnected();
+			Open("ReadFaults");
+			Assert.True(WaitFor(screen => screen.Contains("[row] P0171")));
+			// A scan tool extension has the user pick the kinds of codes, and the car left the permanent codes
+			// unanswered at the last read (so the dialog offers them).
+			OBD2Main.ScanToolFunctionDelegate = function => function == ScanToolFunction.SupportsOBD2IPT;
+			typeof(ScanTool).GetProperty("PermanentCodesUnanswered", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ScanTool.Instance, true);
+
+			Host.Execute("tap Menu");
+			Host.Execute("tap Read Codes");
+			Assert.True(WaitFor(screen => screen.Contains("[row] Permanent Trouble Codes")));
+			Host.Execute("tap Permanent Trouble Codes");
+			Host.Execute("tap Done");
+
+			// Only the permanent codes are read: the confirmed codes are not.
+			Assert.True(WaitFor(screen => screen.IndexOf("[row] No codes detected") == screen.IndexOf("[header] Confirmed Trouble Codes") + 1));
+			List<string> lines = Lines();
+			Assert.Equal(new[] { "[row] P0301", "[row] P0420" }, lines.Skip(lines.IndexOf("[header] Permanent Trouble Codes") + 1).Take(2));
 		}
 
 		[Fact]

@@ -179,6 +179,22 @@ namespace WelmeBex.Tests.LiveData
 		}
 
 		[Fact]
+		public void ThePredefinedBrakeDutyCycleReadsItsOneResponseByteAndIsSavedFromItsEditor()
+		{
+			Open("User Defined PIDs", false);
+
+			Menu("Add A Predefined PID");
+			Host.Execute("tap ABS Brake Dutycycle");
+			Host.Execute("tap Edit");
+			Host.Execute("tap Save");
+
+			Assert.Equal(new[] { "Brake Dutycycle: off" }, Rows());
+			AdvancedUserPID saved = this.repository.GetAllAdvancedUserPids().Single();
+			Assert.Equal(1, saved.ResponseBytes);
+			Assert.Equal(100, PID.EvaluateFormula(saved.Formula, new byte[] { 255 }), 2);
+		}
+
+		[Fact]
 		public void ExportedPidsAreImportedBackFromTheFileAfterRemoveAll()
 		{
 			this.repository.AddAdvancedUserPid(new AdvancedUserPID("Boost", "g", 1, "0", "255", "B1 - 100", "7E0", "0B", "kPa", "OBD", "Manifold, absolute", true), this.repository.DataProvider);
@@ -203,6 +219,27 @@ namespace WelmeBex.Tests.LiveData
 			AdvancedUserPID imported = this.repository.GetAllAdvancedUserPids().Single();
 			Assert.Equal(new[] { "0B", "B1 - 100", "7E0", "Manifold, absolute" }, new[] { imported.Pid, imported.Formula, imported.Header, imported.Description });
 			File.Delete(file);
+		}
+
+		[Fact]
+		public void TheImportListShowsItsToolbarWithTheSelectButtons()
+		{
+			this.repository.AddAdvancedUserPid(new AdvancedUserPID("Boost", "g", 1, "0", "255", "B1", "7E0", "0B", "kPa", "OBD", "Manifold", true), this.repository.DataProvider);
+			Open("User Defined PIDs", false);
+			Menu("Export PIDs");
+			Type("New File", "toolbar");
+			Host.Execute("tap Save");
+
+			Menu("Import PIDs");
+			Host.Execute("tap toolbar.csv");
+
+			UIViewController top = UIApplication.SharedApplication.KeyWindow.RootViewController;
+			while (top.PresentedViewController != null)
+				top = top.PresentedViewController;
+			UINavigationController importList = (UINavigationController)top;
+			Assert.False(importList.ToolbarHidden);
+			Assert.Equal(new[] { "Select All", "Select None" }, importList.TopViewController.ToolbarItems.Select(item => item.Title));
+			File.Delete(Path.Combine(ApplicationPaths.ApplicationDataPath, "toolbar.csv"));
 		}
 
 		[Fact]

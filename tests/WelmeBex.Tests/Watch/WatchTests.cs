@@ -175,6 +175,19 @@ namespace WelmeBex.Tests.Watch
 		}
 
 		[Fact]
+		public void TheParkingMeterReminderHasAnAlertText()
+		{
+			this.Launch(false);
+			Host.Execute("tap Parking meter");
+			Host.Execute("tap Nachfüllen");
+
+			UNNotificationRequest[] pending = null;
+			UNUserNotificationCenter.Current.GetPendingNotificationRequests(requests => pending = requests);
+			UNNotificationRequest reminder = Assert.Single(pending, r => r.Content.Title == "Parkuhr");
+			Assert.False(string.IsNullOrEmpty(reminder.Content.Body));
+		}
+
+		[Fact]
 		public void TheTimeKeypadBuildsUpToSixDigitsWithTheirHalfOfTheDay()
 		{
 			this.Launch(false);

@@ -679,7 +679,8 @@ namespace WelmeBex.Mobile.Applications
 							|| (optionsChooser.SelectedOptions != null && optionsChooser.SelectedOptions.Contains(currentOption)));
 
 						options.SetHistortoricalCodesValue(optionsChooser.SelectedOption == historicalOption
-							|| (optionsChooser.SelectedOptions != null && optionsChooser.SelectedOptions.Contains(historicalOption)));
+							|| (optionsChooser.SelectedOptions != null && (optionsChooser.SelectedOptions.Contains(historicalOption)
+								|| optionsChooser.SelectedOptions.Contains(TroubleCodes_Strings.PermanentTroubleCodes))));
 
 						activityView.Message = TroubleCodesView_Strings.MonitoringProgramMessageAfterSelection;
 

@@ -385,13 +385,13 @@ namespace WelmeBex.Mobile.Applications
                         OBDSession.UnitOfWork.AdvancedUserPidRepository.AddAdvancedUserPid(absDeltaBrakePressure, OBDSession.UnitOfWork.AdvancedUserPidRepository.DataProvider);
                         break;
                     case 2:
-                        // The formula reads B2 although only one response byte is declared.
+                        // One byte: 0.39216 * 255 = 100 percent.
                         AdvancedUserPID absBrakeDutycycle = new AdvancedUserPID("Brake Dutycycle",
                                                                                 "section57",
                                                                                 1,
                                                                                 "0",
                                                                                 "100",
-                                                                                "0.39216 * ((B1 * 256) + B2)",
+                                                                                "0.39216 * B1",
                                                                                 "808229",
                                                                                 "022D29",
                                                                                 "%",
@@ -600,6 +600,7 @@ namespace WelmeBex.Mobile.Applications
 
             UINavigationController userPidNavigationController = new UINavigationController(pidImportViewController);
             userPidNavigationController.ModalTransitionStyle = UIModalTransitionStyle.FlipHorizontal;
+            userPidNavigationController.ToolbarHidden = false;
 
             PresentViewController (userPidNavigationController, true, null);
         }
