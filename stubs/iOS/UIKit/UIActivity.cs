@@ -31,10 +31,28 @@ namespace UIKit
 		}
 
 		/// <summary>
-		/// Does the action (the sheet has closed).
+		/// Does the action; the sheet stays until the action calls <see cref="Finished"/>.
 		/// </summary>
 		public virtual void Perform()
 		{
+		}
+
+		/// <summary>
+		/// The sheet the action was chosen in, until the action has finished.
+		/// </summary>
+		internal UIActivityViewController Sheet { get; set; }
+
+		/// <summary>
+		/// Tells the sheet that the action has finished (activityDidFinish:): the sheet closes.
+		/// </summary>
+		public void Finished(bool completed)
+		{
+			UIActivityViewController sheet = Sheet;
+			Sheet = null;
+			if (sheet != null)
+			{
+				sheet.DismissViewController(true, null);
+			}
 		}
 	}
 }

@@ -5,7 +5,8 @@ namespace UIKit
 {
 	/// <summary>
 	/// The share sheet of items, shown by presenting it. The host has no system actions: it shows the items and the
-	/// app's own actions, and Close; tapping an action closes the sheet, then does the action.
+	/// app's own actions, and Close; tapping an action does the action, and the sheet closes when the action says it
+	/// has finished (<see cref="UIActivity.Finished"/>).
 	/// </summary>
 	public class UIActivityViewController : UIViewController
 	{
@@ -40,11 +41,11 @@ namespace UIKit
 		}
 
 		/// <summary>
-		/// Does what tapping the action does: closes the sheet, then performs it.
+		/// Does what tapping the action does: performs it; the sheet stays until the action has finished.
 		/// </summary>
 		internal void Tap(UIActivity activity)
 		{
-			DismissViewController(true, null);
+			activity.Sheet = this;
 			activity.Perform();
 		}
 	}

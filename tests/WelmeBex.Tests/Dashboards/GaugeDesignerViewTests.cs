@@ -2,7 +2,9 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml;
+using CoreGraphics;
 using UIKit;
 using WelmeBex.Mobile.Applications;
 using WelmeBex.Mobile.Applications.Gauges;
@@ -145,6 +147,35 @@ namespace WelmeBex.Tests.Dashboards
 			radial.CurrentValue = 2500;
 
 			Assert.EndsWith("Minimum: 1000 Maximum: 3000", radial.AccessibilityLabel);
+		}
+
+		[Fact]
+		public void ARadialGaugesTicksAndLabelsSitTheirLengthInPointsInsideTheRing()
+		{
+			var radial = new RadialGaugeView(null, new RadialGaugeConfiguration(new SGaugeRadialStyle(SGaugeRadialBuiltInStyle.Dark)) { MaximumValue = 8000 }, new PanelLayoutLocation());
+			// A ring 300 x 200 at (10, 20); at angle 0 its rim is at (310, 120). A tick 10 long, its label 25 inside the rim.
+			object[] arguments = { new CGRect(10, 20, 300, 200), 0f, (nfloat)10, (nfloat)25, null, null, null };
+
+			typeof(RadialGaugeView).GetMethod("getPointsOnEllipse", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(radial, arguments);
+
+			Assert.Equal(new[] { 310.0, 120.0, 300.0, 120.0, 285.0, 120.0 }, arguments.Skip(4).Cast<CGPoint>().SelectMany(p => new[] { p.X.Value, p.Y.Value }));
+		}
+
+		[Fact]
+		public void ARadialGaugesBackgroundIsDrawnAgainAfterItsConfigurationChanges()
+		{
+			var configuration = new RadialGaugeConfiguration(new SGaugeRadialStyle(SGaugeRadialBuiltInStyle.Dark)) { MaximumValue = 8000 };
+			var radial = new RadialGaugeView(null, configuration, new PanelLayoutLocation());
+			CGContext context = CGLayer.Create(null, new CGSize(200, 200)).Context;
+			MethodInfo drawBackground = typeof(RadialGaugeView).GetMethod("drawBackground", BindingFlags.NonPublic | BindingFlags.Instance);
+			FieldInfo backgroundLayer = typeof(RadialGaugeView).GetField("backgroundLayer", BindingFlags.NonPublic | BindingFlags.Instance);
+			drawBackground.Invoke(radial, new object[] { context, (nfloat)1 });
+			object drawn = backgroundLayer.GetValue(radial);
+
+			configuration.MaximumValue = 100;
+			drawBackground.Invoke(radial, new object[] { context, (nfloat)1 });
+
+			Assert.NotSame(drawn, backgroundLayer.GetValue(radial));
 		}
 
 		[Fact]

@@ -162,7 +162,7 @@ namespace WelmeBex.Tests.Diagnostics
 			string vin = this.adapter.Car.Vin;
 			Host.Execute("tap Menu");
 			Host.Execute("tap Store Report");
-			// The export note is left out: its alert, once tapped, holds the app's alert queue for the rest of the process.
+			// The export note is left out, so the share sheet shows at once.
 			WelmeBex.Mobile.Applications.Preferences.ShowExportMessage.Value = false;
 			Host.Execute("tap Menu");
 			Host.Execute("tap Share Report");

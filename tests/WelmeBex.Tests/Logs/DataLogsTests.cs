@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using CoreGraphics;
 using ObdAdapter;
 using UIKit;
 using WelmeBex.Mobile.Applications;
@@ -35,7 +36,10 @@ namespace WelmeBex.Tests.Logs
 		{
 			Vehicle.EndCSVLog();
 			ScanTool.Instance.Disconnect();
+			Environment.SetEnvironmentVariable("IOS_IDIOM", null);
 			Host.Reset();
+			// As a new start of the app would have it, the iPad menu's first appearance asks again to register.
+			typeof(MainViewControlleriPad).GetField("FirstAppearance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
 			if (this.adapter != null)
 				this.adapter.Dispose();
 		}
@@ -141,6 +145,60 @@ namespace WelmeBex.Tests.Logs
 			Host.Execute("tap Share log");
 			Host.Execute("tap " + StartTests.Line(@"\[button\] 2024-05-06 07:08:09").Split('.')[0]);
 			Assert.NotNull(StartTests.OpenTileUntil("Save to Dropbox", @"\[label\] There was an error uploading data to Dropbox"));
+		}
+
+		[Fact]
+		public void TheExportNoteClosedWithOKShowsAgainOnTheNextShare()
+		{
+			WriteLog();
+			WelmeBex.Mobile.Applications.Preferences.ShowExportMessage.Value = true;
+			this.OpenDataLogs();
+			Host.Execute("tap 2024-05-06 07:08:09");
+
+			for (int share = 0; share < 2; share++)
+			{
+				Host.Execute("tap Share log");
+				Host.Execute("tap " + StartTests.Line(@"\[button\] 2024-05-06 07:08:09").Split('.')[0]);
+				Assert.Equal(new[] { "1. [alert] OBD Fusion", "2. [message] If you are using this data", "3. [action] OK", "4. [action] Do not show again" }, Host.Screen());
+				Host.Execute("tap OK");
+				Host.Execute("tap Close");
+			}
+		}
+
+		[Fact]
+		public void SavingALogToDropboxClosesTheShareSheet()
+		{
+			WriteLog();
+			WelmeBex.Mobile.Applications.Preferences.ShowExportMessage.Value = false;
+			this.OpenDataLogs();
+			Host.Execute("tap 2024-05-06 07:08:09");
+			Host.Execute("tap Share log");
+			Host.Execute("tap " + StartTests.Line(@"\[button\] 2024-05-06 07:08:09").Split('.')[0]);
+			Assert.Equal("1. [share] 2024-05-06_07-08-09.csv", Host.Screen()[0]);
+
+			Host.Execute("tap Save to Dropbox");
+
+			Assert.Null(StartTests.Line(@"\[share\] .*"));
+			Assert.NotNull(StartTests.Line(@"\[title\] Log Details"));
+		}
+
+		[Fact]
+		public void OnAnIPadTheShareSheetPointsAtTheViewItIsSharedFromWhereverThatViewSits()
+		{
+			string path = WriteLog();
+			WelmeBex.Mobile.Applications.Preferences.ShowExportMessage.Value = false;
+			this.adapter = StartTests.LaunchPadConnected();
+			UIViewController root = UIApplication.SharedApplication.KeyWindow.RootViewController;
+			// A button away from its superview's origin.
+			UIView button = new UIView(new CGRect(100, 200, 44, 30));
+			root.View.AddSubview(button);
+
+			FileShareHelper.Share(root, path, button);
+			Host.RunPending();
+
+			UIPopoverPresentationController popover = ((UIActivityViewController)root.PresentedViewController).PopoverPresentationController;
+			Assert.Same(button, popover.SourceView);
+			Assert.Equal(new[] { 0.0, 0.0, 44.0, 30.0 }, new[] { popover.SourceRect.X.Value, popover.SourceRect.Y.Value, popover.SourceRect.Width.Value, popover.SourceRect.Height.Value });
 		}
 
 		[Fact]

@@ -90,7 +90,7 @@ namespace WelmeBex.Mobile.Applications
                 // so the controller's own view is used when none was given.
                 sourceViewForPopover = sourceViewForPopover ?? viewController.View;
                 activityController.PopoverPresentationController.SourceView = sourceViewForPopover;
-                activityController.PopoverPresentationController.SourceRect = sourceViewForPopover.Frame;
+                activityController.PopoverPresentationController.SourceRect = sourceViewForPopover.Bounds;
             }
 
             Action completion = null;
@@ -102,12 +102,14 @@ namespace WelmeBex.Mobile.Applications
                 {
                     // The completion runs once the sheet has been presented, so this notice
                     // appears on top of it.
-                    UIAlertController alertController = UIAlertController.Create("OBD Fusion", LanguageKeys.If_You_Are_Using_This_Data + "".Translate(), UIAlertControllerStyle.Alert);
-                    alertController.AddAction(UIAlertAction.Create("OK".Translate(), UIAlertActionStyle.Default, null));
+                    UIAlertController alertController = UIAlertController.Create("OBD Fusion", LanguageKeys.If_You_Are_Using_This_Data.Translate(), UIAlertControllerStyle.Alert);
+                    // Either button releases the alert queue, so later alerts still show.
+                    alertController.AddAction(UIAlertAction.Create("OK".Translate(), UIAlertActionStyle.Default, (obj) => UIAlertActionWrapper.NotifyAlertDismissed()));
                     alertController.AddAction(UIAlertAction.Create(LanguageKeys.Do_Not_Show_Again.Translate(), UIAlertActionStyle.Cancel, (obj) => {
                         // Only this button turns the notice off; OK leaves it on for the next
                         // export.
                         Preferences.ShowExportMessage.Value = false;
+                        UIAlertActionWrapper.NotifyAlertDismissed();
                     }));
                     AlertHelper.PresentAlertController(alertController);
                 };
@@ -155,9 +157,10 @@ namespace WelmeBex.Mobile.Applications
 
             public override void Perform()
             {
-                // Runs the Dropbox upload; the upload result is reported by toast, not to the
-                // share sheet.
+                // Starts the Dropbox upload and tells the share sheet the activity has finished;
+                // the upload result is reported by toast, not to the share sheet.
                 actionToPerform();
+                this.Finished(true);
             }
         }
     }

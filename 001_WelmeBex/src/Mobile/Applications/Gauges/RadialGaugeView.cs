@@ -433,10 +433,9 @@ namespace WelmeBex.Mobile.Applications.Gauges
 			nfloat factor = (nfloat)(Math.Sqrt((radiusWidth * radiusWidth) * (sin * sin) + (radiusHeight * radiusHeight) * (cos * cos)));
 
 			outerPoint = new CGPoint(boundingRect.Location.X + radiusWidth + ((radiusWidth * radiusHeight * cos) / factor), boundingRect.Location.Y + radiusHeight + ((radiusWidth * radiusHeight * sin) / factor));
-			// Subtracting tickLength from radiusWidth × radiusHeight shortens the tick by
-			// tickLength / factor, not by tickLength in points.
-			innerPoint = new CGPoint(boundingRect.Location.X + radiusWidth + (((radiusWidth * radiusHeight) - tickLength) * cos / factor), boundingRect.Location.Y + radiusHeight + (((radiusWidth * radiusHeight) - tickLength) * sin / factor));
-			textCenter = new CGPoint(boundingRect.Location.X + radiusWidth + ((radiusWidth * radiusHeight - textOffset) * cos) / factor, boundingRect.Location.Y + radiusHeight + ((radiusWidth * radiusHeight - textOffset) * sin) / factor);
+			// The inner point and the text centre lie tickLength and textOffset points inside it.
+			innerPoint = new CGPoint(boundingRect.Location.X + radiusWidth + (((radiusWidth * radiusHeight) - tickLength * factor) * cos / factor), boundingRect.Location.Y + radiusHeight + (((radiusWidth * radiusHeight) - tickLength * factor) * sin / factor));
+			textCenter = new CGPoint(boundingRect.Location.X + radiusWidth + ((radiusWidth * radiusHeight - textOffset * factor) * cos) / factor, boundingRect.Location.Y + radiusHeight + ((radiusWidth * radiusHeight - textOffset * factor) * sin) / factor);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -578,7 +577,8 @@ namespace WelmeBex.Mobile.Applications.Gauges
 		private void drawBackground(CGContext context, nfloat scaleDivisor)
 		{
 			// The static parts are drawn once into a cached layer. cleanupResources drops the
-			// layer, so changes to size or style need a Deflate before they show.
+			// layer, so a change of size needs a Deflate before it shows; a configuration change
+			// drops it too.
 			if (this.backgroundLayer == null)
 			{
 				this.backgroundLayer = CGLayer.Create(context, context.GetClipBoundingBox().Size);
@@ -636,8 +636,9 @@ namespace WelmeBex.Mobile.Applications.Gauges
 		{
 			this.Title = this.configuration.Title;
 
-			// Redraws only. The cached background layer is kept, so rim, scale and title colors
-			// stay as before until the layer is released.
+			// Releases the cached background layer, so the redraw shows the new rim, scale and
+			// title.
+			this.cleanupResources();
 			this.SetNeedsDisplayInRect(this.Bounds);
 		}
 
