@@ -101,6 +101,55 @@ namespace WelmeBex.Tests.Logs
 			Assert.NotNull(StartTests.Line(@"\[tab\] Graphing \(selected\)"));
 		}
 
+		/// <summary>
+		/// Opens the Logs row's Graphing tab, answering its tip.
+		/// </summary>
+		private static void openGraphingTab()
+		{
+			Host.Execute("tap Logs");
+			Host.Execute("tap Tab 4");
+			if (Host.Screen()[0].Contains("[alert]"))
+				Host.Execute("tap Yes!");
+		}
+
+		[Fact]
+		public void TheGraphingTabShownAgainTellsThatTheConnectionWasLost()
+		{
+			this.adapter = StartTests.LaunchPadConnected();
+			openGraphingTab();
+			Assert.NotNull(StartTests.Line(@"\[bar\] Stop"));
+			Host.Execute("tap Message Log");
+			Host.Execute("tap Graphing");
+
+			ScanTool.Instance.Disconnect();
+			Stopwatch watch = Stopwatch.StartNew();
+			while (StartTests.Line(@"\[label\] Not connected: .*") == null && watch.Elapsed < TimeSpan.FromSeconds(5))
+				Host.Execute("wait 0.1");
+			Assert.NotNull(StartTests.Line(@"\[label\] Not connected: the connection to the vehicle was lost\."));
+		}
+
+		[Fact]
+		public void TheGraphingTabStartsGraphingWhenAVehicleIsConnected()
+		{
+			this.adapter = AdapterServer.Start(0);
+			StartTests.PointAt(this.adapter.Port);
+			Environment.SetEnvironmentVariable("IOS_IDIOM", "pad");
+			Host.Launch("AppDelegate");
+			if (Host.Screen()[0].EndsWith("[alert] No Internet Connection"))
+				Host.Execute("tap OK");
+			openGraphingTab();
+			Assert.NotNull(StartTests.Line(@"\[label\] Not connected: graphing starts when a vehicle is connected\."));
+
+			Host.Execute("tap images/connection.png");
+			Assert.True(StartTests.WaitForUpAndRunning());
+			StartTests.ClosePrompts();
+			Stopwatch watch = Stopwatch.StartNew();
+			while (StartTests.Line(@"\[view\] Engine speed \(rpm\): \d+(\.\d+)? \(\d+ points\)") == null && watch.Elapsed < TimeSpan.FromSeconds(5))
+				Host.Execute("wait 0.1");
+			Assert.NotNull(StartTests.Line(@"\[view\] Engine speed \(rpm\): \d+(\.\d+)? \(\d+ points\)"));
+			Assert.NotNull(StartTests.Line(@"\[bar\] Stop"));
+		}
+
 		[Fact]
 		public void TappingNoOnTheGraphingTipTurnsEveryTipOffForLaterLaunches()
 		{

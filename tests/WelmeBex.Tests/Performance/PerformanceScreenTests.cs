@@ -83,6 +83,35 @@ namespace WelmeBex.Tests.Performance
 		}
 
 		[Fact]
+		public void TheQuarterMileSpeedsOfARunShowInKmhWhenTheUnitsGoToMetricAndInMphAgainAfter()
+		{
+			this.adapter = StartTests.LaunchPadConnected();
+			Host.Execute("tap Performance");
+			Host.Execute("tap Start Run");
+			Assert.True(PerformanceTests.WaitFor(@"\[label\] Ready: start the run from standstill"));
+			this.adapter.Car.DriveRun(1.5);
+			Assert.True(PerformanceTests.WaitFor(@"\[label\] Stopped"));
+			Func<string> speed330 = () => PerformanceTests.After(PerformanceTests.After("330 ft"));
+			string mph = speed330();
+			Assert.Matches(@"^\d+\.\d mph$", mph);
+
+			string metric;
+			try
+			{
+				WelmeBex.Mobile.Applications.Preferences.Current.UnitSystem = UnitSystem.Metric;
+				metric = speed330();
+			}
+			finally
+			{
+				WelmeBex.Mobile.Applications.Preferences.Current.UnitSystem = UnitSystem.Standard;
+			}
+
+			// The speed recorded in mph shows in km/h (1.609344 km to the mile), and in mph again.
+			Assert.Equal((double.Parse(mph.Replace(" mph", string.Empty), CultureInfo.CurrentCulture) * 1.609344).ToString("0.0", CultureInfo.CurrentCulture) + " km/h", metric);
+			Assert.Equal(mph, speed330());
+		}
+
+		[Fact]
 		public void TheDeltaSpeedTimerOfThePerformanceScreenKeepsTheLastAndTheFastestRun()
 		{
 			this.adapter = StartTests.LaunchPadConnected();

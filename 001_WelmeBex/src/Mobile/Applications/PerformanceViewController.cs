@@ -381,6 +381,9 @@ namespace WelmeBex.Mobile.Applications
                     }
                 }
 
+                mainView.MinValue = minValue;
+                mainView.MaxValue = maxValue;
+
                 var tupleTexts = new Tuple<string, string>[]
                     {
                         Tuple.Create(String.Format(Strings.StringKeys.PerformanceReceivedTemplateText.LocalizedValue(), minValue.Response,

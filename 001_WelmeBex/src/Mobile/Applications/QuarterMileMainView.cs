@@ -495,16 +495,17 @@ namespace WelmeBex.Mobile.Applications
                 }
 
                 double controlSpeed;
-                // Cells whose text does not parse as a number, such as a value with units
-                // appended, are skipped and left unconverted.
-                if (!double.TryParse(speed, out controlSpeed))
+                // The cell shows the speed and its units (ResultsString); cells whose speed does
+                // not parse as a number, such as the "--" placeholder, are skipped.
+                if (!double.TryParse(speed.Split(' ')[0], out controlSpeed))
                 {
                     continue;
                 }
 
-                controlSpeed = WelmeBex.Utilities.SolutionAssembly.OBD2Methods.OBD2Methods.GetSpeedInCurrentUnitSystem(controlSpeed);
+                // The speed is in the other unit system's units: mph taken to km/h first.
+                controlSpeed = WelmeBex.Utilities.SolutionAssembly.OBD2Methods.OBD2Methods.GetSpeedInCurrentUnitSystem(e.UnitSystem == UnitSystem.Metric ? controlSpeed.MPHtoKPH() : controlSpeed);
 
-                distance.DataRows[0].SetColumnText(2, (controlSpeed.ToString() + WelmeBex.Utilities.SolutionAssembly.OBD2Methods.OBD2Methods.GetSpeedUnitsInCurrentUnitSystem(UnitSpeed.MPH)));
+                distance.DataRows[0].SetColumnText(2, string.Format(ResultsString, String.Format("{0:0.0}", controlSpeed), WelmeBex.Utilities.SolutionAssembly.OBD2Methods.OBD2Methods.GetSpeedUnitsInCurrentUnitSystem(UnitSpeed.MPH)));
             }
         }
 

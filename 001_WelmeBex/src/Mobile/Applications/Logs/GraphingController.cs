@@ -886,8 +886,7 @@ namespace WelmeBex.Mobile.Applications.Logs
             AI.AssertOnMainThread ();
 
             bool connected = 
-                AI.BluetoothInterface.ConnectionState ==
-                ConnectionState.Connected;
+                AI.BluetoothInterface.ConnectionState.IsConnected ();
 
             //If we're connecting, we should wait until we're connected
             if (AI.BluetoothInterface.ConnectionState ==
@@ -1262,9 +1261,16 @@ namespace WelmeBex.Mobile.Applications.Logs
             addToolbarButtons ();
 
             UpdateInterfaceForMeasuringSystem ();
+        }
 
-            // These subscriptions are undone in ViewWillDisappear, so an appearance cycle leaves
-            // no handler attached twice.
+		[System.Runtime.CompilerServices.MethodImpl (
+            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public override void ViewDidAppear (bool animated)
+        {
+            base.ViewDidAppear (animated);
+
+            // These subscriptions are made on each appearance and undone in ViewWillDisappear, so
+            // an appearance cycle leaves no handler attached twice.
             AI.BluetoothInterface.ConnectionHasChanged += 
                 HandleConnectionChanged;
 			
@@ -1276,13 +1282,7 @@ namespace WelmeBex.Mobile.Applications.Logs
 
 			VehicleManagement.NewEnhancedDiagnosticLoaded += 
                 VehicleManagement_NewEnhancedDiagnosticLoaded;
-        }
 
-		[System.Runtime.CompilerServices.MethodImpl (
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public override void ViewDidAppear (bool animated)
-        {
-            base.ViewDidAppear (animated);
             InvokeIfNeeded (() => 
             {
 				LoadSettingsOnCreate ();
