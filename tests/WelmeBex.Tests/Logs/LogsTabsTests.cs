@@ -131,12 +131,7 @@ namespace WelmeBex.Tests.Logs
 		[Fact]
 		public void TheGraphingTabStartsGraphingWhenAVehicleIsConnected()
 		{
-			this.adapter = AdapterServer.Start(0);
-			StartTests.PointAt(this.adapter.Port);
-			Environment.SetEnvironmentVariable("IOS_IDIOM", "pad");
-			Host.Launch("AppDelegate");
-			if (Host.Screen()[0].EndsWith("[alert] No Internet Connection"))
-				Host.Execute("tap OK");
+			this.adapter = StartTests.LaunchPad();
 			openGraphingTab();
 			Assert.NotNull(StartTests.Line(@"\[label\] Not connected: graphing starts when a vehicle is connected\."));
 

@@ -65,11 +65,9 @@ namespace WelmeBex.Tests.Start
 		}
 
 		/// <summary>
-		/// Launches the app as on an iPad with an adapter stand-in (returned), connects with the menu's button and
-		/// closes what the connection brings in the next 2 seconds (the registration prompt of the menu's first
-		/// appearance, declined, and the vehicle's messages).
+		/// Launches the app as on an iPad, pointed at an adapter stand-in (returned) and not yet connected.
 		/// </summary>
-		internal static AdapterServer LaunchPadConnected()
+		internal static AdapterServer LaunchPad()
 		{
 			AdapterServer adapter = AdapterServer.Start(0);
 			PointAt(adapter.Port);
@@ -77,6 +75,17 @@ namespace WelmeBex.Tests.Start
 			Host.Launch("AppDelegate");
 			if (Host.Screen()[0].EndsWith("[alert] No Internet Connection"))
 				Host.Execute("tap OK");
+			return adapter;
+		}
+
+		/// <summary>
+		/// Launches the app as on an iPad with an adapter stand-in (returned), connects with the menu's button and
+		/// closes what the connection brings in the next 2 seconds (the registration prompt of the menu's first
+		/// appearance, declined, and the vehicle's messages).
+		/// </summary>
+		internal static AdapterServer LaunchPadConnected()
+		{
+			AdapterServer adapter = LaunchPad();
 			Host.Execute("tap images/connection.png");
 			Assert.True(WaitForUpAndRunning());
 			ClosePrompts();

@@ -35,12 +35,7 @@ namespace WelmeBex.Tests.Start
 		[Fact]
 		public void OnAniPadTheMenuOpensTheChosenScreenBesideIt()
 		{
-			this.adapter = AdapterServer.Start(0);
-			StartTests.PointAt(this.adapter.Port);
-			Environment.SetEnvironmentVariable("IOS_IDIOM", "pad");
-			Host.Launch("AppDelegate");
-			if (Host.Screen()[0].EndsWith("[alert] No Internet Connection"))
-				Host.Execute("tap OK");
+			this.adapter = StartTests.LaunchPad();
 			Assert.Equal(new[] { "1. [title] OBD Fusion", "2. [bar] <image images/connection.png>", "3. [label] Disconnected", "4. [row] Home Screen" }, Host.Screen().Take(4));
 			Assert.EndsWith("[label] Choose a screen from the menu.", Host.Screen().Last());
 
