@@ -6,6 +6,7 @@ using UIKit;
 using WelmeBex.Mobile.Applications;
 using WelmeBex.Mobile.Applications.Components;
 using WelmeBex.OBD2;
+using WelmeBex.Tests.Performance;
 using WelmeBex.Tests.Start;
 using WelmeBex.Utilities;
 using WelmeBex.Utilities.DashboardManagement.Repository;
@@ -60,7 +61,8 @@ namespace WelmeBex.Tests.SettingsScreen
 			open();
 			Global.LogHandler.Log(LogLevels.INFORMATION, "Support mail test");
 			Host.Execute("tap Email Support");
-			Host.Execute("wait 0.6");
+			// The composer opens after the app's 500 ms delay.
+			Assert.True(PerformanceTests.WaitFor(@"\[title\] New Message"));
 			Assert.Equal("1. [title] New Message", Host.Screen()[0]);
 			Assert.Equal("4. [label] To: support@vehicle-diagnostics.example", Host.Screen()[3]);
 			Assert.Equal("5. [label] Subject: Support Log", Host.Screen()[4]);

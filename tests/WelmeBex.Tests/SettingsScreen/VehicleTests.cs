@@ -7,6 +7,7 @@ using UIKit;
 using WelmeBex.Mobile.Applications;
 using WelmeBex.Mobile.Applications.Components;
 using WelmeBex.OBD2;
+using WelmeBex.Tests.Performance;
 using WelmeBex.Tests.Start;
 using WelmeBex.Utilities;
 using WelmeBex.Utilities.VehicleManagement;
@@ -67,9 +68,8 @@ namespace WelmeBex.Tests.SettingsScreen
 			Host.Execute("tap Add Vehicle");
 			Assert.NotNull(StartTests.Line(@"\[row\] Year - 20\d\d"));
 			Host.Execute("tap " + StartTests.Line(@"\[button\] Add Vehicle").Split('.')[0]);
-			Host.Execute("wait 0.5");
+			Assert.True(PerformanceTests.WaitFor(@"\[row\] 20\d\d \w{3} \w{5} " + vin + @" \(checked\)"));
 			string row = StartTests.Line(@"\[row\] 20\d\d \w{3} \w{5} " + vin + @" \(checked\)");
-			Assert.NotNull(row);
 			Assert.Equal(new[] { vin }, savedVins());
 			// Saved while connected, the vehicle's supported parameters were read; no enhanced definition matched.
 			Assert.True(VehicleManager.DefaultVehicle.SupportTestingComplete);
@@ -126,7 +126,8 @@ namespace WelmeBex.Tests.SettingsScreen
 			openVehicles();
 			Host.Execute("tap Add Vehicle");
 			Host.Execute("tap " + StartTests.Line(@"\[button\] Add Vehicle").Split('.')[0]);
-			Host.Execute("wait 0.5");
+			// The editor closes 300 ms after the vehicle is added.
+			Assert.True(PerformanceTests.WaitFor(@"\[row\] Choose Vehicle"));
 			Assert.NotSame(other, VehicleManagement.Instance.ActiveVehicle);
 
 			Host.Execute("tap Choose Vehicle");
