@@ -68,8 +68,9 @@ namespace WelmeBex.Tests.SettingsScreen
 			Host.Execute("tap Add Vehicle");
 			Assert.NotNull(StartTests.Line(@"\[row\] Year - 20\d\d"));
 			Host.Execute("tap " + StartTests.Line(@"\[button\] Add Vehicle").Split('.')[0]);
-			Assert.True(PerformanceTests.WaitFor(@"\[row\] 20\d\d \w{3} \w{5} " + vin + @" \(checked\)"));
-			string row = StartTests.Line(@"\[row\] 20\d\d \w{3} \w{5} " + vin + @" \(checked\)");
+			string added = @"\[row\] 20\d\d \w{3} \w{5} " + vin + @" \(checked\)";
+			Assert.True(PerformanceTests.WaitFor(added));
+			string row = StartTests.Line(added);
 			Assert.Equal(new[] { vin }, savedVins());
 			// Saved while connected, the vehicle's supported parameters were read; no enhanced definition matched.
 			Assert.True(VehicleManager.DefaultVehicle.SupportTestingComplete);
