@@ -4,8 +4,8 @@ using Foundation;
 namespace WelmeBex.Mobile.Applications
 {
     /// <summary>
-    /// Holds a key with string getter and setter delegates; both properties are write-only and keep
-    /// the delegate in private fields.
+    /// Holds a key with string getter and setter delegates; both properties keep the delegate in
+    /// private fields.
     /// </summary>
     internal class PreferenceConverter
     {
